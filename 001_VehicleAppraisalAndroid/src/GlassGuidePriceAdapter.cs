@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using Android.Support.V7.Widget;
+using Android.Views;
+using VehicleAppraisal.Share;
+
+namespace VehicleAppraisal.Android
+{
+    /// <summary>
+    /// With null or empty data, one placeholder row using glassguide_empty_view is shown instead of
+    /// an empty list.
+    /// </summary>
+    public class GlassGuidePriceAdapter : BaseRecyclerAdapter<GlassGuidePriceViewHolder, Share.GlassGuide>
+    {
+        public override int ItemCount
+        {
+            get
+            {
+                if (DataSource != null && DataSource.Count > 0)
+                {
+                    return DataSource.Count;
+                }
+
+                // Reports one item so the placeholder row has a slot.
+                return 1;
+            }
+        }
+
+        public GlassGuidePriceAdapter(List<Share.GlassGuide> dataSource, int itemLayoutResId) : base(dataSource, itemLayoutResId) { }
+
+        public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
+        {
+            if (DataSource != null && DataSource.Count > 0)
+            {
+                return base.OnCreateViewHolder(parent, viewType);
+            }
+
+            // In placeholder mode the view type is the layout id itself, so it can be inflated
+            // directly.
+            View view = LayoutInflater.From(parent.Context).Inflate(viewType, parent, false);
+            GlassGuideEmptyViewHolder viewHolder = new GlassGuideEmptyViewHolder(view);
+            return viewHolder;
+        }
+
+        public override int GetItemViewType(int position)
+        {
+            if (DataSource != null && DataSource.Count > 0)
+            {
+                return base.GetItemViewType(position);
+            }
+
+            return Resource.Layout.glassguide_empty_view;
+        }
+
+        /// <summary>
+        /// Selects exactly one row. A position outside the list clears every selection. The whole
+        /// set is refreshed so all rows restyle.
+        /// </summary>
+        public void SetGlassGuideSelected(int position)
+        {
+            for (int i = 0; i < DataSource.Count; i++)
+            {
+                DataSource[i].IsSelected = i == position;
+            }
+
+            NotifyDataSetChanged();
+        }
+    }
+}

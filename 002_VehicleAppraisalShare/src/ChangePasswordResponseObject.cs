@@ -1,0 +1,9 @@
+namespace VehicleAppraisal.Share
+{
+    /// <summary>
+    /// Only the success flag is returned.
+    /// </summary>
+    public class ChangePasswordResponseObject : BaseResponseObject
+    {
+    }
+}

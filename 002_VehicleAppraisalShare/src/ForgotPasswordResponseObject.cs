@@ -1,0 +1,11 @@
+using Newtonsoft.Json;
+
+namespace VehicleAppraisal.Share
+{
+    /// <summary>
+    /// Only the success flag is returned.
+    /// </summary>
+    public class ForgotPasswordResponseObject : BaseResponseObject
+    {
+    }
+}

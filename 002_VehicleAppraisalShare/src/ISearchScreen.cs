@@ -1,0 +1,7 @@
+namespace VehicleAppraisal.Share
+{
+    public interface ISearchScreen : IScreen
+    {
+        void ShowSearchError(string text);
+    }
+}

@@ -1,0 +1,8 @@
+namespace VehicleAppraisal.Share
+{
+    public interface IToolbar
+    {
+        void Show();
+        void Hide();
+    }
+}

@@ -1,0 +1,12 @@
+namespace VehicleAppraisal.Share
+{
+    public class RedbookEngine : IDropDownItem
+    {
+        public string Engine { get; set; }
+
+        public string GetDropDownTitle()
+        {
+            return this.Engine;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace VehicleAppraisal.Share
+{
+    public class RedbookTransmission : IDropDownItem
+    {
+        public string Transmission { get; set; }
+
+        public string GetDropDownTitle()
+        {
+            return this.Transmission;
+        }
+    }
+}

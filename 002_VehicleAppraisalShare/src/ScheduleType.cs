@@ -1,0 +1,12 @@
+namespace VehicleAppraisal.Share
+{
+    /// <summary>
+    /// Implicit values from 0; Daily is the default.
+    /// </summary>
+    public enum ScheduleType
+    {
+        Daily,
+        Weekly,
+        Monthly
+    }
+}

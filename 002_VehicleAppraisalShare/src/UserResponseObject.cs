@@ -1,0 +1,14 @@
+namespace VehicleAppraisal.Share
+{
+    /// <summary>
+    /// Carries a single user record.
+    /// </summary>
+    public class UserResponseObject : BaseResponseObject
+    {
+        public User User { set; get; }
+
+        public UserResponseObject()
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace VehicleAppraisal.Share
+{
+    /// <summary>
+    /// Carries the vehicle condition lookup entries.
+    /// </summary>
+    public class VehicleConditionResponseObject : BaseResponseObject
+    {
+        public List<VehicleCondition> VehicleConditionList { get; set; }
+
+        public VehicleConditionResponseObject()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace VehicleAppraisal.Share
+{
+    public enum VehicleConditionType
+    {
+        Exterior,
+        Interior
+    }
+}

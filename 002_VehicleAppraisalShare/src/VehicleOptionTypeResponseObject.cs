@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace VehicleAppraisal.Share
+{
+    /// <summary>
+    /// Carries the vehicle option type entries.
+    /// </summary>
+    public class VehicleOptionTypeResponseObject : BaseResponseObject
+    {
+        public List<VehicleOptionType> VehicleOptionTypeList { get; set; }
+
+        public VehicleOptionTypeResponseObject()
+        {
+        }
+    }
+}

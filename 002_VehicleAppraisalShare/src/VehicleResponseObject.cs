@@ -1,0 +1,14 @@
+namespace VehicleAppraisal.Share
+{
+    /// <summary>
+    /// Carries a single vehicle record.
+    /// </summary>
+    public class VehicleResponseObject : BaseResponseObject
+    {
+        public Vehicle Vehicle { get; set; }
+
+        public VehicleResponseObject()
+        {
+        }
+    }
+}
