@@ -5,7 +5,6 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using VehicleAppraisal.Android.Util;
 
 namespace VehicleAppraisal.Android
 {

@@ -3,7 +3,6 @@ using Android.Widget;
 using Android.Views;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
-using VehicleAppraisal.Share.Utilities;
 using System.Linq;
 
 namespace VehicleAppraisal.Android

@@ -10,7 +10,6 @@ using Android.Views;
 using Android.Widget;
 using Grpc.Core;
 using VehicleAppraisal.Share;
-using VehicleAppraisal.Share.GoogleVisionApi;
 using VehicleAppraisal.Share.Localization;
 using Google.Protobuf;
 

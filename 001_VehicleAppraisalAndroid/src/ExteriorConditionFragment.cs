@@ -11,14 +11,10 @@ using System.Linq;
 using VehicleAppraisal.Android;
 using VehicleAppraisal.Share;
 using Fragment = Android.Support.V4.App.Fragment;
-using VehicleAppraisal.Android.Components;
 using VehicleAppraisal.Share.ShareBusiness;
 using System.Threading.Tasks;
 using VehicleAppraisal.Share.Localization;
 using VehicleAppraisal.Share.Extensions;
-using VehicleAppraisal.Android.Helpers;
-using VehicleAppraisal.Android.Components.DropDown;
-using VehicleAppraisal.Android.Adapters;
 
 namespace VehicleAppraisal.Android
 {
@@ -217,7 +213,7 @@ namespace VehicleAppraisal.Android
         {
             base.OnResponseSuccess(sender, e);
 
-            if (e.Tag == ServiceRequestParameter.ServiceExteriorBodyStyleTag)
+            if (e.Tag == ServiceConstants.ServiceVehicleExteriorBodyStyleTag)
             {
                 // Server data always refreshes the cache. The screen is only rebound when the
                 // cache was empty, so a list already shown is not replaced mid-edit.
@@ -231,7 +227,7 @@ namespace VehicleAppraisal.Android
 					}					
                 }
 			}
-			else if (e.Tag == ServiceRequestParameter.ServiceExteriorConditionTag) // condition
+			else if (e.Tag == ServiceConstants.ServiceVehicleExteriorConditionTag) // condition
             {
                 // Unlike body styles, a condition reply with two or more entries always replaces
                 // the list on screen and redraws the markers.

@@ -2,7 +2,6 @@ using Android.OS;
 using Android.Views;
 using System;
 using VehicleAppraisal.Android;
-using VehicleAppraisal.Android.Components;
 using VehicleAppraisal.Share;
 using Fragment = Android.Support.V4.App.Fragment;
 

@@ -6,9 +6,6 @@ using Android.Widget;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VehicleAppraisal.Android.Adapters;
-using VehicleAppraisal.Android.Components;
-using VehicleAppraisal.Android.Helpers;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
 using VehicleAppraisal.Share.ShareBusiness;
@@ -330,7 +327,7 @@ namespace VehicleAppraisal.Android
         {
             base.OnResponseSuccess(sender, e);
 
-            if (e.Tag == ServiceRequestParameter.ServiceVehicleTyreCategoryTag)
+            if (e.Tag == ServiceConstants.ServiceVehicleTyreCategoryTag)
             {
                 if (e.ResponseObject is VehicleTyreCategoryResponseObject tyreCategoryResponse && tyreCategoryResponse.VehicleTyreCategoryList?.Count > 0)
                 {
@@ -343,7 +340,7 @@ namespace VehicleAppraisal.Android
                 }
 
 			}
-			else if (e.Tag == ServiceRequestParameter.ServiceGetTyreConditionsTag) // tyre conditions
+			else if (e.Tag == ServiceConstants.ServiceGetTyreConditionsTag) // tyre conditions
             {
                 if (e.ResponseObject is TyreConditionResponseObject tyreConditionResponse && tyreConditionResponse.TyreConditions?.Count > 0)
                 {

@@ -3,7 +3,7 @@ using Android.Views;
 using Android.Widget;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Extensions;
-using ColorUtil = VehicleAppraisal.Share.Extensions.ColorUtil;
+using ColorUtil = VehicleAppraisal.Android.ColorUtil;
 
 namespace VehicleAppraisal.Android
 {

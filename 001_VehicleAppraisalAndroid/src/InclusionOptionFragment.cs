@@ -7,6 +7,7 @@ using Android.Views;
 using VehicleAppraisal.Android.Screens.InclusionOption.Inclusion;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
+using ServiceRequestTag = VehicleAppraisal.Share.ServiceConstants;
 
 namespace VehicleAppraisal.Android
 {

@@ -10,15 +10,11 @@ using Android.Provider;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
-using VehicleAppraisal.Android.Common;
-using VehicleAppraisal.Android.Helpers;
 using VehicleAppraisal.Android.Implementations.UIComponents.Chart;
 using VehicleAppraisal.Android.Implementations.UIComponents.Dialog;
-using VehicleAppraisal.Android.UIComponents;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Attributes;
 using VehicleAppraisal.Share.Localization;
-using AlertDialog = VehicleAppraisal.Android.UIComponents.AlertDialog;
 using Button = Android.Widget.Button;
 
 namespace VehicleAppraisal.Android
@@ -1190,7 +1186,7 @@ namespace VehicleAppraisal.Android
             var tag = e.Tag;
             switch (tag)
             {
-                case StringResources.ServiceInsightsTag:
+                case ServiceConstants.ServiceInsightsTag:
                     _gettingLatestInsights = false;
                     var insightReponseObject = e.ResponseObject as RetrieveInsightsResponseObject;
                     // A null or empty result becomes an empty list, so RefreshCharts takes its
@@ -1199,13 +1195,13 @@ namespace VehicleAppraisal.Android
                     RefreshCharts();
                     RefreshInsightGrid();
                     break;
-                case StringResources.ServiceSendInsightsTag:
+                case ServiceConstants.ServiceSendInsightsTag:
                     if (e.ResponseObject.IsSuccess)
                     {
                         ShowInsightsSentDialog();
                     }
                     break;
-                case StringResources.ServiceUserListTag:
+                case ServiceConstants.ServiceUserListTag:
                     var userListObject = e.ResponseObject as UserListResponseObject;
                     // The user list finishes the first setup. Adapters are built, then bound, and
                     // only then is _completedInit set and the first report run. An empty list
@@ -1225,7 +1221,7 @@ namespace VehicleAppraisal.Android
                     }
                     break;
 
-                case StringResources.ServiceGetAppraisalInInsightsTag:
+                case ServiceConstants.ServiceGetAppraisalInInsightsTag:
                     var appraisalResponse = e.ResponseObject as AppraisalResponseObject;
                     var appraisalDetail = appraisalResponse?.Appraisal;
                     if (appraisalDetail != null)
@@ -1248,7 +1244,7 @@ namespace VehicleAppraisal.Android
                     }
 
                     break;
-                case StringResources.ServiceGetFilterInsightsTag:
+                case ServiceConstants.ServiceGetFilterInsightsTag:
                     var filterResponse = e.ResponseObject as FilterDataResponseObject;
                     var filterOptionList = filterResponse?.FilterOptionList;
                     if (filterOptionList != null)
@@ -1396,7 +1392,7 @@ namespace VehicleAppraisal.Android
             ServiceResponseEventArgs<BaseResponseObject> e)
         {
             var tag = e.Tag;
-            if (tag == StringResources.ServiceInsightsTag)
+            if (tag == ServiceConstants.ServiceInsightsTag)
             {
                 DismissProgressDialog();
                 _gettingLatestInsights = false;

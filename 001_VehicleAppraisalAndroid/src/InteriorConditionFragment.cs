@@ -190,7 +190,7 @@ namespace VehicleAppraisal.Android
             base.OnResponseSuccess(sender, e);
             switch (e.Tag)
             {
-                case ServiceConstant.ServiceVehicleInteriorNoOfSeatsTag:
+                case ServiceConstants.ServiceVehicleInteriorNoOfSeatsTag:
                     VehicleInteriorNoOfSeatsResponseObject noOfSeatResObj = e.ResponseObject as VehicleInteriorNoOfSeatsResponseObject;
                     if (noOfSeatResObj?.NoOfSeatsList?.Count > 0)
                     {
@@ -205,7 +205,7 @@ namespace VehicleAppraisal.Android
                         }
                     }
                     break;
-                case ServiceConstant.ServiceInteriorConditionTag:
+                case ServiceConstants.ServiceVehicleInteriorConditionTag:
                     VehicleInteriorConditionResponseObject conditionResObj = e.ResponseObject as VehicleInteriorConditionResponseObject;
                     // Matches the two-entry minimum of BindInteriorConditions. A shorter server
                     // list is neither cached nor bound.

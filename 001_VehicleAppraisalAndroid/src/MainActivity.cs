@@ -18,7 +18,6 @@ using VehicleAppraisal.Android.Implementations.Activity;
 using VehicleAppraisal.Android.Implementations.Storage;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
-using VehicleAppraisal.Share.Storage;
 using Com.Nostra13.Universalimageloader.Core.Assist;
 using Com.Nostra13.Universalimageloader.Core;
 using VehicleAppraisal.Android.Core.Views;

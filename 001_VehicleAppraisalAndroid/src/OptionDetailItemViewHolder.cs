@@ -3,7 +3,6 @@ using Android.Views;
 using Android.Widget;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Extensions;
-using StringUtil = VehicleAppraisal.Share.StringUtil;
 
 namespace VehicleAppraisal.Android
 {

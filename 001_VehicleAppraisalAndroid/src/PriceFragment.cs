@@ -9,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using VehicleAppraisal.Android.Views;
+using ServiceTagConstant = VehicleAppraisal.Share.ServiceConstants;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
 
@@ -869,10 +869,10 @@ namespace VehicleAppraisal.Android
 									}
 									break;
 								case ServiceTagConstant.ServiceRedbookEnginesTag:
-									var redbookEngines = e.ResponseObject as RedbookEnginesResponseObject;
+									var redbookEngines = e.ResponseObject as RedbookEngineResponseObject;
 									if (redbookEngines != null && redbookEngines.RedbookEnginesResponse != null)
 									{
-										redbookFormDialog.LoadEngines(redbookEngines.RedbookEngineList.ToList<IDropDownItem>());
+										redbookFormDialog.LoadEngines(redbookEngines.RedbookEnginesResponse.ToList<IDropDownItem>());
 									}
 									break;
 								case ServiceTagConstant.ServiceRedbookTransmissionsTag:

@@ -6,7 +6,6 @@ using Android.Widget;
 using VehicleAppraisal.Share;
 using System;
 using System.Collections.Generic;
-using VehicleAppraisal.Share.Utils;
 using Android.Graphics;
 using VehicleAppraisal.Share.Constants;
 using Java.Lang;

@@ -8,6 +8,7 @@ using Android.Widget;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Constants;
 using VehicleAppraisal.Share.Localization;
+using ServiceTag = VehicleAppraisal.Share.ServiceConstants;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -2,7 +2,7 @@ using Android.Views;
 using Android.Widget;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Extensions;
-using ColorUtil = VehicleAppraisal.Share.Extensions.ColorUtil;
+using ColorUtil = VehicleAppraisal.Android.ColorUtil;
 using RedBook = VehicleAppraisal.Share.RedBook;
 
 namespace VehicleAppraisal.Android

@@ -13,6 +13,7 @@ using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
 using String = VehicleAppraisal.Share.Localization.StringResources;
 using Object = Java.Lang.Object;
+using BaseBusinessObject = VehicleAppraisal.Share.ServiceConstants;
 
 namespace VehicleAppraisal.Android
 {

@@ -1,4 +1,3 @@
-using VehicleAppraisal.Share.Utils;
 using Android.OS;
 using Android.Support.Design.Widget;
 using Android.Support.V4.View;

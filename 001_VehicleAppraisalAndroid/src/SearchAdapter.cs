@@ -5,7 +5,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using VehicleAppraisal.Share;
-using VehicleAppraisal.Share.Utils;
 using System;
 using System.Collections.Generic;
 using Java.Lang;

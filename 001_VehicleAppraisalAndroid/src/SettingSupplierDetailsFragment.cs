@@ -4,7 +4,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using VehicleAppraisal.Android.Implementations.UIComponents.Dialog;
-using VehicleAppraisal.Android.SharedComponents;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
 

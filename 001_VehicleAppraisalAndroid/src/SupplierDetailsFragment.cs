@@ -13,6 +13,8 @@ using System.Collections.Generic;
 using System.Linq;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
+using ServiceConstant = VehicleAppraisal.Share.ServiceConstants;
+using StorageKeys = VehicleAppraisal.Share.AppConstants;
 
 namespace VehicleAppraisal.Android
 {

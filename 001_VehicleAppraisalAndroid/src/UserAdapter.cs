@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Android.Support.V7.Widget;
 using Android.Views;
-using VehicleAppraisal.Android.SharedComponents;
 using VehicleAppraisal.Share;
 
 namespace VehicleAppraisal.Android

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Support.Design.Widget;
 using Android.Support.V4.View;
 using Android.Views;
-using VehicleAppraisal.Android.UI.Services;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
 

@@ -10,6 +10,7 @@ using Android.Support.V7.App;
 using Android.Views;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
+using ServiceClient = VehicleAppraisal.Share.ServiceConstants;
 using View = Android.Views.View;
 
 namespace VehicleAppraisal.Android

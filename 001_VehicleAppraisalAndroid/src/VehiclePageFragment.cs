@@ -11,6 +11,8 @@ using Android.Views;
 using Android.Widget;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
+using ServiceMessageTags = VehicleAppraisal.Share.ServiceConstants;
+using DialogFragmentTags = VehicleAppraisal.Android.AppDialogFragment;
 using VehicleAppraisal.Android.Implementations.UIComponents.Dialog;
 using ZXing.Mobile;
 
@@ -887,7 +889,7 @@ private async Task ChangeVehicle(Vehicle vehicle)
                         }
                     }
                     break;
-                case ServiceMessageTags.ServiceMotorwebSearchTag:
+                case ServiceMessageTags.ServiceMotorWebSearchTag:
                     DismissProgressDialog();
                     AppraisalInstance.Instance.RedbookDirectSearchResults.Clear();
                     // Both result lists are cleared. Motor results are shown through the same grid

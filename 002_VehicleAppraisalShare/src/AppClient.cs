@@ -4,19 +4,11 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using VehicleAppraisal.Share.util;
 using VehicleAppraisal.Share.DomainModel;
 using System.Net;
-using VehicleAppraisal.Share.Service.Response.Redbook;
-using VehicleAppraisal.Share.Service.Response.GlassGuide;
-using VehicleAppraisal.Share.Service.Response.Vehicle;
-using VehicleAppraisal.Share.Service.Response.Appraisal;
 using VehicleAppraisal.Share.Service.Response.Settings;
-using VehicleAppraisal.Share.Service.Response.AppraisalInsight;
-using VehicleAppraisal.Share.Service.Response.VinLink;
-using VehicleAppraisal.Share.Service.Response.VehicleWarranty;
 using VehicleAppraisal.Share.DomainModel.Vehicle;
-using VehicleAppraisal.Share.DomainModel.Company;
+using ServiceTags = VehicleAppraisal.Share.ServiceConstants;
 
 
 namespace VehicleAppraisal.Share
@@ -225,7 +217,7 @@ namespace VehicleAppraisal.Share
                     return RedbookResponseParser.ParseRedbookTransmissionsResponse<TResponse>(responseString);
                 case ServiceTags.ServiceRedBookDirectSearchTag:
                     return RedbookResponseParser.ParseRedBookVehicleSearchResponse<TResponse>(responseString);
-                case ServiceTags.ServiceMotorwebSearchTag:
+                case ServiceTags.ServiceMotorWebSearchTag:
                     return new MotorVehicleSearchResponse()
                     {
                         IsSuccess = true,
@@ -286,13 +278,13 @@ namespace VehicleAppraisal.Share
                 case ServiceTags.ServiceVehicleMakeTag:
                     return VehicleResponseParser.ParseVehicleMakeList<TResponse>(responseString);
 
-                case ServiceTags.ServiceExteriorConditionTag:
+                case ServiceTags.ServiceVehicleExteriorConditionTag:
                     return VehicleResponseParser.ParseVehicleExteriorConditionList<TResponse>(responseString);
 
-                case ServiceTags.ServiceExteriorBodyStyleTag:
+                case ServiceTags.ServiceVehicleExteriorBodyStyleTag:
                     return VehicleResponseParser.ParseVehicleExteriorBodyStyleList<TResponse>(responseString);
 
-                case ServiceTags.ServiceInteriorConditionTag:
+                case ServiceTags.ServiceVehicleInteriorConditionTag:
                     return VehicleResponseParser.ParseVehicleInteriorConditionList<TResponse>(responseString);
 
                 case ServiceTags.ServiceVehicleInteriorNoOfSeatsTag:
@@ -325,10 +317,10 @@ namespace VehicleAppraisal.Share
                 case ServiceTags.ServiceVehicleInclusionUpdateTag:
                     return VehicleResponseParser.ParseVehicleInclusion<TResponse>(responseString);
 
-                case ServiceTags.ServiceOptionTypeCatetoryListTag:
+                case ServiceTags.ServiceVehicleOptionTypeCatetoryTag:
                     return VehicleResponseParser.ParseVehicleOptionTypeCategory<TResponse>(responseString);
 
-                case ServiceTags.ServiceOptionTypeListTag:
+                case ServiceTags.ServiceVehicleOptionTypeTag:
                     return VehicleResponseParser.ParseVehicleOptionType<TResponse>(responseString);
 
                 // Create and update both return the saved option type.
@@ -604,10 +596,10 @@ namespace VehicleAppraisal.Share
                 // These tags and the group below all produce GetSettingsResponseObject. This group
                 // fills SettingList from a JSON array, while the next group fills SettingItem from
                 // a single object. Callers must read the property that matches the tag they sent.
-                case ServiceTags.ServiceGetExternalLookupTag:
-                case ServiceTags.ServiceGetPricingGuideSourceTag:
+                case ServiceTags.ServiceSettingsGetExternalLookupTag:
+                case ServiceTags.ServiceSettingsGetPricingGuideSourceTag:
                 case ServiceTags.ServiceSettingsGetGeneralSettingsTag:
-                case ServiceTags.ServiceGetCountryAndStateTag:
+                case ServiceTags.ServiceSettingsGetCountryAndStateTag:
                     return new GetSettingsResponseObject()
                     {
                         IsSuccess = true,
@@ -616,11 +608,11 @@ namespace VehicleAppraisal.Share
 
                 // Each of these replies must be one JSON object. An array body throws during
                 // deserialization.
-                case ServiceTags.ServiceGetDMSIntegrationTag:
-                case ServiceTags.ServiceGetCacheDurationTag:
-                case ServiceTags.ServiceGetStarPriceTag:
-                case ServiceTags.ServiceGetOdometerUnitTag:
-                case ServiceTags.ServiceGetCurrencySymbolTag:
+                case ServiceTags.ServiceSettingsGetDMSIntegrationTag:
+                case ServiceTags.ServiceSettingsGetCacheDurationTag:
+                case ServiceTags.ServiceSettingsGetStarPriceTag:
+                case ServiceTags.ServiceSettingsGetOdometerUnitTag:
+                case ServiceTags.ServiceSettingsGetCurrencySymbolTag:
                 case ServiceTags.ServiceSettingsGetPPSRIntegrationTag:
                 case ServiceTags.ServiceSettingsGetPPSRUserNameTag:
                 case ServiceTags.ServiceSettingsGetPPSRPasswordTag:
@@ -642,13 +634,13 @@ namespace VehicleAppraisal.Share
 
                 // Every settings save, including the condition setting updates, reports success
                 // only, and the reply body is ignored.
-                case ServiceTags.ServiceSaveExternalLookupTag:
-                case ServiceTags.ServiceSavePricingGuideSourceTag:
-                case ServiceTags.ServiceSaveStarPriceTag:
-                case ServiceTags.ServiceSaveDMSIntegrationTag:
-                case ServiceTags.ServiceSaveCacheDurationTag:
-                case ServiceTags.ServiceSaveOdometerUnitTag:
-                case ServiceTags.ServiceSaveCurrencySymbolTag:
+                case ServiceTags.ServiceSettingsSaveExternalLookupTag:
+                case ServiceTags.ServiceSettingsSavePricingGuideSourceTag:
+                case ServiceTags.ServiceSettingsSaveStarPriceTag:
+                case ServiceTags.ServiceSettingsSaveDMSIntegrationTag:
+                case ServiceTags.ServiceSettingsSaveCacheDurationTag:
+                case ServiceTags.ServiceSettingsSaveOdometerUnitTag:
+                case ServiceTags.ServiceSettingsSaveCurrencySymbolTag:
                 case ServiceTags.ServiceSettingsSavePPSRIntegrationTag:
                 case ServiceTags.ServiceSettingsSavePPSRUserNameTag:
                 case ServiceTags.ServiceSettingsSavePPSRPasswordTag:
@@ -658,8 +650,8 @@ namespace VehicleAppraisal.Share
                 case ServiceTags.ServiceSettingsSaveValuerNotificationTag:
                 case ServiceTags.ServiceSettingsSaveSupplierNotificationTag:
                 case ServiceTags.ServiceSettingsSaveUserNotificationTag:
-                case ServiceTags.ServiceExteriorConditionSettingUpdateTag:
-                case ServiceTags.ServiceInteriorConditionSettingUpdateTag:
+                case ServiceTags.ServiceVehicleExteriorConditionSettingUpdateTag:
+                case ServiceTags.ServiceVehicleInteriorConditionSettingUpdateTag:
                     return new SaveSettingsResponseObject()
                     {
                         IsSuccess = true
@@ -667,8 +659,8 @@ namespace VehicleAppraisal.Share
 
                 // The save-all variants have their own result type, but they likewise ignore the
                 // body.
-                case ServiceTags.ServiceSaveAllExternalLookupTag:
-                case ServiceTags.ServiceSaveAllPricingGuideSourceTag:
+                case ServiceTags.ServiceSettingsSaveAllExternalLookupTag:
+                case ServiceTags.ServiceSettingsSaveAllPricingGuideSourceTag:
                     return new SaveAllSettingsResponseObject()
                     {
                         IsSuccess = true

@@ -364,6 +364,7 @@ namespace VehicleAppraisal.Share
         /// <summary>
         /// Third party vehicle Id
         /// </summary>
+        [JsonProperty("ThirdPartyVehicleId")]
         public int? ThirdPartyVehicledId { get; set; }
 
         /// <summary>

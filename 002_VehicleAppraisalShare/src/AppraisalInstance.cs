@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VehicleAppraisal.Share.DomainModel.Customer;
 
 
 namespace VehicleAppraisal.Share
@@ -61,7 +60,7 @@ namespace VehicleAppraisal.Share
 
         public CustomerAddress CustomerAddress { get; set; }
 
-        public Share.DomainModel.Vehicle.Vehicle Vehicle { get; set; }
+        public Share.Vehicle Vehicle { get; set; }
 
         public VehicleWarrantyInformation VehicleWarrantyInformation { get; set; }
 
@@ -120,11 +119,11 @@ namespace VehicleAppraisal.Share
 
         public List<RedBookVehicle> RedbookDirectSearchResults { get; set; }
 
-        public List<Share.DomainModel.Vehicle.MotorVehicleSearch> MotorSearchResults { get; set; }
+        public List<MotorVehicleSearch> MotorSearchResults { get; set; }
 
         public RedBook RedbookResultItem { get; set; }
 
-        public Share.DomainModel.Vehicle.MotorVehicleSearch MotorVehicleSearchResultItem { get; set; }
+        public MotorVehicleSearch MotorVehicleSearchResultItem { get; set; }
 
         public GlassGuideSearchModel GlassGuideSearchModel { get; set; }
 
@@ -333,7 +332,7 @@ namespace VehicleAppraisal.Share
             RedbookSearchResults = new List<RedBook>();
             RedbookDirectSearchModel = null;
             RedbookDirectSearchResults = new List<RedBookVehicle>();
-            MotorSearchResults = new List<DomainModel.Vehicle.MotorVehicleSearch>();
+            MotorSearchResults = new List<MotorVehicleSearch>();
             RedbookResultItem = null;
             MotorVehicleSearchResultItem = null;
             GlassGuideSearchModel = null;
@@ -709,7 +708,7 @@ namespace VehicleAppraisal.Share
         /// InclusionList. Only entries with status 1 and a price count, and a missing status or
         /// price adds 0.
         /// </summary>
-        public double UpdateTotalInclusionCost(List<DomainModel.Vehicle.VehicleInclusion> vehicleInclusionList = null)
+        public double UpdateTotalInclusionCost(List<VehicleInclusion> vehicleInclusionList = null)
         {
             TotalInclusionCost = 0;
             if (vehicleInclusionList != null && vehicleInclusionList.Count > 0)

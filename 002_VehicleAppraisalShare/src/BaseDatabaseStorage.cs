@@ -271,7 +271,7 @@ namespace VehicleAppraisal.Share
 
         private async Task CreateTableIfNotExistsAsync<T>() where T : class, new()
         {
-            if(!await this.CheckTableExists($"{nameof(T)}"))
+            if(!await this.CheckTableExists(typeof(T).Name))
             {
                 await this.DBConnection.CreateTableAsync<T>();
             }

@@ -32,8 +32,9 @@ namespace VehicleAppraisal.Share
 			if (!string.IsNullOrEmpty(description))
 			{
 				// Everything after "VS" is returned, e.g. "Cars VS Vans" gives " Vans". If "VS" is
-				// absent, IndexOf returns -1, so the whole string comes back.
-				return description.Substring(description.IndexOf("VS", StringComparison.CurrentCulture) + 2);
+				// absent, the whole string comes back.
+				var index = description.IndexOf("VS", StringComparison.CurrentCulture);
+				return index < 0 ? description : description.Substring(index + 2);
 			}
 
 			return string.Empty;

@@ -373,10 +373,10 @@ namespace VehicleAppraisal.Share
             var isSaveByCompanySettingId = true;
             switch (setting.CompanySettingId)
             {
-                case (int)eCompanySetting.RedBookDirectLookup:
+                case (int)Enumerations.CompanySetting.RedBookDirect:
                     Screen.AppStorage.SetValue("StorageKeySettingRedBookDirectLookup", (bool)setting.SettingValue);
                     break;
-                case (int)eCompanySetting.MotorWebLookup:
+                case (int)Enumerations.CompanySetting.MotorWeb:
                     Screen.AppStorage.SetValue("StorageKeySettingMotorWebLookup", (bool)setting.SettingValue);
                     break;
                 default:

@@ -92,10 +92,10 @@ namespace VehicleAppraisal.Share
                 var roleOption = roleOptions[0];
                 switch (roleOption)
                 {
-                    case (int)ApplicationOptionType.SupplierListing:
+                    case ApplicationOption.OptionSupplierView:
                         Screen.Navigator.Navigate(Screen.InitScreen(ScreenType.Supplier), true);
                         break;
-                    case (int)ApplicationOptionType.Settings:
+                    case ApplicationOption.OptionSettings:
                         Screen.Navigator.Navigate(Screen.InitScreen(ScreenType.Settings), true);
                         break;
                     default:

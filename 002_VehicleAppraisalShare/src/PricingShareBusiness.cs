@@ -122,7 +122,7 @@ namespace VehicleAppraisal.Share
         {
             string url = $"{ServiceConstants.ServiceRedbookEnginesUrl}?make={makeId}&year={year}" +
                 $"&family={family}&badge={badge}&series={series}&bodyStyle={bodyStyle}&bodyConfig={bodyConfig}";
-            await this.Screen.Client.ExecuteGet<RedbookEnginesResponseObject>(ServiceConstants.ServiceRedbookEnginesTag, url);
+            await this.Screen.Client.ExecuteGet<RedbookEngineResponseObject>(ServiceConstants.ServiceRedbookEnginesTag, url);
         }
 
         public async Task RequestRedbookTransmissions(int makeId, string year, string family, string badge, string series, string bodyStyle, string bodyConfig, string engine)

@@ -29,14 +29,15 @@ namespace VehicleAppraisal.Share
         }
 
         /// <summary>
-        /// Returns the text after the first "VS". When the description has no "VS", IndexOf gives
-        /// -1, so the whole description comes back.
+        /// Returns the text after the first "VS". When the description has no "VS", the whole
+        /// description comes back.
         /// </summary>
         public string GetTailInsightNameFromDescription(string description)
         {
             if (!string.IsNullOrEmpty(description))
             {
-                return description.Substring(description.IndexOf("VS") + 2);
+                var index = description.IndexOf("VS");
+                return index < 0 ? description : description.Substring(index + 2);
             }
             return string.Empty;
         }

@@ -489,7 +489,7 @@ namespace VehicleAppraisal.Share
         public const string ServiceSettingsSavePPSRPasswordTag = "ServiceSettingsSavePPSRPasswordTag";
 
         public static string ServiceSettingsGetStarValueEffectsTradeValueUrl => $"{ServiceSettingsBaseUrl}/GetStarValueEffectsTradeValue";
-        public static string ServiceSettingsSaveStarValueEffectsTradeValueUrl => $"{ServiceSettingsBaseUrl}/GetStarValueEffectsTradeValue";
+        public static string ServiceSettingsSaveStarValueEffectsTradeValueUrl => $"{ServiceSettingsBaseUrl}/SaveStarValueEffectsTradeValue";
 
         public const string ServiceSettingsGetStarValueEffectsTradeValueTag = "ServiceSettingsGetStarValueEffectsTradeValueTag";
 

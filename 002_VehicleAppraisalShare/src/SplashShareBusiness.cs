@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using VehicleAppraisal.Share.Authentication;
 using VehicleAppraisal.Share.ShareBusiness;
 
 namespace VehicleAppraisal.Share

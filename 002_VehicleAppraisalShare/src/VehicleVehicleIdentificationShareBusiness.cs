@@ -96,12 +96,12 @@ namespace VehicleAppraisal.Share
 
         public async Task<List<IDropDownItem>> GetRedbookMakeList()
         {
-            return (await LocalStorageHelper.GetLocalData<RedbookMake>(this.Screen, ServiceConstants.ServiceRedbookMakesTag)).ToList();
+            return (await LocalStorageHelper.GetLocalData<RedbookMake>(this.Screen, ServiceConstants.ServiceRedbookMakesTag)).ToList<IDropDownItem>();
         }
 
         public async Task<List<IDropDownItem>> GetGlassGuideMakeList()
         {
-            return (await LocalStorageHelper.GetLocalData<GlassGuideMake>(this.Screen, ServiceConstants.ServiceGlassGuideMakesTag)).ToList();
+            return (await LocalStorageHelper.GetLocalData<GlassGuideMake>(this.Screen, ServiceConstants.ServiceGlassGuideMakesTag)).ToList<IDropDownItem>();
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace VehicleAppraisal.Share
         public async Task RequestMotorWebVehicles(string regoNumber, string state)
         {
             var url = string.Format("{0}/motorweb?rego={1}&state={2}", ServiceConstants.ServiceVehiclesUrl, regoNumber, state);
-            await this.Screen.Client.ExecuteGet<MotorVehicleSearchResponse>(ServiceConstants.ServiceMotorwebSearchTag, url);
+            await this.Screen.Client.ExecuteGet<MotorVehicleSearchResponse>(ServiceConstants.ServiceMotorWebSearchTag, url);
         }
 
         public async Task RequestRedBookModel(string code)

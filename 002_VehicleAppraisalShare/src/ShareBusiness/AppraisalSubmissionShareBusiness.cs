@@ -275,7 +275,7 @@ namespace VehicleAppraisal.Share.ShareBusiness
 		private async Task ValidateAppraisalDoneByOtherValuer(string id)
 		{
 			var url = $"{ServiceConstants.ServiceAppraisalForValuerUrl}/{id}";
-			await Screen.Client.ExecuteGet<AppraisalResponseObject>("ServiceAppraisalForValuerTag", url, null);
+			await Screen.Client.ExecuteGet<AppraisalValidateValuerResponseObject>("ServiceAppraisalForValuerTag", url, null);
 		}
 
 		/// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VehicleAppraisal.Share.DomainModel.Tyre;
 
 namespace VehicleAppraisal.Share.ShareBusiness
 {

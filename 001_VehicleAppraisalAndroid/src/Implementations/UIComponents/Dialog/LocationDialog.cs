@@ -9,8 +9,6 @@ using Android.Widget;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Extensions;
 using VehicleAppraisal.Android.Screens;
-using VehicleAppraisal.Share.Database;
-using VehicleAppraisal.Share.Constant;
 using VehicleAppraisal.Share.Localization;
 
 namespace VehicleAppraisal.Android.Implementations.UIComponents.Dialog

@@ -1,0 +1,8 @@
+namespace VehicleAppraisal.Share
+{
+    public enum AppraisalAppraiserStatus
+    {
+        Active = StatusInt.Active,
+        Inactive = StatusInt.Inactive
+    }
+}

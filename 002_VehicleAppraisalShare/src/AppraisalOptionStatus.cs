@@ -1,0 +1,8 @@
+namespace VehicleAppraisal.Share
+{
+    public enum AppraisalOptionStatus
+    {
+        Active = StatusInt.Active,
+        Inactive = StatusInt.Inactive
+    }
+}

@@ -1,0 +1,8 @@
+namespace VehicleAppraisal.Share
+{
+    public enum AppraisalSupplierOfferStatus
+    {
+        Active = StatusInt.Active,
+        Inactive = StatusInt.Inactive
+    }
+}

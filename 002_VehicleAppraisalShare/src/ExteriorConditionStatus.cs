@@ -1,0 +1,7 @@
+namespace VehicleAppraisal.Share
+{
+    public enum ExteriorConditionStatus
+    {
+        Active = StatusInt.Active
+    }
+}

@@ -1,0 +1,7 @@
+namespace VehicleAppraisal.Share
+{
+    public enum OptionStatus
+    {
+        Active = StatusInt.Active
+    }
+}

@@ -1,0 +1,183 @@
+// Stand-in for Mono.Android's shared preferences: each preferences file is a JSON object kept in
+// <data folder>/shared_prefs/<name>.json, so values survive a restart like on a phone.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+
+namespace Android.Content
+{
+	public interface ISharedPreferences : Android.Runtime.IJavaObject
+	{
+		IDictionary<string, object> All { get; }
+		bool Contains(string key);
+		string GetString(string key, string defValue);
+		int GetInt(string key, int defValue);
+		long GetLong(string key, long defValue);
+		float GetFloat(string key, float defValue);
+		bool GetBoolean(string key, bool defValue);
+		ICollection<string> GetStringSet(string key, ICollection<string> defValues);
+		ISharedPreferencesEditor Edit();
+	}
+
+	public interface ISharedPreferencesEditor : Android.Runtime.IJavaObject
+	{
+		ISharedPreferencesEditor PutString(string key, string value);
+		ISharedPreferencesEditor PutInt(string key, int value);
+		ISharedPreferencesEditor PutLong(string key, long value);
+		ISharedPreferencesEditor PutFloat(string key, float value);
+		ISharedPreferencesEditor PutBoolean(string key, bool value);
+		ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values);
+		ISharedPreferencesEditor Remove(string key);
+		ISharedPreferencesEditor Clear();
+		bool Commit();
+		void Apply();
+	}
+
+	sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
+	{
+		static readonly Dictionary<string, SharedPreferences> _open = new Dictionary<string, SharedPreferences>();
+		readonly object _lock = new object();
+		readonly string _path;
+		Dictionary<string, object> _values;
+
+		SharedPreferences(string path)
+		{
+			_path = path;
+			_values = Load(path);
+		}
+
+		internal static SharedPreferences Get(string name)
+		{
+			string path = Path.Combine(App.DeviceHost.DataFolder, "shared_prefs", name + ".json");
+			lock (_open)
+			{
+				if (!_open.TryGetValue(path, out var prefs))
+					_open[path] = prefs = new SharedPreferences(path);
+				return prefs;
+			}
+		}
+
+		static Dictionary<string, object> Load(string path)
+		{
+			var values = new Dictionary<string, object>();
+			if (!File.Exists(path))
+				return values;
+			using (var doc = JsonDocument.Parse(File.ReadAllText(path)))
+			{
+				foreach (var prop in doc.RootElement.EnumerateObject())
+				{
+					var value = prop.Value;
+					switch (value.ValueKind)
+					{
+						case JsonValueKind.String: values[prop.Name] = value.GetString(); break;
+						case JsonValueKind.True: values[prop.Name] = true; break;
+						case JsonValueKind.False: values[prop.Name] = false; break;
+						case JsonValueKind.Number:
+							if (value.TryGetInt32(out int i)) values[prop.Name] = i;
+							else if (value.TryGetInt64(out long l)) values[prop.Name] = l;
+							else values[prop.Name] = value.GetSingle();
+							break;
+						case JsonValueKind.Array: values[prop.Name] = value.EnumerateArray().Select(e => e.GetString()).ToList(); break;
+					}
+				}
+			}
+			return values;
+		}
+
+		void Save(Dictionary<string, object> values)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(_path));
+			string tmp = _path + ".tmp";
+			File.WriteAllText(tmp, JsonSerializer.Serialize(values, new JsonSerializerOptions { WriteIndented = true }));
+			File.Move(tmp, _path, true);
+		}
+
+		public IDictionary<string, object> All { get { lock (_lock) return new Dictionary<string, object>(_values); } }
+
+		public bool Contains(string key) { lock (_lock) return _values.ContainsKey(key); }
+
+		T Read<T>(string key, T defValue)
+		{
+			lock (_lock)
+			{
+				if (!_values.TryGetValue(key, out var v))
+					return defValue;
+				if (v is T t)
+					return t;
+				throw new InvalidCastException("Preference '" + key + "' is a " + v.GetType().Name + ", not a " + typeof(T).Name);
+			}
+		}
+
+		public string GetString(string key, string defValue) => Read(key, defValue);
+		public int GetInt(string key, int defValue) => Read(key, defValue);
+		public long GetLong(string key, long defValue)
+		{
+			lock (_lock)
+				if (_values.TryGetValue(key, out var v) && v is int i)
+					return i;
+			return Read(key, defValue);
+		}
+		public float GetFloat(string key, float defValue)
+		{
+			lock (_lock)
+				if (_values.TryGetValue(key, out var v) && (v is int || v is long))
+					return Convert.ToSingle(v);
+			return Read(key, defValue);
+		}
+		public bool GetBoolean(string key, bool defValue) => Read(key, defValue);
+		public ICollection<string> GetStringSet(string key, ICollection<string> defValues)
+		{
+			lock (_lock)
+				return _values.TryGetValue(key, out var v) && v is List<string> list ? new List<string>(list) : defValues;
+		}
+
+		public ISharedPreferencesEditor Edit() => new Editor(this);
+
+		sealed class Editor : Java.Lang.Object, ISharedPreferencesEditor
+		{
+			readonly SharedPreferences _owner;
+			readonly Dictionary<string, object> _changes = new Dictionary<string, object>();
+			readonly HashSet<string> _removed = new HashSet<string>();
+			bool _clear;
+
+			public Editor(SharedPreferences owner) { _owner = owner; }
+
+			ISharedPreferencesEditor Put(string key, object value)
+			{
+				if (value == null)
+					return Remove(key);
+				_removed.Remove(key);
+				_changes[key] = value;
+				return this;
+			}
+
+			public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
+			public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
+			public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
+			public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value);
+			public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
+			public ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values) => Put(key, values == null ? null : new List<string>(values));
+			public ISharedPreferencesEditor Remove(string key) { _changes.Remove(key); _removed.Add(key); return this; }
+			public ISharedPreferencesEditor Clear() { _clear = true; return this; }
+
+			public bool Commit()
+			{
+				lock (_owner._lock)
+				{
+					var values = _clear ? new Dictionary<string, object>() : new Dictionary<string, object>(_owner._values);
+					foreach (var key in _removed)
+						values.Remove(key);
+					foreach (var pair in _changes)
+						values[pair.Key] = pair.Value;
+					_owner.Save(values);
+					_owner._values = values;
+				}
+				return true;
+			}
+
+			public void Apply() => Commit();
+		}
+	}
+}

@@ -1,0 +1,57 @@
+// Stand-in for Mono.Android's Android.Runtime namespace (handle ownership, Register attribute, JavaCast).
+using System;
+
+namespace Android.Runtime
+{
+	public enum JniHandleOwnership
+	{
+		DoNotTransfer = 0,
+		TransferLocalRef = 1,
+		TransferGlobalRef = 2,
+		DoNotRegister = 16
+	}
+
+	public interface IJavaObject : IDisposable
+	{
+		IntPtr Handle { get; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Constructor, AllowMultiple = false)]
+	public sealed class RegisterAttribute : Attribute
+	{
+		public RegisterAttribute(string name) { Name = name; }
+		public RegisterAttribute(string name, string signature, string connector) { Name = name; Signature = signature; Connector = connector; }
+		public string Name { get; }
+		public string Signature { get; set; }
+		public string Connector { get; set; }
+		public bool DoNotGenerateAcw { get; set; }
+	}
+
+	[AttributeUsage(AttributeTargets.All)]
+	public sealed class PreserveAttribute : Attribute
+	{
+		public bool AllMembers { get; set; }
+		public bool Conditional { get; set; }
+	}
+
+	public static class ResourceIdManager
+	{
+		/// <summary>Resource ids are the values compiled into the app's Resource class; nothing to remap.</summary>
+		public static void UpdateIdValues()
+		{
+		}
+	}
+
+	public static class Extensions
+	{
+		/// <summary>Plain .NET objects need no peer lookup: a cast checks the type.</summary>
+		public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject
+		{
+			if (instance == null)
+				return null;
+			if (instance is TResult result)
+				return result;
+			throw new InvalidCastException("Unable to convert instance of type '" + instance.GetType().FullName + "' to type '" + typeof(TResult).FullName + "'.");
+		}
+	}
+}

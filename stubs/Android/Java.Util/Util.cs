@@ -1,0 +1,176 @@
+// Stand-in for Mono.Android's Java.Util types (Calendar, Locale, ArrayList, Date) over .NET.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace Java.Util
+{
+	public enum CalendarField
+	{
+		Era = 0,
+		Year = 1,
+		Month = 2,
+		WeekOfYear = 3,
+		DayOfMonth = 5,
+		Date = 5,
+		DayOfYear = 6,
+		DayOfWeek = 7,
+		HourOfDay = 11,
+		Hour = 10,
+		Minute = 12,
+		Second = 13,
+		Millisecond = 14
+	}
+
+	public sealed class Locale : Java.Lang.Object
+	{
+		public Locale(string language) : this(language, "") { }
+
+		public Locale(string language, string country)
+		{
+			Language = language ?? "";
+			Country = country ?? "";
+		}
+
+		public string Language { get; }
+		public string Country { get; }
+
+		public static Locale Default
+		{
+			get
+			{
+				var culture = CultureInfo.CurrentCulture;
+				string country = "";
+				try { country = new RegionInfo(culture.Name).TwoLetterISORegionName; } catch (ArgumentException) { }
+				return new Locale(culture.TwoLetterISOLanguageName, country);
+			}
+		}
+
+		public static Locale English => new Locale("en");
+		public static Locale Us => new Locale("en", "US");
+
+		public override string ToString() => string.IsNullOrEmpty(Country) ? Language : Language + "_" + Country;
+	}
+
+	public class Date : Java.Lang.Object
+	{
+		public Date() : this(DateTimeOffset.Now.ToUnixTimeMilliseconds()) { }
+		public Date(long millis) { Time = millis; }
+		public long Time { get; set; }
+		public override string ToString() => DateTimeOffset.FromUnixTimeMilliseconds(Time).LocalDateTime.ToString(CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>Gregorian calendar over a local DateTime; months are 0-based as in Java.</summary>
+	public class Calendar : Java.Lang.Object
+	{
+		DateTime _value;
+
+		protected Calendar()
+		{
+			_value = DateTime.Now;
+		}
+
+		public static Calendar Instance => new Calendar();
+		public static Calendar GetInstance(Locale locale) => new Calendar();
+
+		public long TimeInMillis
+		{
+			get => new DateTimeOffset(_value).ToUnixTimeMilliseconds();
+			set => _value = DateTimeOffset.FromUnixTimeMilliseconds(value).LocalDateTime;
+		}
+
+		public Date Time
+		{
+			get => new Date(TimeInMillis);
+			set => TimeInMillis = value.Time;
+		}
+
+		public int Get(CalendarField field)
+		{
+			switch (field)
+			{
+				case CalendarField.Year: return _value.Year;
+				case CalendarField.Month: return _value.Month - 1;
+				case CalendarField.DayOfMonth: return _value.Day;
+				case CalendarField.DayOfYear: return _value.DayOfYear;
+				case CalendarField.DayOfWeek: return (int)_value.DayOfWeek + 1;
+				case CalendarField.HourOfDay: return _value.Hour;
+				case CalendarField.Hour: return _value.Hour % 12;
+				case CalendarField.Minute: return _value.Minute;
+				case CalendarField.Second: return _value.Second;
+				case CalendarField.Millisecond: return _value.Millisecond;
+				case CalendarField.WeekOfYear: return CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(_value, CalendarWeekRule.FirstDay, DayOfWeek.Sunday);
+				case CalendarField.Era: return 1;
+				default: throw new ArgumentOutOfRangeException(nameof(field));
+			}
+		}
+
+		public void Set(CalendarField field, int value)
+		{
+			switch (field)
+			{
+				case CalendarField.Year: _value = _value.AddYears(value - _value.Year); break;
+				case CalendarField.Month: _value = _value.AddMonths(value - (_value.Month - 1)); break;
+				case CalendarField.DayOfMonth: _value = _value.AddDays(value - _value.Day); break;
+				case CalendarField.HourOfDay: _value = _value.AddHours(value - _value.Hour); break;
+				case CalendarField.Minute: _value = _value.AddMinutes(value - _value.Minute); break;
+				case CalendarField.Second: _value = _value.AddSeconds(value - _value.Second); break;
+				case CalendarField.Millisecond: _value = _value.AddMilliseconds(value - _value.Millisecond); break;
+				default: throw new ArgumentOutOfRangeException(nameof(field));
+			}
+		}
+
+		public void Set(int year, int month, int day)
+		{
+			_value = new DateTime(year, 1, 1, _value.Hour, _value.Minute, _value.Second, _value.Kind).AddMonths(month).AddDays(day - 1);
+		}
+
+		public void Add(CalendarField field, int amount)
+		{
+			switch (field)
+			{
+				case CalendarField.Year: _value = _value.AddYears(amount); break;
+				case CalendarField.Month: _value = _value.AddMonths(amount); break;
+				case CalendarField.DayOfMonth:
+				case CalendarField.DayOfYear:
+				case CalendarField.DayOfWeek: _value = _value.AddDays(amount); break;
+				case CalendarField.WeekOfYear: _value = _value.AddDays(7 * amount); break;
+				case CalendarField.HourOfDay:
+				case CalendarField.Hour: _value = _value.AddHours(amount); break;
+				case CalendarField.Minute: _value = _value.AddMinutes(amount); break;
+				case CalendarField.Second: _value = _value.AddSeconds(amount); break;
+				case CalendarField.Millisecond: _value = _value.AddMilliseconds(amount); break;
+				default: throw new ArgumentOutOfRangeException(nameof(field));
+			}
+		}
+	}
+
+	public class ArrayList : Java.Lang.Object, IList
+	{
+		readonly List<object> _items = new List<object>();
+
+		public ArrayList() { }
+		public ArrayList(ICollection items) { foreach (var i in items) _items.Add(i); }
+
+		public bool Add(Java.Lang.Object item) { _items.Add(item); return true; }
+		int IList.Add(object value) { _items.Add(value); return _items.Count - 1; }
+		public Java.Lang.Object Get(int index) => Java.Lang.Object.FromObject(_items[index]);
+		public int Size() => _items.Count;
+		public bool IsEmpty => _items.Count == 0;
+		public void Clear() => _items.Clear();
+		public bool Contains(object value) => _items.Contains(value);
+		public int IndexOf(object value) => _items.IndexOf(value);
+		public void Insert(int index, object value) => _items.Insert(index, value);
+		public void Remove(object value) => _items.Remove(value);
+		public void RemoveAt(int index) => _items.RemoveAt(index);
+		public object this[int index] { get => _items[index]; set => _items[index] = value; }
+		public bool IsFixedSize => false;
+		public bool IsReadOnly => false;
+		public int Count => _items.Count;
+		public bool IsSynchronized => false;
+		public object SyncRoot => _items;
+		public void CopyTo(Array array, int index) => ((ICollection)_items).CopyTo(array, index);
+		public IEnumerator GetEnumerator() => _items.GetEnumerator();
+	}
+}
