@@ -269,7 +269,7 @@ namespace VehicleAppraisal.Android
 				_popupWindow.Dismiss();
 		}
 
-		private void _popupWindow_ItemClick(object sender, ItemClickEventArgs e)
+		private void _popupWindow_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
 		{
 			_popupWindow.Dismiss();
 			// Positions index _filteredList because the popup shows the filtered items. Setting

@@ -90,7 +90,7 @@ namespace VehicleAppraisal.Android
         {
         }
 
-        protected void ShowSettingDialog(bool isSuccess)
+        protected void ShowSettingDialog(bool isSuccess = true)
         {
             string message = isSuccess
                 ? StringResources.DialogMessageSaveSettingSuccess

@@ -158,7 +158,7 @@ namespace VehicleAppraisal.Android
 					Resource.Drawable.exterior_dot_inverted_image,
 					Resource.Drawable.exterior_dot_inverted_grey,
                     _conditionList[1].Id);
-                _ivExterior.DrawVehicleConditions(AppraisalInstance.Instance.ExteriorConditionList.ToList());
+                _ivExterior.DrawVehicleConditions(AppraisalInstance.Instance.ExteriorConditionList.ToList<AppraisalCondition>());
             }
         }
 

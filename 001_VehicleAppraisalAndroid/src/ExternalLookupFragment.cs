@@ -7,6 +7,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
+using EnumCompanySetting = VehicleAppraisal.Share.Enumerations.CompanySetting;
 
 namespace VehicleAppraisal.Android
 {
@@ -223,10 +224,10 @@ namespace VehicleAppraisal.Android
 
             // Sources under the ExternalLookupSources company setting are told apart by their own
             // Id; all other settings are matched by CompanySettingId in the second pass.
-            var externalLookupSourceSettings = _lookUpSettings.Where(s => s.CompanySettingId == (int)EnumCompanySetting.ExternalLookupSources).ToList();
+            var externalLookupSourceSettings = _lookUpSettings.Where(s => s.CompanySettingId == (int)EnumCompanySetting.VehicleExternalLookupSource).ToList();
             BindExternalLookupSourceSettingsBySettingId(externalLookupSourceSettings);
 
-            var otherSettings = _lookUpSettings.Where(s => s.CompanySettingId != (int)EnumCompanySetting.ExternalLookupSources).ToList();
+            var otherSettings = _lookUpSettings.Where(s => s.CompanySettingId != (int)EnumCompanySetting.VehicleExternalLookupSource).ToList();
             BindExternalLookupSettingsByCompanySettingType(otherSettings);
 
             // true asks for a server save; its outcome arrives through the
@@ -271,11 +272,11 @@ namespace VehicleAppraisal.Android
             {
                 switch (setting.CompanySettingId)
                 {
-                    case (int)EnumCompanySetting.RedBookDirectLookup:
+                    case (int)EnumCompanySetting.RedBookDirect:
                         setting.SettingValue = _switchRedBookDirect.Checked;
                         break;
 
-                    case (int)EnumCompanySetting.MotorWebLookup:
+                    case (int)EnumCompanySetting.MotorWeb:
                         setting.SettingValue = _switchMotorWeb.Checked;
                         break;
                 }

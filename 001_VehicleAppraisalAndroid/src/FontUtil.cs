@@ -16,6 +16,18 @@ namespace VehicleAppraisal.Android
 		public const int FontMedium = 3;
 		public const int FontHeavy = 4;
 
+		/// <summary>
+		/// Bold is the heavy face and regular the roman face.
+		/// </summary>
+		public const int BOLD = FontHeavy;
+		public const int REGULAR = FontRoman;
+
+		public static class FontType
+		{
+			public const int Regular = FontRoman;
+			public const int HeavyFont = FontHeavy;
+		}
+
 		static Dictionary<int, Typeface> Typefaces = new Dictionary<int, Typeface>(5);
 
 		/// <summary>

@@ -4,8 +4,8 @@ using VehicleAppraisal.Share.Localization;
 namespace VehicleAppraisal.Android
 {
     /// <summary>
-    /// Placeholder row of the vehicle-guide price list when the search found nothing. It binds no data, so
-    /// its text is set once here.
+    /// Placeholder row of the vehicle-guide price list when the search found nothing. It binds no
+    /// data, so its text is set once here.
     /// </summary>
     public class GlassGuideEmptyViewHolder : RecyclerView.ViewHolder
     {

@@ -12,6 +12,7 @@ using Android.Runtime;
 using Android.Content.Res;
 
 using FFImageLoading;
+using Localization = VehicleAppraisal.Share.Localization;
 
 namespace VehicleAppraisal.Android
 {

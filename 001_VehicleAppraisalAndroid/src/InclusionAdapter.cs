@@ -8,15 +8,14 @@ using VehicleAppraisal.Share.Extensions;
 namespace VehicleAppraisal.Android
 {
     /// <summary>
-    /// Row for one inclusion of the appraisal: the included check box, its name, the note entered
-    /// for it, its price and the button that opens the inclusion dialog.
+    /// Row for one inclusion of the appraisal: the included check box, its name, its price and the
+    /// button that opens the inclusion dialog.
     /// </summary>
     public class InclusionItemViewHolder : BaseViewHolder<VehicleInclusion>
     {
         private readonly CheckBox _cbIncluded;
-        private readonly AndroidTextView _lblName;
-        private readonly AndroidTextView _lblDescription;
-        private readonly AndroidTextView _lblPrice;
+        private readonly AndroidTextView _tvInclusionName;
+        private readonly AndroidTextView _tvInclusionPrice;
 
         public CheckBox IncludedCheckBox => _cbIncluded;
         public View PropertyButton { get; }
@@ -25,9 +24,8 @@ namespace VehicleAppraisal.Android
         public InclusionItemViewHolder(View itemView) : base(itemView)
         {
             _cbIncluded = itemView.FindViewById<CheckBox>(Resource.Id.cbIncluded);
-            _lblName = itemView.FindViewById<AndroidTextView>(Resource.Id.lbl_name);
-            _lblDescription = itemView.FindViewById<AndroidTextView>(Resource.Id.lbl_description);
-            _lblPrice = itemView.FindViewById<AndroidTextView>(Resource.Id.lbl_price);
+            _tvInclusionName = itemView.FindViewById<AndroidTextView>(Resource.Id.tvInclusionName);
+            _tvInclusionPrice = itemView.FindViewById<AndroidTextView>(Resource.Id.tvInclusionPrice);
             PropertyButton = itemView.FindViewById(Resource.Id.btnProperty);
             ClickableArea = itemView.FindViewById(Resource.Id.viewClickableArea);
         }
@@ -37,10 +35,9 @@ namespace VehicleAppraisal.Android
             // The box is redrawn from the data on every bind, so a tap only sticks once the page
             // has toggled IsIncluded and refreshed the row.
             _cbIncluded.Checked = data.IsIncluded;
-            _lblName.Text = data.Description;
-            _lblDescription.Text = data.InclusionDescription ?? string.Empty;
+            _tvInclusionName.Text = data.Description;
             // No price, or zero, leaves the cell empty.
-            _lblPrice.Text = data.Price.HasValue && data.Price.Value != 0 ? data.Price.Value.ToCurrency(CurrencySymbol) : string.Empty;
+            _tvInclusionPrice.Text = data.Price.HasValue && data.Price.Value != 0 ? data.Price.Value.ToCurrency(CurrencySymbol) : string.Empty;
         }
     }
 

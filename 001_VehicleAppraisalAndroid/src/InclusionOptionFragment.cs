@@ -8,6 +8,8 @@ using VehicleAppraisal.Android.Screens.InclusionOption.Inclusion;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
 using ServiceRequestTag = VehicleAppraisal.Share.ServiceConstants;
+using StepItemTitle = VehicleAppraisal.Share.AppraisalStep;
+using DialogFragmentType = VehicleAppraisal.Android.AppDialogFragment;
 
 namespace VehicleAppraisal.Android
 {
@@ -51,7 +53,7 @@ namespace VehicleAppraisal.Android
             // The step count comes from the menu business, so the indicator matches the full
             // appraisal flow and not just the two tabs here.
             _stepView.StepCount = _menuBusiness.GetTotalNumberOfSteps();
-            _stepView.SelectedStep = (int) StepItemTitle.Inclusion;
+            _stepView.SelectedStep = (int) StepItemTitle.Inclusions;
         }
 
         protected override void InitializeFragment()
@@ -74,7 +76,7 @@ namespace VehicleAppraisal.Android
             // switch. The step and toolbar are set here by hand instead.
             if (currentPage == (int) PageIndex.IndexInclusionOption)
             {
-                _stepView.SelectedStep = (int)StepItemTitle.Inclusion;
+                _stepView.SelectedStep = (int)StepItemTitle.Inclusions;
 				Toolbar.ReloadToolbar(ScreenType.InclusionOption);
             }
             else if (currentPage == (int)PageIndex.IndexInclusionOptionDetail)
@@ -111,7 +113,7 @@ namespace VehicleAppraisal.Android
         {
             if (e.Position == (int)PageIndex.IndexInclusionOption)
             {
-                _stepView.SelectedStep = (int)StepItemTitle.Inclusion;
+                _stepView.SelectedStep = (int)StepItemTitle.Inclusions;
 				Toolbar.ReloadToolbar(ScreenType.InclusionOption);
             }
             if (e.Position == (int)PageIndex.IndexInclusionOptionDetail)

@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
+using Localization = VehicleAppraisal.Share.Localization;
 
 namespace VehicleAppraisal.Android
 {

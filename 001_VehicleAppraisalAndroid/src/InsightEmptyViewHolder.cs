@@ -4,8 +4,8 @@ using VehicleAppraisal.Share.Localization;
 namespace VehicleAppraisal.Android
 {
     /// <summary>
-    /// Placeholder row of the insight and appraisal lists when there is nothing to show. It binds no data, so
-    /// its text is set once here.
+    /// Placeholder row of the insight and appraisal lists when there is nothing to show. It binds
+    /// no data, so its text is set once here.
     /// </summary>
     public class InsightEmptyViewHolder : RecyclerView.ViewHolder
     {

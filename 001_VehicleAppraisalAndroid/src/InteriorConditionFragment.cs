@@ -241,7 +241,7 @@ namespace VehicleAppraisal.Android
             InteractiveObjectView selectedView = sender as InteractiveObjectView;
             // Kept so InitScreen can pass the mark's position to the description screen.
             _selectedView = selectedView;
-            Navigator.Navigate(InitScreen(ScreenType.ConditionDescription), addBackstack: true);
+            Navigator.Navigate(InitScreen(ScreenType.ConditionDescription), true);
         }
 
         private void InteriorObjectAdded(object sender, EventArgs e)

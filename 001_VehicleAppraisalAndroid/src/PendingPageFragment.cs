@@ -5,6 +5,7 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using VehicleAppraisal.Share;
+using Localization = VehicleAppraisal.Share.Localization;
 
 namespace VehicleAppraisal.Android
 {
@@ -167,7 +168,7 @@ namespace VehicleAppraisal.Android
                 CreationUserName = AppInstance.CurrentUser.Username,
                 CreationTimestamp = System.DateTime.Now,
                 DeviceId = global::Android.Provider.Settings.Secure.GetString(Context.ContentResolver, global::Android.Provider.Settings.Secure.AndroidId),
-                DeviceType = CompatibilityUtil.IsTablet(Context) ? DeviceType.Tablet : DeviceType.Mobile,
+                DeviceType = (int)(CompatibilityUtil.IsTablet(Context) ? DeviceType.Tablet : DeviceType.Mobile),
             };
             if (entity.VehicleAppraisalId != Guid.Empty || entity.ThirdPartyAppraisalId != 0)
             {

@@ -7,6 +7,7 @@ using Android.Widget;
 using Xamarin.Controls;
 using ZXing.Mobile;
 using VehicleAppraisal.Share;
+using static VehicleAppraisal.Share.ServiceConstants;
 using Android.Support.V4.App;
 
 namespace VehicleAppraisal.Android

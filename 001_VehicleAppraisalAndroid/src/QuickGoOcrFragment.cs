@@ -14,6 +14,7 @@ using System.Threading.Tasks;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Attributes;
 using VehicleAppraisal.Share.Localization;
+using static VehicleAppraisal.Share.ServiceConstants;
 
 namespace VehicleAppraisal.Android
 {

@@ -7,7 +7,6 @@ using VehicleAppraisal.Share;
 using System;
 using System.Collections.Generic;
 using Android.Graphics;
-using VehicleAppraisal.Share.Constants;
 using Java.Lang;
 
 namespace VehicleAppraisal.Android

@@ -6,7 +6,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using VehicleAppraisal.Share;
-using VehicleAppraisal.Share.Constants;
 using VehicleAppraisal.Share.Localization;
 using ServiceTag = VehicleAppraisal.Share.ServiceConstants;
 using System;

@@ -4,8 +4,8 @@ using VehicleAppraisal.Share.Localization;
 namespace VehicleAppraisal.Android
 {
     /// <summary>
-    /// Placeholder row of the pricing-guide lists (model rows and price rows) when there are no results. It binds no data, so
-    /// its text is set once here.
+    /// Placeholder row of the pricing-guide lists (model rows and price rows) when there are no
+    /// results. It binds no data, so its text is set once here.
     /// </summary>
     public class RedbookEmptyViewHolder : RecyclerView.ViewHolder
     {

@@ -3,6 +3,7 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using VehicleAppraisal.Share;
+using Localization = VehicleAppraisal.Share.Localization;
 
 namespace VehicleAppraisal.Android
 {

@@ -50,19 +50,19 @@ namespace VehicleAppraisal.Android
             dialogView.FindViewById<AndroidTextView>(Resource.Id.lblPhoneNumber).Text = StringResources.LabelPhoneNumber;
             dialogView.FindViewById<AndroidTextView>(Resource.Id.lblEmail).Text = StringResources.LabelEmail;
 
-            _txtGivenName = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtGivenName);
+            _txtGivenName = dialogView.FindViewById<AndroidTextField>(Resource.Id.tfGivenName);
             _txtGivenName.InputType = InputTypes.ClassText | InputTypes.TextVariationPersonName;
             _txtGivenName.ImeAction = global::Android.Views.InputMethods.ImeAction.Next;
 
-            _txtSurname = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtSurname);
+            _txtSurname = dialogView.FindViewById<AndroidTextField>(Resource.Id.tfSurname);
             _txtSurname.InputType = InputTypes.ClassText | InputTypes.TextVariationPersonName;
             _txtSurname.ImeAction = global::Android.Views.InputMethods.ImeAction.Next;
 
-            _txtPhoneNumber = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtPhoneNumber);
+            _txtPhoneNumber = dialogView.FindViewById<AndroidTextField>(Resource.Id.tfPhoneNumber);
             _txtPhoneNumber.InputType = InputTypes.ClassPhone;
             _txtPhoneNumber.ImeAction = global::Android.Views.InputMethods.ImeAction.Next;
 
-            _txtEmail = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtEmail);
+            _txtEmail = dialogView.FindViewById<AndroidTextField>(Resource.Id.tfEmail);
             _txtEmail.InputType = InputTypes.ClassText | InputTypes.TextVariationEmailAddress;
             _txtEmail.ImeAction = global::Android.Views.InputMethods.ImeAction.Done;
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Android.Content;
-using Android.Graphics;
 using Android.Runtime;
-using Android.Support.V4.Content;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
@@ -24,15 +22,15 @@ namespace VehicleAppraisal.Android
 
         public SearchCustomerItemViewHolder(View view) : base(view)
         {
-            _tvCustomerId = view.FindViewById<AndroidTextView>(Resource.Id.text_customerId);
-            _tvCustomerName = view.FindViewById<AndroidTextView>(Resource.Id.text_customerName);
-            _tvAddress = view.FindViewById<AndroidTextView>(Resource.Id.text_address);
+            _tvCustomerId = view.FindViewById<AndroidTextView>(Resource.Id.tvCustomerId);
+            _tvCustomerName = view.FindViewById<AndroidTextView>(Resource.Id.tvCustomerName);
+            _tvAddress = view.FindViewById<AndroidTextView>(Resource.Id.tvAddress);
         }
 
         public override void LoadData(Customer data)
         {
             // Styling is set in both states because a rebound row keeps its last colour.
-            var color = new Color(ContextCompat.GetColor(ItemView.Context, data.IsSelected ? Resource.Color.bottom_bar_text_selected : Resource.Color.appTextColor));
+            var color = ColorUtil.GetColor(ItemView.Context, data.IsSelected ? Resource.Color.bottom_bar_text_selected : Resource.Color.appTextColor);
             _tvCustomerId.SetTextColor(color);
             _tvCustomerName.SetTextColor(color);
             _tvAddress.SetTextColor(color);

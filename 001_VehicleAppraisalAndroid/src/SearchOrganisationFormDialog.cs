@@ -40,7 +40,7 @@ namespace VehicleAppraisal.Android
             dialogView.FindViewById<AndroidTextView>(Resource.Id.tv_title).Text = StringResources.LabelOrganisation;
             dialogView.FindViewById<AndroidTextView>(Resource.Id.lblOrganisationName).Text = StringResources.LabelOrganisationName;
 
-            _txtOrganisationName = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtOrganisationName);
+            _txtOrganisationName = dialogView.FindViewById<AndroidTextField>(Resource.Id.tfOrganisationName);
             _txtOrganisationName.InputType = InputTypes.ClassText | InputTypes.TextVariationPersonName;
             _txtOrganisationName.ImeAction = global::Android.Views.InputMethods.ImeAction.Done;
 

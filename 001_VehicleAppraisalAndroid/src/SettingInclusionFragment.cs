@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using VehicleAppraisal.Android.Implementations.UIComponents.Dialog;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
+using VehicleInclusionStatus = VehicleAppraisal.Share.StatusInt;
 
 namespace VehicleAppraisal.Android
 {

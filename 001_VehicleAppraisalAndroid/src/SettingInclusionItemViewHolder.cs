@@ -3,6 +3,7 @@ using Android.Content;
 using Android.Runtime;
 using Android.Widget;
 using VehicleAppraisal.Share;
+using VehicleInclusionStatus = VehicleAppraisal.Share.StatusInt;
 using View = Android.Views.View;
 
 namespace VehicleAppraisal.Android

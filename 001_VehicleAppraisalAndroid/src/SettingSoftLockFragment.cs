@@ -202,6 +202,7 @@ namespace VehicleAppraisal.Android
 
         private SettingSoftLockAdapter _adapter;
         private List<AppraisalSoftLock> _softLockList;
+        private SettingsShareBusiness _requestService => ra;
         #endregion Fields
     }
 }

@@ -7,6 +7,7 @@ using Android.Webkit;
 using Android.Widget;
 using VehicleAppraisal.Android.Implementations.UIComponents.Dialog;
 using VehicleAppraisal.Share;
+using VehicleAppraisal.Share.Localization;
 
 namespace VehicleAppraisal.Android
 {
@@ -154,7 +155,7 @@ namespace VehicleAppraisal.Android
         public override async void OnClick(global::Android.Content.IDialogInterface dialog, int which)
         {
             base.OnClick(dialog, which);
-            if (which == (int)DialogButtonType.Positive)
+            if (which == (int)global::Android.Content.DialogButtonType.Positive)
             {
                 // The dialog is stored so a successful update can dismiss it.
                 _userConfigDialog = dialog as UserConfigDialog;

@@ -4,18 +4,23 @@ using Android.Runtime;
 using Android.Support.V7.Widget;
 using Android.Util;
 using Android.Views;
+using Android.Widget;
 using VehicleAppraisal.Share;
 
 namespace VehicleAppraisal.Android
 {
     /// <summary>
-    /// Horizontal bar of the appraisal steps, numbered from 1 to StepCount, with SelectedStep
-    /// highlighted. Tapping another step raises StepChanged; the selection itself only moves when
-    /// the screen sets SelectedStep, so a screen can refuse the change.
+    /// Bar of the appraisal steps, numbered from 1 to StepCount, with SelectedStep highlighted and
+    /// back and next buttons at its ends. Tapping another step or a button raises StepChanged with
+    /// the step asked for; the selection itself only moves when the screen sets SelectedStep, so a
+    /// screen can refuse the change.
     /// </summary>
-    public class StepNavigationView : RecyclerView
+    public class StepNavigationView : LinearLayout
     {
         #region Fields
+        private RecyclerView _rvSteps;
+        private View _btnStepBack;
+        private View _btnStepNext;
         private StepAdapter _adapter;
         private uint _stepCount;
         private int _selectedStep;
@@ -30,7 +35,7 @@ namespace VehicleAppraisal.Android
             set
             {
                 _stepCount = value;
-                _adapter.NotifyDataSetChanged();
+                Refresh();
             }
         }
 
@@ -43,7 +48,7 @@ namespace VehicleAppraisal.Android
             set
             {
                 _selectedStep = value;
-                _adapter.NotifyDataSetChanged();
+                Refresh();
             }
         }
         #endregion
@@ -72,15 +77,36 @@ namespace VehicleAppraisal.Android
         #region Private Methods
         private void Initialize(Context context)
         {
-            SetLayoutManager(new LinearLayoutManager(context, LinearLayoutManager.Horizontal, false));
+            Inflate(context, Resource.Layout.layout_step_navigation, this);
+            _btnStepBack = FindViewById<View>(Resource.Id.btnStepBack);
+            _btnStepNext = FindViewById<View>(Resource.Id.btnStepNext);
+            _rvSteps = FindViewById<RecyclerView>(Resource.Id.rvSteps);
+
+            _rvSteps.SetLayoutManager(new LinearLayoutManager(context, LinearLayoutManager.Horizontal, false));
             _adapter = new StepAdapter(this);
-            SetAdapter(_adapter);
+            _rvSteps.SetAdapter(_adapter);
+
+            _btnStepBack.Click += (sender, e) => RequestStep(_selectedStep - 1);
+            _btnStepNext.Click += (sender, e) => RequestStep(_selectedStep + 1);
+            Refresh();
         }
 
-        private void OnStepClicked(int stepNumber)
+        /// <summary>
+        /// Back is offered from the second step on and next up to the step before the last.
+        /// </summary>
+        private void Refresh()
         {
-            // Tapping the step already shown changes nothing.
-            if (stepNumber == _selectedStep)
+            _adapter.NotifyDataSetChanged();
+            _btnStepBack.Visibility = _selectedStep > 1 ? ViewStates.Visible : ViewStates.Invisible;
+            _btnStepNext.Visibility = _selectedStep >= 1 && _selectedStep < _stepCount ? ViewStates.Visible : ViewStates.Invisible;
+        }
+
+        /// <summary>
+        /// The step already shown and numbers outside 1 to StepCount change nothing.
+        /// </summary>
+        private void RequestStep(int stepNumber)
+        {
+            if (stepNumber == _selectedStep || stepNumber < 1 || stepNumber > _stepCount)
             {
                 return;
             }
@@ -94,7 +120,7 @@ namespace VehicleAppraisal.Android
         #endregion
 
         #region Adapter
-        private class StepAdapter : Adapter
+        private class StepAdapter : RecyclerView.Adapter
         {
             private readonly StepNavigationView _owner;
 
@@ -105,41 +131,36 @@ namespace VehicleAppraisal.Android
 
             public override int ItemCount => (int)_owner.StepCount;
 
-            public override ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
+            public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
             {
-                var pixelConverter = new PixelConverter(parent.Context);
-                var textView = new AndroidTextView(parent.Context);
-                textView.Gravity = GravityFlags.Center;
-                textView.SetMinWidth(pixelConverter.FromDp(40));
-                textView.LayoutParameters = new LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.MatchParent);
-
-                var holder = new StepViewHolder(textView);
-                textView.Click += (sender, e) => _owner.OnStepClicked(holder.StepNumber);
+                var itemView = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.recycler_step_item, parent, false);
+                var holder = new StepViewHolder(itemView);
+                itemView.Click += (sender, e) => _owner.RequestStep(holder.StepNumber);
                 return holder;
             }
 
-            public override void OnBindViewHolder(ViewHolder holder, int position)
+            public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
             {
                 var stepHolder = (StepViewHolder)holder;
                 int stepNumber = position + 1;
                 bool isSelected = stepNumber == _owner.SelectedStep;
 
                 stepHolder.StepNumber = stepNumber;
-                stepHolder.TextView.Text = stepNumber.ToString();
-                stepHolder.TextView.Selected = isSelected;
-                stepHolder.TextView.SetTextColor(ColorUtil.GetColor(_owner.Context, isSelected ? Resource.Color.colorPrimary : Resource.Color.grey));
+                stepHolder.ItemView.Selected = isSelected;
+                stepHolder.NumberView.Text = stepNumber.ToString();
+                stepHolder.NumberView.SetTextColor(ColorUtil.GetColor(_owner.Context, isSelected ? Resource.Color.colorPrimary : Resource.Color.grey));
             }
         }
 
-        private class StepViewHolder : ViewHolder
+        private class StepViewHolder : RecyclerView.ViewHolder
         {
-            public AndroidTextView TextView { get; private set; }
+            public TextView NumberView { get; private set; }
 
             public int StepNumber { get; set; }
 
-            public StepViewHolder(AndroidTextView textView) : base(textView)
+            public StepViewHolder(View itemView) : base(itemView)
             {
-                TextView = textView;
+                NumberView = itemView.FindViewById<TextView>(Resource.Id.tvNumber);
             }
         }
         #endregion

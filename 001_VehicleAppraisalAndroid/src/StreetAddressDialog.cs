@@ -28,8 +28,8 @@ namespace VehicleAppraisal.Android
         private AndroidTextField _txtStreetNumber;
         private AndroidTextField _txtStreetLine1;
         private AndroidTextField _txtStreetLine2;
-        private AndroidTextField _txtSuburb;
-        private AndroidTextField _txtPostcode;
+        private AndroidTextField _txtCity;
+        private AndroidTextField _txtZip;
         private AutoCompleteTextField _txtCountry;
         private AutoCompleteTextField _txtState;
 
@@ -52,22 +52,22 @@ namespace VehicleAppraisal.Android
         protected override void InitializeDialog(View dialogView)
         {
             dialogView.FindViewById<AndroidTextView>(Resource.Id.tv_title).Text = StringResources.LabelAddress;
-            dialogView.FindViewById<AndroidTextView>(Resource.Id.tvCountryTitle).Text = StringResources.LabelCountry;
-            dialogView.FindViewById<AndroidTextView>(Resource.Id.tvStateTitle).Text = StringResources.LabelState;
+            dialogView.FindViewById<AndroidTextViewMandatory>(Resource.Id.lblCountry).SetTextMandatory(StringResources.LabelCountry);
+            dialogView.FindViewById<AndroidTextView>(Resource.Id.lblState).Text = StringResources.LabelState;
 
             _txtStreetNumber = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtStreetNumber);
             _txtStreetLine1 = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtStreetLine1);
             _txtStreetLine2 = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtStreetLine2);
-            _txtSuburb = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtSuburb);
-            _txtPostcode = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtPostcode);
+            _txtCity = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtCity);
+            _txtZip = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtZIP);
             _txtCountry = dialogView.FindViewById<AutoCompleteTextField>(Resource.Id.txtCountry);
             _txtState = dialogView.FindViewById<AutoCompleteTextField>(Resource.Id.txtState);
 
             _txtStreetNumber.InputType = InputTypes.ClassText | InputTypes.TextFlagCapCharacters;
             _txtStreetLine1.InputType = InputTypes.ClassText | InputTypes.TextFlagCapWords;
             _txtStreetLine2.InputType = InputTypes.ClassText | InputTypes.TextFlagCapWords;
-            _txtSuburb.InputType = InputTypes.ClassText | InputTypes.TextFlagCapWords;
-            _txtPostcode.InputType = InputTypes.ClassNumber;
+            _txtCity.InputType = InputTypes.ClassText | InputTypes.TextFlagCapWords;
+            _txtZip.InputType = InputTypes.ClassNumber;
             _txtCountry.InputType = InputTypes.ClassText | InputTypes.TextFlagCapSentences;
             _txtState.InputType = InputTypes.ClassText | InputTypes.TextFlagCapCharacters;
             // The state may be typed when the country has no state list.
@@ -91,8 +91,8 @@ namespace VehicleAppraisal.Android
             _txtStreetNumber.Input = ToFieldText(address?.StreetNumber);
             _txtStreetLine1.Input = ToFieldText(address?.StreetLine1);
             _txtStreetLine2.Input = ToFieldText(address?.StreetLine2);
-            _txtSuburb.Input = ToFieldText(address?.Suburb);
-            _txtPostcode.Input = ToFieldText(address?.Postcode);
+            _txtCity.Input = ToFieldText(address?.Suburb);
+            _txtZip.Input = ToFieldText(address?.Postcode);
             _txtCountry.Input = string.Empty;
             _txtCountry.Error = null;
             _txtState.Input = ToFieldText(address?.State);
@@ -208,9 +208,9 @@ namespace VehicleAppraisal.Android
                     StreetNumber = ToAddressPart(_txtStreetNumber.Input, false),
                     StreetLine1 = ToAddressPart(_txtStreetLine1.Input, true),
                     StreetLine2 = ToAddressPart(_txtStreetLine2.Input, false),
-                    Suburb = ToAddressPart(_txtSuburb.Input, true),
+                    Suburb = ToAddressPart(_txtCity.Input, true),
                     State = ToAddressPart(_txtState.Input, true),
-                    Postcode = ToAddressPart(_txtPostcode.Input, true)
+                    Postcode = ToAddressPart(_txtZip.Input, true)
                 };
             }
 

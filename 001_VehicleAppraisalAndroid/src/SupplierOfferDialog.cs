@@ -7,7 +7,6 @@ using Android.Widget;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
 using System.Linq;
-using VehicleAppraisal.Share.Constants;
 using System.Globalization;
 
 namespace VehicleAppraisal.Android

@@ -103,7 +103,7 @@ namespace VehicleAppraisal.Android
             Toolbar.SetButtonClickListener(Resource.Id.btnBack, null);
         }
 
-        void OnPageSelected(object sender, PageSelectedEventArgs e)
+        void OnPageSelected(object sender, ViewPager.PageSelectedEventArgs e)
         {
             SoftKeyboardUtil.HideKeyboard(Context, null);
 

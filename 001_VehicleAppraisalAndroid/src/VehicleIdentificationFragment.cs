@@ -11,6 +11,7 @@ using Android.Views;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.Localization;
 using ServiceClient = VehicleAppraisal.Share.ServiceConstants;
+using IosDialogType = VehicleAppraisal.Android.AppDialogFragment;
 using View = Android.Views.View;
 
 namespace VehicleAppraisal.Android

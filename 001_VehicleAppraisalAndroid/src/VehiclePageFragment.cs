@@ -146,16 +146,16 @@ namespace VehicleAppraisal.Android
             ((MainActivity)Activity).SetDrawersEnabled(false);
             VehicleSB = new VehicleVehicleIdentificationShareBusiness(this);
             // enable/disable search buttons by setting flag
-            _btnRedBook.Enabled = AppStorage.GetValue(AppStorage.StorageKeySettings.StorageKeySettingRedbookLookup, false);
-            _btnGlassGuide.Enabled = AppStorage.GetValue(AppStorage.StorageKeySettings.StorageKeySettingGlassGuideLookup, false);
-            _btnVinLink.Enabled = AppStorage.GetValue(AppStorage.StorageKeySettings.StorageKeySettingVinLinkLookup, false);
-            var regoSearchByRedBookEnabled = AppStorage.GetValue(AppStorage.StorageKeySettings.StorageKeySettingRedBookDirectLookup, false);
-            var regoSearchByMotorWebEnabled = AppStorage.GetValue(AppStorage.StorageKeySettings.StorageKeySettingMotorWebLookup, false);
+            _btnRedBook.Enabled = AppStorage.GetValue(AppConstants.StorageKeySettingRedbookLookup, false);
+            _btnGlassGuide.Enabled = AppStorage.GetValue(AppConstants.StorageKeySettingGlassGuideLookup, false);
+            _btnVinLink.Enabled = AppStorage.GetValue(AppConstants.StorageKeySettingVinLinkLookup, false);
+            var regoSearchByRedBookEnabled = AppStorage.GetValue(AppConstants.StorageKeySettingRedBookDirectLookup, false);
+            var regoSearchByMotorWebEnabled = AppStorage.GetValue(AppConstants.StorageKeySettingMotorWebLookup, false);
             // Both provider flags are copied onto the appraisal so the registration search dialog
             // can choose a provider without reading storage itself.
             AppraisalInstance.Instance.RegoSearchByMotorWebEnabled = regoSearchByMotorWebEnabled;
             AppraisalInstance.Instance.RegoSearchByRedBookEnabled = regoSearchByRedBookEnabled;
-            var countryChoice = AppStorage.GetValue(AppStorage.StorageKeySettings.StorageKeySettingCountry, 0);
+            var countryChoice = AppStorage.GetValue(AppConstants.StorageKeySettingCountry, 0);
             var currentCustomerCountryId = AppraisalInstance.Instance.CustomerAddress?.CountryId;
             var countryConfig = currentCustomerCountryId ?? countryChoice;
             // Registration search needs at least one provider setting on, and the country must
@@ -463,8 +463,8 @@ namespace VehicleAppraisal.Android
             }
             // Both keys are overwritten, so a registration search clears any stored VIN and the
             // reverse.
-            AppStorage.SetValue(AppStorage.StorageKeyServices.StorageKeyRegoNumber, regoNo);
-            AppStorage.SetValue(AppStorage.StorageKeyServices.StorageKeyVin, vin);
+            AppStorage.SetValue(AppConstants.StorageKeyRegoNumber, regoNo);
+            AppStorage.SetValue(AppConstants.StorageKeyVin, vin);
             // A cancellation token is passed only for typed searches, so a newer keystroke can
             // cancel an older request. The 0 and 99 arguments are passed unchanged to the business
             // layer.
@@ -558,8 +558,8 @@ private async Task ChangeVehicle(Vehicle vehicle)
             
             // The registration number and VIN are written to storage first, so later searches see
             // the loaded vehicle's identifiers.
-            AppStorage.SetValue(AppStorage.StorageKeyServices.StorageKeyRegoNumber, vehicle.RegistrationNumber);
-            AppStorage.SetValue(AppStorage.StorageKeyServices.StorageKeyVin, vehicle.VIN);
+            AppStorage.SetValue(AppConstants.StorageKeyRegoNumber, vehicle.RegistrationNumber);
+            AppStorage.SetValue(AppConstants.StorageKeyVin, vehicle.VIN);
             // The registration number stays editable only for an appraisal that is new in both the
             // app and the DMS.
             _txtRegistrationNumber.Enabled = AppraisalInstance.Instance.IsNewInAppAndDms;

@@ -9,6 +9,7 @@ using Android.Widget;
 using VehicleAppraisal.Share;
 using VehicleAppraisal.Share.ShareBusiness;
 using VehicleAppraisal.Share.Localization;
+using VehicleWarrantyStatus = VehicleAppraisal.Share.StatusInt;
 using Android.Text;
 
 namespace VehicleAppraisal.Android

@@ -94,5 +94,18 @@ namespace VehicleAppraisal.Share
         /// month-first dates.
         /// </summary>
         public const string DateFormat = "dd/MM/yyyy";
+
+        /// <summary>
+        /// Landing tiles by ApplicationOption.OptionId: the server's landing options 1 to 5 in tile
+        /// order.
+        /// </summary>
+        public enum HomeMenu
+        {
+            AppraisalVehicle = 1,
+            ConductRoadTest = 2,
+            VehicleCheckIn = 3,
+            ScrapVehicle = 4,
+            ReportInformation = 5
+        }
     }
 }

@@ -8,6 +8,7 @@ namespace VehicleAppraisal.Share
         Day=1,
         Week = 2,
         Month = 3,
-        Custom = 4
+        Custom = 4,
+        CustomDate = Custom
     }
 }

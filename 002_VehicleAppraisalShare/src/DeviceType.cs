@@ -9,6 +9,10 @@ namespace VehicleAppraisal.Share
         Android,
         Tablet,
         IPhone,
-        IPad
+        IPad,
+
+        // An Android phone under the names the screens use.
+        Phone = Android,
+        Mobile = Android
     }
 }

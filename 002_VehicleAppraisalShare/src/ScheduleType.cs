@@ -7,6 +7,7 @@ namespace VehicleAppraisal.Share
     {
         Daily,
         Weekly,
-        Monthly
+        Monthly,
+        Immediately
     }
 }

@@ -18,6 +18,20 @@ namespace VehicleAppraisal.Share
         SendPdfToEmail,
         CarReportHistory,
         AppraisalHistory,
-        SearchAppraisal
+        SearchAppraisal,
+        BackToPrevious,
+
+        // Other names the screens use for the items above; each shares the value of the item
+        // whose handler it reaches.
+        Logout = LogOut,
+        BackToMain = MainMenu,
+        GoToMainPage = MainMenu,
+        GoToChangePasswordPage = ChangePassword,
+        Close = CloseAppraisal,
+        Dealerid = DealerId,
+        PrintDetail = DetailPrint,
+        SendEmail = SendPdfToEmail,
+        Search = SearchAppraisal,
+        ViewPPSRReport = CarReportHistory
     }
 }

@@ -7,6 +7,14 @@ namespace VehicleAppraisal.Share
     /// </summary>
     public class SupplierOfferStatus : IDropDownItem
     {
+        /// <summary>
+        /// Values of AppraisalSupplierOffer.Status (the record status, not the offer state above):
+        /// a supplier that was notified and is awaiting a response holds the sent status, and the
+        /// offers listed for bidding are the ones still in that active status.
+        /// </summary>
+        public const int AwaitingResponse = (int)NotificationStatus.Sent;
+        public const int Accepted = (int)AppraisalSupplierOfferStatus.Active;
+
         public int Status { get; set; }
 
         public string GetDropDownTitle()

@@ -64,6 +64,18 @@ namespace VehicleAppraisal.Server
             Dealer.Map(api);
             Reference.Map(api);
             Settings.Map(api);
+            Guides.Map(api);
+            Identification.Map(api);
+            Customers.Map(api);
+            Users.Map(api);
+            Insights.Map(api);
+            Appraisals.Map(api);
+            Submission.Map(api);
+            Pricing.Map(api);
+            SoftLocks.Map(api);
+            AppraisalImages.Map(root, api);
+            Reports.Map(root, api);
+            SupplierOffers.Map(api);
 
             app.MapFallback((HttpContext context) => Store.Message(404, $"No HTTP resource was found that matches the request URI '{context.Request.Path}'."));
             return app;

@@ -28,8 +28,8 @@ namespace VehicleAppraisal.Android.Templates
 
         private void IntializeDialog()
         {
-            // An alert button always dismisses the dialog, so the handler has nothing left to do.
-            SetButton((int)DialogButtonType.Positive, StringResources.ButtonOk, (sender, args) => { });
+            // An alert button dismisses the dialog by itself, so no listener is needed.
+            SetButton((int)DialogButtonType.Positive, StringResources.ButtonOk, (IDialogInterfaceOnClickListener)null);
         }
     }
 }

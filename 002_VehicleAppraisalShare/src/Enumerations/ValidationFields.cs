@@ -15,5 +15,10 @@ namespace VehicleAppraisal.Share.Enumerations
         Description = 8,
         VehicleType = 9,
         BodyStyle = 10,
+
+        // The customer fields under the names the customer page uses.
+        CustomerGivenName = FirstName,
+        CustomerSurname = LastName,
+        CustomerPhoneNumber = PhoneNumber,
     }
 }

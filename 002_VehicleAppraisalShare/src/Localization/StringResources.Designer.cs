@@ -277,6 +277,11 @@ namespace VehicleAppraisal.Share.Localization {
         public static string DialogMessageChangePassword => ResourceManager.GetString("DialogMessageChangePassword", resourceCulture);
 
         /// <summary>
+        ///   Looks up a localized string similar to A password reset code has been sent to your email..
+        /// </summary>
+        public static string DialogMessagePasswordSent => ResourceManager.GetString("DialogMessagePasswordSent", resourceCulture);
+
+        /// <summary>
         ///   Looks up a localized string similar to The appraisal has been created..
         /// </summary>
         public static string DialogMessageCreateAppraisalSuccess => ResourceManager.GetString("DialogMessageCreateAppraisalSuccess", resourceCulture);

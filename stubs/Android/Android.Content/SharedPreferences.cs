@@ -59,6 +59,8 @@ namespace Android.Content
 			}
 		}
 
+		// Each entry is stored as {"type": ..., "value": ...} so ints, longs and floats read back as
+		// the type they were written with.
 		static Dictionary<string, object> Load(string path)
 		{
 			var values = new Dictionary<string, object>();
@@ -68,29 +70,41 @@ namespace Android.Content
 			{
 				foreach (var prop in doc.RootElement.EnumerateObject())
 				{
-					var value = prop.Value;
-					switch (value.ValueKind)
+					string type = prop.Value.GetProperty("type").GetString();
+					var value = prop.Value.GetProperty("value");
+					switch (type)
 					{
-						case JsonValueKind.String: values[prop.Name] = value.GetString(); break;
-						case JsonValueKind.True: values[prop.Name] = true; break;
-						case JsonValueKind.False: values[prop.Name] = false; break;
-						case JsonValueKind.Number:
-							if (value.TryGetInt32(out int i)) values[prop.Name] = i;
-							else if (value.TryGetInt64(out long l)) values[prop.Name] = l;
-							else values[prop.Name] = value.GetSingle();
-							break;
-						case JsonValueKind.Array: values[prop.Name] = value.EnumerateArray().Select(e => e.GetString()).ToList(); break;
+						case "string": values[prop.Name] = value.GetString(); break;
+						case "int": values[prop.Name] = value.GetInt32(); break;
+						case "long": values[prop.Name] = value.GetInt64(); break;
+						case "float": values[prop.Name] = value.GetSingle(); break;
+						case "boolean": values[prop.Name] = value.GetBoolean(); break;
+						case "set": values[prop.Name] = value.EnumerateArray().Select(e => e.GetString()).ToList(); break;
 					}
 				}
 			}
 			return values;
 		}
 
+		static string TypeName(object value)
+		{
+			switch (value)
+			{
+				case string _: return "string";
+				case int _: return "int";
+				case long _: return "long";
+				case float _: return "float";
+				case bool _: return "boolean";
+				default: return "set";
+			}
+		}
+
 		void Save(Dictionary<string, object> values)
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(_path));
+			var entries = values.ToDictionary(p => p.Key, p => new Dictionary<string, object> { ["type"] = TypeName(p.Value), ["value"] = p.Value });
 			string tmp = _path + ".tmp";
-			File.WriteAllText(tmp, JsonSerializer.Serialize(values, new JsonSerializerOptions { WriteIndented = true }));
+			File.WriteAllText(tmp, JsonSerializer.Serialize(entries, new JsonSerializerOptions { WriteIndented = true }));
 			File.Move(tmp, _path, true);
 		}
 
@@ -112,20 +126,8 @@ namespace Android.Content
 
 		public string GetString(string key, string defValue) => Read(key, defValue);
 		public int GetInt(string key, int defValue) => Read(key, defValue);
-		public long GetLong(string key, long defValue)
-		{
-			lock (_lock)
-				if (_values.TryGetValue(key, out var v) && v is int i)
-					return i;
-			return Read(key, defValue);
-		}
-		public float GetFloat(string key, float defValue)
-		{
-			lock (_lock)
-				if (_values.TryGetValue(key, out var v) && (v is int || v is long))
-					return Convert.ToSingle(v);
-			return Read(key, defValue);
-		}
+		public long GetLong(string key, long defValue) => Read(key, defValue);
+		public float GetFloat(string key, float defValue) => Read(key, defValue);
 		public bool GetBoolean(string key, bool defValue) => Read(key, defValue);
 		public ICollection<string> GetStringSet(string key, ICollection<string> defValues)
 		{

@@ -117,6 +117,7 @@ namespace Android.Graphics
 		}
 
 		public static System.Threading.Tasks.Task<Bitmap> DecodeStreamAsync(Stream stream) => System.Threading.Tasks.Task.Run(() => DecodeStream(stream));
+		public static System.Threading.Tasks.Task<Bitmap> DecodeStreamAsync(Stream stream, Rect outPadding, Options opts) => System.Threading.Tasks.Task.Run(() => DecodeStream(stream, outPadding, opts));
 		public static System.Threading.Tasks.Task<Bitmap> DecodeFileAsync(string pathName, Options opts) => System.Threading.Tasks.Task.Run(() => DecodeFile(pathName, opts));
 		public static System.Threading.Tasks.Task<Bitmap> DecodeByteArrayAsync(byte[] data, int offset, int length) => System.Threading.Tasks.Task.Run(() => DecodeByteArray(data, offset, length));
 
@@ -289,14 +290,6 @@ namespace Android.Graphics
 			FillAndStroke = 2
 		}
 
-		[Flags]
-		public enum PaintFlags
-		{
-			AntiAlias = 1,
-			FilterBitmap = 2,
-			Dither = 4
-		}
-
 		public Paint() { }
 		public Paint(PaintFlags flags) { AntiAlias = (flags & PaintFlags.AntiAlias) != 0; }
 
@@ -401,10 +394,39 @@ namespace Android.Graphics
 		public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
 		public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
 		public void DrawLine(float startX, float startY, float stopX, float stopY, Paint paint) { }
+		public Path Clip { get; private set; }
+		public bool ClipPath(Path path)
+		{
+			Clip = path;
+			return !path.IsEmpty;
+		}
 		public int Save() => 1;
 		public void Restore() { }
 		public void Translate(float dx, float dy) { }
 		public void Rotate(float degrees) { }
 		public void Scale(float sx, float sy) { }
+	}
+}
+
+namespace Android.Graphics
+{
+	/// <summary>A path keeps the shapes added to it (for clipping); nothing is drawn.</summary>
+	public class Path : Java.Lang.Object
+	{
+		public enum Direction
+		{
+			Cw = 0,
+			Ccw = 1
+		}
+
+		readonly System.Collections.Generic.List<string> _shapes = new System.Collections.Generic.List<string>();
+
+		public bool IsEmpty => _shapes.Count == 0;
+
+		public void Reset() => _shapes.Clear();
+
+		public void AddCircle(float x, float y, float radius, Direction dir) => _shapes.Add("circle " + x + "," + y + " r" + radius);
+
+		public void AddRect(float left, float top, float right, float bottom, Direction dir) => _shapes.Add("rect " + left + "," + top + "," + right + "," + bottom);
 	}
 }

@@ -143,9 +143,9 @@ namespace Android.OS
 		}
 
 		/// <summary>
-		/// Runs the loop until it is idle: nothing due, no delayed item left, and <paramref name="isBusy"/>
-		/// (for example, requests still in flight) false for a quiet period; stops at the time-out.
-		/// Returns true when idle was reached, false on time-out.
+		/// Runs the loop until it is idle: nothing due, no delayed item left, no async void method of the
+		/// main thread still awaiting, and <paramref name="isBusy"/> (for example, requests still in flight)
+		/// false for a quiet period; stops at the time-out. Returns true when idle was reached, false on time-out.
 		/// </summary>
 		public bool RunUntilIdle(TimeSpan timeout, Func<bool> isBusy = null, int quietMillis = 50)
 		{
@@ -159,7 +159,7 @@ namespace Android.OS
 					quietSince = -1;
 					continue;
 				}
-				bool busy = isBusy != null && isBusy();
+				bool busy = ((LooperSynchronizationContext)SynchronizationContext).OutstandingOperations > 0 || (isBusy != null && isBusy());
 				long nextDue;
 				lock (_lock)
 					nextDue = NextDueIn();
@@ -239,6 +239,15 @@ namespace Android.OS
 		}
 
 		public override SynchronizationContext CreateCopy() => this;
+
+		int _operations;
+
+		/// <summary>async void methods started on the main thread that have not finished yet.</summary>
+		public int OutstandingOperations => Volatile.Read(ref _operations);
+
+		public override void OperationStarted() => Interlocked.Increment(ref _operations);
+
+		public override void OperationCompleted() => Interlocked.Decrement(ref _operations);
 	}
 
 	public class Handler : Java.Lang.Object

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -50,6 +51,17 @@ namespace FFImageLoading.Cache
 
 namespace FFImageLoading.Transformations
 {
+	/// <summary>Crops the image to the centred square of its shorter side (the circle's bounds); no pixels are kept to clip.</summary>
+	public class CircleTransformation : ITransformation
+	{
+		public string Key => "CircleTransformation";
+
+		public Bitmap Transform(Bitmap source)
+		{
+			int size = Math.Min(source.Width, source.Height);
+			return Bitmap.CreateBitmap(source, (source.Width - size) / 2, (source.Height - size) / 2, size, size);
+		}
+	}
 }
 
 namespace FFImageLoading.Views
@@ -84,6 +96,12 @@ namespace FFImageLoading.Work
 		CompiledResource,
 		Stream,
 		EmbeddedResource
+	}
+
+	public interface ITransformation
+	{
+		string Key { get; }
+		Bitmap Transform(Bitmap source);
 	}
 
 	public interface IScheduledWork
@@ -154,7 +172,15 @@ namespace FFImageLoading.Work
 			return this;
 		}
 
-		internal string CacheKey => Path + ";" + DownSampleWidth + "x" + DownSampleHeight;
+		public List<ITransformation> Transformations { get; } = new List<ITransformation>();
+
+		public TaskParameter Transform(ITransformation transformation)
+		{
+			Transformations.Add(transformation);
+			return this;
+		}
+
+		internal string CacheKey => Path + ";" + DownSampleWidth + "x" + DownSampleHeight + string.Concat(Transformations.Select(t => ";" + t.Key));
 	}
 
 	sealed class ScheduledWork : IScheduledWork
@@ -196,6 +222,11 @@ namespace FFImageLoading
 		public TaskParameter LoadUrl(string url)
 		{
 			return new TaskParameter(this, ImageSource.Url, url);
+		}
+
+		public TaskParameter LoadFile(string filepath)
+		{
+			return new TaskParameter(this, ImageSource.Filepath, filepath);
 		}
 
 		public void InvalidateMemoryCache()
@@ -246,6 +277,8 @@ namespace FFImageLoading
 					if (bitmap == null)
 						throw new InvalidDataException("Image could not be decoded: " + parameters.Path);
 					bitmap = DownSample(bitmap, parameters);
+					foreach (var transformation in parameters.Transformations)
+						bitmap = transformation.Transform(bitmap);
 					lock (_lock)
 						_memoryCache[parameters.CacheKey] = bitmap;
 				}
@@ -261,8 +294,9 @@ namespace FFImageLoading
 				ShowError(parameters, imageView, work);
 				throw;
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				Android.Util.Log.Error("FFImageLoading", "Image loading failed: " + parameters.Path + ": " + e.Message);
 				ShowError(parameters, imageView, work);
 				throw;
 			}
@@ -345,14 +379,26 @@ namespace FFImageLoading
 			return Bitmap.CreateScaledBitmap(bitmap, bitmap.Width / sampleSize, bitmap.Height / sampleSize, true);
 		}
 
-		/// <summary>A compiled resource is a drawable of the app named like the file, without its extension.</summary>
+		/// <summary>A placeholder that cannot be shown is logged and skipped; the load itself goes on.</summary>
 		static void ShowPlaceholder(ImageView imageView, string path, ImageSource source)
+		{
+			try
+			{
+				SetPlaceholder(imageView, path, source);
+			}
+			catch (Exception e)
+			{
+				Android.Util.Log.Warn("FFImageLoading", "Placeholder " + path + ": " + e.Message);
+			}
+		}
+
+		/// <summary>A compiled resource is a drawable of the app named like the file, without its extension.</summary>
+		static void SetPlaceholder(ImageView imageView, string path, ImageSource source)
 		{
 			if (source == ImageSource.CompiledResource)
 			{
 				string name = System.IO.Path.GetFileNameWithoutExtension(path).ToLowerInvariant();
-				var context = imageView.Context;
-				int id = context.Resources.GetIdentifier(name, "drawable", context.PackageName);
+				int id = Android.Content.Res.ResourceTable.GetId("Drawable", name);
 				if (id == 0)
 					throw new FileNotFoundException("No drawable resource named " + name);
 				imageView.SetImageResource(id);

@@ -12,10 +12,32 @@ using Android.Graphics;
 using Android.OS;
 using Android.Widget;
 
+using Com.Nostra13.Universalimageloader.Core.Assist;
 using Com.Nostra13.Universalimageloader.Core.Download;
 
 namespace Com.Nostra13.Universalimageloader.Core.Assist
 {
+	/// <summary>Why an image could not be shown.</summary>
+	public class FailReason : Java.Lang.Object
+	{
+		public enum FailType
+		{
+			IoError,
+			DecodingError,
+			NetworkDenied,
+			OutOfMemory,
+			Unknown
+		}
+
+		public FailReason(FailType type, Exception cause)
+		{
+			Type = type;
+			Cause = cause;
+		}
+
+		public FailType Type { get; }
+		public Exception Cause { get; }
+	}
 }
 
 namespace Com.Nostra13.Universalimageloader.Core.Download
@@ -29,7 +51,6 @@ namespace Com.Nostra13.Universalimageloader.Core.Download
 	{
 		public const int DefaultHttpConnectTimeout = 5 * 1000;
 		public const int DefaultHttpReadTimeout = 20 * 1000;
-		protected const int MaxRedirectCount = 5;
 
 		protected readonly Context context;
 		protected readonly int connectTimeout;
@@ -65,14 +86,8 @@ namespace Com.Nostra13.Universalimageloader.Core.Download
 
 		protected virtual Stream GetStreamFromNetwork(string imageUri, Java.Lang.Object extra)
 		{
+			// The connection follows redirects itself.
 			var connection = CreateConnection(imageUri, extra);
-			int redirectCount = 0;
-			while (connection.ResponseCode / 100 == 3 && redirectCount < MaxRedirectCount)
-			{
-				connection = CreateConnection(connection.GetHeaderField("Location"), extra);
-				redirectCount++;
-			}
-
 			if (connection.ResponseCode != Java.Net.HttpURLConnection.HttpOk)
 				throw new Java.IO.IOException("Image request failed with response code " + connection.ResponseCode);
 			return connection.InputStream;
@@ -202,7 +217,7 @@ namespace Com.Nostra13.Universalimageloader.Core
 			{
 				if (_configuration != null)
 				{
-					Console.Error.WriteLine("ImageLoader: Try to initialize ImageLoader which had already been initialized before. To re-init ImageLoader with new configuration call ImageLoader.destroy() at first.");
+					Android.Util.Log.Warn("ImageLoader", "Try to initialize ImageLoader which had already been initialized before. To re-init ImageLoader with new configuration call ImageLoader.destroy() at first.");
 					return;
 				}
 				_configuration = configuration;
@@ -227,7 +242,7 @@ namespace Com.Nostra13.Universalimageloader.Core
 
 		/// <summary>
 		/// Loads on a worker thread and sets the image on the main loop; a view shows the last uri asked for
-		/// it, so an older load that finishes later is dropped. An empty uri or a failed load clears the view.
+		/// it, so an older load that finishes later is dropped. An empty uri clears the view; a failed load leaves it as it was.
 		/// </summary>
 		public void DisplayImage(string uri, ImageView imageView, DisplayImageOptions options)
 		{
@@ -263,10 +278,10 @@ namespace Com.Nostra13.Universalimageloader.Core
 				return;
 			}
 
-			imageView.SetImageDrawable(null);
 			Task.Run(() =>
 			{
 				Bitmap bitmap = null;
+				FailReason failReason = null;
 				try
 				{
 					using (var stream = configuration.Downloader.GetStream(uri, null))
@@ -276,11 +291,23 @@ namespace Com.Nostra13.Universalimageloader.Core
 						byte[] data = buffer.ToArray();
 						bitmap = BitmapFactory.DecodeByteArray(data, 0, data.Length);
 					}
+					if (bitmap == null)
+						failReason = new FailReason(FailReason.FailType.DecodingError, null);
+				}
+				catch (OutOfMemoryException e)
+				{
+					failReason = new FailReason(FailReason.FailType.OutOfMemory, e);
+				}
+				catch (Exception e) when (e is IOException || e is System.Net.Http.HttpRequestException || e is NotSupportedException)
+				{
+					failReason = new FailReason(FailReason.FailType.IoError, e);
 				}
 				catch (Exception e)
 				{
-					Console.Error.WriteLine("ImageLoader: " + uri + ": " + e.Message);
+					failReason = new FailReason(FailReason.FailType.Unknown, e);
 				}
+				if (failReason != null)
+					Android.Util.Log.Error("ImageLoader", uri + ": " + failReason.Type + " " + failReason.Cause?.Message);
 
 				if (bitmap != null && options.IsCacheInMemory)
 					lock (_lock)

@@ -1,3 +1,4 @@
+using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
@@ -90,12 +91,17 @@ namespace VehicleAppraisal.Android.Core.Views
         #region Activity results
         /// <summary>
         /// Camera and gallery requests are started from the activity, so their results arrive here
-        /// and are handed to the screen that asked for them.
+        /// and are handed to the screen currently shown. Requests a fragment started itself carry
+        /// the fragment's index in the upper 16 bits; the base class already delivers those.
         /// </summary>
         protected override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
-            ContentFragment?.OnActivityResult(requestCode, (int)resultCode, data);
+
+            if ((requestCode & unchecked((int)0xffff0000)) == 0)
+            {
+                ContentFragment?.OnActivityResult(requestCode, (int)resultCode, data);
+            }
         }
         #endregion
     }

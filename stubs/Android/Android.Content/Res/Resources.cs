@@ -65,9 +65,9 @@ namespace Android.Content.Res
 
 		public bool GetBoolean(int id) => bool.Parse(ResourceTable.GetValue("Boolean", id));
 
-		public int GetColor(int id) => ResourceTable.ParseColor(ResourceTable.GetValue("Color", id));
+		public Android.Graphics.Color GetColor(int id) => new Android.Graphics.Color(ResourceTable.ParseColor(ResourceTable.GetValue("Color", id)));
 
-		public int GetColor(int id, Theme theme) => GetColor(id);
+		public int GetColor(int id, Theme theme) => GetColor(id).ToArgb();
 
 		public ColorStateList GetColorStateList(int id) => new ColorStateList(GetColor(id));
 

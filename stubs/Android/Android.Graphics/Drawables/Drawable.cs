@@ -33,6 +33,30 @@ namespace Android.Graphics.Drawables
 
 		public void SetBounds(int left, int top, int right, int bottom) => Bounds.Set(left, top, right, bottom);
 		public virtual Drawable Mutate() => this;
+
+		/// <summary>Makes new drawables that share this one's source (resource, bitmap, colour).</summary>
+		public virtual ConstantState GetConstantState() => new ConstantState(this);
+
+		public class ConstantState : Java.Lang.Object
+		{
+			readonly Drawable _source;
+
+			internal ConstantState(Drawable source) { _source = source; }
+
+			public Drawable NewDrawable()
+			{
+				Drawable copy;
+				switch (_source)
+				{
+					case BitmapDrawable b: copy = new BitmapDrawable(b.Bitmap); break;
+					case ColorDrawable c: copy = new ColorDrawable(c.Color); break;
+					default: copy = new Drawable(); break;
+				}
+				copy.ResourceId = _source.ResourceId;
+				copy.ResourceName = _source.ResourceName;
+				return copy;
+			}
+		}
 		public void SetColorFilter(ColorFilter filter) => ColorFilter = filter;
 		public void SetColorFilter(Color color, PorterDuff.Mode mode) => ColorFilter = new PorterDuffColorFilter(color, mode);
 		public void ClearColorFilter() => ColorFilter = null;
@@ -54,7 +78,7 @@ namespace Android.Graphics.Drawables
 			{
 				name = ResourceTable.GetName("Color", id);
 				if (name != null)
-					return new ColorDrawable(new Color(Android.Content.Res.Resources.Instance.GetColor(id))) { ResourceId = id, ResourceName = name };
+					return new ColorDrawable(Android.Content.Res.Resources.Instance.GetColor(id)) { ResourceId = id, ResourceName = name };
 				throw new Android.Content.Res.Resources.NotFoundException("Resource ID #0x" + id.ToString("x") + " is not a drawable");
 			}
 			string prefix = kind == "Drawable" ? "drawable" : "mipmap";

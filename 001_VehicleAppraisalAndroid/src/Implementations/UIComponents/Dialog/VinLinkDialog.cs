@@ -21,6 +21,8 @@ namespace VehicleAppraisal.Android.Implementations.UIComponents.Dialog
         private AutoCompleteTextField _tfMake;
         private AndroidTextField _tfVin;
         private AndroidTextField _tfRego;
+        private RelativeLayout _vinlinkRelativeContainer;
+        private LinearLayout _vinlinkLinearContainer;
 
         protected override int DialogLayoutResId => Resource.Layout.dialog_vin_link;
 
@@ -49,13 +51,16 @@ namespace VehicleAppraisal.Android.Implementations.UIComponents.Dialog
             _tfMake = dialogView.FindViewById<AutoCompleteTextField>(Resource.Id.tfMake);
             _tfMake.InputType = InputTypes.ClassText | InputTypes.TextFlagCapWords;
 
-            _tfVin = dialogView.FindViewById<AndroidTextField>(Resource.Id.tfVin);
+            _tfVin = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtVin);
             _tfVin.InputType = InputTypes.ClassText | InputTypes.TextFlagCapCharacters;
             _tfVin.ImeAction = global::Android.Views.InputMethods.ImeAction.Next;
 
-            _tfRego = dialogView.FindViewById<AndroidTextField>(Resource.Id.tfRego);
+            _tfRego = dialogView.FindViewById<AndroidTextField>(Resource.Id.txtRego);
             _tfRego.InputType = InputTypes.ClassText | InputTypes.TextFlagCapCharacters;
             _tfRego.ImeAction = global::Android.Views.InputMethods.ImeAction.Done;
+
+            _vinlinkRelativeContainer = dialogView.FindViewById<RelativeLayout>(Resource.Id.vinlinkRelativeContainer);
+            _vinlinkLinearContainer = dialogView.FindViewById<LinearLayout>(Resource.Id.vinlinkLinearContainer);
 
             _btnPositive = dialogView.FindViewById<Button>(Resource.Id.btnPositive);
             _btnClose = dialogView.FindViewById<ImageButton>(Resource.Id.btnClose);
@@ -70,6 +75,19 @@ namespace VehicleAppraisal.Android.Implementations.UIComponents.Dialog
             base.OnStart();
 
             _tfMake.ItemClick += OnMakeItemClick;
+
+            // The containers are optional in the layout, so both are null-checked here and in
+            // OnStop.
+            if (_vinlinkRelativeContainer != null)
+            {
+                _vinlinkRelativeContainer.Touch += VinLinkContainerOnTouch;
+            }
+
+            if (_vinlinkLinearContainer != null)
+            {
+                _vinlinkLinearContainer.Touch += VinLinkContainerOnTouch;
+            }
+
             _tfMake.Input = string.Empty;
             _tfMake.Error = null;
 
@@ -95,6 +113,27 @@ namespace VehicleAppraisal.Android.Implementations.UIComponents.Dialog
         {
             base.OnStop();
             _tfMake.ItemClick -= OnMakeItemClick;
+
+            if (_vinlinkRelativeContainer != null)
+            {
+                _vinlinkRelativeContainer.Touch -= VinLinkContainerOnTouch;
+            }
+
+            if (_vinlinkLinearContainer != null)
+            {
+                _vinlinkLinearContainer.Touch -= VinLinkContainerOnTouch;
+            }
+        }
+
+        /// <summary>
+        /// Touching the form background takes focus off make, which closes its list.
+        /// </summary>
+        private void VinLinkContainerOnTouch(object sender, View.TouchEventArgs touchEventArgs)
+        {
+            if (_tfMake.HasFocus)
+            {
+                _tfMake.ClearFocus();
+            }
         }
 
         private void OnMakeItemClick(object sender, DropDownItemClickEventArgs e)

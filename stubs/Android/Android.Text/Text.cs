@@ -1,0 +1,249 @@
+// Stand-in for Mono.Android's Android.Text: input types, filters, watchers, editable text and spans.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+using Java.Lang;
+
+namespace Android.Text
+{
+	[Flags]
+	public enum InputTypes
+	{
+		Null = 0,
+		ClassText = 1,
+		ClassNumber = 2,
+		ClassPhone = 3,
+		ClassDatetime = 4,
+		TextFlagCapCharacters = 4096,
+		TextFlagCapWords = 8192,
+		TextFlagCapSentences = 16384,
+		TextFlagAutoCorrect = 32768,
+		TextFlagAutoComplete = 65536,
+		TextFlagMultiLine = 131072,
+		TextFlagNoSuggestions = 524288,
+		TextVariationNormal = 0,
+		TextVariationUri = 16,
+		TextVariationEmailAddress = 32,
+		TextVariationPersonName = 96,
+		TextVariationPostalAddress = 112,
+		TextVariationPassword = 128,
+		TextVariationVisiblePassword = 144,
+		NumberFlagSigned = 4096,
+		NumberFlagDecimal = 8192,
+		NumberVariationPassword = 16
+	}
+
+	[Flags]
+	public enum SpanTypes
+	{
+		InclusiveExclusive = 17,
+		InclusiveInclusive = 18,
+		ExclusiveExclusive = 33,
+		ExclusiveInclusive = 34
+	}
+
+	public interface INoCopySpan : Android.Runtime.IJavaObject
+	{
+	}
+
+	public interface ISpanned : ICharSequence
+	{
+		int GetSpanStart(Java.Lang.Object tag);
+		int GetSpanEnd(Java.Lang.Object tag);
+	}
+
+	public interface ISpannable : ISpanned
+	{
+		void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags);
+		void RemoveSpan(Java.Lang.Object what);
+	}
+
+	public interface IEditable : ISpannable
+	{
+		IEditable Append(ICharSequence text);
+		IEditable Append(string text);
+		IEditable Insert(int where, ICharSequence text);
+		IEditable Delete(int st, int en);
+		IEditable Replace(int st, int en, ICharSequence source);
+		void Clear();
+		IInputFilter[] GetFilters();
+		void SetFilters(IInputFilter[] filters);
+	}
+
+	public interface IInputFilter : Android.Runtime.IJavaObject
+	{
+		ICharSequence FilterFormatted(ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend);
+	}
+
+	/// <summary>Keeps at most Max characters; a change that would go past it is cut to what fits.</summary>
+	public class InputFilterLengthFilter : Java.Lang.Object, IInputFilter
+	{
+		public InputFilterLengthFilter(int max)
+		{
+			Max = max;
+		}
+
+		public int Max { get; }
+
+		public ICharSequence FilterFormatted(ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend)
+		{
+			int keep = Max - (dest.Length() - (dend - dstart));
+			if (keep <= 0)
+				return new Java.Lang.String("");
+			if (keep >= end - start)
+				return null;
+			return source.SubSequenceFormatted(start, start + keep);
+		}
+	}
+
+	public interface ITextWatcher : INoCopySpan
+	{
+		void AfterTextChanged(IEditable s);
+		void BeforeTextChanged(ICharSequence s, int start, int count, int after);
+		void OnTextChanged(ICharSequence s, int start, int before, int count);
+	}
+
+	public class TextChangedEventArgs : EventArgs
+	{
+		public TextChangedEventArgs(IEnumerable<char> text, int start, int beforeCount, int afterCount)
+		{
+			Text = text;
+			Start = start;
+			BeforeCount = beforeCount;
+			AfterCount = afterCount;
+		}
+
+		public IEnumerable<char> Text { get; }
+		public int Start { get; }
+		public int BeforeCount { get; }
+		public int AfterCount { get; }
+	}
+
+	public class AfterTextChangedEventArgs : EventArgs
+	{
+		public AfterTextChangedEventArgs(IEditable editable)
+		{
+			Editable = editable;
+		}
+
+		public IEditable Editable { get; }
+	}
+
+	/// <summary>Text with spans; spans are kept by their ranges, the text itself is plain.</summary>
+	public class SpannableString : Java.Lang.Object, ISpannable
+	{
+		readonly string _text;
+		readonly Dictionary<Java.Lang.Object, (int Start, int End, SpanTypes Flags)> _spans = new Dictionary<Java.Lang.Object, (int, int, SpanTypes)>();
+
+		public SpannableString(string source) { _text = source ?? ""; }
+		public SpannableString(ICharSequence source) { _text = source?.ToString() ?? ""; }
+
+		public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags)
+		{
+			if (start < 0 || end > _text.Length || start > end)
+				throw new IndexOutOfRangeException("span " + start + ".." + end + " outside text of length " + _text.Length);
+			_spans[what] = (start, end, flags);
+		}
+
+		public void RemoveSpan(Java.Lang.Object what) => _spans.Remove(what);
+		public int GetSpanStart(Java.Lang.Object tag) => _spans.TryGetValue(tag, out var s) ? s.Start : -1;
+		public int GetSpanEnd(Java.Lang.Object tag) => _spans.TryGetValue(tag, out var s) ? s.End : -1;
+		public IEnumerable<Java.Lang.Object> Spans => _spans.Keys;
+
+		public int Length() => _text.Length;
+		public char CharAt(int index) => _text[index];
+		public ICharSequence SubSequenceFormatted(int start, int end) => new Java.Lang.String(_text.Substring(start, end - start));
+		public IEnumerator<char> GetEnumerator() => _text.GetEnumerator();
+		IEnumerator IEnumerable.GetEnumerator() => _text.GetEnumerator();
+		public override string ToString() => _text;
+	}
+
+	public class TextPaint : Android.Graphics.Paint
+	{
+		public TextPaint() { }
+	}
+
+	public static class TextUtils
+	{
+		public enum TruncateAt
+		{
+			Start = 0,
+			Middle = 1,
+			End = 2,
+			Marquee = 3
+		}
+
+		public static bool IsEmpty(string str) => string.IsNullOrEmpty(str);
+		public static bool IsEmpty(ICharSequence str) => str == null || str.Length() == 0;
+	}
+
+	namespace Style
+	{
+		public class CharacterStyle : Java.Lang.Object
+		{
+		}
+
+		public class ForegroundColorSpan : CharacterStyle
+		{
+			public ForegroundColorSpan(Android.Graphics.Color color) { ForegroundColor = color.ToArgb(); }
+			public ForegroundColorSpan(int color) { ForegroundColor = color; }
+			public int ForegroundColor { get; }
+		}
+
+		public class StyleSpan : CharacterStyle
+		{
+			public StyleSpan(Android.Graphics.TypefaceStyle style) { Style = style; }
+			public Android.Graphics.TypefaceStyle Style { get; }
+		}
+
+		public class UnderlineSpan : CharacterStyle
+		{
+		}
+	}
+
+	namespace Method
+	{
+		public interface ITransformationMethod : Android.Runtime.IJavaObject
+		{
+		}
+
+		public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod
+		{
+			static readonly PasswordTransformationMethod _instance = new PasswordTransformationMethod();
+			public static PasswordTransformationMethod Instance => _instance;
+		}
+
+		public class HideReturnsTransformationMethod : Java.Lang.Object, ITransformationMethod
+		{
+			static readonly HideReturnsTransformationMethod _instance = new HideReturnsTransformationMethod();
+			public static HideReturnsTransformationMethod Instance => _instance;
+		}
+
+		public interface IKeyListener : Android.Runtime.IJavaObject
+		{
+		}
+
+		/// <summary>Accepts only the given characters; the text view drops the others.</summary>
+		public class DigitsKeyListener : Java.Lang.Object, IKeyListener
+		{
+			public DigitsKeyListener(string accepted) { Accepted = accepted; }
+			public string Accepted { get; }
+			public static DigitsKeyListener GetInstance(string accepted) => new DigitsKeyListener(accepted);
+			public static DigitsKeyListener GetInstance(bool sign, bool @decimal) => new DigitsKeyListener("0123456789" + (sign ? "-+" : "") + (@decimal ? "." : ""));
+		}
+
+		public interface IMovementMethod : Android.Runtime.IJavaObject
+		{
+		}
+
+		public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod
+		{
+		}
+
+		public class LinkMovementMethod : Java.Lang.Object, IMovementMethod
+		{
+			public static LinkMovementMethod Instance { get; } = new LinkMovementMethod();
+		}
+	}
+}

@@ -1,0 +1,188 @@
+// Stand-in for Mono.Android's input event types (MotionEvent, DragEvent, KeyEvent), gravity, window
+// flags and the ClipData a drag carries.
+using System;
+
+namespace Android.Views
+{
+	public enum MotionEventActions
+	{
+		Down = 0,
+		Up = 1,
+		Move = 2,
+		Cancel = 3,
+		Outside = 4,
+		PointerDown = 5,
+		PointerUp = 6,
+		Mask = 255
+	}
+
+	public sealed class MotionEvent : Java.Lang.Object
+	{
+		readonly float _x;
+		readonly float _y;
+
+		MotionEvent(MotionEventActions action, float x, float y, long time)
+		{
+			Action = action;
+			_x = x;
+			_y = y;
+			EventTime = time;
+			DownTime = time;
+		}
+
+		public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState)
+		{
+			return new MotionEvent(action, x, y, eventTime) { DownTime = downTime };
+		}
+
+		public MotionEventActions Action { get; }
+		public MotionEventActions ActionMasked => Action & MotionEventActions.Mask;
+		public long EventTime { get; }
+		public long DownTime { get; private set; }
+		public int PointerCount => 1;
+		public float RawX => _x;
+		public float RawY => _y;
+
+		public float GetX() => _x;
+		public float GetY() => _y;
+		public float GetX(int pointerIndex) => _x;
+		public float GetY(int pointerIndex) => _y;
+		public void Recycle() { }
+	}
+
+	public enum DragAction
+	{
+		Started = 1,
+		Location = 2,
+		Drop = 3,
+		Ended = 4,
+		Entered = 5,
+		Exited = 6
+	}
+
+	public sealed class DragEvent : Java.Lang.Object
+	{
+		readonly float _x;
+		readonly float _y;
+
+		internal DragEvent(DragAction action, float x, float y, Android.Content.ClipData data, Java.Lang.Object localState)
+		{
+			Action = action;
+			_x = x;
+			_y = y;
+			ClipData = data;
+			LocalState = localState;
+		}
+
+		/// <summary>The same drag at another step and place (for the device to send Drop and Ended).</summary>
+		public DragEvent With(DragAction action, float x, float y) => new DragEvent(action, x, y, ClipData, LocalState) { Result = Result };
+
+		public DragAction Action { get; }
+		public Android.Content.ClipData ClipData { get; }
+		public Java.Lang.Object LocalState { get; }
+		public bool Result { get; internal set; }
+		public float GetX() => _x;
+		public float GetY() => _y;
+	}
+
+	public enum Keycode
+	{
+		Unknown = 0,
+		Back = 4,
+		Enter = 66,
+		Del = 67,
+		Menu = 82,
+		Search = 84
+	}
+
+	public enum KeyEventActions
+	{
+		Down = 0,
+		Up = 1,
+		Multiple = 2
+	}
+
+	public sealed class KeyEvent : Java.Lang.Object
+	{
+		public KeyEvent(KeyEventActions action, Keycode code)
+		{
+			Action = action;
+			KeyCode = code;
+		}
+
+		public KeyEventActions Action { get; }
+		public Keycode KeyCode { get; }
+	}
+
+	[Flags]
+	public enum GravityFlags
+	{
+		NoGravity = 0,
+		Left = 3,
+		Right = 5,
+		Top = 48,
+		Bottom = 80,
+		CenterVertical = 16,
+		CenterHorizontal = 1,
+		Center = 17,
+		FillVertical = 112,
+		FillHorizontal = 7,
+		Fill = 119,
+		Start = 8388611,
+		End = 8388613
+	}
+
+	[Flags]
+	public enum SoftInput
+	{
+		StateUnspecified = 0,
+		StateUnchanged = 1,
+		StateHidden = 2,
+		StateAlwaysHidden = 3,
+		StateVisible = 4,
+		StateAlwaysVisible = 5,
+		AdjustUnspecified = 0,
+		AdjustResize = 16,
+		AdjustPan = 32,
+		AdjustNothing = 48
+	}
+
+	[Flags]
+	public enum WindowManagerFlags
+	{
+		DimBehind = 2,
+		NotFocusable = 8,
+		NotTouchable = 16,
+		KeepScreenOn = 128,
+		Fullscreen = 1024,
+		Secure = 8192,
+		AltFocusableIm = 131072
+	}
+}
+
+namespace Android.Content
+{
+	public class ClipData : Java.Lang.Object
+	{
+		public ClipData(string label, string[] mimeTypes, Item item)
+		{
+			Label = label;
+			MimeTypes = mimeTypes;
+			ItemList.Add(item);
+		}
+
+		public string Label { get; }
+		public string[] MimeTypes { get; }
+		internal readonly System.Collections.Generic.List<Item> ItemList = new System.Collections.Generic.List<Item>();
+		public int ItemCount => ItemList.Count;
+		public Item GetItemAt(int index) => ItemList[index];
+
+		public static ClipData NewPlainText(string label, string text) => new ClipData(label, new[] { "text/plain" }, new Item(text));
+
+		public class Item : Java.Lang.Object
+		{
+			public Item(string text) { Text = text; }
+			public string Text { get; }
+		}
+	}
+}

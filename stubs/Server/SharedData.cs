@@ -1,0 +1,58 @@
+// Stand-in for the appraisal backend: records that several call groups share (customers, vehicles,
+// appraisals, soft locks) kept in Store.Lists, one set per server, loaded once from the seed's
+// top-level key of the same name; and the files the server hands out (photos, reports) by path.
+using System.Runtime.CompilerServices;
+using System.Text.Json.Nodes;
+
+namespace VehicleAppraisal.Server
+{
+    public static class SharedData
+    {
+        /// <summary>
+        /// The named record list of this server (call under store.Sync). The first call fills it
+        /// from the seed.json top-level key of that name, or leaves it empty.
+        /// </summary>
+        public static JsonArray List(Store store, string name)
+        {
+            if (!store.Lists.TryGetValue(name, out var list))
+            {
+                list = Seed()[name]?.DeepClone() as JsonArray ?? new JsonArray();
+                store.Lists[name] = list;
+            }
+            return list;
+        }
+
+        static readonly ConditionalWeakTable<Store, Dictionary<string, byte[]>> _files = new ConditionalWeakTable<Store, Dictionary<string, byte[]>>();
+
+        /// <summary>The files of this server by request path (call under store.Sync).</summary>
+        public static Dictionary<string, byte[]> Files(Store store) =>
+            _files.GetValue(store, s => new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase));
+
+        /// <summary>Answers a GET of a handed-out file from its request path.</summary>
+        public static IResult Serve(HttpContext context, Store store)
+        {
+            lock (store.Sync)
+            {
+                if (!Files(store).TryGetValue(context.Request.Path, out var data))
+                {
+                    return Store.Message(404, $"No file was found at '{context.Request.Path}'.");
+                }
+                var type = data.Length > 3 && data[0] == 0xFF && data[1] == 0xD8 ? "image/jpeg"
+                    : data.Length > 3 && data[0] == 0x89 && data[1] == (byte)'P' ? "image/png"
+                    : data.Length > 3 && data[0] == (byte)'%' && data[1] == (byte)'P' ? "application/pdf"
+                    : "application/octet-stream";
+                return Results.Bytes(data, type);
+            }
+        }
+
+        static JsonObject _seed;
+
+        /// <summary>The seed beside the assembly, read once.</summary>
+        static JsonObject Seed() =>
+            _seed ??= JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json"))).AsObject();
+
+        /// <summary>The next free integer Id of a list.</summary>
+        public static int NextId(JsonArray list) =>
+            list.Select(r => (int?)r["Id"] ?? 0).DefaultIfEmpty(0).Max() + 1;
+    }
+}
