@@ -139,6 +139,22 @@ namespace Android.App
 		/// <summary>The activity on top (the one the user sees), or null.</summary>
 		public static Activity CurrentActivity => _activities.LastOrDefault();
 
+		/// <summary>
+		/// Ends the app as the phone does when its process is stopped: activities, windows, requests and
+		/// queued work are dropped without their callbacks; stored data stays in the data folder.
+		/// </summary>
+		public static void Reset()
+		{
+			_activities.Clear();
+			_windows.Clear();
+			_pending.Clear();
+			_toasts.Clear();
+			_broadcasts.Clear();
+			FocusedView = null;
+			CurrentDrag = null;
+			Looper.MainLooper.Quit();
+		}
+
 		/// <summary>The app's class marked [Activity(MainLauncher = true)].</summary>
 		public static Type FindMainActivityType(Assembly appAssembly = null)
 		{

@@ -1,0 +1,316 @@
+// Stand-in for the phone: starts the app's main activity on the Android stand-in, takes a person's
+// commands (tap, type, check, item, select, back, photo, scan) and prints what the screen shows.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Android.App;
+using Android.Content;
+using Android.Support.Design.Widget;
+using Android.Support.V4.View;
+using Android.Support.V7.Widget;
+using Android.Views;
+using Android.Widget;
+using VehicleAppraisal.Android.Core.Views;
+using ZXing.Mobile;
+
+namespace VehicleAppraisal.Device
+{
+	public class Phone
+	{
+		public const string Help = "commands: screen | tap ID|TEXT | type ID TEXT | check ID on|off | item ID N | select ID N | back | photo FILE | scan TEXT | quit";
+
+		public TimeSpan IdleTimeout { get; set; } = TimeSpan.FromSeconds(30);
+
+		/// <summary>Starts the app as a tap on its icon does, and returns the first screen.</summary>
+		public string Start()
+		{
+			DeviceHost.StartMainActivity(typeof(VehicleAppraisal.Android.MainActivity).Assembly);
+			return Settle(null);
+		}
+
+		/// <summary>Runs one command line and returns what the screen shows afterwards.</summary>
+		public string Run(string line)
+		{
+			var parts = (line ?? "").Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length == 0)
+				return "";
+			string error = null;
+			try
+			{
+				error = Execute(parts[0].ToLowerInvariant(), parts.Skip(1).ToArray());
+			}
+			catch (Exception e) when (!(e is OutOfMemoryException))
+			{
+				error = "app error: " + e;
+			}
+			return Settle(error);
+		}
+
+		string Settle(string error)
+		{
+			var output = new StringBuilder();
+			if (error != null)
+				output.AppendLine("! " + error);
+			try
+			{
+				if (!DeviceHost.RunUntilIdle(IdleTimeout))
+					output.AppendLine("! still busy after " + IdleTimeout.TotalSeconds + " s");
+			}
+			catch (Exception e)
+			{
+				output.AppendLine("! app error: " + e);
+			}
+			output.Append(Screen());
+			return output.ToString();
+		}
+
+		string Execute(string command, string[] args)
+		{
+			switch (command)
+			{
+				case "screen":
+					return null;
+				case "tap":
+					DeviceHost.Tap(Find(Rest(args, 0)));
+					return null;
+				case "type":
+					Input(Find(Arg(args, 0))).Type(args.Length > 1 ? args[1] : "");
+					return null;
+				case "check":
+					var checkable = Checkable(Find(Arg(args, 0)));
+					if (checkable.Checked != (Arg(args, 1).ToLowerInvariant() == "on"))
+						DeviceHost.Tap(checkable);
+					return null;
+				case "item":
+					return Item(Arg(args, 0), Number(args, 1));
+				case "select":
+					Select(Find(Arg(args, 0)), Number(args, 1));
+					return null;
+				case "back":
+					if (ScanRequests.HasPending)
+						ScanRequests.Cancel();
+					else
+						DeviceHost.PressBack();
+					return null;
+				case "photo":
+					return Photo(Rest(args, 0));
+				case "scan":
+					return ScanRequests.Answer(Rest(args, 0)) ? null : "no scan is waiting";
+				default:
+					return Help;
+			}
+		}
+
+		static string Arg(string[] args, int index) => args.Length > index ? args[index] : throw new ArgumentException(Help);
+
+		static string Rest(string[] args, int index) => string.Join(" ", args.Skip(index)).Trim() is var text && text.Length > 0 ? text : throw new ArgumentException(Help);
+
+		static int Number(string[] args, int index) => int.TryParse(Arg(args, index), out var n) ? n : throw new ArgumentException(Help);
+
+		#region Finding views
+
+		/// <summary>The window a person is looking at: the top dialog, else the activity.</summary>
+		static View TopRoot()
+		{
+			var dialog = DeviceHost.OpenWindows.OfType<Dialog>().LastOrDefault();
+			return dialog?.Window.DecorView ?? DeviceHost.CurrentActivity?.Window.DecorView;
+		}
+
+		/// <summary>
+		/// A visible view by id name ("a/b" looks for b inside a), else by its text: a button, menu or
+		/// list item that says it.
+		/// </summary>
+		static View Find(string name)
+		{
+			var root = TopRoot() ?? throw new InvalidOperationException("nothing on screen");
+			View found = root;
+			foreach (var part in name.Split('/'))
+			{
+				found = DeviceHost.FindVisibleView(found, part);
+				if (found == null)
+					break;
+			}
+			if (found != null)
+				return found;
+			found = DeviceHost.VisibleTree(root).Select(t => t.View).OfType<TextView>()
+				.FirstOrDefault(v => string.Equals(v.Text?.Trim(), name, StringComparison.OrdinalIgnoreCase));
+			return found ?? throw new ArgumentException("no view '" + name + "' on screen");
+		}
+
+		static T Descendant<T>(View view) where T : View =>
+			view as T ?? DeviceHost.VisibleTree(view).Select(t => t.View).OfType<T>().FirstOrDefault()
+			?? throw new ArgumentException(Describe(view) + " has no " + typeof(T).Name);
+
+		static EditText Input(View view) => Descendant<EditText>(view);
+
+		static CompoundButton Checkable(View view) => Descendant<CompoundButton>(view);
+
+		#endregion
+
+		#region Lists and pickers
+
+		string Item(string name, int position)
+		{
+			var popup = DeviceHost.OpenWindows.OfType<ListPopupWindow>().LastOrDefault();
+			if (name == "popup" || (popup != null && DeviceHost.FindVisibleView(TopRoot(), name) == null))
+				return popup != null && popup.PerformItemClick(position) ? null : "no popup item " + position;
+			var view = Find(name);
+			switch (view)
+			{
+				case RecyclerView list:
+					var holder = list.FindViewHolderForAdapterPosition(position) ?? throw new ArgumentException("no item " + position);
+					DeviceHost.Tap(holder.ItemView);
+					return null;
+				case ListView listView:
+					listView.PerformItemClick(listView.GetChildAt(position), position, listView.Adapter.GetItemId(position));
+					return null;
+				default:
+					return Item(Descendant<RecyclerView>(view), position);
+			}
+		}
+
+		string Item(RecyclerView list, int position)
+		{
+			var holder = list.FindViewHolderForAdapterPosition(position) ?? throw new ArgumentException("no item " + position);
+			DeviceHost.Tap(holder.ItemView);
+			return null;
+		}
+
+		static void Select(View view, int position)
+		{
+			switch (view)
+			{
+				case Spinner spinner:
+					spinner.SetSelection(position);
+					break;
+				case ViewPager pager:
+					pager.CurrentItem = position;
+					break;
+				case TabLayout tabs:
+					(tabs.GetTabAt(position) ?? throw new ArgumentException("no tab " + position)).Select();
+					break;
+				case RadioGroup group:
+					var buttons = DeviceHost.VisibleTree(group).Select(t => t.View).OfType<RadioButton>().ToList();
+					group.Check(buttons[position].Id);
+					break;
+				default:
+					var inner = DeviceHost.VisibleTree(view).Select(t => t.View).FirstOrDefault(v => v is Spinner || v is ViewPager || v is TabLayout || v is RadioGroup);
+					Select(inner ?? throw new ArgumentException(Describe(view) + " has nothing to select"), position);
+					break;
+			}
+		}
+
+		#endregion
+
+		/// <summary>Answers the oldest camera or gallery request with a picture file.</summary>
+		static string Photo(string file)
+		{
+			var path = Path.GetFullPath(file);
+			if (!File.Exists(path))
+				return "no file " + path;
+			var request = DeviceHost.PendingRequests.FirstOrDefault();
+			if (request == null)
+				return "no camera or gallery request is waiting";
+			if (request.OutputPath != null)
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(request.OutputPath));
+				File.Copy(path, request.OutputPath, true);
+				DeviceHost.AnswerRequest(request, Result.Ok);
+			}
+			else
+			{
+				DeviceHost.AnswerRequest(request, Result.Ok, new Intent().SetData(global::Android.Net.Uri.FromFile(new Java.IO.File(path))));
+			}
+			return null;
+		}
+
+		#region Printing
+
+		/// <summary>The toolbar, the top fragment, any dialog or popup, and the toasts shown.</summary>
+		public string Screen()
+		{
+			var output = new StringBuilder();
+			var activity = DeviceHost.CurrentActivity;
+			if (activity == null)
+				return "(the app is closed)\n";
+			output.AppendLine("== " + activity.GetType().Name + " / " + ((activity as BaseActivity)?.ContentFragment?.GetType().Name ?? "-"));
+			Print(output, activity.Window.DecorView);
+			foreach (var window in DeviceHost.OpenWindows)
+			{
+				switch (window)
+				{
+					case Dialog dialog:
+						output.AppendLine("== dialog " + dialog.GetType().Name + (string.IsNullOrEmpty(dialog.Title) ? "" : " \"" + dialog.Title + "\""));
+						Print(output, dialog.Window.DecorView);
+						break;
+					case ListPopupWindow popup:
+						output.AppendLine("== popup (item popup N)");
+						for (int i = 0; i < popup.Adapter?.Count; i++)
+							output.AppendLine("  [" + i + "] " + popup.Adapter.GetItem(i));
+						break;
+				}
+			}
+			foreach (var toast in DeviceHost.TakeToasts())
+				output.AppendLine("== toast \"" + toast.Text + "\"");
+			return output.ToString();
+		}
+
+		static void Print(StringBuilder output, View root)
+		{
+			var shownDepth = new Dictionary<View, int>();
+			foreach (var (view, _) in DeviceHost.VisibleTree(root))
+			{
+				int depth = 0;
+				for (var parent = view.Parent as View; parent != null; parent = parent.Parent as View)
+				{
+					if (shownDepth.TryGetValue(parent, out var d))
+					{
+						depth = d + 1;
+						break;
+					}
+				}
+				var item = ListPosition(view);
+				var line = Describe(view);
+				if (item == null && DeviceHost.IdName(view.Id) == null && !(view is TextView text && !string.IsNullOrEmpty(text.Text)))
+					continue;
+				shownDepth[view] = depth;
+				output.Append(new string(' ', 2 * depth)).AppendLine((item != null ? "[" + item + "] " : "") + line);
+			}
+		}
+
+		static int? ListPosition(View view)
+		{
+			if (view.Parent is RecyclerView list)
+			{
+				var position = list.GetChildViewHolder(view)?.AdapterPosition ?? -1;
+				return position >= 0 ? position : (int?)null;
+			}
+			if (view.Parent is ListView listView)
+				return listView.IndexOfChild(view);
+			return null;
+		}
+
+		static string Describe(View view)
+		{
+			var line = new StringBuilder();
+			line.Append(DeviceHost.IdName(view.Id) ?? "-").Append("  ").Append(view.GetType().Name);
+			if (view is TextView text)
+			{
+				line.Append("  \"").Append(text.Text?.Replace("\n", "\\n")).Append('"');
+				if (view is EditText && string.IsNullOrEmpty(text.Text) && !string.IsNullOrEmpty(text.Hint))
+					line.Append(" (hint \"").Append(text.Hint).Append("\")");
+				if (!string.IsNullOrEmpty(text.Error))
+					line.Append(" error \"").Append(text.Error).Append('"');
+			}
+			if (view is CompoundButton checkable)
+				line.Append(checkable.Checked ? " [x]" : " [ ]");
+			if (!view.Enabled)
+				line.Append(" (disabled)");
+			return line.ToString();
+		}
+
+		#endregion
+	}
+}
