@@ -25,9 +25,10 @@ namespace VehicleAppraisal.Share
         protected BaseDatabaseStorage(string dbPath)
         {
             this._dbPath = Path.Combine(dbPath, "vehicle_appraisal.db");
-            // The second argument turns off storing DateTime as ticks, so dates are stored as
-            // text.
-            this.DBConnection = new SQLiteAsyncConnection(this._dbPath, false);
+            // The last argument turns off storing DateTime as ticks, so dates are stored as
+            // text. Without FullMutex the library locks its one connection around each whole
+            // operation, so transactions started from different screens do not interleave.
+            this.DBConnection = new SQLiteAsyncConnection(this._dbPath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false);
         }
 
         /// <summary>
