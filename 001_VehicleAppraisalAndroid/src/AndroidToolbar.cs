@@ -59,7 +59,7 @@ namespace VehicleAppraisal.Android
         protected virtual void InitializeToolbar(Context context)
         {
             Inflate(context, Resource.Layout.view_main_toolbar, this);
-            _btnMenu = FindViewById<ImageButton>(Resource.Id.btn_menu);
+            _btnMenu = FindViewById<ImageButton>(Resource.Id.button_bars);
             _btnSubMenu = FindViewById<ImageButton>(Resource.Id.btn_sub_menu);
             _btnBack = FindViewById<ImageButton>(Resource.Id.btn_back);
             _btnExtraAction = FindViewById<ImageButton>(Resource.Id.btn_extra_action);
@@ -167,6 +167,7 @@ namespace VehicleAppraisal.Android
             _btnExtraAction.Visibility = ViewStates.Gone;
             switch (screen)
             {
+                case ScreenType.Landing:
                 case ScreenType.Main:
                     _btnMenu.Visibility = ViewStates.Visible;
                     _btnBack.Visibility = ViewStates.Gone;
@@ -304,6 +305,29 @@ namespace VehicleAppraisal.Android
                     _tvTitle.Text = StringResources.TitleSettings;
                     break;
 
+                // The settings pages (BaseSettingsFragment) save through the Save item.
+                case ScreenType.Settings:
+                case ScreenType.SettingsGeneral:
+                case ScreenType.SettingsImageOptions:
+                case ScreenType.SettingsInclusions:
+                case ScreenType.SettingsOption:
+                case ScreenType.SettingPricingGuide:
+                case ScreenType.SettingsLockManager:
+                case ScreenType.SettingDamageCostValue:
+                case ScreenType.SupplierConfig:
+                case ScreenType.SettingSupplierDetails:
+                case ScreenType.UserConfig:
+                case ScreenType.UserConfigDetail:
+                case ScreenType.NotificationSetup:
+                    HideMainMenuItems();
+                    _btnSubMenu.Visibility = ViewStates.Visible;
+                    _subMenuList.AddRange(new SubMenuItem(SubMenu.Save, StringResources.MenuSave),
+                                          new SubMenuItem(SubMenu.GoToMainPage, StringResources.MenuBackToMain),
+                                          new SubMenuItem(SubMenu.ChangePassword, StringResources.MenuChangePassword),
+                                          new SubMenuItem(SubMenu.Logout, StringResources.MenuLogOut));
+                    _tvTitle.Text = StringResources.TitleSettings;
+                    break;
+
                 case ScreenType.SetSecretCode:
                 case ScreenType.ValuerProcessing:
                 case ScreenType.ValuerPending:
@@ -420,6 +444,7 @@ namespace VehicleAppraisal.Android
                     _tvTitle.Text = StringResources.PdfReport;
                     break;
                 case ScreenType.CarHistory:
+                case ScreenType.ReportSchedule:
                 case ScreenType.ReportScheduleDetails:
                     _btnBack.Visibility = ViewStates.Visible;
                     _btnMenu.Visibility = ViewStates.Gone;
@@ -453,6 +478,12 @@ namespace VehicleAppraisal.Android
             if (isVehicleIdentificationScreen && AndroidApp.Instance.PPSRIntegration && AndroidApp.Instance.CurrentUser.AllowPpsrSearch)
             {
                 _subMenuList.Add(new SubMenuItem(SubMenu.CarReportHistory, StringResources.CarReportHistory));
+            }
+            // The vehicle step offers the history of the rego typed there and the make/family search.
+            if (isVehicleIdentificationScreen)
+            {
+                _subMenuList.Add(new SubMenuItem(SubMenu.AppraisalHistory, StringResources.MenuAppraisalHistory));
+                _subMenuList.Add(new SubMenuItem(SubMenu.Search, StringResources.DiaLogSearchAppraisal));
             }
 
             _subMenuList.AddRange(new SubMenuItem(SubMenu.Reset, StringResources.MenuReset),

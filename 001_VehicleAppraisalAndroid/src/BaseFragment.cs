@@ -214,6 +214,8 @@ namespace VehicleAppraisal.Android
                     return new PriceFragment();
                 case ScreenType.NewAppraisal:
                     return new QuickGoFragment();
+                case ScreenType.QuickGoOCR:
+                    return new QuickGoOcrFragment(true);
                 case ScreenType.Retrieve1:
                     return RetrieveFragment.InitFragment(0);
                 case ScreenType.Retrieve2:

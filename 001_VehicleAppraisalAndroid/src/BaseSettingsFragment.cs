@@ -28,20 +28,20 @@ namespace VehicleAppraisal.Android
             base.OnResume();
             // The back listener is cleared on pause, so back presses only reach this fragment
             // while it is resumed.
-            Toolbar.SetButtonClickListener(Resource.Id.toolbar_button_back, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
         }
 
         public override void OnPause()
         {
             base.OnPause();
-            Toolbar.SetButtonClickListener(Resource.Id.toolbar_button_back, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
         }
 
         public void OnClick(View v)
         {
             switch (v.Id)
             {
-                case Resource.Id.toolbar_button_back:
+                case Resource.Id.btn_back:
                     OnBackPressed();
                     break;
             }

@@ -66,18 +66,13 @@ namespace VehicleAppraisal.Android
         }
 
         /// <summary>
-        /// The pager must already have its adapter, because the dots are counted from it.
+        /// The dots are counted from the pager's adapter; a pager without one shows none.
         /// </summary>
         public void SetViewPager(ViewPager view)
         {
             if (_viewPager == view)
             {
                 return;
-            }
-
-            if (view.Adapter == null)
-            {
-                throw new InvalidOperationException("ViewPager does not have adapter instance.");
             }
 
             _viewPager?.RemoveOnPageChangeListener(this);

@@ -27,7 +27,7 @@ namespace VehicleAppraisal.Android
 
         protected override void BindControls(View rootView)
         {
-            _pager = Activity.FindViewById<ViewPager>(Resource.Id.vpPager);
+            _pager = Activity.FindViewById<ViewPager>(Resource.Id.vpg_review);
             _lblName = rootView.FindViewById<TextView>(Resource.Id.lblName);
             _lblPhoneNumber = rootView.FindViewById<TextView>(Resource.Id.lblPhoneNumber);
             _lblEmail = rootView.FindViewById<TextView>(Resource.Id.lblEmail);

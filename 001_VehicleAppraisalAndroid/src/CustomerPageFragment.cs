@@ -55,7 +55,7 @@ namespace VehicleAppraisal.Android
         {
             // Taken from the host activity rather than rootView because the pager belongs to the
             // activity layout.
-            _pager = Activity.FindViewById<ViewPager>(Resource.Id.base_appraisals_pager);
+            _pager = Activity.FindViewById<ViewPager>(Resource.Id.viewpager);
 
 			_txtCustomerId = rootView.FindViewById<AndroidTextField>(Resource.Id.txtCustomerId);
 			_txtOrganisationName = rootView.FindViewById<AndroidTextField>(Resource.Id.txtOrganisationName);

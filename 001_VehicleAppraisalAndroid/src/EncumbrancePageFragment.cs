@@ -421,7 +421,7 @@ namespace VehicleAppraisal.Android
                 }
                 else
                 {
-                    Navigator.Navigate(InitScreen(ScreenType.Encumbrance), true);
+                    Navigator.Navigate(InitScreen(ScreenType.Condition1), true);
                 }
             }
         }

@@ -464,6 +464,9 @@ namespace VehicleAppraisal.Android
                             if (_odometerUnitList == null || _odometerUnitList.Count == 0) {
                                 _odometerUnitList = responseObject.OdometerUnitList;
                                 _txtOdometerUnit.SetAdapter(_odometerUnitList.ToList<IDropDownItem>());
+                                // The settings may have come back before this list: select the stored unit now.
+                                if (int.TryParse(_odometerUnitSetting?.SettingValue?.ToString(), out var unitId))
+                                    _txtOdometerUnit.SelectedItemPosition = _odometerUnitList.FindIndex(o => o.Id == unitId);
                             }
                         }
                         break;

@@ -334,7 +334,7 @@ namespace VehicleAppraisal.Android
             var view = sender as View;
             // The toggle button inside an item picks the hero photo; any other view in the item
             // opens that angle for capture.
-            if (view.Id == Resource.Id.ToggleButton)
+            if (view.Id == Resource.Id.cbHeroImage)
             {
                 // The grid and the business layer are both updated so the shown selection and the
                 // stored hero choice match.

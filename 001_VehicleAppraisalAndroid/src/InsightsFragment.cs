@@ -339,7 +339,7 @@ namespace VehicleAppraisal.Android
                 var wonTotal = _allAppraisalInsights.Count(appraisal => appraisal.InsightStatusId == _wonChart.Id);
                 // Status 1 with no customer offer (<= 0) counts as Pending. Status 1 with an offer
                 // counts as Valued. So each insight falls into at most one of the two.
-                var pendingTotal = _allAppraisalInsights.Count(appraisal => appraisal.InsightStatusId == _pendingChart.Id && appraisal.CustomerOfferPrice <= 0);
+                var pendingTotal = _allAppraisalInsights.Count(appraisal => appraisal.InsightStatusId == _pendingChart.Id && (appraisal.CustomerOfferPrice ?? 0) <= 0);
                 var valuedTotal = _allAppraisalInsights.Count(appraisal => appraisal.InsightStatusId == _valuedChart.Id && appraisal.CustomerOfferPrice > 0);
                 var lostTotal = _allAppraisalInsights.Count(appraisal => appraisal.InsightStatusId == _lostChart.Id);
 
@@ -1346,7 +1346,7 @@ namespace VehicleAppraisal.Android
                     return true;
                 }
 
-                if (_pendingChart.IsSelected && insight.InsightStatusId == _pendingChart.Id && insight.CustomerOfferPrice <= 0)
+                if (_pendingChart.IsSelected && insight.InsightStatusId == _pendingChart.Id && (insight.CustomerOfferPrice ?? 0) <= 0)
                 {
                     return true;
                 }

@@ -37,7 +37,7 @@ namespace VehicleAppraisal.Android
         {
             // Looked up on the activity, not rootView, because the pager sits outside this
             // fragment's layout.
-            _pager = Activity.FindViewById<ViewPager>(Resource.Id.container);
+            _pager = Activity.FindViewById<ViewPager>(Resource.Id.vp_pager);
             _tvConditionPrice = rootView.FindViewById<TextView>(Resource.Id.tvConditionPrice);
             _ddNoOfSeats = rootView.FindViewById<DropDownField>(Resource.Id.ddNoOfSeats);
             _ivInterior = rootView.FindViewById<InteriorInteractiveView>(Resource.Id.ivInterior);

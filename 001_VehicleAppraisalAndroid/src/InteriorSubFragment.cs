@@ -32,7 +32,7 @@ namespace VehicleAppraisal.Android
 
 		protected override void BindControls(View rootView)
 		{
-			_pager = Activity.FindViewById<ViewPager>(Resource.Id.pager);
+			_pager = Activity.FindViewById<ViewPager>(Resource.Id.vp_pager);
 
 			rootView.FindViewById<AndroidTextView>(Resource.Id.tvUpholsteryTypeLabel).Text = Share.Localization.StringResources.LabelUpholsteryType;
 			_rgUpholsteryType = rootView.FindViewById<RadioGroup>(Resource.Id.rgUpholsteryType);

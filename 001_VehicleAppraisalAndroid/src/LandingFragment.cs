@@ -128,7 +128,7 @@ namespace VehicleAppraisal.Android
                     break;
 
                 case ApplicationOptions.Inspection:
-                    Navigator.Navigate(InitScreen(ScreenType.InspList), true);
+                    Navigator.Navigate(InitScreen(ServiceConstants.QuickGoOcrEnabled == true ? ScreenType.QuickGoOCR : ScreenType.InspList), true);
                     break;
 
                 case ApplicationOptions.Properties:

@@ -83,7 +83,7 @@ namespace VehicleAppraisal.Android
                     break;
 
                 case ApplicationOptions.Inspection:
-                    Navigator.Navigate(InitScreen(ScreenType.InspList), true);
+                    Navigator.Navigate(InitScreen(ServiceConstants.QuickGoOcrEnabled == true ? ScreenType.QuickGoOCR : ScreenType.InspList), true);
                     break;
 
                 case ApplicationOptions.Properties:
@@ -94,6 +94,18 @@ namespace VehicleAppraisal.Android
                 // not handle them.
                 case ApplicationOptions.Setting:
                     Navigator.Navigate(InitScreen(ScreenType.SettingsMain), true);
+                    break;
+
+                case ApplicationOption.OptionChangePassword:
+                    GoToChangePasswordPage();
+                    break;
+
+                case ApplicationOption.OptionReportSchedule:
+                    Navigator.Navigate(InitScreen(ScreenType.ScheduledReports), true);
+                    break;
+
+                case ApplicationOption.OptionNotificationSetup:
+                    Navigator.Navigate(InitScreen(ScreenType.NotificationSetup), true);
                     break;
 
                 case ApplicationOptions.HelpSyncring:

@@ -41,7 +41,7 @@ namespace VehicleAppraisal.Android
             textLabel.Text = StringResources.LabelNotes;
             // The outer pager lives in the hosting activity, not in this fragment's view, so it is
             // looked up on Activity.
-            _pager = Activity.FindViewById<ViewPager>(Resource.Id.vpPager);
+            _pager = Activity.FindViewById<ViewPager>(Resource.Id.vpg_review);
             _vpImages = rootView.FindViewById<ViewPager>(Resource.Id.vpImages);
             _lblDescription = rootView.FindViewById<TextView>(Resource.Id.lblDescription);
             _lblYear = rootView.FindViewById<TextView>(Resource.Id.lblYear);

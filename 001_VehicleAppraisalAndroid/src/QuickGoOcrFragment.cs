@@ -227,6 +227,10 @@ namespace VehicleAppraisal.Android
 					}
 					break;
 
+				case ServiceGetGoogleVisionConfigTag:
+					ServiceConstants.GoogleVisionCloudJsonConfig = (e.ResponseObject as GetSettingsResponseObject)?.SettingItem?.SettingValue as string;
+					break;
+
 				case ServiceAppraisalSearchTag:
 					// Reset before each result so a later customer search cannot pick up the id
 					// from an earlier plate.
@@ -339,6 +343,8 @@ namespace VehicleAppraisal.Android
 					try
 					{
 						ShowProgressDialog();
+						if (string.IsNullOrEmpty(ServiceConstants.GoogleVisionCloudJsonConfig))
+							await Client.ExecuteGet<GetSettingsResponseObject>(ServiceGetGoogleVisionConfigTag, ServiceGetGoogleVisionConfigUrl);
 
 						string capturedText = await GetTextFromGoogleVisionCloud(_ivImage.Drawable);
                         // Each recognised line becomes one candidate. No lines clears the choices;

@@ -491,6 +491,21 @@ namespace VehicleAppraisal.Android
 
 		private async void BtnOkClicked(object sender, EventArgs e)
 		{
+			var schedule = new ReportSchedule
+			{
+				Id = _reportId,
+				Name = userSetup.FullName,
+				ScheduleType = _btnSelectedRepeat == _btnWeekly ? ScheduleType.Weekly : _btnSelectedRepeat == _btnMonthly ? ScheduleType.Monthly : ScheduleType.Daily,
+				Time = DateTime.Today,
+				DaysOfWeek = new DayOfWeek[0],
+				DaysOfMonth = _btnSelectedRepeat == _btnMonthly && _dropDownDay.SelectedItemPosition >= 0 ? new[] { _dropDownDay.SelectedItemPosition + 1 } : new int[0],
+				DateOption = _selectedDateOption,
+				Salesperson = _ddSalesperson.SelectedItemPosition > 0 ? _salespeople[_ddSalesperson.SelectedItemPosition].Username : null,
+				Appraiser = _ddAppraiser.SelectedItemPosition > 0 ? _appraisers[_ddAppraiser.SelectedItemPosition].Username : null,
+				Valuer = _ddValuer.SelectedItemPosition > 0 ? _valuers[_ddValuer.SelectedItemPosition].Username : null,
+				InsightStatuses = _statusSelected.Select(status => status == _btnWon ? InsightStatus.StatusWon : status == _btnLost ? InsightStatus.StatusLost : InsightStatus.StatusOpen).ToArray()
+			};
+			await new ReportScheduleShareBusiness(this).SaveSchedule(schedule);
 		}
 
         protected override void OnResponseSuccess(object sender, ServiceResponseEventArgs<BaseResponseObject> e)
@@ -540,6 +555,9 @@ namespace VehicleAppraisal.Android
                         }
                     }
                     break;
+                case "ServiceSaveReportScheduleTag":
+                    Navigator.NavigateBack();
+                    break;
                 default:
                     base.OnResponseSuccess(sender, e);
                     break;
@@ -561,6 +579,10 @@ namespace VehicleAppraisal.Android
 					_adapter.DataSource.Clear();
 					_adapter.NotifyDataSetChanged();
 
+					break;
+				case "ServiceSaveReportScheduleTag":
+					DismissProgressDialog();
+					ShowErrorResponse(e.ResponseObject as ErrorResponseObject);
 					break;
 				default:
 					base.OnResponseFailed(sender, e);

@@ -211,13 +211,14 @@ namespace VehicleAppraisal.Android
         }
 
         /// <summary>
-        /// With no schedule selected, the details screen comes from the base class.
+        /// With no schedule selected, the details screen opens for a new one, for the signed-in
+        /// user when the list was opened without a user.
         /// </summary>
         public override IScreen InitScreen(ScreenType screenType)
         {
-            if (screenType == ScreenType.ReportScheduleDetails && _selectedReportSchedule != null)
+            if (screenType == ScreenType.ReportScheduleDetails)
             {
-                return ReportScheduleDetailsFragment.InitFragment(_selectedReportSchedule, UserSetup);
+                return ReportScheduleDetailsFragment.InitFragment(_selectedReportSchedule ?? new ReportSchedule(), UserSetup ?? AppInstance.CurrentUser);
             }
 
             return base.InitScreen(screenType);

@@ -37,7 +37,7 @@ namespace VehicleAppraisal.Android
         {
             int id = v.Id;
 
-            if (id == Resource.Id.iv_back)
+            if (id == Resource.Id.btn_back)
             {
                 OnBackPressed();
             }
@@ -113,7 +113,7 @@ namespace VehicleAppraisal.Android
 
             _adapter.ItemClicked += SettingMenuItemClick;
 
-            Toolbar.SetButtonClickListener(Resource.Id.iv_back, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
         }
 
         public override void OnPause()
@@ -122,7 +122,7 @@ namespace VehicleAppraisal.Android
 
             _adapter.ItemClicked -= SettingMenuItemClick;
 
-            Toolbar.SetButtonClickListener(Resource.Id.iv_back, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
         }
 
         protected override void OnResponseSuccess(object sender, ServiceResponseEventArgs<BaseResponseObject> e)

@@ -59,7 +59,7 @@ namespace VehicleAppraisal.Android
             _adapter = new ConditionPagerAdapter(ChildFragmentManager);
             _adapter.IsExteriorSub = isExteriorSub;
             _adapter.IsInteriorSub = isInteriorSub;
-            _pager = rootView.FindViewById<LockableViewPager>(Resource.Id.view_pager);
+            _pager = rootView.FindViewById<LockableViewPager>(Resource.Id.vp_pager);
             _pager.Adapter = _adapter;
 
             _tab = rootView.FindViewById<TabLayout>(Resource.Id.tabs);

@@ -94,7 +94,7 @@ namespace VehicleAppraisal.Android
             _txtInteriorColour.InputType = InputTypes.ClassText | InputTypes.TextFlagCapWords;
             // The pager is looked up on the activity, not on this page's view, because the page
             // lives inside it.
-            _pager = Activity.FindViewById<ViewPager> (Resource.Id.pager);
+            _pager = Activity.FindViewById<ViewPager> (Resource.Id.viewpager);
             rootView.FindViewById<AndroidTextViewMandatory>(Resource.Id.lblRegistrationNumber).SetTextMandatory(StringResources.LabelRegistrationNumber);
             rootView.FindViewById<AndroidTextViewMandatory>(Resource.Id.lblMake).SetTextMandatory(StringResources.LabelMake);
             rootView.FindViewById<AndroidTextViewMandatory>(Resource.Id.lblDescription).SetTextMandatory(StringResources.Description);

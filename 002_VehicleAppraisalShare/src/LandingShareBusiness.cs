@@ -172,6 +172,9 @@ namespace VehicleAppraisal.Share
                 taskList.Add(Screen.Client.ExecuteGet<ApplicationOptionResponseObject>("ServiceApplicationOptionTag", ServiceConstants.ServiceApplicationOptionUrl, null));
             }
 
+            // Asked on every start: QuickGo opens text recognition while the company has it on.
+            taskList.Add(Screen.Client.ExecuteGet<GetSettingsResponseObject>(ServiceConstants.ServiceSettingsGetQuickGoOcrEnabledTag, $"{ServiceConstants.ServiceSettingsGetQuickGoOcrEnabledUrl}?companyId=0&locationId=0", null));
+
             // When every flag is already set, no request is made and no progress dialog is shown;
             // the menu is built from the cached ApplicationOption rows alone.
             if (taskList.Count > 0)
@@ -310,6 +313,9 @@ namespace VehicleAppraisal.Share
                 case "ServiceVinLinkMakeTag":
                     var vinLinkMakeResponseObject = e.ResponseObject as VinLinkMakeResponseObject;
                     HandleVinLinkMakeSuccess(vinLinkMakeResponseObject);
+                    break;
+                case ServiceConstants.ServiceSettingsGetQuickGoOcrEnabledTag:
+                    ServiceConstants.QuickGoOcrEnabled = (e.ResponseObject as GetSettingsResponseObject)?.SettingItem?.SettingValue as bool?;
                     break;
                 case "ServiceGetExternalLookupTag":
                 // Some tags share this settings branch even though InitializeData does not request

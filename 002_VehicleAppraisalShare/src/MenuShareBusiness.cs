@@ -190,7 +190,7 @@ namespace VehicleAppraisal.Share
                             await SubmitImage(image);
                         }
                     }
-                    else
+                    else if (!string.IsNullOrEmpty(image.LocalImageUrl))
                     {
                         image.AppraisalId = appraisal.AppraisalId;
                         image.ImageString = Screen.GetImageString(image.LocalImageUrl);

@@ -16,6 +16,23 @@ namespace VehicleAppraisal.Share
         }
 
         /// <summary>
+        /// Stores a new schedule (Id 0) or replaces the one with its Id; the reply comes back under
+        /// ServiceSaveReportScheduleTag.
+        /// </summary>
+        public async Task SaveSchedule(ReportSchedule schedule)
+        {
+            this.Screen.ShowProgressDialog();
+            if (schedule.Id == 0)
+            {
+                await this.Screen.Client.ExecutePost<ReportSchedulesResponseObject>("ServiceSaveReportScheduleTag", ServiceConstants.ServiceReportSchedulesUrl, schedule);
+            }
+            else
+            {
+                await this.Screen.Client.ExecutePut<ReportSchedulesResponseObject>("ServiceSaveReportScheduleTag", $"{ServiceConstants.ServiceReportSchedulesUrl}/{schedule.Id}", schedule);
+            }
+        }
+
+        /// <summary>
         /// Returns the text before the first "VS". When the description has no "VS", IndexOf gives
         /// -1 and Substring throws.
         /// </summary>

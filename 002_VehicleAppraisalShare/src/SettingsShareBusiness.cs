@@ -64,11 +64,15 @@ namespace VehicleAppraisal.Share
                     new MenuSettingItem
                     {
                         Title = StringResources.TitleSettingsLockManager
+                    },
+                    new MenuSettingItem
+                    {
+                        Title = StringResources.TitleSettingsUserConfig
                     }
                 };
 
                 // This runs only inside the admin branch, so the Notification Setup entry appears
-                // tenth. HandleSettingMenuItemClick relies on that when it maps position 9 to it.
+                // eleventh. HandleSettingMenuItemClick relies on that when it maps position 10 to it.
                 if (currentUser.IsAppraiser || currentUser.IsValuer || currentUser.IsSalesperson)
                 {
                     models.Add(new MenuSettingItem
@@ -143,8 +147,12 @@ namespace VehicleAppraisal.Share
                     case 8:
                         Screen.Navigator.Navigate(Screen.InitScreen(ScreenType.SettingLockManager), true);
                         break;
-                    //Notification Setup
+                    //User Configuration
                     case 9:
+                        Screen.Navigator.Navigate(Screen.InitScreen(ScreenType.SettingUserConfig), true);
+                        break;
+                    //Notification Setup
+                    case 10:
                         Screen.Navigator.Navigate(Screen.InitScreen(ScreenType.SettingNotificationSetup), true);
                         break;
                 }

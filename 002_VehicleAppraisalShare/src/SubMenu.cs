@@ -27,7 +27,7 @@ namespace VehicleAppraisal.Share
         BackToMain = MainMenu,
         GoToMainPage = MainMenu,
         GoToChangePasswordPage = ChangePassword,
-        Close = CloseAppraisal,
+        Close = BackToPrevious,
         Dealerid = DealerId,
         PrintDetail = DetailPrint,
         SendEmail = SendPdfToEmail,

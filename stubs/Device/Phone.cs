@@ -23,6 +23,27 @@ namespace VehicleAppraisal.Device
 
 		public TimeSpan IdleTimeout { get; set; } = TimeSpan.FromSeconds(30);
 
+		readonly HashSet<ActivityRequest> _shownRequests = new HashSet<ActivityRequest>();
+
+		// HTTP requests still in flight keep the phone busy (the HttpClient's active-requests meter).
+		static long _activeRequests;
+		static readonly System.Diagnostics.Metrics.MeterListener _requestListener = ListenToRequests();
+
+		static System.Diagnostics.Metrics.MeterListener ListenToRequests()
+		{
+			var listener = new System.Diagnostics.Metrics.MeterListener
+			{
+				InstrumentPublished = (instrument, l) =>
+				{
+					if (instrument.Meter.Name == "System.Net.Http" && instrument.Name == "http.client.active_requests")
+						l.EnableMeasurementEvents(instrument);
+				}
+			};
+			listener.SetMeasurementEventCallback<long>((instrument, change, tags, state) => System.Threading.Interlocked.Add(ref _activeRequests, change));
+			listener.Start();
+			return listener;
+		}
+
 		/// <summary>Starts the app as a tap on its icon does, and returns the first screen.</summary>
 		public string Start()
 		{
@@ -55,7 +76,15 @@ namespace VehicleAppraisal.Device
 				output.AppendLine("! " + error);
 			try
 			{
-				if (!DeviceHost.RunUntilIdle(IdleTimeout))
+				// A scan waiting for its barcode waits for the person, not for work: that is idle too
+				// once no request is in flight.
+				var watch = System.Diagnostics.Stopwatch.StartNew();
+				bool idle;
+				while (!(idle = DeviceHost.RunUntilIdle(TimeSpan.FromMilliseconds(250), () => System.Threading.Volatile.Read(ref _activeRequests) > 0))
+					&& !(ScanRequests.HasPending && System.Threading.Volatile.Read(ref _activeRequests) == 0) && watch.Elapsed < IdleTimeout)
+				{
+				}
+				if (!idle && !ScanRequests.HasPending)
 					output.AppendLine("! still busy after " + IdleTimeout.TotalSeconds + " s");
 			}
 			catch (Exception e)
@@ -76,7 +105,10 @@ namespace VehicleAppraisal.Device
 					DeviceHost.Tap(Find(Rest(args, 0)));
 					return null;
 				case "type":
-					Input(Find(Arg(args, 0))).Type(args.Length > 1 ? args[1] : "");
+					if (Find(Arg(args, 0)) is DatePicker picker && DateTime.TryParse(args.Length > 1 ? args[1] : "", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var date))
+						picker.UpdateDate(date.Year, date.Month - 1, date.Day);
+					else
+						Input(Find(Arg(args, 0))).Type(args.Length > 1 ? args[1] : "");
 					return null;
 				case "check":
 					var checkable = Checkable(Find(Arg(args, 0)));
@@ -128,7 +160,12 @@ namespace VehicleAppraisal.Device
 			View found = root;
 			foreach (var part in name.Split('/'))
 			{
-				found = DeviceHost.FindVisibleView(found, part);
+				// A view without an id (a chart the code adds) is named by its class.
+				// A number after a list names its item N ("list/2/check" is the check box of item 2).
+				if (found is RecyclerView list && int.TryParse(part, out var position))
+					found = list.FindViewHolderForAdapterPosition(position)?.ItemView;
+				else
+				found = DeviceHost.FindVisibleView(found, part) ?? DeviceHost.VisibleTree(found).Select(t => t.View).FirstOrDefault(v => v.Id <= 0 && v.GetType().Name == part);
 				if (found == null)
 					break;
 			}
@@ -193,7 +230,8 @@ namespace VehicleAppraisal.Device
 					break;
 				case RadioGroup group:
 					var buttons = DeviceHost.VisibleTree(group).Select(t => t.View).OfType<RadioButton>().ToList();
-					group.Check(buttons[position].Id);
+					// A person taps the button: it is checked and its click handlers run.
+					DeviceHost.Tap(buttons[position]);
 					break;
 				default:
 					var inner = DeviceHost.VisibleTree(view).Select(t => t.View).FirstOrDefault(v => v is Spinner || v is ViewPager || v is TabLayout || v is RadioGroup);
@@ -254,6 +292,12 @@ namespace VehicleAppraisal.Device
 			}
 			foreach (var toast in DeviceHost.TakeToasts())
 				output.AppendLine("== toast \"" + toast.Text + "\"");
+			// What the app asked another app for (a viewer, the dialler, ...), once; a chooser shows its target.
+			foreach (var request in DeviceHost.PendingRequests.Where(r => _shownRequests.Add(r)))
+			{
+				var intent = request.Intent.GetParcelableExtra("android.intent.extra.INTENT") as Intent ?? request.Intent;
+				output.AppendLine("== asks another app: " + intent.Action + (intent.Type != null ? " " + intent.Type : "") + (intent.Data != null ? " " + intent.Data : ""));
+			}
 			return output.ToString();
 		}
 
@@ -273,7 +317,7 @@ namespace VehicleAppraisal.Device
 				}
 				var item = ListPosition(view);
 				var line = Describe(view);
-				if (item == null && DeviceHost.IdName(view.Id) == null && !(view is TextView text && !string.IsNullOrEmpty(text.Text)))
+				if (item == null && DeviceHost.IdName(view.Id) == null && !(view is TextView text && !string.IsNullOrEmpty(text.Text)) && !(view is Com.Telerik.Widget.Chart.Visualization.Common.RadChartViewBase) && !(view is DatePicker))
 					continue;
 				shownDepth[view] = depth;
 				output.Append(new string(' ', 2 * depth)).AppendLine((item != null ? "[" + item + "] " : "") + line);
@@ -304,6 +348,18 @@ namespace VehicleAppraisal.Device
 				if (!string.IsNullOrEmpty(text.Error))
 					line.Append(" error \"").Append(text.Error).Append('"');
 			}
+			if (view is Com.Telerik.Widget.Chart.Visualization.Common.RadChartViewBase chart)
+				foreach (var series in chart.Series)
+					line.Append("  [").Append(string.Join(" / ", series.DataPoints.Select(p => (p as Com.Telerik.Widget.Chart.Engine.DataPoints.SingleValueDataPoint)?.Value))).Append(series.IsSelected ? "] selected" : "]");
+			if (view is global::Android.Webkit.WebView web && web.Url != null)
+				line.Append("  ").Append(web.Url);
+			if (view is DatePicker datePicker)
+				line.Append("  ").Append(datePicker.DateTime.ToString("yyyy-MM-dd"));
+			// An image view shows its drawable resource (an icon such as @selectedicon) or, for a photo, its size.
+			if (view is ImageView image && image.Drawable?.ResourceName != null)
+				line.Append("  @").Append(image.Drawable.ResourceName);
+			else if (view is ImageView photo && photo.Drawable is global::Android.Graphics.Drawables.BitmapDrawable picture && picture.Bitmap != null)
+				line.Append("  (picture ").Append(picture.Bitmap.Width).Append('x').Append(picture.Bitmap.Height).Append(')');
 			if (view is CompoundButton checkable)
 				line.Append(checkable.Checked ? " [x]" : " [ ]");
 			if (!view.Enabled)

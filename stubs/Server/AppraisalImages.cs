@@ -11,6 +11,8 @@ namespace VehicleAppraisal.Server
         public static void Map(RouteGroupBuilder root, RouteGroupBuilder api)
         {
             root.MapGet("/Images/{appraisalId}/{file}", (HttpContext context, Store store) => SharedData.Serve(context, store));
+            // The seeded photo slots' watermarks (ImagePath): a plain grey picture for each.
+            root.MapGet("/Content/Watermarks/{file}", (string file) => Results.Bytes(Watermark, "image/png"));
 
             api.MapPost("/Appraisals/{id}/Images", async (HttpContext context, string id, Store store) =>
             {
@@ -153,6 +155,9 @@ namespace VehicleAppraisal.Server
                 ? (appraisal, null, Store.Message(404, $"Condition {conditionId} of appraisal {id} was not found."))
                 : (appraisal, condition, null);
         }
+
+        /// <summary>A 4x4 grey PNG.</summary>
+        static readonly byte[] Watermark = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAAECAIAAAAmkwkpAAAAD0lEQVR4nGNYgAQYiOMAAAxhHgHKQL3NAAAAAElFTkSuQmCC");
 
         /// <summary>The bytes of a base64 image, or null when there are none.</summary>
         static byte[] Decode(string base64)

@@ -1,7 +1,8 @@
 // Stand-in for the appraisal backend: insights and report schedules. Insight rows, report content
 // and filter values are counted from the shared Appraisals of the user's dealer for the dates,
 // statuses, locations, make/family and team members asked for; sent insight e-mails are recorded
-// (SentInsightReports); report schedules are the company's rows of the seed key ReportSchedules.
+// (SentInsightReports); report schedules are the company's rows of the seed key ReportSchedules,
+// created and replaced by the app.
 using System.Text.Json.Nodes;
 
 namespace VehicleAppraisal.Server
@@ -107,6 +108,54 @@ namespace VehicleAppraisal.Server
                 return new JsonArray(SharedData.List(store, "ReportSchedules").Where(s => (int)s["CompanyId"] == companyId)
                     .Select(s => { var copy = s.DeepClone().AsObject(); copy.Remove("CompanyId"); return (JsonNode)copy; }).ToArray());
             }));
+
+            // A new schedule gets the next id and the user's company; an edit replaces the company's schedule.
+            api.MapPost("/VehicleAppraisalInsight/Schedules", async (HttpContext context, Store store) => SaveSchedule(context, store, await Store.ReadJson(context.Request), null));
+            api.MapPut("/VehicleAppraisalInsight/Schedules/{id:int}", async (HttpContext context, int id, Store store) => SaveSchedule(context, store, await Store.ReadJson(context.Request), id));
+        }
+
+        static IResult SaveSchedule(HttpContext context, Store store, JsonObject request, int? id)
+        {
+            lock (store.Sync)
+            {
+                var type = (int?)request?["ScheduleType"];
+                if (type == null || type < 0 || type > 3)
+                {
+                    return Store.Message(400, "ScheduleType must be Daily, Weekly, Monthly or Immediately.");
+                }
+                var days = (request["DaysOfMonth"] as JsonArray)?.Select(d => (int)d).ToList() ?? new List<int>();
+                if (days.Any(d => d < 1 || d > 31) || (type == 2 && days.Count == 0))
+                {
+                    return Store.Message(400, "A monthly schedule needs days of the month between 1 and 31.");
+                }
+                var statuses = (request["VehicleAppraisalInsightStatuses"] as JsonArray)?.Select(d => (int)d).ToList() ?? new List<int>();
+                if (statuses.Any(st => st < StatusOpen || st > StatusLost))
+                {
+                    return Store.Message(400, "Unknown insight status.");
+                }
+                var schedules = SharedData.List(store, "ReportSchedules");
+                var companyId = store.UserCompanyId(Store.SessionOf(context).User);
+                var schedule = request.DeepClone().AsObject();
+                schedule["CompanyId"] = companyId;
+                if (id == null)
+                {
+                    schedule["Id"] = SharedData.NextId(schedules);
+                    schedules.Add(schedule);
+                }
+                else
+                {
+                    var index = schedules.IndexOf(schedules.FirstOrDefault(s => (int)s["Id"] == id && (int)s["CompanyId"] == companyId));
+                    if (index < 0)
+                    {
+                        return Store.Message(404, $"Report schedule {id} was not found.");
+                    }
+                    schedule["Id"] = id;
+                    schedules[index] = schedule;
+                }
+                var reply = schedule.DeepClone().AsObject();
+                reply.Remove("CompanyId");
+                return Store.Json(reply);
+            }
         }
 
         #region Appraisal facts

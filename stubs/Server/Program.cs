@@ -35,6 +35,10 @@ namespace VehicleAppraisal.Server
 
             app.Use(async (context, next) =>
             {
+                // A phone's network never answers at once: without this a reply on a warm local
+                // connection could complete the app's request synchronously, before the screen
+                // that sent it has subscribed to its responses (in OnResume).
+                await Task.Delay(10);
                 await next();
                 Console.WriteLine($"[server] {context.Request.Method} {context.Request.Path}{context.Request.QueryString} -> {context.Response.StatusCode}");
             });

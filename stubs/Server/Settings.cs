@@ -1,6 +1,7 @@
 // Stand-in for the appraisal backend: the company settings the app reads and saves
 // (/api/CompanySettings/Get... and Save...), per company, from the seeded settings template,
-// overrides and additions (seed key SettingAdditions), and the signed-in user's notification setup.
+// overrides and additions (seed key SettingAdditions), the signed-in user's notification setup, and
+// the company's inclusions, options and photo-slot watermarks edited in Settings.
 // A saved value keeps the type the app reads back (bool, text or a double).
 using System.Globalization;
 using System.Text.Json;
@@ -21,9 +22,34 @@ namespace VehicleAppraisal.Server
         const int ExpiryDays = 13;
         const int RetentionDays = 14;
 
+        /// <summary>A Google service-account JSON for the vision client, with an RSA key of its own.</summary>
+        static readonly Lazy<string> VisionConfig = new Lazy<string>(() =>
+        {
+            using var rsa = System.Security.Cryptography.RSA.Create(2048);
+            var keyId = Guid.NewGuid().ToString("N");
+            return new JsonObject
+            {
+                ["type"] = "service_account",
+                ["project_id"] = "vehicle-appraisal-ocr",
+                ["private_key_id"] = keyId,
+                ["private_key"] = rsa.ExportPkcs8PrivateKeyPem() + "\n",
+                ["client_email"] = "quickgo-ocr@vehicle-appraisal-ocr.iam.gserviceaccount.com",
+                ["client_id"] = "100000000000000000001",
+                ["auth_uri"] = "https://accounts.google.com/o/oauth2/auth",
+                ["token_uri"] = "https://oauth2.googleapis.com/token",
+                ["auth_provider_x509_cert_url"] = "https://www.googleapis.com/oauth2/v1/certs",
+                ["client_x509_cert_url"] = "https://www.googleapis.com/robot/v1/metadata/x509/quickgo-ocr%40vehicle-appraisal-ocr.iam.gserviceaccount.com",
+                ["language_hints"] = "en",
+            }.ToJsonString();
+        });
+
         public static void Map(RouteGroupBuilder api)
         {
             AddSettings(((IEndpointRouteBuilder)api).ServiceProvider.GetRequiredService<Store>());
+
+            // QuickGo text recognition's service account, as a JSON string literal; its key is made
+            // when the server starts (the recognition itself runs on the phone).
+            api.MapGet("/CompanySettings/GetGoogleVisionConfig", () => Results.Text(JsonSerializer.Serialize(VisionConfig.Value), "application/json"));
 
             // Country (CompanySettingId 16) and state (17) are general settings.
             api.MapGet("/CompanySettings/GetCountryAndState", (HttpContext context, string companyId, Store store) => Reply(context, store, companyId, settings =>
@@ -52,6 +78,8 @@ namespace VehicleAppraisal.Server
             api.MapPost("/CompanySettings/SaveStarPrice", (HttpContext context, Store store) => Save(context, store, (settings, body) => SetValue(settings["StarPrice"].AsObject(), body?["SettingValue"])));
             api.MapPost("/CompanySettings/SaveCacheDuration", (HttpContext context, Store store) => Save(context, store, (settings, body) => SetValue(settings["CacheDuration"].AsObject(), body?["SettingValue"])));
 
+            MapCompanyLists(api);
+
             // Notification setup of the signed-in user: whom to notify, and which notices to send.
             api.MapPost("/CompanySettings/SaveAppraiserNotification", (HttpContext context, Store store) => SaveNotification(context, store, "AppraiserNotifications"));
             api.MapPost("/CompanySettings/SaveValuerNotification", (HttpContext context, Store store) => SaveNotification(context, store, "ValuersNotifications"));
@@ -71,14 +99,121 @@ namespace VehicleAppraisal.Server
             });
         }
 
-        /// <summary>Adds the seed's SettingAdditions to every company: into a list group, or as a new single-item group.</summary>
+        /// <summary>
+        /// Settings > Inclusions, Options and Image Options: the user's company's inclusions and
+        /// options are added and replaced (a StatusId other than 1 deactivates one), and a photo
+        /// slot's watermark image is replaced or cleared.
+        /// </summary>
+        static void MapCompanyLists(RouteGroupBuilder api)
+        {
+            api.MapPost("/VehicleInclusions", (HttpContext context, Store store) => Add(context, store, "Inclusions", "CompanyId", "Description", "DefaultPrice", "StatusId"));
+            api.MapPut("/VehicleInclusions/{id:int}", (HttpContext context, int id, Store store) => Replace(context, store, "Inclusions", id, "Description", "DefaultPrice", "StatusId"));
+            api.MapPost("/VehicleOptionType", (HttpContext context, Store store) => Add(context, store, "OptionTypes", "CompanyId", "VehicleOptionTypeCategoryId", "VehicleOptionTypeId", "Description", "DefaultPrice", "StatusId"));
+            api.MapPut("/VehicleOptionType/{id:int}", (HttpContext context, int id, Store store) => Replace(context, store, "OptionTypes", id, "VehicleOptionTypeCategoryId", "Description", "DefaultPrice", "StatusId", "IsMandatory"));
+
+            api.MapPut("/VehicleShadedOutlineStyle/{id}/Images", async (HttpContext context, string id, Store store) =>
+            {
+                var body = await Store.ReadJson(context.Request);
+                lock (store.Sync)
+                {
+                    var companyId = store.UserCompanyId(Store.SessionOf(context).User);
+                    var style = store.Lists["ShadedOutlineStyles"].FirstOrDefault(s => (string)s["Id"] == id && (int)s["CompanyId"] == companyId)?.AsObject();
+                    if (style == null)
+                    {
+                        return Store.Message(404, $"Image style {id} was not found.");
+                    }
+                    if ((bool?)body?["IsUpdateImage"] == true)
+                    {
+                        byte[] data = null;
+                        try
+                        {
+                            data = string.IsNullOrWhiteSpace((string)body["Image"]) ? null : Convert.FromBase64String(((string)body["Image"]).Trim());
+                        }
+                        catch (FormatException)
+                        {
+                            return Store.Message(400, "The image is not valid base64.");
+                        }
+                        string path = null;
+                        if (data != null)
+                        {
+                            path = $"{Program.Prefix}/api/VehicleShadedOutlineStyle/{id}/Images/{Guid.NewGuid():N}.jpg";
+                            SharedData.Files(store)[path] = data;
+                        }
+                        style["ImagePath"] = path == null ? null : $"{context.Request.Scheme}://{context.Request.Host}{path}";
+                    }
+                    if (!string.IsNullOrWhiteSpace((string)body?["Description"]))
+                    {
+                        style["Description"] = (string)body["Description"];
+                    }
+                    return Store.Json(style.DeepClone());
+                }
+            });
+            api.MapGet("/VehicleShadedOutlineStyle/{id}/Images/{file}", (HttpContext context, Store store) => SharedData.Serve(context, store));
+        }
+
+        /// <summary>Adds a record of the user's company to a seeded list; a description is required.</summary>
+        static async Task<IResult> Add(HttpContext context, Store store, string list, params string[] fields)
+        {
+            var body = await Store.ReadJson(context.Request);
+            if (string.IsNullOrWhiteSpace((string)body?["Description"]))
+            {
+                return Store.ModelState(("model.Description", "The Description field is required."));
+            }
+            lock (store.Sync)
+            {
+                var records = store.Lists[list];
+                var record = new JsonObject { ["Id"] = SharedData.NextId(records) };
+                foreach (var field in fields)
+                {
+                    record[field] = body[field]?.DeepClone();
+                }
+                record["CompanyId"] = store.UserCompanyId(Store.SessionOf(context).User);
+                record["StatusId"] = (int?)body["StatusId"] ?? 1;
+                record["IsMandatory"] ??= false;
+                if (list == "OptionTypes" && (int?)record["VehicleOptionTypeId"] is null or 0)
+                {
+                    record["VehicleOptionTypeId"] = record["Id"].DeepClone();
+                }
+                records.Add(record);
+                return Store.Json(record.DeepClone());
+            }
+        }
+
+        /// <summary>Replaces the given fields of a record of the user's company.</summary>
+        static async Task<IResult> Replace(HttpContext context, Store store, string list, int id, params string[] fields)
+        {
+            var body = await Store.ReadJson(context.Request);
+            if (body == null || string.IsNullOrWhiteSpace((string)body["Description"]))
+            {
+                return Store.ModelState(("model.Description", "The Description field is required."));
+            }
+            lock (store.Sync)
+            {
+                var companyId = store.UserCompanyId(Store.SessionOf(context).User);
+                var record = store.Lists[list].FirstOrDefault(r => (int)r["Id"] == id && (int)r["CompanyId"] == companyId)?.AsObject();
+                if (record == null)
+                {
+                    return Store.Message(404, $"Record {id} was not found.");
+                }
+                foreach (var field in fields.Where(f => body.ContainsKey(f)))
+                {
+                    record[field] = body[field]?.DeepClone();
+                }
+                return Store.Json(record.DeepClone());
+            }
+        }
+
+        /// <summary>
+        /// Adds the seed's SettingAdditions to every company (or to the companies its CompanyIds
+        /// name): into a list group, or as a new single-item group.
+        /// </summary>
         static void AddSettings(Store store)
         {
             lock (store.Sync)
             {
                 foreach (var (companyId, settings) in store.CompanySettings)
                 {
-                    foreach (var addition in SharedData.List(store, "SettingAdditions"))
+                    foreach (var addition in SharedData.List(store, "SettingAdditions").Where(a => a["CompanyIds"] is not JsonArray ids || ids.Any(i => (int)i == companyId)))
                     {
                         var item = addition["Item"].DeepClone().AsObject();
                         item["CompanyId"] = companyId;

@@ -1,7 +1,7 @@
 // Stand-in for the appraisal backend: soft locks, the marks a user puts on an appraisal while
 // editing it (shared list SoftLocks). An appraisal is locked by its GUID id, or by its DMS id when
 // it has none; another user's lock is refused, the user's own is renewed. Users release their own
-// locks; the Lock Manager lists the dealer's locks and removes chosen ones.
+// locks; the Lock Manager lists the dealer's locks and removes chosen ones, refusing a lock no longer held.
 using System.Text.Json.Nodes;
 
 namespace VehicleAppraisal.Server
@@ -106,7 +106,15 @@ namespace VehicleAppraisal.Server
                 {
                     var session = Store.SessionOf(context);
                     var locks = SharedData.List(store, "SoftLocks");
-                    foreach (var softLock in Dealers(store, session).Where(l => ids.Any(i => (int?)i == (int)l["Id"])).ToList())
+                    // A lock that is gone (released, or renewed under a new id) or is not of this
+                    // dealer's users may not be released from here: nothing is removed then.
+                    var held = Dealers(store, session);
+                    var refused = ids.FirstOrDefault(i => !held.Any(l => (int)l["Id"] == (int?)i));
+                    if (refused != null)
+                    {
+                        return Store.Message(400, $"Soft lock {refused} is no longer held by a user of this dealer.");
+                    }
+                    foreach (var softLock in held.Where(l => ids.Any(i => (int?)i == (int)l["Id"])).ToList())
                     {
                         locks.Remove(locks.First(l => (int)l["Id"] == (int)softLock["Id"]));
                     }

@@ -40,6 +40,11 @@ namespace VehicleAppraisal.Server
                         ["CreationTimestamp"] = DateTime.Now,
                     };
                     Copy(body, appraisal);
+                    // The app takes the location from the picked DMS vehicle (its DMS location id):
+                    // it is kept as the location that DMS id names.
+                    var dmsLocation = store.Lists["Locations"].FirstOrDefault(l => (int?)l["DmsLocationId"] == (int?)appraisal["LocationId"]);
+                    if (dmsLocation != null && !store.Lists["Locations"].Any(l => (int?)l["Id"] == (int?)appraisal["LocationId"]))
+                        appraisal["LocationId"] = (int)dmsLocation["Id"];
                     appraisal["AppraisalStatusId"] = (int?)body["AppraisalStatusId"] ?? (int?)body["VehicleAppraisalInsightStatusId"] ?? Appraisals.StatusInProgress;
                     appraisal["LastUpdateTimestamp"] = DateTime.Now;
                     Own(store, appraisal, null);
@@ -113,7 +118,8 @@ namespace VehicleAppraisal.Server
                 return Store.Message(400, "The appraisal is missing.");
             }
             var locationId = (int?)body["LocationId"] ?? 0;
-            var location = store.Lists["Locations"].FirstOrDefault(l => (int)l["Id"] == locationId);
+            // A vehicle picked from the DMS gives the appraisal the DMS's number of the location.
+            var location = store.Lists["Locations"].FirstOrDefault(l => (int)l["Id"] == locationId || (int?)l["DmsLocationId"] == locationId);
             if (location == null || !store.DealerCompanyIds(session.DealerId).Contains((int)location["CompanyId"]))
             {
                 return Store.ModelState(("model.LocationId", $"Location {locationId} is not a location of your dealer."));

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Reflection;
 using System.Threading.Tasks;
 using Android.App;
 using Microsoft.AspNetCore.Builder;
@@ -57,8 +58,26 @@ namespace VehicleAppraisal.Tests
         public (Phone Phone, string Screen) StartApp()
         {
             DeviceHost.Reset();
+            // A new process starts without the error dialog that an earlier run left open.
+            typeof(VehicleAppraisal.Android.AppDialogFragment).GetField("_isOpeningErrorDialog", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             var phone = new Phone { IdleTimeout = TimeSpan.FromSeconds(20) };
             return (phone, phone.Start());
+        }
+
+        /// <summary>
+        /// Signs in through the screens as a person does, from the splash or the login screen: the
+        /// dealer's id in the dealer set-up, then the user's e-mail and password. Returns the screen after.
+        /// </summary>
+        public string SignIn(Phone phone, string email, string dealerId = "DEMO01")
+        {
+            if (phone.Run("screen").Contains("btn_start"))
+                phone.Run("tap btn_start");
+            phone.Run("tap ib_dealer_setting");
+            phone.Run("type txtDealerId " + dealerId);
+            phone.Run("tap btnSave");
+            phone.Run("type edt_user_id " + email);
+            phone.Run("type edt_password " + Password);
+            return phone.Run("tap btn_login");
         }
 
         /// <summary>What a signed-in app leaves in its storage: the dealer, the key and the user's JSON.</summary>

@@ -1597,6 +1597,11 @@ namespace VehicleAppraisal.Share.Localization {
         public static string MenuChangePassword => ResourceManager.GetString("MenuChangePassword", resourceCulture);
 
         /// <summary>
+        ///   Looks up a localized string similar to Appraisal History.
+        /// </summary>
+        public static string MenuAppraisalHistory => ResourceManager.GetString("MenuAppraisalHistory", resourceCulture);
+
+        /// <summary>
         ///   Looks up a localized string similar to Close Appraisal.
         /// </summary>
         public static string MenuCloseAppraisal => ResourceManager.GetString("MenuCloseAppraisal", resourceCulture);

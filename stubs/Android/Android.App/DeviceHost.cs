@@ -74,8 +74,8 @@ namespace Android.App
 
 		/// <summary>
 		/// The app's private data folder (shared preferences, files, external storage). Defaults to the
-		/// ANDROID_DATA_DIR variable, else Environment.SpecialFolder.Personal. Setting it also sets HOME,
-		/// so Environment.SpecialFolder.Personal is the same folder.
+		/// ANDROID_DATA_DIR variable, else Environment.SpecialFolder.Personal. Setting it also sets HOME
+		/// and XDG_DOCUMENTS_DIR (what .NET reads for Personal on Linux), so Personal is the same folder.
 		/// </summary>
 		public static string DataFolder
 		{
@@ -86,7 +86,10 @@ namespace Android.App
 					var env = System.Environment.GetEnvironmentVariable("ANDROID_DATA_DIR");
 					_dataFolder = !string.IsNullOrEmpty(env) ? env : System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 					if (!string.IsNullOrEmpty(env))
+					{
 						System.Environment.SetEnvironmentVariable("HOME", env);
+						System.Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", env);
+					}
 				}
 				Directory.CreateDirectory(_dataFolder);
 				return _dataFolder;
@@ -97,6 +100,7 @@ namespace Android.App
 				_granted = null;
 				Directory.CreateDirectory(value);
 				System.Environment.SetEnvironmentVariable("HOME", value);
+				System.Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", value);
 			}
 		}
 
@@ -152,6 +156,7 @@ namespace Android.App
 			_broadcasts.Clear();
 			FocusedView = null;
 			CurrentDrag = null;
+			ZXing.Mobile.ScanRequests.Clear();
 			Looper.MainLooper.Quit();
 		}
 
@@ -435,13 +440,13 @@ namespace Android.App
 			return false;
 		}
 
-		/// <summary>A tap: down then up on the view (a tap on a clickable view clicks it).</summary>
+		/// <summary>A tap: down then up in the middle of the view (a tap on a clickable view clicks it).</summary>
 		public static bool Tap(View target)
 		{
 			if (!target.IsShown)
 				throw new InvalidOperationException(target + " is not on screen");
-			Touch(target, MotionEventActions.Down, 0, 0);
-			return Touch(target, MotionEventActions.Up, 0, 0);
+			Touch(target, MotionEventActions.Down, target.Width / 2, target.Height / 2);
+			return Touch(target, MotionEventActions.Up, target.Width / 2, target.Height / 2);
 		}
 
 		// ---- What is on screen ----

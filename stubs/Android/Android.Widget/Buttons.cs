@@ -141,6 +141,7 @@ namespace Android.Widget
 	public class RadioGroup : LinearLayout
 	{
 		int _checkedId = NoId;
+		static int _nextGeneratedId = 0x00F00000;
 		bool _protect;
 		IOnCheckedChangeListener _listener;
 
@@ -163,6 +164,9 @@ namespace Android.Widget
 			base.OnViewAdded(child);
 			if (child is RadioButton radio)
 			{
+				// As on Android, a radio button added without an id gets a generated one.
+				if (radio.Id == NoId)
+					radio.Id = System.Threading.Interlocked.Increment(ref _nextGeneratedId);
 				radio.CheckedStateChangedInternal += ChildCheckedChanged;
 				if (radio.Checked)
 				{
@@ -302,8 +306,9 @@ namespace Android.Widget
 
 	public class ImageButton : ImageView
 	{
-		public ImageButton(Context context) : base(context) { Clickable = true; Focusable = true; }
-		public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; Focusable = true; }
+		// Like the theme's button background, every image button starts with one.
+		public ImageButton(Context context) : base(context) { Clickable = true; Focusable = true; Background ??= new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.Transparent); }
+		public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; Focusable = true; Background ??= new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.Transparent); }
 		protected ImageButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 	}
 

@@ -391,11 +391,17 @@ namespace Android.Widget
 		public void SetSelection(int start, int stop) => SetSelectionRange(start, stop);
 		public void SelectAll() => SetSelectionRange(0, Text.Length);
 
-		/// <summary>Typing into an edit text: focus, then the text is replaced as the user would type it.</summary>
+		/// <summary>
+		/// Typing into an edit text: focus, then the text is replaced as the user would type it. As on
+		/// Android, typed input hides the error shown on the field unless a text listener set a new one.
+		/// </summary>
 		public void Type(string text)
 		{
 			RequestFocus();
+			var error = Error;
 			Text = text;
+			if (error != null && ReferenceEquals(Error, error))
+				Error = null;
 		}
 	}
 

@@ -162,6 +162,8 @@ namespace Google.Cloud.Vision.V1
 				};
 				foreach (var argument in arguments)
 					start.ArgumentList.Add(argument);
+				// One thread: tesseract's parallel recognition slows a small picture down badly on a busy machine.
+				start.Environment["OMP_THREAD_LIMIT"] = "1";
 
 				Process process;
 				try

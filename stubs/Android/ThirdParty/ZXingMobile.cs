@@ -69,6 +69,13 @@ namespace ZXing.Mobile
 			return true;
 		}
 
+		/// <summary>Drops every waiting scan without its callbacks, as the app's process ends.</summary>
+		internal static void Clear()
+		{
+			lock (_lock)
+				_pending.Clear();
+		}
+
 		/// <summary>Cancels the newest waiting scan that can be cancelled (the full-screen scanner); false when none.</summary>
 		public static bool Cancel()
 		{

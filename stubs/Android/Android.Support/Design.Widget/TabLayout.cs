@@ -117,9 +117,11 @@ namespace Android.Support.Design.Widget
 			{
 				if (current != null)
 				{
-					foreach (var l in _listeners.ToList())
-						l.OnTabReselected(tab);
+					// Android tells the newest listener first: the app's event handler, added after
+					// the pager's listener, runs while the pager still shows the page being left.
 					TabReselected?.Invoke(this, new TabReselectedEventArgs(tab));
+					foreach (var l in Enumerable.Reverse(_listeners.ToList()))
+						l.OnTabReselected(tab);
 				}
 				return;
 			}
@@ -128,15 +130,15 @@ namespace Android.Support.Design.Widget
 				t.View.Selected = t == tab;
 			if (current != null)
 			{
-				foreach (var l in _listeners.ToList())
-					l.OnTabUnselected(current);
 				TabUnselected?.Invoke(this, new TabUnselectedEventArgs(current));
+				foreach (var l in Enumerable.Reverse(_listeners.ToList()))
+					l.OnTabUnselected(current);
 			}
 			if (tab != null)
 			{
-				foreach (var l in _listeners.ToList())
-					l.OnTabSelected(tab);
 				TabSelected?.Invoke(this, new TabSelectedEventArgs(tab));
+				foreach (var l in Enumerable.Reverse(_listeners.ToList()))
+					l.OnTabSelected(tab);
 			}
 		}
 

@@ -184,8 +184,13 @@ namespace Android.Support.V4.App
 		public virtual void Show(FragmentManager manager, string tag)
 		{
 			_dismissed = false;
+			_showingManager = manager;
 			manager.BeginTransaction().Add(this, tag).Commit();
 		}
+
+		// The manager a queued Show adds to: Android gives the fragment its manager when the add is
+		// queued, so a Dismiss before the add runs queues the remove behind it.
+		FragmentManager _showingManager;
 
 		public virtual int Show(FragmentTransaction transaction, string tag)
 		{
@@ -214,6 +219,9 @@ namespace Android.Support.V4.App
 			_viewDestroyed = true;
 			if (FragmentManager != null && IsAdded)
 				FragmentManager.BeginTransaction().Remove(this).CommitAllowingStateLoss();
+			else if (_showingManager != null && !IsAdded)
+				_showingManager.BeginTransaction().Remove(this).CommitAllowingStateLoss();
+			_showingManager = null;
 		}
 
 		public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity, Theme);

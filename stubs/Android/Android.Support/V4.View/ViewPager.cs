@@ -118,6 +118,9 @@ namespace Android.Support.V4.View
 			item = Math.Max(0, Math.Min(item, _adapter.Count - 1));
 			bool changed = item != _current;
 			_current = item;
+			// Once laid out, ViewPager populates the new page before telling the listeners.
+			if (changed && _items.Count > 0)
+				Populate();
 			if (changed && smoothScroll)
 				ReportScrollState(2);
 			if (changed)

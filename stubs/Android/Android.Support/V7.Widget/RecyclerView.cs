@@ -59,7 +59,12 @@ namespace Android.Support.V7.Widget
 			{
 				_adapter.Observers.Add(this);
 				_adapter.OnAttachedToRecyclerView(this);
-				Rebind();
+				// Android binds items when it lays the list out: a list not yet on screen (a dialog
+				// still being built) is bound on the next pass of the main loop.
+				if (IsAttachedToWindow)
+					Rebind();
+				else
+					RebindLater();
 			}
 		}
 
@@ -233,6 +238,23 @@ namespace Android.Support.V7.Widget
 			}
 		}
 
+		/// <summary>
+		/// Binds on the next pass of the main loop, as Android lays out inserted items on the next
+		/// frame: the adapter's code after the notify call runs before the new items are bound.
+		/// </summary>
+		internal void RebindLater()
+		{
+			if (!_rebindPosted)
+			{
+				_rebindPosted = true;
+				new Handler(Looper.MainLooper).Post(() =>
+				{
+					_rebindPosted = false;
+					Rebind();
+				});
+			}
+		}
+
 		/// <summary>Rebinds one item in place (its holder keeps its view).</summary>
 		internal void RebindItem(int position)
 		{
@@ -335,8 +357,14 @@ namespace Android.Support.V7.Widget
 					NotifyItemChanged(i);
 			}
 
-			public void NotifyItemInserted(int position) => NotifyDataSetChanged();
-			public void NotifyItemRangeInserted(int positionStart, int itemCount) => NotifyDataSetChanged();
+			public void NotifyItemInserted(int position) => NotifyItemRangeInserted(position, 1);
+
+			public void NotifyItemRangeInserted(int positionStart, int itemCount)
+			{
+				foreach (var rv in Observers.ToList())
+					rv.RebindLater();
+			}
+
 			public void NotifyItemRemoved(int position) => NotifyDataSetChanged();
 			public void NotifyItemRangeRemoved(int positionStart, int itemCount) => NotifyDataSetChanged();
 			public void NotifyItemMoved(int fromPosition, int toPosition) => NotifyDataSetChanged();

@@ -45,7 +45,7 @@ namespace VehicleAppraisal.Android.Screens.Review.ValuationCondition
 
     protected override void BindControls(View rootView)
     {
-      _pager = Activity.FindViewById<ViewPager>(Resource.Id.view_pager);
+      _pager = Activity.FindViewById<ViewPager>(Resource.Id.vpg_review);
 
       rootView.FindViewById<AndroidTextViewHeavy>(Resource.Id.tvCarPresentTitle).SetTextMandatory(StringResources.LabelCarPresent);
       _rgCarPresent = rootView.FindViewById<RadioGroup>(Resource.Id.rgCarPresent);
