@@ -29,6 +29,12 @@ namespace VehicleAppraisal.Device
 		static long _activeRequests;
 		static readonly System.Diagnostics.Metrics.MeterListener _requestListener = ListenToRequests();
 
+		// Timers the app set (a text field's filter or search pause, a second) keep the phone busy until
+		// they fire, as a person waits for the drop-down that follows the pause. Timers still set after
+		// a few seconds are those the libraries keep (the HTTP client's connection clean-up): not work.
+		static long _lastingTimers;
+		const int TimerWaitMillis = 3000;
+
 		static System.Diagnostics.Metrics.MeterListener ListenToRequests()
 		{
 			var listener = new System.Diagnostics.Metrics.MeterListener
@@ -47,6 +53,7 @@ namespace VehicleAppraisal.Device
 		/// <summary>Starts the app as a tap on its icon does, and returns the first screen.</summary>
 		public string Start()
 		{
+			_lastingTimers = System.Threading.Timer.ActiveCount;
 			DeviceHost.StartMainActivity(typeof(VehicleAppraisal.Android.MainActivity).Assembly);
 			return Settle(null);
 		}
@@ -80,7 +87,7 @@ namespace VehicleAppraisal.Device
 				// once no request is in flight.
 				var watch = System.Diagnostics.Stopwatch.StartNew();
 				bool idle;
-				while (!(idle = DeviceHost.RunUntilIdle(TimeSpan.FromMilliseconds(250), () => System.Threading.Volatile.Read(ref _activeRequests) > 0))
+				while (!(idle = DeviceHost.RunUntilIdle(TimeSpan.FromMilliseconds(250), () => System.Threading.Volatile.Read(ref _activeRequests) > 0 || TimerPending(watch)))
 					&& !(ScanRequests.HasPending && System.Threading.Volatile.Read(ref _activeRequests) == 0) && watch.Elapsed < IdleTimeout)
 				{
 				}
@@ -93,6 +100,14 @@ namespace VehicleAppraisal.Device
 			}
 			output.Append(Screen());
 			return output.ToString();
+		}
+
+		static bool TimerPending(System.Diagnostics.Stopwatch watch)
+		{
+			long timers = System.Threading.Timer.ActiveCount;
+			if (timers < _lastingTimers || watch.ElapsedMilliseconds > TimerWaitMillis)
+				_lastingTimers = timers;
+			return timers > _lastingTimers;
 		}
 
 		string Execute(string command, string[] args)

@@ -1,7 +1,8 @@
 // Stand-in for the appraisal backend: the company settings the app reads and saves
 // (/api/CompanySettings/Get... and Save...), per company, from the seeded settings template,
 // overrides and additions (seed key SettingAdditions), the signed-in user's notification setup, and
-// the company's inclusions, options and photo-slot watermarks edited in Settings.
+// the company's inclusions, options, photo-slot watermarks and the damage types' default costs
+// edited in Settings.
 // A saved value keeps the type the app reads back (bool, text or a double).
 using System.Globalization;
 using System.Text.Json;
@@ -149,6 +150,34 @@ namespace VehicleAppraisal.Server
                 }
             });
             api.MapGet("/VehicleShadedOutlineStyle/{id}/Images/{file}", (HttpContext context, Store store) => SharedData.Serve(context, store));
+
+            // Settings > Damage Cost: the default repair cost of each exterior and interior damage
+            // type (the lists the appraisal steps load); a cleared cost is kept as null.
+            api.MapPost("/VehicleExteriorCondition/DefaultSetting", (HttpContext context, Store store) => SaveDefaultCosts(context, store, "ExteriorConditions"));
+            api.MapPost("/VehicleInteriorCondition/DefaultSetting", (HttpContext context, Store store) => SaveDefaultCosts(context, store, "InteriorConditions"));
+        }
+
+        /// <summary>Sets DefaultCost of each damage type sent, by Id; nothing is changed if one is unknown.</summary>
+        static async Task<IResult> SaveDefaultCosts(HttpContext context, Store store, string list)
+        {
+            if (await ReadBody(context.Request) is not JsonArray items)
+            {
+                return Store.Message(400, "A list of damage costs is required.");
+            }
+            lock (store.Sync)
+            {
+                var records = store.Lists[list];
+                var unknown = items.FirstOrDefault(i => !records.Any(r => r["Id"]?.ToString() == i?["Id"]?.ToString()));
+                if (unknown != null)
+                {
+                    return Store.Message(400, $"There is no damage type {unknown?["Id"]}.");
+                }
+                foreach (var item in items)
+                {
+                    records.First(r => r["Id"].ToString() == item["Id"].ToString())["DefaultCost"] = item["DefaultCost"]?.DeepClone();
+                }
+                return Results.Ok();
+            }
         }
 
         /// <summary>Adds a record of the user's company to a seeded list; a description is required.</summary>

@@ -295,6 +295,7 @@ namespace VehicleAppraisal.Tests
             var screen = phone.Run("tap btn_positive");
 
             Assert.Contains("\"HILUX SR (4x4) GUN126R DUAL CAB UTILITY 2.8DT 6A\"", screen);
+            Assert.Contains("et_txt_input  EditText  \"Toyota\"", screen);
             Assert.Contains("et_txt_input  EditText  \"Utility\"", screen);
             Assert.Contains("et_txt_input  EditText  \"Light Commercial\"", screen);
         }

@@ -72,6 +72,49 @@ namespace VehicleAppraisal.Tests
         }
 
         [Fact]
+        public void GuidePickersFilterAsTypedAndThePickedVehiclePricesTheAppraisal()
+        {
+            var phone = OpenAppraisal(Valuer, "GXQ28G");
+            phone.Run("tap btnRedbook");
+            // The make list filters a moment after typing stops and drops down under the field.
+            Assert.Contains("[0] Toyota", phone.Run("type tfMake/et_txt_input Toy"));
+            phone.Run("item popup 0");
+            phone.Run("type tfYear/et_txt_input 2019");
+            phone.Run("item popup 0");
+            phone.Run("type tfFamily/et_txt_input Cor");
+            phone.Run("item popup 0");
+            var grid = phone.Run("tap btnDialogPositive");
+            Assert.Contains("== dialog RedBookPriceGridDialog", grid);
+            Assert.Contains("tvItemRedbookPriceGridDescription  TextView  \"2019 Toyota Corolla SX ZWE211R Auto MY19\"", grid);
+            phone.Run("item rvRedbookPriceGrid 1");
+            Assert.Contains("lblRedbookPrice  AndroidTextView  \"$19,600 - $20,700\"", phone.Run("tap btnSaveRedbookPrice"));
+
+            phone.Run("tap btnGlassGuide");
+            phone.Run("type glassguide_make_field/et_txt_input Toy");
+            phone.Run("item popup 0");
+            phone.Run("type glassguide_year_field/et_txt_input 2019");
+            phone.Run("item popup 0");
+            phone.Run("type glassguide_family_field/et_txt_input Cor");
+            phone.Run("item popup 0");
+            Assert.Contains("== dialog GlassGuidePriceGridDialog", phone.Run("tap button_positive"));
+            phone.Run("item rvRedbookPriceGrid 0");
+            Assert.Contains("lblGlassGuidePrice  AndroidTextView  \"$16,500 - $19,500\"", phone.Run("tap btnSaveRedbookPrice"));
+        }
+
+        [Fact]
+        public void WithoutTheValuersPriceTheAppraisalCannotBeWonOrLost()
+        {
+            // EYR22E has no appraisal price yet: Pricing shows it empty, and Completion keeps Won/Lost locked.
+            var phone = OpenAppraisal(Valuer, "EYR22E");
+            Assert.Matches("txtOfferPrice  AndroidTextField\\s+layout_text_field  View\\s+input_text_field  EditText  \"\" \\(hint \"\\$\"\\)", phone.Run("screen"));
+            phone.Run("item rvSteps 7");
+            phone.Run("select vpg_review 3");
+            var completion = phone.Run("check rdWon on");
+            Assert.Contains("rgAppraisalStatus  RadioGroup (disabled)", completion);
+            Assert.Contains("rdWon  RadioButton  \"Won\" [ ] (disabled)", completion);
+        }
+
+        [Fact]
         public void ReviewPrintsThePdfReportAndOpensIt()
         {
             var phone = OpenAppraisal(Valuer, "GXQ28G");

@@ -231,6 +231,20 @@ namespace VehicleAppraisal.Tests
         }, "ShadedOutlineStyles");
 
         [Fact]
+        public void DamageCostIsSavedAndReloaded() => KeepingServerState(() =>
+        {
+            var phone = Start(SysAdmin);
+            phone.Run("item rv_settings 7");
+            phone.Run("type recyclerOptionCondition/0/recyclerViewConditionItem/1/input_text_field 275");
+            Assert.Contains("The settings have been saved.", Save(phone));
+
+            _fixture.NewPhoneData();
+            var screen = Start(SysAdmin).Run("item rv_settings 7");
+
+            Assert.Matches("\"Dent\"[^\\[]*input_text_field  EditText  \"275.00\"", screen);
+        }, "ExteriorConditions");
+
+        [Fact]
         public void SoftLockIsReleased() => KeepingServerState(() =>
         {
             var phone = Start(SysAdmin);
@@ -310,7 +324,7 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("tv_name  AndroidTextView  \"Nora Newhire\"", phone.Run("tap apcBTN_positive"));
 
             phone.Run("tap Nora Newhire");
-            phone.Run("tap button_edit");
+            Assert.Contains("frag_user_config_switchAllowViewPricingGuides  Switch  \"Allow View Pricing Guides\" [x]", phone.Run("tap button_edit"));
             phone.Run("type frag_user_config_tfPhoneNumber 0400 555 999");
             PickDate(phone, "frag_user_config_pickerCommenceDate", DateTime.Today.AddMonths(-1));
             PickDate(phone, "frag_user_config_pickerTerminationDate", DateTime.Today);

@@ -467,6 +467,12 @@ namespace VehicleAppraisal.Android.Implementations.UIComponents.Dialog
                 Password = _tfPassword.Input;
                 ConfirmPassword = _tfConfirmPassword.Input;
                 User.AllowPpsrSearch = _switchPPSR.Checked;
+                // The switch is the "Trade-In Value" entry that AllowViewTradeInValue reads; other guides stay.
+                User.AllowViewPricingGuides = (User.AllowViewPricingGuides ?? new List<string>()).Where(g => g != AppConstants.TradeInValue).ToList();
+                if (_switchAllowViewPricingGuides.Checked)
+                {
+                    User.AllowViewPricingGuides.Add(AppConstants.TradeInValue);
+                }
 
                 // The role names are the same localized strings shown on the buttons. The list
                 // follows the fixed order Admin, Appraiser, Salesperson, Valuer, ReportManager,
