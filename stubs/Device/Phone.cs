@@ -53,6 +53,8 @@ namespace VehicleAppraisal.Device
 		/// <summary>Starts the app as a tap on its icon does, and returns the first screen.</summary>
 		public string Start()
 		{
+			// The phone's locale, an Australian dealer's phone: the app formats amounts and dates with it.
+			System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-AU");
 			_lastingTimers = System.Threading.Timer.ActiveCount;
 			DeviceHost.StartMainActivity(typeof(VehicleAppraisal.Android.MainActivity).Assembly);
 			return Settle(null);
