@@ -1,6 +1,7 @@
 // Stand-in for the appraisal backend: records that several call groups share (customers, vehicles,
 // appraisals, soft locks) kept in Store.Lists, one set per server, loaded once from the seed's
-// top-level key of the same name; and the files the server hands out (photos, reports) by path.
+// top-level key of the same name (appraisals also from the seed's AppraisalBatches); and the files
+// the server hands out (photos, reports) by path.
 using System.Runtime.CompilerServices;
 using System.Text.Json.Nodes;
 
@@ -17,6 +18,13 @@ namespace VehicleAppraisal.Server
             if (!store.Lists.TryGetValue(name, out var list))
             {
                 list = Seed()[name]?.DeepClone() as JsonArray ?? new JsonArray();
+                if (name == "Appraisals")
+                {
+                    foreach (var batch in Seed()["AppraisalBatches"] as JsonArray ?? new JsonArray())
+                    {
+                        Generate(batch, list);
+                    }
+                }
                 store.Lists[name] = list;
             }
             return list;
@@ -42,6 +50,42 @@ namespace VehicleAppraisal.Server
                     : data.Length > 3 && data[0] == (byte)'%' && data[1] == (byte)'P' ? "application/pdf"
                     : "application/octet-stream";
                 return Results.Bytes(data, type);
+            }
+        }
+
+        /// <summary>
+        /// Adds the appraisals of a seed batch: Count in-progress appraisals at one location by one
+        /// user, regos RegoPrefix001.., each DaysApart days older than the one before from Newest,
+        /// owned by the batch's customers and of its vehicle models in turn (each its own vehicle).
+        /// </summary>
+        static void Generate(JsonNode batch, JsonArray list)
+        {
+            var customers = batch["Customers"].AsArray();
+            var models = batch["Vehicles"].AsArray();
+            var newest = (DateTime)batch["Newest"];
+            for (var i = 1; i <= (int)batch["Count"]; i++)
+            {
+                var vehicleId = (int)batch["FirstVehicleId"] + i - 1;
+                var vehicle = models[(i - 1) % models.Count].DeepClone().AsObject();
+                vehicle["Id"] = vehicleId;
+                vehicle["RegoNumber"] = $"{batch["RegoPrefix"]}{i:D3}";
+                vehicle["Vin"] = $"{batch["RegoPrefix"]}VIN{vehicleId:D12}";
+                vehicle["OdometerReading"] = 20000 + i * 731 % 90000;
+                var value = (double)batch["BaseValue"] + i % 10 * 500;
+                list.Add(new JsonObject
+                {
+                    ["Id"] = $"{batch["IdPrefix"]}{i:D12}",
+                    ["LocationId"] = (int)batch["LocationId"],
+                    ["CreationUserName"] = (string)batch["CreationUserName"],
+                    ["CreationTimestamp"] = newest.AddDays(-(i - 1) * (int)batch["DaysApart"]).AddMinutes(i * 37 % 480),
+                    ["AppraisalStatusId"] = 1,
+                    ["IsCarPresent"] = true,
+                    ["NoOfStar"] = 3 + i % 3,
+                    ["BaseValue"] = value,
+                    ["AppraisalValue"] = value - 500,
+                    ["Vehicle"] = vehicle,
+                    ["OwnerCustomer"] = customers[(i - 1) % customers.Count].DeepClone(),
+                });
             }
         }
 

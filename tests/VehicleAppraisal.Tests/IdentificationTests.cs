@@ -347,6 +347,36 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("tvExpiryKm  AndroidTextView  \"100,000\"", screen);
         }
 
+        /// <summary>Opens a seeded appraisal by its rego and taps Service History on its Price page.</summary>
+        string OpenServiceHistory(string rego)
+        {
+            var (phone, _) = _fixture.StartApp();
+            _fixture.SignIn(phone, "valerie.valuer@harbourcity.example");
+            phone.Run("tap Retrieve Appraisal");
+            phone.Run("check RadioButtonRegistration on");
+            phone.Run("type txt_searchText/input_text_field " + rego);
+            Assert.Contains("/ PriceFragment", phone.Run("tap button_search"));
+            return phone.Run("tap btnServiceHistory");
+        }
+
+        [Fact]
+        public void ServiceHistoryListsTheVehiclesJobsNewestFirst()
+        {
+            var dialog = OpenServiceHistory("EYR22E");
+
+            Assert.Contains("== dialog ServiceHistoryDialog", dialog);
+            Assert.Contains("[0] -  LinearLayout\n    tvDate  AndroidTextView  \"" + new DateTime(2020, 4, 6).ToShortDateString() + "\"\n"
+                + "    tvNumber  AndroidTextView  \"39015\"\n    tvDescription  AndroidTextView  \"Clutch kit replaced\"\n"
+                + "    tvOdometer  AndroidTextView  \"91,880\"\n    tvTotalAmount  AndroidTextView  \"1,385.50\"", dialog.Replace("\r\n", "\n"));
+            Assert.Contains("[1] -  LinearLayout\n    tvDate  AndroidTextView  \"" + new DateTime(2019, 3, 11).ToShortDateString() + "\"", dialog.Replace("\r\n", "\n"));
+        }
+
+        [Fact]
+        public void ServiceHistoryWithNoJobsShowsTheEmptyRow()
+        {
+            Assert.Contains("lblMessage  AndroidTextView  \"No records found.\"", OpenServiceHistory("AXQ10A"));
+        }
+
         // ---- Job 4: a new customer and organisation with an address; the permission ----
 
         [Fact]

@@ -90,6 +90,26 @@ namespace VehicleAppraisal.Tests
             }
         }
 
+        /// <summary>
+        /// Paging: DEMO04's valuer has 120 "PG" appraisals; the first page holds 99 (a full page), so
+        /// showing its last row asks for the rows from 99 on, which are appended; that short page ends paging.
+        /// </summary>
+        [Fact]
+        public void SearchPagesOnWhenTheLastRowOfAFullPageShows()
+        {
+            _fixture.StoreSignIn("paula.pager@pagingpoint.example", "DEMO04");
+            var (phone, _) = _fixture.StartApp();
+            phone.Run("tap Retrieve Appraisal");
+            phone.Run("type txt_searchText/input_text_field PG");
+
+            var screen = phone.Run("tap button_search");
+            Assert.Equal(120, Regex.Matches(screen, @"\[\d+\] ").Count);
+            Shows(screen, "[98] ");
+            Shows(screen, "\"PG099\"");
+            Shows(screen, "[119] ");
+            Shows(screen, "\"PG120\"");
+        }
+
         [Fact]
         public void MakeAndFamilySearchFromTheToolbarListsThatFamily()
         {
