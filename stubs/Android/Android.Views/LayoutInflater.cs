@@ -42,7 +42,7 @@ namespace Android.Views
 			if (element.Name.LocalName == "merge")
 			{
 				if (root == null || !attachToRoot)
-					throw new InflateException("<merge /> can be used only with a valid ViewGroup root and attachToRoot=true");
+					throw new InflateException("A <merge> layout needs a parent to attach to");
 				InflateChildren(element, root);
 				return root;
 			}

@@ -71,7 +71,7 @@ namespace Com.Nostra13.Universalimageloader.Core.Download
 		{
 			var uri = new Uri(imageUri, UriKind.RelativeOrAbsolute);
 			if (!uri.IsAbsoluteUri)
-				throw new NotSupportedException("UIL doesn't support scheme(protocol) by default [" + imageUri + "]");
+				throw new NotSupportedException("No downloader for the address " + imageUri);
 			switch (uri.Scheme)
 			{
 				case "http":
@@ -80,7 +80,7 @@ namespace Com.Nostra13.Universalimageloader.Core.Download
 				case "file":
 					return GetStreamFromFile(imageUri, extra);
 				default:
-					throw new NotSupportedException("UIL doesn't support scheme(protocol) by default [" + imageUri + "]");
+					throw new NotSupportedException("No downloader for the address " + imageUri);
 			}
 		}
 

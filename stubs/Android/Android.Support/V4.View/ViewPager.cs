@@ -30,8 +30,8 @@ namespace Android.Support.V4.View
 		public abstract bool IsViewFromObject(View view, Java.Lang.Object @object);
 
 		public virtual void StartUpdate(ViewGroup container) { }
-		public virtual Java.Lang.Object InstantiateItem(ViewGroup container, int position) => throw new NotSupportedException("Required method instantiateItem was not overridden");
-		public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) => throw new NotSupportedException("Required method destroyItem was not overridden");
+		public virtual Java.Lang.Object InstantiateItem(ViewGroup container, int position) => throw new NotSupportedException("The pager adapter must override InstantiateItem");
+		public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) => throw new NotSupportedException("The pager adapter must override DestroyItem");
 		public virtual void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object) { }
 		public virtual void FinishUpdate(ViewGroup container) { }
 		public virtual int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
