@@ -271,7 +271,7 @@ namespace Android.App
 		}
 	}
 
-	public class AlertDialog : Dialog
+	public class AlertDialog : Dialog, IAlertDialog
 	{
 		readonly AlertContent _alert = new AlertContent();
 
@@ -295,59 +295,90 @@ namespace Android.App
 		public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => _alert.SetButton(whichButton, text, null, handler);
 		public Button GetButton(int whichButton) => _alert.ButtonViews.TryGetValue(whichButton, out var b) ? b : null;
 
-		public class Builder : Java.Lang.Object
+		public class Builder : AlertDialogBuilder<Builder, AlertDialog>
 		{
-			readonly Context _context;
-			readonly int _theme;
-			string _title;
-			string _message;
-			View _view;
-			bool _cancelable = true;
-			string[] _items;
-			EventHandler<DialogClickEventArgs> _itemHandler;
-			readonly List<(int Which, string Text, IDialogInterfaceOnClickListener Listener, EventHandler<DialogClickEventArgs> Handler)> _buttons = new List<(int, string, IDialogInterfaceOnClickListener, EventHandler<DialogClickEventArgs>)>();
+			public Builder(Context context) : base(context, 0) { }
+			public Builder(Context context, int themeResId) : base(context, themeResId) { }
 
-			public Builder(Context context) : this(context, 0) { }
-			public Builder(Context context, int themeResId) { _context = context; _theme = themeResId; }
+			protected override AlertDialog NewDialog(Context context, int themeResId) => new AlertDialog(context, themeResId);
+		}
+	}
 
-			public Context Context => _context;
-			public Builder SetTitle(string title) { _title = title; return this; }
-			public Builder SetTitle(int titleId) { _title = _context.GetString(titleId); return this; }
-			public Builder SetMessage(string message) { _message = message; return this; }
-			public Builder SetMessage(int messageId) { _message = _context.GetString(messageId); return this; }
-			public Builder SetView(View view) { _view = view; return this; }
-			public Builder SetCancelable(bool cancelable) { _cancelable = cancelable; return this; }
-			public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { _items = items; _itemHandler = handler; return this; }
-			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { _buttons.Add(((int)DialogButtonType.Positive, text, null, handler)); return this; }
-			public Builder SetPositiveButton(string text, IDialogInterfaceOnClickListener listener) { _buttons.Add(((int)DialogButtonType.Positive, text, listener, null)); return this; }
-			public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(_context.GetString(textId), handler);
-			public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { _buttons.Add(((int)DialogButtonType.Negative, text, null, handler)); return this; }
-			public Builder SetNegativeButton(string text, IDialogInterfaceOnClickListener listener) { _buttons.Add(((int)DialogButtonType.Negative, text, listener, null)); return this; }
-			public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNegativeButton(_context.GetString(textId), handler);
-			public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { _buttons.Add(((int)DialogButtonType.Neutral, text, null, handler)); return this; }
-			public Builder SetNeutralButton(string text, IDialogInterfaceOnClickListener listener) { _buttons.Add(((int)DialogButtonType.Neutral, text, listener, null)); return this; }
+	/// <summary>What both AlertDialog classes (this one and the support library's) offer their builder.</summary>
+	public interface IAlertDialog
+	{
+		AlertContent Alert { get; }
+		void SetMessage(string message);
+		void SetView(View view);
+	}
 
-			public AlertDialog Create()
-			{
-				var dialog = new AlertDialog(_context, _theme);
-				dialog.SetTitle(_title);
-				if (_message != null)
-					dialog.SetMessage(_message);
-				dialog.SetView(_view);
-				dialog.SetCancelable(_cancelable);
-				dialog._alert.Items = _items;
-				dialog._alert.ItemHandler = _itemHandler;
-				foreach (var b in _buttons)
-					dialog._alert.SetButton(b.Which, b.Text, b.Listener, b.Handler);
-				return dialog;
-			}
+	/// <summary>
+	/// The builder both AlertDialog classes share: it keeps what is set and hands it to the dialog it
+	/// creates.
+	/// </summary>
+	public abstract class AlertDialogBuilder<TBuilder, TDialog> : Java.Lang.Object
+		where TBuilder : AlertDialogBuilder<TBuilder, TDialog>
+		where TDialog : Dialog, IAlertDialog
+	{
+		readonly Context _context;
+		readonly int _theme;
+		string _title;
+		string _message;
+		View _view;
+		bool _cancelable = true;
+		string[] _items;
+		EventHandler<DialogClickEventArgs> _itemHandler;
+		readonly List<(int Which, string Text, IDialogInterfaceOnClickListener Listener, EventHandler<DialogClickEventArgs> Handler)> _buttons = new List<(int, string, IDialogInterfaceOnClickListener, EventHandler<DialogClickEventArgs>)>();
 
-			public AlertDialog Show()
-			{
-				var dialog = Create();
-				dialog.Show();
-				return dialog;
-			}
+		protected AlertDialogBuilder(Context context, int themeResId) { _context = context; _theme = themeResId; }
+
+		protected abstract TDialog NewDialog(Context context, int themeResId);
+
+		TBuilder Self => (TBuilder)this;
+
+		public Context Context => _context;
+		public TBuilder SetTitle(string title) { _title = title; return Self; }
+		public TBuilder SetTitle(int titleId) { _title = _context.GetString(titleId); return Self; }
+		public TBuilder SetMessage(string message) { _message = message; return Self; }
+		public TBuilder SetMessage(int messageId) { _message = _context.GetString(messageId); return Self; }
+		public TBuilder SetView(View view) { _view = view; return Self; }
+		public TBuilder SetCancelable(bool cancelable) { _cancelable = cancelable; return Self; }
+		public TBuilder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { _items = items; _itemHandler = handler; return Self; }
+		public TBuilder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => AddButton(DialogButtonType.Positive, text, null, handler);
+		public TBuilder SetPositiveButton(string text, IDialogInterfaceOnClickListener listener) => AddButton(DialogButtonType.Positive, text, listener, null);
+		public TBuilder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(_context.GetString(textId), handler);
+		public TBuilder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => AddButton(DialogButtonType.Negative, text, null, handler);
+		public TBuilder SetNegativeButton(string text, IDialogInterfaceOnClickListener listener) => AddButton(DialogButtonType.Negative, text, listener, null);
+		public TBuilder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNegativeButton(_context.GetString(textId), handler);
+		public TBuilder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => AddButton(DialogButtonType.Neutral, text, null, handler);
+		public TBuilder SetNeutralButton(string text, IDialogInterfaceOnClickListener listener) => AddButton(DialogButtonType.Neutral, text, listener, null);
+
+		TBuilder AddButton(DialogButtonType which, string text, IDialogInterfaceOnClickListener listener, EventHandler<DialogClickEventArgs> handler)
+		{
+			_buttons.Add(((int)which, text, listener, handler));
+			return Self;
+		}
+
+		public TDialog Create()
+		{
+			var dialog = NewDialog(_context, _theme);
+			dialog.SetTitle(_title);
+			if (_message != null)
+				dialog.SetMessage(_message);
+			dialog.SetView(_view);
+			dialog.SetCancelable(_cancelable);
+			dialog.Alert.Items = _items;
+			dialog.Alert.ItemHandler = _itemHandler;
+			foreach (var b in _buttons)
+				dialog.Alert.SetButton(b.Which, b.Text, b.Listener, b.Handler);
+			return dialog;
+		}
+
+		public TDialog Show()
+		{
+			var dialog = Create();
+			dialog.Show();
+			return dialog;
 		}
 	}
 

@@ -43,7 +43,7 @@ namespace Android.Support.V7.App
 		protected AppCompatDialog(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 	}
 
-	public class AlertDialog : AppCompatDialog
+	public class AlertDialog : AppCompatDialog, IAlertDialog
 	{
 		readonly AlertContent _alert = new AlertContent();
 
@@ -67,51 +67,12 @@ namespace Android.Support.V7.App
 		public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => _alert.SetButton(whichButton, text, null, handler);
 		public Button GetButton(int whichButton) => _alert.ButtonViews.TryGetValue(whichButton, out var b) ? b : null;
 
-		public class Builder : Java.Lang.Object
+		public class Builder : AlertDialogBuilder<Builder, AlertDialog>
 		{
-			readonly Context _context;
-			readonly int _theme;
-			string _title;
-			string _message;
-			View _view;
-			bool _cancelable = true;
-			readonly List<(int Which, string Text, IDialogInterfaceOnClickListener Listener, EventHandler<DialogClickEventArgs> Handler)> _buttons = new List<(int, string, IDialogInterfaceOnClickListener, EventHandler<DialogClickEventArgs>)>();
+			public Builder(Context context) : base(context, 0) { }
+			public Builder(Context context, int themeResId) : base(context, themeResId) { }
 
-			public Builder(Context context) : this(context, 0) { }
-			public Builder(Context context, int themeResId) { _context = context; _theme = themeResId; }
-
-			public Context Context => _context;
-			public Builder SetTitle(string title) { _title = title; return this; }
-			public Builder SetTitle(int titleId) { _title = _context.GetString(titleId); return this; }
-			public Builder SetMessage(string message) { _message = message; return this; }
-			public Builder SetMessage(int messageId) { _message = _context.GetString(messageId); return this; }
-			public Builder SetView(View view) { _view = view; return this; }
-			public Builder SetCancelable(bool cancelable) { _cancelable = cancelable; return this; }
-			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { _buttons.Add(((int)DialogButtonType.Positive, text, null, handler)); return this; }
-			public Builder SetPositiveButton(string text, IDialogInterfaceOnClickListener listener) { _buttons.Add(((int)DialogButtonType.Positive, text, listener, null)); return this; }
-			public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { _buttons.Add(((int)DialogButtonType.Negative, text, null, handler)); return this; }
-			public Builder SetNegativeButton(string text, IDialogInterfaceOnClickListener listener) { _buttons.Add(((int)DialogButtonType.Negative, text, listener, null)); return this; }
-			public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { _buttons.Add(((int)DialogButtonType.Neutral, text, null, handler)); return this; }
-
-			public AlertDialog Create()
-			{
-				var dialog = new AlertDialog(_context, _theme);
-				dialog.SetTitle(_title);
-				if (_message != null)
-					dialog.SetMessage(_message);
-				dialog.SetView(_view);
-				dialog.SetCancelable(_cancelable);
-				foreach (var b in _buttons)
-					dialog._alert.SetButton(b.Which, b.Text, b.Listener, b.Handler);
-				return dialog;
-			}
-
-			public AlertDialog Show()
-			{
-				var dialog = Create();
-				dialog.Show();
-				return dialog;
-			}
+			protected override AlertDialog NewDialog(Context context, int themeResId) => new AlertDialog(context, themeResId);
 		}
 	}
 }
