@@ -172,10 +172,15 @@ namespace VehicleAppraisal.Tests
             var (phone, _) = _fixture.StartApp();
             _fixture.SignIn(phone, Valuer);
             Assert.NotEmpty(CrossFirebasePushNotification.Current.SubscribedTopics);
-            phone.Run("tap button_bars");
-            Assert.Contains("Are you sure you want to log out?", phone.Run("tap Log Out"));
+            phone.Run("tap Retrieve Appraisal");
+            phone.Run("type txt_searchText/input_text_field GXQ28G");
+            phone.Run("tap button_search");
+            phone.Run("tap btn_sub_menu");
+            Assert.Contains("Discard your changes to this appraisal?", phone.Run("item popup 4"));
 
-            Assert.Contains("/ LoginFragment", phone.Run("tap Log Out"));
+            var login = phone.Run("tap Yes");
+            Assert.Contains("/ LoginFragment", login);
+            Assert.DoesNotContain("app error", login);
             Assert.False(Storage.Contains("StorageKeyAuthenticationKey"));
             Assert.Empty(CrossFirebasePushNotification.Current.SubscribedTopics);
         }

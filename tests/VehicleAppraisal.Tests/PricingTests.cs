@@ -118,9 +118,16 @@ namespace VehicleAppraisal.Tests
         public void ReviewPrintsThePdfReportAndOpensIt()
         {
             var phone = OpenAppraisal(Valuer, "GXQ28G");
+            phone.Run("item rvSteps 5");
+            phone.Run("item ImageList 0");
+            phone.Run("tap btnTakePicture");
+            phone.Run("tap btnTakePicture");
+            phone.Run("photo " + RetrieveTests.Plate());
+            phone.Run("tap btnBack");
 
             var overview = phone.Run("item rvSteps 7");
             Assert.Contains("/ ReviewFragment", overview);
+            Assert.Contains("imgSlot  FFImageLoadingView  (picture 360x170)", overview);
             Assert.Contains("lblRegoNumber  TextView  \"GXQ28G\"", overview);
             Assert.Contains("rbCarPresentYes  RadioButton  \"Yes\" [x]", phone.Run("select vpg_review 2"));
             phone.Run("tap btn_sub_menu");

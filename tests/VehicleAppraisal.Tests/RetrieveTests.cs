@@ -70,7 +70,7 @@ namespace VehicleAppraisal.Tests
         /// <summary>Asserts the screen shows the text, and prints the whole screen when it does not.</summary>
         static void Shows(string screen, string text) => Assert.True(screen.Contains(text), "not shown: " + text + "\n" + screen);
 
-        static string Plate([CallerFilePath] string source = "") => Path.Combine(Path.GetDirectoryName(source), "plate.png");
+        internal static string Plate([CallerFilePath] string source = "") => Path.Combine(Path.GetDirectoryName(source), "plate.png");
 
         [Fact]
         public void SearchListsMatchesAndTappingOneOpensIt()

@@ -42,6 +42,7 @@ namespace Android.Support.V4.App
 		Func<int, View> _containerLookup;
 		Fragment.FragmentState _hostState = Fragment.FragmentState.Initializing;
 		bool _destroyed;
+		bool _popping;
 
 		internal FragmentManager(Fragment parent)
 		{
@@ -319,6 +320,9 @@ namespace Android.Support.V4.App
 		/// <summary>Moves a fragment up or down its lifecycle, one step at a time, to the target state.</summary>
 		void MoveToState(Fragment f, Fragment.FragmentState target)
 		{
+			// As on Android, a pop brings the fragments it puts back up only once all its entries are popped.
+			if (_popping && target > f.State)
+				return;
 			if (target > _hostState)
 				target = _hostState;
 			if (_host == null && target > Fragment.FragmentState.Initializing)
@@ -454,6 +458,7 @@ namespace Android.Support.V4.App
 				return false;
 			bool wasExecuting = _executing;
 			_executing = true;
+			_popping = true;
 			try
 			{
 				for (int i = _backStack.Count - 1; i >= firstToPop; i--)
@@ -466,7 +471,10 @@ namespace Android.Support.V4.App
 			finally
 			{
 				_executing = wasExecuting;
+				_popping = false;
 			}
+			foreach (var f in _added.ToList())
+				MoveToState(f, _hostState);
 			ReportBackStackChanged();
 			return true;
 		}
