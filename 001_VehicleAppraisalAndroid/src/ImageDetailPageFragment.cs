@@ -107,7 +107,7 @@ namespace VehicleAppraisal.Android
             _btnBack.Click += BtnBackClick;
             _ivDeletePicture.Click += BtnDeletePictureClick;
             _ivImage.Click += ImageClick;
-            Toolbar.SetButtonClickListener(Resource.Id.ivBack, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
         }
 
         public override void OnPause()
@@ -118,7 +118,7 @@ namespace VehicleAppraisal.Android
             _btnBack.Click -= BtnBackClick;
             _ivDeletePicture.Click -= BtnDeletePictureClick;
             _ivImage.Click -= ImageClick;
-            Toolbar.SetButtonClickListener(Resource.Id.ivBack, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
         }
 
         private void BtnTakePictureClick(object sender, System.EventArgs e)
@@ -188,7 +188,7 @@ namespace VehicleAppraisal.Android
         public void OnClick(View v)
         {
             var id = v.Id;
-            if (id == Resource.Id.ivBack)
+            if (id == Resource.Id.btn_back)
             {
                 _imageItem.ImageDescription = _tvDescription.Input ?? "";
                 _imageSB.SaveImage(_imageItem);

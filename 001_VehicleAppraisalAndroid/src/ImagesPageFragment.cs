@@ -107,7 +107,7 @@ namespace VehicleAppraisal.Android
                 _adapter.ItemClicked += ImageItemClicked;
             }
 
-            Toolbar.SetButtonClickListener(Resource.Id.IbBack, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
         }
 
         public override void OnPause()
@@ -120,7 +120,7 @@ namespace VehicleAppraisal.Android
             // view-only check attached it.
             _adapter.ItemClicked -= ImageItemClicked;
 
-            Toolbar.SetButtonClickListener(Resource.Id.IbBack, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
         }
 
         /// <summary>
@@ -320,7 +320,7 @@ namespace VehicleAppraisal.Android
             var id = v.Id;
             switch (id)
             {
-                case Resource.Id.IbBack:
+                case Resource.Id.btn_back:
                     OnBackPressed();
                     break;
             }

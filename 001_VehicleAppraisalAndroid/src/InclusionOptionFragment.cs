@@ -95,7 +95,7 @@ namespace VehicleAppraisal.Android
             _pager.PageSelected += OnPageSelected;
             // This fragment takes the shared toolbar's back button while visible. OnPause sets the
             // listener back to null.
-            Toolbar.SetButtonClickListener(Resource.Id.btnBack, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
         }
 
         public override void OnPause()
@@ -103,7 +103,7 @@ namespace VehicleAppraisal.Android
             base.OnPause();
             _stepView.StepChanged -= HandleOnStepChanged;
             _pager.PageSelected -= OnPageSelected;
-            Toolbar.SetButtonClickListener(Resource.Id.btnBack, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace VehicleAppraisal.Android
         {
             var id = v.Id;
 
-            if (id == Resource.Id.btnBack)
+            if (id == Resource.Id.btn_back)
             {
                 OnBackPressed();
             }

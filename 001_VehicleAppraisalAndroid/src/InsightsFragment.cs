@@ -690,7 +690,7 @@ namespace VehicleAppraisal.Android
         {
             base.OnResume();
 
-            Toolbar.SetButtonClickListener(Resource.Id.imgHome, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
 
             //insight grid listeners
             _adapter.ItemClicked += Insight_ItemClicked;
@@ -743,7 +743,7 @@ namespace VehicleAppraisal.Android
         {
             base.OnPause();
 
-            Toolbar.SetButtonClickListener(Resource.Id.imgHome, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
 
             //insight grid listeners
             _adapter.ItemClicked -= Insight_ItemClicked;
@@ -1164,7 +1164,7 @@ namespace VehicleAppraisal.Android
         public void OnClick(View v)
         {
             var id = v.Id;
-            if (id == Resource.Id.imgHome)
+            if (id == Resource.Id.btn_back)
             {
                 OnBackPressed();
             }

@@ -89,7 +89,7 @@ namespace VehicleAppraisal.Android
         public override void OnResume()
         {
             base.OnResume();
-            Toolbar.SetButtonClickListener(Resource.Id.btnGeneralMenu, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
             // Handlers are attached in OnResume and detached in OnPause so a paused fragment never
             // writes into the shared appraisal; each += must keep a matching -= below.
             _txtMechanicalCost.InputView.FocusChange += MechanicalCostInputChanged;
@@ -105,7 +105,7 @@ namespace VehicleAppraisal.Android
             base.OnPause();
             // Clearing the toolbar listener stops a paused fragment from receiving general-menu
             // clicks.
-            Toolbar.SetButtonClickListener(Resource.Id.btnGeneralMenu, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
             _txtMechanicalCost.InputView.FocusChange -= MechanicalCostInputChanged;
             _txtMechanicalNote.InputView.AfterTextChanged -= MechanicalNoteTextChanged;
             _txtAppraisalNote.InputView.AfterTextChanged -= AppraisalNoteTextChanged;
@@ -237,7 +237,7 @@ namespace VehicleAppraisal.Android
         {
             int id = v.Id;
 
-            if (id == Resource.Id.btnGeneralMenu)
+            if (id == Resource.Id.btn_back)
                 OnBackPressed();
         }     
 

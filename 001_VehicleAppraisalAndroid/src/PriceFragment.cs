@@ -426,7 +426,7 @@ namespace VehicleAppraisal.Android
 		public override void OnResume()
 		{
 			base.OnResume();
-			Toolbar.SetButtonClickListener(Resource.Id.toolbarBtnBack, this);
+			Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
 			//Navigation bar
 			_stepView.StepChanged += HandleOnStepChanged;
 
@@ -455,7 +455,7 @@ namespace VehicleAppraisal.Android
 		public override void OnPause()
 		{
 			base.OnPause();
-			Toolbar.SetButtonClickListener(Resource.Id.toolbarBtnBack, null);
+			Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
 			//Navigation bar
 			_stepView.StepChanged -= HandleOnStepChanged;
 
@@ -1206,7 +1206,7 @@ namespace VehicleAppraisal.Android
 		{
 			int id = v.Id;
 
-			if (id == Resource.Id.toolbarBtnBack)
+			if (id == Resource.Id.btn_back)
 			{
 				OnBackPressed();
 			}

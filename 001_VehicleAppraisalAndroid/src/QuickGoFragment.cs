@@ -68,13 +68,13 @@ namespace VehicleAppraisal.Android
         public override void OnResume()
         {
             base.OnResume();
-            Toolbar.SetButtonClickListener(Resource.Id.ivBack, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
         }
 
         public override void OnPause()
         {
             base.OnPause();
-            Toolbar.SetButtonClickListener(Resource.Id.ivBack, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
         }
 
         protected override void OnDisplayed()
@@ -102,7 +102,7 @@ namespace VehicleAppraisal.Android
         public void OnClick(View v)
         {
             var id = v.Id;
-            if (id == Resource.Id.ivBack)
+            if (id == Resource.Id.btn_back)
             {
                 // The scanner is stopped and removed before navigating back so the camera is
                 // released.

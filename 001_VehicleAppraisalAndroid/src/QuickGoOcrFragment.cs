@@ -92,7 +92,7 @@ namespace VehicleAppraisal.Android
 		{
 			base.OnResume();
 
-			Toolbar.SetButtonClickListener(Resource.Id.btn_left_command, this);
+			Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
             // Handlers are attached here and detached in OnPause, so each resume adds exactly one
             // subscription and a paused screen never reacts to clicks.
             _btnSearch.Click += BtnSearch_Click;
@@ -105,7 +105,7 @@ namespace VehicleAppraisal.Android
 		{
 			base.OnPause();
 
-			Toolbar.SetButtonClickListener(Resource.Id.btn_left_command, null); ;
+			Toolbar.SetButtonClickListener(Resource.Id.btn_back, null); ;
 			_btnSearch.Click -= BtnSearch_Click;
 			_btnRecap.Click -= BtnRecap_Click;
 		}
@@ -313,7 +313,7 @@ namespace VehicleAppraisal.Android
         {
             switch (v.Id)
             {
-                case Resource.Id.btn_left_command:
+                case Resource.Id.btn_back:
                     OnBackPressed();
                     break;
             }

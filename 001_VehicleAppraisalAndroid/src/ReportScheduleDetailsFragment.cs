@@ -386,7 +386,7 @@ namespace VehicleAppraisal.Android
 		{
 			base.OnResume();
 
-			Toolbar.SetButtonClickListener(Resource.Id.btnBack, this);
+			Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
             // Handlers are added in OnResume and removed in OnPause. This keeps each handler
             // attached only once across pause and resume cycles.
             _btnOK.Click += BtnOkClicked;
@@ -417,7 +417,7 @@ namespace VehicleAppraisal.Android
 		{
 			base.OnPause();
 
-			Toolbar.SetButtonClickListener(Resource.Id.btnBack, null);
+			Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
 			_btnOK.Click -= BtnOkClicked;
 
 			_btnDay.Click -= DateOption_Click;
@@ -445,7 +445,7 @@ namespace VehicleAppraisal.Android
 		{
 			int id = v.Id;
 
-			if (id == Resource.Id.btnBack) 
+			if (id == Resource.Id.btn_back) 
 			{
 				Navigator.NavigateBack();
 				return;

@@ -67,7 +67,7 @@ namespace VehicleAppraisal.Android
         public override void OnResume()
         {
             base.OnResume();
-            Toolbar.SetButtonClickListener(Resource.Id.btnBack, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
             _adapter.ItemClicked += ReportScheduleSummaryItemClicked;
             _btnAdd.Click += BtnAddOnClick;
         }
@@ -75,7 +75,7 @@ namespace VehicleAppraisal.Android
         public override void OnPause()
         {
             base.OnPause();
-            Toolbar.SetButtonClickListener(Resource.Id.btnBack, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
             _adapter.ItemClicked -= ReportScheduleSummaryItemClicked;
             _btnAdd.Click -= BtnAddOnClick;
         }
@@ -100,7 +100,7 @@ namespace VehicleAppraisal.Android
         public void OnClick(View v)
         {
             int id = v.Id;
-            if (id == Resource.Id.btnBack)
+            if (id == Resource.Id.btn_back)
             {
                 OnBackPressed();
             }

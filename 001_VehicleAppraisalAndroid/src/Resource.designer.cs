@@ -381,9 +381,6 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f080423
 			public const int btn_extra_action = 2131231779;
 			
-			// aapt resource value: 0x7f080424
-			public const int btn_left_command = 2131231780;
-			
 			// aapt resource value: 0x7f080425
 			public const int btn_login = 2131231781;
 			
@@ -440,9 +437,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f080437
 			public const int btnDone = 2131231799;
-			
-			// aapt resource value: 0x7f080438
-			public const int btnGeneralMenu = 2131231800;
 			
 			// aapt resource value: 0x7f080439
 			public const int btnIncreaseSelectTire = 2131231801;
@@ -765,14 +759,8 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f0804a3
 			public const int ib_dealer_setting = 2131231907;
 			
-			// aapt resource value: 0x7f0804a4
-			public const int IbBack = 2131231908;
-			
 			// aapt resource value: 0x7f0804a5
 			public const int ibtnClose = 2131231909;
-			
-			// aapt resource value: 0x7f0804a6
-			public const int ic_left_action = 2131231910;
 			
 			// aapt resource value: 0x7f0804a7
 			public const int ImageButton_Check = 2131231911;
@@ -785,12 +773,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f0804aa
 			public const int img_avatar = 2131231914;
-			
-			// aapt resource value: 0x7f0804ab
-			public const int imgBtnLeft = 2131231915;
-			
-			// aapt resource value: 0x7f0804ac
-			public const int imgHome = 2131231916;
 			
 			// aapt resource value: 0x7f0804ad
 			public const int imgSlot = 2131231917;
@@ -824,9 +806,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f0804b7
 			public const int iv_object_icon_right = 2131231927;
-			
-			// aapt resource value: 0x7f0804b8
-			public const int ivBack = 2131231928;
 			
 			// aapt resource value: 0x7f0804b9
 			public const int labelCustomerName = 2131231929;
@@ -1004,9 +983,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f0804f3
 			public const int lblVin = 2131231987;
-			
-			// aapt resource value: 0x7f0804f4
-			public const int left_button = 2131231988;
 			
 			// aapt resource value: 0x7f0804f5
 			public const int lostChart = 2131231989;
@@ -1494,9 +1470,6 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f080596
 			public const int toolbar_button_back = 2131232150;
 			
-			// aapt resource value: 0x7f080597
-			public const int toolbarBtnBack = 2131232151;
-			
 			// aapt resource value: 0x7f080598
 			public const int tv_captured = 2131232152;
 			
@@ -1967,9 +1940,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f080634
 			public const int vg_container = 2131232308;
-			
-			// aapt resource value: 0x7f080635
-			public const int vgButtonBack = 2131232309;
 			
 			// aapt resource value: 0x7f080636
 			public const int vgContentCondition = 2131232310;

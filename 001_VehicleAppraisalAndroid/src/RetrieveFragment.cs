@@ -84,14 +84,14 @@ namespace VehicleAppraisal.Android
             // Subscribed in OnResume and removed in OnPause so a paused fragment never handles
             // page changes or toolbar clicks.
             _pager.PageSelected += OnPageSelected;
-            Toolbar.SetButtonClickListener(Resource.Id.left_button, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
         }
 
         public override void OnPause()
         {
             base.OnPause();
             _pager.PageSelected -= OnPageSelected;
-            Toolbar.SetButtonClickListener(Resource.Id.left_button, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
         }
 
         private void OnPageSelected(object sender, ViewPager.PageSelectedEventArgs e)
@@ -109,7 +109,7 @@ namespace VehicleAppraisal.Android
         public void OnClick(View v)
         {
             int id = v.Id;
-            if (id == Resource.Id.left_button)
+            if (id == Resource.Id.btn_back)
             {
                 OnBackPressed();
             }

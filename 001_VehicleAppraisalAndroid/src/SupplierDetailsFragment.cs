@@ -321,7 +321,7 @@ namespace VehicleAppraisal.Android
         {
             base.OnResume();
 
-            Toolbar.SetButtonClickListener(Resource.Id.vgButtonBack, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
 
             _vSectionVehicle.Click += OnSectionClicked;
             _vSectionCustomer.Click += OnSectionClicked;
@@ -376,7 +376,7 @@ namespace VehicleAppraisal.Android
         {
             base.OnPause();
 
-            Toolbar.SetButtonClickListener(Resource.Id.vgButtonBack, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
 
             _vSectionVehicle.Click -= OnSectionClicked;
             _vSectionCustomer.Click -= OnSectionClicked;
@@ -872,7 +872,7 @@ namespace VehicleAppraisal.Android
         {
             int id = v.Id;
 
-            if (id == Resource.Id.vgButtonBack)
+            if (id == Resource.Id.btn_back)
             {
                 OnBackPressed();
             }

@@ -91,7 +91,7 @@ namespace VehicleAppraisal.Android
             // Subscribed here and removed in OnPause, so the handler is never attached twice after
             // a resume.
             _pager.PageSelected += OnPageSelected;
-            Toolbar.SetButtonClickListener(Resource.Id.btnBack, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
         }
 
         public override void OnPause()
@@ -100,7 +100,7 @@ namespace VehicleAppraisal.Android
 
             _pager.PageSelected -= OnPageSelected;
             // Clears the back listener so a paused screen does not react to the toolbar.
-            Toolbar.SetButtonClickListener(Resource.Id.btnBack, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
         }
 
         void OnPageSelected(object sender, ViewPager.PageSelectedEventArgs e)
@@ -120,7 +120,7 @@ namespace VehicleAppraisal.Android
         {
             int id = v.Id;
 
-            if (id == Resource.Id.btnBack)
+            if (id == Resource.Id.btn_back)
             {
                 OnBackPressed();
             }

@@ -110,7 +110,7 @@ namespace VehicleAppraisal.Android
             _tab.TabSelected += OnTabSelected;
             _pager.PageSelected += OnPageSelected;
 
-            Toolbar.SetButtonClickListener(Resource.Id.ic_left_action, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
         }
 
         public override void OnPause()
@@ -123,7 +123,7 @@ namespace VehicleAppraisal.Android
 
             // Clears the toolbar listener so the toolbar does not keep calling back into this
             // paused fragment.
-            Toolbar.SetButtonClickListener(Resource.Id.ic_left_action, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
         }
 
         protected override async void OnResponseSuccess(object sender, ServiceResponseEventArgs<BaseResponseObject> e)
@@ -277,7 +277,7 @@ namespace VehicleAppraisal.Android
         {
             switch (v.Id)
             {
-                case Resource.Id.ic_left_action:
+                case Resource.Id.btn_back:
                     OnBackPressed();
                     break;
                 default:

@@ -92,7 +92,7 @@ namespace VehicleAppraisal.Android
 			_pager.PageSelected += OnPageSelected;
 			_tab.TabSelected += OnTabSelected;
 			_stepView.StepChanged += HandleOnStepChanged;
-			Toolbar.SetButtonClickListener(Resource.Id.imgBtnLeft, this);
+			Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
         }
 
         public override void OnPause()
@@ -101,7 +101,7 @@ namespace VehicleAppraisal.Android
 			_pager.PageSelected -= OnPageSelected;
 			_tab.TabSelected -= OnTabSelected;
 			_stepView.StepChanged -= HandleOnStepChanged;
-			Toolbar.SetButtonClickListener(Resource.Id.imgBtnLeft, null);
+			Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
         }
 
 		private void OnPageSelected(object sender, ViewPager.PageSelectedEventArgs e)
@@ -200,7 +200,7 @@ namespace VehicleAppraisal.Android
         {
             switch (v.Id)
             {
-                case Resource.Id.imgBtnLeft:
+                case Resource.Id.btn_back:
                     OnBackPressed();
                     break;
             }

@@ -122,6 +122,7 @@ namespace VehicleAppraisal.Tests
                 var edited = SharedData.List(Store, "ReportSchedules").Single(s => (int)s["Id"] == (int)created["Id"]);
                 Assert.Equal((int)ScheduleType.Weekly, (int)edited["ScheduleType"]);
             }
+            Assert.Contains("/ LandingFragment", phone.Run("tap btn_back"));
         }
 
         [Fact]
@@ -164,6 +165,8 @@ namespace VehicleAppraisal.Tests
 
             Assert.Contains("/ ReportScheduleDetailsFragment", screen);
             Assert.Contains("A monthly schedule needs days of the month between 1 and 31.", screen);
+            phone.Run("tap OK");
+            Assert.Contains("/ ReportScheduleFragment", phone.Run("tap btn_back"));
         }
 
         [Fact]

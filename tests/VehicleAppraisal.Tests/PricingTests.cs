@@ -99,6 +99,8 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("== dialog GlassGuidePriceGridDialog", phone.Run("tap button_positive"));
             phone.Run("item rvRedbookPriceGrid 0");
             Assert.Contains("lblGlassGuidePrice  AndroidTextView  \"$16,500 - $19,500\"", phone.Run("tap btnSaveRedbookPrice"));
+            // The toolbar's back arrow leaves Pricing as the phone's back does.
+            Assert.Contains("/ ReviewFragment", phone.Run("tap btn_back"));
         }
 
         [Fact]
@@ -180,6 +182,8 @@ namespace VehicleAppraisal.Tests
             var offer = ServerAppraisal("01")["VehicleAppraisalSuppliers"].Single(o => (string)o["SupplierUserName"] == Supplier);
             Assert.Equal(2, (int)offer["VehicleAppraisalStatusId"]);
             Assert.Equal(5200, (double)offer["MarketPrice1Value"]);
+            phone.Run("tap OK");
+            Assert.Contains("/ SupplierViewFragment", phone.Run("tap btn_back"));
 
             _fixture.NewPhoneData();
             var pricing = OpenAppraisal(Valuer, "AXQ10A").Run("screen");
