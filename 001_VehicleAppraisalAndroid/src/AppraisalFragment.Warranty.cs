@@ -36,7 +36,7 @@ namespace VehicleAppraisal.Android
 
 		protected override void BindControls(View rootView)
 		{
-			_pager = Activity.FindViewById<global::Android.Support.V4.View.ViewPager>(Resource.Id.vpAppraisalInformation);
+			_pager = Activity.FindViewById<global::Android.Support.V4.View.ViewPager>(Resource.Id.viewpager);
 			rootView.FindViewById<AndroidTextView>(Resource.Id.lblWarrantyCode).Text = StringResources.LableWarrantyCode;
             rootView.FindViewById<AndroidTextView>(Resource.Id.lblExpiryKm).Text = StringResources.LableExpiryKm;
 

@@ -1998,9 +1998,6 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f080648
 			public const int vp_pager = 2131232328;
 			
-			// aapt resource value: 0x7f080649
-			public const int vpAppraisalInformation = 2131232329;
-			
 			// aapt resource value: 0x7f08064a
 			public const int vpg_review = 2131232330;
 			

@@ -345,6 +345,7 @@ namespace VehicleAppraisal.Tests
 
             Assert.Contains("tvWarrantyCode  AndroidTextView  \"TFW\"", screen);
             Assert.Contains("tvExpiryKm  AndroidTextView  \"100,000\"", screen);
+            Assert.Contains("rgEncumbrance  RadioGroup", phone.Run("tap btnNext"));
         }
 
         /// <summary>Opens a seeded appraisal by its rego and taps Service History on its Price page.</summary>
