@@ -360,9 +360,6 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f08041c
 			public const int btn_check = 2131231772;
 			
-			// aapt resource value: 0x7f08041d
-			public const int btn_checkbox = 2131231773;
-			
 			// aapt resource value: 0x7f08041e
 			public const int btn_close = 2131231774;
 			

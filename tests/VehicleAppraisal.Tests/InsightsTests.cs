@@ -52,6 +52,13 @@ namespace VehicleAppraisal.Tests
             // Location 1 in those dates: two valued (with an offer) and one pending.
             Assert.Contains("Status- Won: 0%; Lost: 0%; Pending: 33%; Valued: 67%", screen);
             Assert.Contains("lblStatus  AndroidTextView  \"Pending\"", screen);
+            // Ticking 102 in the location dialog adds its pending BYR13B; unticked again after.
+            phone.Run("tap ddLocation");
+            phone.Run("tap rv_option/1/ImageButton_Check");
+            Assert.Contains("lblRego  AndroidTextView  \"BYR13B\"", phone.Run("tap btn_ok"));
+            phone.Run("tap ddLocation");
+            phone.Run("tap rv_option/1/ImageButton_Check");
+            phone.Run("tap btn_ok");
 
             phone.Run("tap ddSalesperson/tvInput");
             screen = phone.Run("item popup 1");

@@ -88,7 +88,7 @@ namespace VehicleAppraisal.Android.Implementations.UIComponents.Dialog
             var id = view.Id;
             // Only a tap on the checkbox toggles inclusion; a tap elsewhere on the row does
             // nothing.
-            if (id == Resource.Id.btn_checkbox)
+            if (id == Resource.Id.ImageButton_Check)
             {
                 e.Data.IsIncluded = !e.Data.IsIncluded;
                 // Toggling the "all" row sets every row, itself included, to its new state.
