@@ -42,6 +42,8 @@ namespace VehicleAppraisal.Android
         protected override void BindControls(View rootView)
         {
             _adapter = new RetrievePagerAdapter(ChildFragmentManager);
+            // Results handed over by QuickGo OCR go to the Search page before the pager creates it.
+            (_adapter.GetItem(RetrievePagerAdapter.PageSearch) as SearchPageFragment).SetPreloadSearchData(_preloadSearchData, _preloadSearchText);
             _pager = rootView.FindViewById<LockableViewPager>(Resource.Id.pager);
             _pager.Adapter = _adapter;
             _tab = rootView.FindViewById<TabLayout>(Resource.Id.tabs);

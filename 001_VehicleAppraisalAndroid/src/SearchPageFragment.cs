@@ -40,6 +40,8 @@ namespace VehicleAppraisal.Android
         protected override int FragmentLayoutResId => Resource.Layout.SearchPageFragment;
 
         private Appraisal _appraisalResponse;
+        private AppraisalSearchResponseObject _preloadSearchData;
+        private string _preloadSearchText;
 
         protected override void BindControls(View rootView)
         {
@@ -89,6 +91,18 @@ namespace VehicleAppraisal.Android
         {
             base.InitializeFragment();
             _searchSB = new SearchShareBusiness(this);
+            // Results handed over with their search text are listed as a search of that text lists them.
+            if (_preloadSearchData?.AppraisalResultList != null)
+            {
+                _txtSearch.Input = _preloadSearchText;
+                _adapter.LoadMore(_preloadSearchData.AppraisalResultList, _preloadSearchData.AppraisalResultList.Count >= 99);
+            }
+        }
+
+        public void SetPreloadSearchData(AppraisalSearchResponseObject preloadSearchData, string preloadSearchText)
+        {
+            _preloadSearchData = preloadSearchData;
+            _preloadSearchText = preloadSearchText;
         }
 
         public override void OnResume()

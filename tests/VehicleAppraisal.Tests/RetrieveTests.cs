@@ -70,7 +70,7 @@ namespace VehicleAppraisal.Tests
         /// <summary>Asserts the screen shows the text, and prints the whole screen when it does not.</summary>
         static void Shows(string screen, string text) => Assert.True(screen.Contains(text), "not shown: " + text + "\n" + screen);
 
-        static string Plate([CallerFilePath] string source = "") => Path.Combine(Path.GetDirectoryName(source), "plate.png");
+        static string Plate(string file = "plate.png", [CallerFilePath] string source = "") => Path.Combine(Path.GetDirectoryName(source), file);
 
         [Fact]
         public void SearchListsMatchesAndTappingOneOpensIt()
@@ -204,6 +204,17 @@ namespace VehicleAppraisal.Tests
             var screen = phone.Run("tap btn_search");
             Shows(screen, "/ VehicleIdentificationFragment");
             Shows(screen, "\"Ava\"");
+
+            // A read matching several appraisals lists them on Retrieve under the read text.
+            (phone, _) = _fixture.StartApp();
+            // The camera was allowed before, so QuickGo opens it straight away.
+            Shows(phone.Run("tap QuickGo"), "IMAGE_CAPTURE");
+            phone.Run("photo " + Plate("plate-xq.png"));
+            Shows(WaitFor(phone, "etInput  EditText  \"XQ\"", 30), "etInput  EditText  \"XQ\"");
+            screen = phone.Run("tap btn_search");
+            Shows(screen, "input_text_field  EditText  \"XQ\"");
+            Shows(screen, "\"AXQ10A\"");
+            Shows(phone.Run("item rvSearchResult 1"), "\"Rego # GXQ28G\"");
         }
 
         [Fact]
