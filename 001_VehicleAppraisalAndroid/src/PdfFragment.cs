@@ -16,8 +16,8 @@ namespace VehicleAppraisal.Android
     /// <summary>
     /// Shows a PDF report: the appraisal print-out or a vehicle history report. Report data that
     /// came with the response is saved as a file on the device, which the toolbar's extra button
-    /// opens in a PDF app and the sub-menu can email. The report url, when there is one, is shown
-    /// in the page itself.
+    /// opens in a PDF app; the sub-menu has the server email the report. The report url, when
+    /// there is one, is shown in the page itself.
     /// </summary>
     public class PdfFragment : BaseFragment, View.IOnClickListener, IFragmentBackHandler
     {
@@ -137,16 +137,41 @@ namespace VehicleAppraisal.Android
             }
         }
 
-        protected override void ToolbarSubMenuClick(SubMenuItem subMenuItem)
+        protected override async void ToolbarSubMenuClick(SubMenuItem subMenuItem)
         {
             if (subMenuItem.Id == SubMenu.SendEmail)
             {
                 SelectedSubMenuItem = subMenuItem;
-                EmailReport();
+                await new ReviewShareBusiness(this).SendEmail();
                 return;
             }
 
             base.ToolbarSubMenuClick(subMenuItem);
+        }
+
+        protected override void OnResponseSuccess(object sender, ServiceResponseEventArgs<BaseResponseObject> e)
+        {
+            switch (e.Tag)
+            {
+                case ServiceConstants.ServiceAppraisalSendPdfTag:
+                case ServiceConstants.ServiceSendCarHistoryReportTag:
+                    DismissProgressDialog();
+                    AppDialogFragment.InitDialogFragment("AlertDialog", StringResources.DialogMessageReportSent).Show(ChildFragmentManager, "AlertDialog");
+                    break;
+                default:
+                    base.OnResponseSuccess(sender, e);
+                    break;
+            }
+        }
+
+        protected override void OnResponseFailed(object sender, ServiceResponseEventArgs<BaseResponseObject> e)
+        {
+            base.OnResponseFailed(sender, e);
+            if (e.Tag == ServiceConstants.ServiceAppraisalSendPdfTag || e.Tag == ServiceConstants.ServiceSendCarHistoryReportTag)
+            {
+                DismissProgressDialog();
+                ShowErrorResponse(e.ResponseObject as ErrorResponseObject);
+            }
         }
 
         /// <summary>
@@ -230,22 +255,6 @@ namespace VehicleAppraisal.Android
             intent.SetDataAndType(reportUri, PdfMimeType);
             intent.AddFlags(ActivityFlags.GrantReadUriPermission);
             StartActivity(Intent.CreateChooser(intent, StringResources.PdfReport));
-        }
-
-        private void EmailReport()
-        {
-            var reportUri = GetReportUri();
-            if (reportUri == null)
-            {
-                return;
-            }
-
-            var intent = new Intent(Intent.ActionSend);
-            intent.SetType(PdfMimeType);
-            intent.PutExtra(Intent.ExtraSubject, _fileName ?? StringResources.PdfReport);
-            intent.PutExtra(Intent.ExtraStream, reportUri);
-            intent.AddFlags(ActivityFlags.GrantReadUriPermission);
-            StartActivity(Intent.CreateChooser(intent, StringResources.MenuSendEmail));
         }
 
         /// <summary>

@@ -149,6 +149,7 @@ namespace VehicleAppraisal.Android
                     {
                         DismissProgressDialog();
                         string url = string.Format("{0}{1}", ServiceConstants.ServiceReportUrl, pdfResponseObj.Url);
+                        AppraisalInstance.Instance.IsCarHistoryReport = false;
                         this.Navigator.Navigate(PdfFragment.InitFragment(url, pdfResponseObj.FileName, pdfResponseObj.ReportData), true);
                     }
                     break;

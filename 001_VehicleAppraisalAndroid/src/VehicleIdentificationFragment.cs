@@ -319,6 +319,7 @@ namespace VehicleAppraisal.Android
 								screenType = ScreenType.Encumbrance;
 							}
 
+							AppraisalInstance.Instance.IsCarHistoryReport = true;
 							Navigator.Navigate(PdfFragment.InitFragment(null, _carHistoryReport.FileName, _carHistoryReport.ReportData, screenType), true); 
                         }
 					}
@@ -434,6 +435,7 @@ namespace VehicleAppraisal.Android
 							screenType = ScreenType.Encumbrance;
 						}
 						
+						AppraisalInstance.Instance.IsCarHistoryReport = true;
 						Navigator.Navigate(PdfFragment.InitFragment(null, pdfResponse.FileName, pdfResponse.ReportData, screenType), true);
 					}
 					break;

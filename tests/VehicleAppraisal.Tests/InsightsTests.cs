@@ -146,6 +146,8 @@ namespace VehicleAppraisal.Tests
 
             Assert.Contains("/ PdfFragment", screen);
             Assert.Contains("CarHistory_MNAUMFF50JW765432_", screen);
+            phone.Run("tap btn_sub_menu");
+            Assert.Contains("The report has been sent by email.", phone.Run("item popup 0"));
         }
 
         [Fact]

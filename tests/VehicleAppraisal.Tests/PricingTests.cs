@@ -135,6 +135,9 @@ namespace VehicleAppraisal.Tests
             var text = File.ReadAllText(file);
             Assert.StartsWith("%PDF-", text);
             Assert.Contains("Rego: GXQ28G", text);
+            // Send Email has the server send it.
+            phone.Run("tap btn_sub_menu");
+            Assert.Contains("The report has been sent by email.", phone.Run("item popup 0"));
         }
 
         [Fact]

@@ -327,6 +327,11 @@ namespace VehicleAppraisal.Share.Localization {
         public static string DialogMessageRemoveImage => ResourceManager.GetString("DialogMessageRemoveImage", resourceCulture);
 
         /// <summary>
+        ///   Looks up a localized string similar to The report has been sent by email..
+        /// </summary>
+        public static string DialogMessageReportSent => ResourceManager.GetString("DialogMessageReportSent", resourceCulture);
+
+        /// <summary>
         ///   Looks up a localized string similar to Reset this appraisal? All entered data will be lost..
         /// </summary>
         public static string DialogMessageResetAppraisal => ResourceManager.GetString("DialogMessageResetAppraisal", resourceCulture);
