@@ -6,7 +6,7 @@ namespace VehicleAppraisal.Share
     {
         static readonly Regex EmailAddressRegex = new Regex(@"^[^@\s]+@[^@\s]+\.[^@\s]+$");
 
-        static readonly Regex NumberRegex = new Regex(@"^[0-9]+$");
+        static readonly Regex NumberRegex = new Regex(@"^[0-9 ]+$");
 
         public static bool IsEmailAddress(string text)
         {

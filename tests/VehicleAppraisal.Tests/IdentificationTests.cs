@@ -145,6 +145,11 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("\"Walker\"", screen);
             Assert.Contains("\"liam.walker@example.com\"", screen);
             Assert.Contains("\"12 Harbour Street, Pyrmont, NSW, 2009, Australia\"", screen);
+            // The stored number, "0412 345 678", moves on; letters in it are refused.
+            Assert.Contains("lblBodyStyle", phone.Run("tap btnNext"));
+            phone.Run("select tabs 0");
+            phone.Run("type txtPhoneNumber 04x22");
+            Assert.Contains("error \"The phone number is not valid.\"", phone.Run("tap btnNext"));
         }
 
         [Fact]
