@@ -175,6 +175,9 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("/ LandingFragment", phone.Run("tap OK"));
             phone.Run("tap Retrieve Appraisal");
             Assert.Contains("\"ABC123\"", phone.Run("select tabs 1"));
+            // Reopened, its encumbrance page has the saved answer checked.
+            phone.Run("item recyclerViewResult 0");
+            Assert.Contains("rbNo  RadioButton  \"No\" [x]", phone.Run("select tabs 3"));
         }
 
         [Fact]
