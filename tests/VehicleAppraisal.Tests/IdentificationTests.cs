@@ -188,7 +188,9 @@ namespace VehicleAppraisal.Tests
             PickRego(phone, "ABC123");
             WaitFor(phone, "\"JTNK4RBE303012345\"");
             phone.Run("select tabs 2");
-            phone.Run("select tabs 3");
+            var page = phone.Run("select tabs 3");
+            Assert.Contains("TextView_Name  TextView  \"Sam Sales\"", page);
+            Assert.DoesNotContain("No appraisers found.", page);
 
             Assert.Contains("error \"Salesperson is required.\"", phone.Run("tap btnNext"));
 

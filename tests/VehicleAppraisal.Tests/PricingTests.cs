@@ -63,6 +63,7 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("lblGlassGuidePrice  AndroidTextView  \"$28,800 - $32,500\"", screen);
             Assert.Contains("edtSelectTireCount  EditText  \"3\"", screen);
             Assert.Matches("lblName  AndroidTextView  \"Sue Supplier\"\\s+tvPrice  AndroidTextView  \"\\$18,900\"", screen);
+            Assert.DoesNotContain("No suppliers found.", screen);
             Assert.Contains("== dialog TotalPriceInfoDialog", phone.Run("tap btnTotalPrice"));
             phone.Run("back");
 
@@ -151,6 +152,7 @@ namespace VehicleAppraisal.Tests
             phone.Run("check rdWon on");
             phone.Run("check switchNotification on");
             var valuers = phone.Run("screen");
+            Assert.DoesNotContain("No valuers found.", valuers);
             var mark = Regex.Matches(valuers, @"\[(\d+)\] -  LinearLayout(?:\n(?!\s*\[\d).*)*?TextView_Name  TextView  ""Mark Manager""").Cast<Match>().Single().Groups[1].Value;
             phone.Run("item rvValuers " + mark);
             phone.Run("tap btn_sub_menu");
