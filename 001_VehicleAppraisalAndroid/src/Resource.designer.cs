@@ -360,9 +360,6 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f08041c
 			public const int btn_check = 2131231772;
 			
-			// aapt resource value: 0x7f08041d
-			public const int btn_checkbox = 2131231773;
-			
 			// aapt resource value: 0x7f08041e
 			public const int btn_close = 2131231774;
 			
@@ -380,9 +377,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f080423
 			public const int btn_extra_action = 2131231779;
-			
-			// aapt resource value: 0x7f080424
-			public const int btn_left_command = 2131231780;
 			
 			// aapt resource value: 0x7f080425
 			public const int btn_login = 2131231781;
@@ -440,9 +434,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f080437
 			public const int btnDone = 2131231799;
-			
-			// aapt resource value: 0x7f080438
-			public const int btnGeneralMenu = 2131231800;
 			
 			// aapt resource value: 0x7f080439
 			public const int btnIncreaseSelectTire = 2131231801;
@@ -765,14 +756,8 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f0804a3
 			public const int ib_dealer_setting = 2131231907;
 			
-			// aapt resource value: 0x7f0804a4
-			public const int IbBack = 2131231908;
-			
 			// aapt resource value: 0x7f0804a5
 			public const int ibtnClose = 2131231909;
-			
-			// aapt resource value: 0x7f0804a6
-			public const int ic_left_action = 2131231910;
 			
 			// aapt resource value: 0x7f0804a7
 			public const int ImageButton_Check = 2131231911;
@@ -785,12 +770,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f0804aa
 			public const int img_avatar = 2131231914;
-			
-			// aapt resource value: 0x7f0804ab
-			public const int imgBtnLeft = 2131231915;
-			
-			// aapt resource value: 0x7f0804ac
-			public const int imgHome = 2131231916;
 			
 			// aapt resource value: 0x7f0804ad
 			public const int imgSlot = 2131231917;
@@ -824,9 +803,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f0804b7
 			public const int iv_object_icon_right = 2131231927;
-			
-			// aapt resource value: 0x7f0804b8
-			public const int ivBack = 2131231928;
 			
 			// aapt resource value: 0x7f0804b9
 			public const int labelCustomerName = 2131231929;
@@ -1004,9 +980,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f0804f3
 			public const int lblVin = 2131231987;
-			
-			// aapt resource value: 0x7f0804f4
-			public const int left_button = 2131231988;
 			
 			// aapt resource value: 0x7f0804f5
 			public const int lostChart = 2131231989;
@@ -1494,9 +1467,6 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f080596
 			public const int toolbar_button_back = 2131232150;
 			
-			// aapt resource value: 0x7f080597
-			public const int toolbarBtnBack = 2131232151;
-			
 			// aapt resource value: 0x7f080598
 			public const int tv_captured = 2131232152;
 			
@@ -1968,9 +1938,6 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f080634
 			public const int vg_container = 2131232308;
 			
-			// aapt resource value: 0x7f080635
-			public const int vgButtonBack = 2131232309;
-			
 			// aapt resource value: 0x7f080636
 			public const int vgContentCondition = 2131232310;
 			
@@ -2027,9 +1994,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f080648
 			public const int vp_pager = 2131232328;
-			
-			// aapt resource value: 0x7f080649
-			public const int vpAppraisalInformation = 2131232329;
 			
 			// aapt resource value: 0x7f08064a
 			public const int vpg_review = 2131232330;

@@ -42,6 +42,8 @@ namespace VehicleAppraisal.Android
         protected override void BindControls(View rootView)
         {
             _adapter = new RetrievePagerAdapter(ChildFragmentManager);
+            // Results handed over by QuickGo OCR go to the Search page before the pager creates it.
+            (_adapter.GetItem(RetrievePagerAdapter.PageSearch) as SearchPageFragment).SetPreloadSearchData(_preloadSearchData, _preloadSearchText);
             _pager = rootView.FindViewById<LockableViewPager>(Resource.Id.pager);
             _pager.Adapter = _adapter;
             _tab = rootView.FindViewById<TabLayout>(Resource.Id.tabs);
@@ -84,14 +86,14 @@ namespace VehicleAppraisal.Android
             // Subscribed in OnResume and removed in OnPause so a paused fragment never handles
             // page changes or toolbar clicks.
             _pager.PageSelected += OnPageSelected;
-            Toolbar.SetButtonClickListener(Resource.Id.left_button, this);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, this);
         }
 
         public override void OnPause()
         {
             base.OnPause();
             _pager.PageSelected -= OnPageSelected;
-            Toolbar.SetButtonClickListener(Resource.Id.left_button, null);
+            Toolbar.SetButtonClickListener(Resource.Id.btn_back, null);
         }
 
         private void OnPageSelected(object sender, ViewPager.PageSelectedEventArgs e)
@@ -109,7 +111,7 @@ namespace VehicleAppraisal.Android
         public void OnClick(View v)
         {
             int id = v.Id;
-            if (id == Resource.Id.left_button)
+            if (id == Resource.Id.btn_back)
             {
                 OnBackPressed();
             }

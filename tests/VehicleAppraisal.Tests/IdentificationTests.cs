@@ -145,6 +145,11 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("\"Walker\"", screen);
             Assert.Contains("\"liam.walker@example.com\"", screen);
             Assert.Contains("\"12 Harbour Street, Pyrmont, NSW, 2009, Australia\"", screen);
+            // The stored number, "0412 345 678", moves on; letters in it are refused.
+            Assert.Contains("lblBodyStyle", phone.Run("tap btnNext"));
+            phone.Run("select tabs 0");
+            phone.Run("type txtPhoneNumber 04x22");
+            Assert.Contains("error \"The phone number is not valid.\"", phone.Run("tap btnNext"));
         }
 
         [Fact]
@@ -170,6 +175,9 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("/ LandingFragment", phone.Run("tap OK"));
             phone.Run("tap Retrieve Appraisal");
             Assert.Contains("\"ABC123\"", phone.Run("select tabs 1"));
+            // Reopened, its encumbrance page has the saved answer checked.
+            phone.Run("item recyclerViewResult 0");
+            Assert.Contains("rbNo  RadioButton  \"No\" [x]", phone.Run("select tabs 3"));
         }
 
         [Fact]
@@ -180,7 +188,9 @@ namespace VehicleAppraisal.Tests
             PickRego(phone, "ABC123");
             WaitFor(phone, "\"JTNK4RBE303012345\"");
             phone.Run("select tabs 2");
-            phone.Run("select tabs 3");
+            var page = phone.Run("select tabs 3");
+            Assert.Contains("TextView_Name  TextView  \"Sam Sales\"", page);
+            Assert.DoesNotContain("No appraisers found.", page);
 
             Assert.Contains("error \"Salesperson is required.\"", phone.Run("tap btnNext"));
 
@@ -345,6 +355,7 @@ namespace VehicleAppraisal.Tests
 
             Assert.Contains("tvWarrantyCode  AndroidTextView  \"TFW\"", screen);
             Assert.Contains("tvExpiryKm  AndroidTextView  \"100,000\"", screen);
+            Assert.Contains("rgEncumbrance  RadioGroup", phone.Run("tap btnNext"));
         }
 
         /// <summary>Opens a seeded appraisal by its rego and taps Service History on its Price page.</summary>

@@ -52,6 +52,13 @@ namespace VehicleAppraisal.Tests
             // Location 1 in those dates: two valued (with an offer) and one pending.
             Assert.Contains("Status- Won: 0%; Lost: 0%; Pending: 33%; Valued: 67%", screen);
             Assert.Contains("lblStatus  AndroidTextView  \"Pending\"", screen);
+            // Ticking 102 in the location dialog adds its pending BYR13B; unticked again after.
+            phone.Run("tap ddLocation");
+            phone.Run("tap rv_option/1/ImageButton_Check");
+            Assert.Contains("lblRego  AndroidTextView  \"BYR13B\"", phone.Run("tap btn_ok"));
+            phone.Run("tap ddLocation");
+            phone.Run("tap rv_option/1/ImageButton_Check");
+            phone.Run("tap btn_ok");
 
             phone.Run("tap ddSalesperson/tvInput");
             screen = phone.Run("item popup 1");
@@ -122,6 +129,7 @@ namespace VehicleAppraisal.Tests
                 var edited = SharedData.List(Store, "ReportSchedules").Single(s => (int)s["Id"] == (int)created["Id"]);
                 Assert.Equal((int)ScheduleType.Weekly, (int)edited["ScheduleType"]);
             }
+            Assert.Contains("/ LandingFragment", phone.Run("tap btn_back"));
         }
 
         [Fact]
@@ -138,6 +146,8 @@ namespace VehicleAppraisal.Tests
 
             Assert.Contains("/ PdfFragment", screen);
             Assert.Contains("CarHistory_MNAUMFF50JW765432_", screen);
+            phone.Run("tap btn_sub_menu");
+            Assert.Contains("The report has been sent by email.", phone.Run("item popup 0"));
         }
 
         [Fact]
@@ -164,6 +174,8 @@ namespace VehicleAppraisal.Tests
 
             Assert.Contains("/ ReportScheduleDetailsFragment", screen);
             Assert.Contains("A monthly schedule needs days of the month between 1 and 31.", screen);
+            phone.Run("tap OK");
+            Assert.Contains("/ ReportScheduleFragment", phone.Run("tap btn_back"));
         }
 
         [Fact]

@@ -63,6 +63,7 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("lblGlassGuidePrice  AndroidTextView  \"$28,800 - $32,500\"", screen);
             Assert.Contains("edtSelectTireCount  EditText  \"3\"", screen);
             Assert.Matches("lblName  AndroidTextView  \"Sue Supplier\"\\s+tvPrice  AndroidTextView  \"\\$18,900\"", screen);
+            Assert.DoesNotContain("No suppliers found.", screen);
             Assert.Contains("== dialog TotalPriceInfoDialog", phone.Run("tap btnTotalPrice"));
             phone.Run("back");
 
@@ -99,6 +100,8 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("== dialog GlassGuidePriceGridDialog", phone.Run("tap button_positive"));
             phone.Run("item rvRedbookPriceGrid 0");
             Assert.Contains("lblGlassGuidePrice  AndroidTextView  \"$16,500 - $19,500\"", phone.Run("tap btnSaveRedbookPrice"));
+            // The toolbar's back arrow leaves Pricing as the phone's back does.
+            Assert.Contains("/ ReviewFragment", phone.Run("tap btn_back"));
         }
 
         [Fact]
@@ -140,6 +143,9 @@ namespace VehicleAppraisal.Tests
             var text = File.ReadAllText(file);
             Assert.StartsWith("%PDF-", text);
             Assert.Contains("Rego: GXQ28G", text);
+            // Send Email has the server send it.
+            phone.Run("tap btn_sub_menu");
+            Assert.Contains("The report has been sent by email.", phone.Run("item popup 0"));
         }
 
         [Fact]
@@ -153,6 +159,7 @@ namespace VehicleAppraisal.Tests
             phone.Run("check rdWon on");
             phone.Run("check switchNotification on");
             var valuers = phone.Run("screen");
+            Assert.DoesNotContain("No valuers found.", valuers);
             var mark = Regex.Matches(valuers, @"\[(\d+)\] -  LinearLayout(?:\n(?!\s*\[\d).*)*?TextView_Name  TextView  ""Mark Manager""").Cast<Match>().Single().Groups[1].Value;
             phone.Run("item rvValuers " + mark);
             phone.Run("tap btn_sub_menu");
@@ -187,6 +194,8 @@ namespace VehicleAppraisal.Tests
             var offer = ServerAppraisal("01")["VehicleAppraisalSuppliers"].Single(o => (string)o["SupplierUserName"] == Supplier);
             Assert.Equal(2, (int)offer["VehicleAppraisalStatusId"]);
             Assert.Equal(5200, (double)offer["MarketPrice1Value"]);
+            phone.Run("tap OK");
+            Assert.Contains("/ SupplierViewFragment", phone.Run("tap btn_back"));
 
             _fixture.NewPhoneData();
             var pricing = OpenAppraisal(Valuer, "AXQ10A").Run("screen");
