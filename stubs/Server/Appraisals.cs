@@ -254,9 +254,10 @@ namespace VehicleAppraisal.Server
         };
 
         /// <summary>
-        /// The appraisal as the app reads it: the current vehicle and customer, file URLs on the
-        /// asking host, IsLocked when another user (or the same user on another device) holds its
-        /// soft lock, and for a supplier only the supplier's own offer.
+        /// The appraisal as the app reads it: the current vehicle and customer, the salesperson's
+        /// name and phone from their user record, file URLs on the asking host, IsLocked when
+        /// another user (or the same user on another device) holds its soft lock, and for a
+        /// supplier only the supplier's own offer.
         /// </summary>
         public static JsonObject Reply(Store store, HttpContext context, JsonObject appraisal, string deviceId)
         {
@@ -264,6 +265,9 @@ namespace VehicleAppraisal.Server
             var reply = appraisal.DeepClone().AsObject();
             reply["Vehicle"] = Vehicle(store, (int?)appraisal["VehicleId"] ?? 0)?.DeepClone() ?? reply["Vehicle"]?.DeepClone();
             reply["OwnerCustomer"] = Customer(store, (int?)appraisal["OwnerCustomerId"] ?? 0)?.DeepClone() ?? reply["OwnerCustomer"]?.DeepClone();
+            var salesperson = FindUser(store, (string)appraisal["Salesperson"]);
+            reply["SalespersonName"] = (string)salesperson?["Fullname"] ?? (string)appraisal["SalespersonName"];
+            reply["SalespersonPhone"] = (string)salesperson?["PhoneNumber"] ?? (string)appraisal["SalespersonPhone"];
 
             var host = $"{context.Request.Scheme}://{context.Request.Host}";
             foreach (var image in (reply["VehicleAppraisalImages"] as JsonArray ?? new JsonArray()).Concat(ConditionImages(reply)))

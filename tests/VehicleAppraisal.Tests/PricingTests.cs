@@ -63,6 +63,8 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("lblGlassGuidePrice  AndroidTextView  \"$28,800 - $32,500\"", screen);
             Assert.Contains("edtSelectTireCount  EditText  \"3\"", screen);
             Assert.Matches("lblName  AndroidTextView  \"Sue Supplier\"\\s+tvPrice  AndroidTextView  \"\\$18,900\"", screen);
+            Assert.Contains("txtAppraisalSalePersonName  TextView  \"Sam Sales\"", screen);
+            Assert.Contains("txtAppraisalSalePersonPhone  TextView  \"0400 100 002\"", screen);
             Assert.Contains("== dialog TotalPriceInfoDialog", phone.Run("tap btnTotalPrice"));
             phone.Run("back");
 
