@@ -298,6 +298,7 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("et_txt_input  EditText  \"Toyota\"", screen);
             Assert.Contains("et_txt_input  EditText  \"Utility\"", screen);
             Assert.Contains("et_txt_input  EditText  \"Light Commercial\"", screen);
+            Assert.Matches("vehicle_id_txt_engine_capacity  AndroidTextField\\s+layout_text_field  View\\s+input_text_field  EditText  \"2755\"", screen);
         }
 
         [Fact]
