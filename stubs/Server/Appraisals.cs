@@ -130,7 +130,8 @@ namespace VehicleAppraisal.Server
 
         /// <summary>
         /// Completes the seeded appraisals once per server: their vehicles and customers join the
-        /// shared lists, the vehicles get their pricing-guide picks, children get ids.
+        /// shared lists as the appraisal's dealer's, the vehicles get their pricing-guide picks,
+        /// children get ids.
         /// </summary>
         static void Load(Store store)
         {
@@ -140,8 +141,10 @@ namespace VehicleAppraisal.Server
                 var customers = SharedData.List(store, "Customers");
                 foreach (var appraisal in SharedData.List(store, "Appraisals").Select(a => a.AsObject()))
                 {
+                    var dealerId = (string)store.Dealers.FirstOrDefault(d => store.DealerCompanyIds((string)d["DealerId"]).Contains(CompanyOf(store, appraisal)))?["DealerId"];
                     if (appraisal["OwnerCustomer"] is JsonObject customer)
                     {
+                        customer["DealerId"] ??= dealerId;
                         appraisal["OwnerCustomerId"] = (int)customer["Id"];
                         if (Customer(store, (int)customer["Id"]) == null)
                         {
@@ -150,6 +153,7 @@ namespace VehicleAppraisal.Server
                     }
                     if (appraisal["Vehicle"] is JsonObject vehicle)
                     {
+                        vehicle["DealerId"] ??= dealerId;
                         appraisal["VehicleId"] = (int)vehicle["Id"];
                         vehicle["OwnerCustomerId"] = (int?)appraisal["OwnerCustomerId"];
                         if (vehicle["VehicleModelPricingMappings"] == null)

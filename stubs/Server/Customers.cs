@@ -14,8 +14,8 @@ namespace VehicleAppraisal.Server
 
         public static void Map(RouteGroupBuilder api)
         {
-            api.MapGet("/Customers", (string customerName, string givenName, string surname, string phoneNumber, string emailAddress, string start, string limit, Store store) =>
-                Reference.Reply(store, () => Identification.Page(All(store).Where(c => !string.IsNullOrWhiteSpace(customerName)
+            api.MapGet("/Customers", (HttpContext context, string customerName, string givenName, string surname, string phoneNumber, string emailAddress, string start, string limit, Store store) =>
+                Reference.Reply(store, () => Identification.Page(All(store).Where(c => (string)c["DealerId"] == Store.SessionOf(context).DealerId).Where(c => !string.IsNullOrWhiteSpace(customerName)
                     ? IsOrganisation(c) && Contains((string)c["CustomerName"], customerName)
                     : !IsOrganisation(c) && Contains((string)c["FirstName"], givenName) && Contains((string)c["Surname"], surname)
                         && Contains((string)c["EmailAddress"], emailAddress) && PhoneMatches(c, phoneNumber))
@@ -50,6 +50,7 @@ namespace VehicleAppraisal.Server
                     var id = NextId(store);
                     customer["Id"] = id;
                     customer["StatusId"] = (int?)customer["StatusId"] ?? 1;
+                    customer["DealerId"] = Store.SessionOf(context).DealerId;
                     if (customer["Contact"] is JsonObject contact)
                     {
                         contact["Id"] = (int?)contact["Id"] > 0 ? (int)contact["Id"] : id + 1;
@@ -81,6 +82,7 @@ namespace VehicleAppraisal.Server
                     customer["Id"] = id;
                     customer["ThirdPartyCustomerId"] ??= old["ThirdPartyCustomerId"]?.DeepClone();
                     customer["StatusId"] = (int?)customer["StatusId"] ?? (int?)old["StatusId"] ?? 1;
+                    customer["DealerId"] = (string)old["DealerId"];
                     if (customer["Contact"] is JsonObject contact)
                     {
                         contact["Id"] = (int?)contact["Id"] > 0 ? (int)contact["Id"] : (int?)old["Contact"]?["Id"] ?? NextId(store);

@@ -20,8 +20,9 @@ namespace VehicleAppraisal.Server
 
         public static void Map(RouteGroupBuilder api)
         {
-            api.MapGet("/Vehicles", (string rego, string vin, string start, string limit, Store store) => Reference.Reply(store, () =>
-                Page(All(store).Where(v => Contains((string)v["RegoNumber"], rego, true) && Contains((string)v["Vin"], vin, false)), start, limit, 99)));
+            api.MapGet("/Vehicles", (HttpContext context, string rego, string vin, string start, string limit, Store store) => Reference.Reply(store, () =>
+                Page(All(store).Where(v => (string)v["DealerId"] == Store.SessionOf(context).DealerId
+                    && Contains((string)v["RegoNumber"], rego, true) && Contains((string)v["Vin"], vin, false)), start, limit, 99)));
             api.MapGet("/Vehicles/{id:int}", (int id, Store store) =>
             {
                 lock (store.Sync)

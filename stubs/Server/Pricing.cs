@@ -27,6 +27,7 @@ namespace VehicleAppraisal.Server
                     var vehicles = SharedData.List(store, "Vehicles");
                     vehicle["Id"] = SharedData.NextId(vehicles);
                     vehicle["StatusId"] = (int?)vehicle["StatusId"] ?? 1;
+                    vehicle["DealerId"] = Store.SessionOf(context).DealerId;
                     Price(store, vehicle, null);
                     vehicles.Add(vehicle);
                     return Store.Json(vehicle.DeepClone());
@@ -51,6 +52,7 @@ namespace VehicleAppraisal.Server
                     }
                     vehicle["Id"] = id;
                     vehicle["StatusId"] = (int?)vehicle["StatusId"] ?? (int?)old["StatusId"] ?? 1;
+                    vehicle["DealerId"] = (string)old["DealerId"];
                     Price(store, vehicle, old);
                     vehicles[vehicles.IndexOf(old)] = vehicle;
 

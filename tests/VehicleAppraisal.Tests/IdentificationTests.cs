@@ -103,6 +103,9 @@ namespace VehicleAppraisal.Tests
         {
             var phone = StartNewAppraisal();
             FillCustomerAndOpenVehicle(phone);
+            // Only the dealer's own vehicles are listed (DEMO04 has PG012, PG112 and PG120).
+            phone.Run("type vehicle_id_txt_registration_number 12");
+            Assert.DoesNotContain("PG012", WaitFor(phone, "== popup"));
 
             PickRego(phone, "ABC123");
 
@@ -439,8 +442,8 @@ namespace VehicleAppraisal.Tests
             // Westside (DEMO02) has PPSR integration on.
             var phone = StartNewAppraisal("wendy.valuer@westside.example", "DEMO02");
             FillCustomerAndOpenVehicle(phone);
-            Pick(phone, "vehicle_id_txt_vin", "MNAUMFF50JW765432");
-            WaitFor(phone, "\"XYZ789\"");
+            // Harbour City's vehicle is not in Westside's list: its VIN is typed in full.
+            phone.Run("type vehicle_id_txt_vin MNAUMFF50JW765432");
             phone.Run("select tabs 2");
             phone.Run("select tabs 3");
             Assert.Contains("[0] Car History Report", phone.Run("tap btn_sub_menu"));
