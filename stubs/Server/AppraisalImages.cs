@@ -11,8 +11,12 @@ namespace VehicleAppraisal.Server
         public static void Map(RouteGroupBuilder root, RouteGroupBuilder api)
         {
             root.MapGet("/Images/{appraisalId}/{file}", (HttpContext context, Store store) => SharedData.Serve(context, store));
-            // The seeded photo slots' watermarks (ImagePath): a plain grey picture for each.
-            root.MapGet("/Content/Watermarks/{file}", (string file) => Results.Bytes(Watermark, "image/png"));
+            // The seeded photo slots' watermarks and the condition pages' body-style and seat
+            // pictures (ImagePath): a plain grey picture for each.
+            foreach (var folder in new[] { "Watermarks", "ExteriorBodyStyles", "InteriorSeats" })
+            {
+                root.MapGet($"/Content/{folder}/{{file}}", (string file) => Results.Bytes(Watermark, "image/png"));
+            }
 
             api.MapPost("/Appraisals/{id}/Images", async (HttpContext context, string id, Store store) =>
             {

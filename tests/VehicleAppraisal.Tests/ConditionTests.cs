@@ -103,7 +103,7 @@ namespace VehicleAppraisal.Tests
         public void ExteriorDamageWithCostAndTyresAreTotalled()
         {
             var phone = Open("LYR40C");
-            phone.Run("item stepView/rvSteps 1");
+            Assert.Contains("iv_interactive_image  FFImageLoadingView  (picture 4x4)", phone.Run("item stepView/rvSteps 1"));
             phone.Run("tap layout_object_right");
             var screen = phone.Run("tap layout_interactive_panel");
             Assert.Contains("tv_interactive_count_right  TextView  \"Total: 1\"", screen);
@@ -132,7 +132,7 @@ namespace VehicleAppraisal.Tests
         public void InteriorConditionAndMechanicalCostWithNote()
         {
             var phone = Open("LYR40C");
-            phone.Run("item stepView/rvSteps 2");
+            Assert.Contains("iv_interactive_image  FFImageLoadingView  (picture 4x4)", phone.Run("item stepView/rvSteps 2"));
             phone.Run("tap layout_object_left");
             phone.Run("tap layout_interactive_panel");
             phone.Run("tap -$120");
