@@ -1,7 +1,8 @@
 // Stand-in for the appraisal backend: supplier offers, one per notified supplier of an appraisal
 // (kept in the appraisal's VehicleAppraisalSuppliers). A supplier lists the in-progress appraisals
 // it was notified of: new ones, or those it already answered ("following"); it answers with a
-// review status and a price. Valuers list an appraisal's offers and move them on.
+// review status and a price. Valuers list the dealer's appraisals with offers the same way, one
+// row per appraisal, and an appraisal's offers, and move them on.
 using System.Text.Json.Nodes;
 
 namespace VehicleAppraisal.Server
@@ -20,12 +21,14 @@ namespace VehicleAppraisal.Server
                 {
                     var session = Store.SessionOf(context);
                     var following = bool.TryParse(isFollowing, out var f) && f;
+                    var valuer = session.User["Roles"] is JsonArray roles && roles.Any(r => (string)r == "Valuer");
                     var offers = Appraisals.InScope(store, session)
                         .Where(a => Appraisals.StatusOf(a) == Appraisals.StatusInProgress)
                         .OrderByDescending(a => (DateTime?)a["CreationTimestamp"])
                         .SelectMany(a => (a["VehicleAppraisalSuppliers"] as JsonArray ?? new JsonArray()).Select(o => (Appraisal: a, Offer: o)))
-                        .Where(x => Appraisals.Same((string)x.Offer["SupplierUserName"], (string)session.User["Email"]) && (int?)x.Offer["StatusId"] == NotificationActive)
+                        .Where(x => (valuer || Appraisals.Same((string)x.Offer["SupplierUserName"], (string)session.User["Email"])) && (int?)x.Offer["StatusId"] == NotificationActive)
                         .Where(x => following == IsAnswered(x.Offer))
+                        .GroupBy(x => x.Appraisal).Select(g => g.First())
                         .Select(x =>
                         {
                             var offer = x.Offer.DeepClone().AsObject();

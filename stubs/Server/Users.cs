@@ -16,7 +16,7 @@ namespace VehicleAppraisal.Server
         {
             ["Salesperson"] = new[] { 1, 2 },
             ["Appraiser"] = new[] { 1, 2, 4 },
-            ["Valuer"] = new[] { 1, 2, 3, 4 },
+            ["Valuer"] = new[] { 1, 2, 3, 4, 5 },
             [Supplier] = new[] { 5 },
             ["Report Manager"] = new[] { 3, 8 },
             ["Administrator"] = new[] { 7, 9 },

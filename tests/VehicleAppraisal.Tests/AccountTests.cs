@@ -156,7 +156,7 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("tvTitle  TextView  \"Report Schedule\"", menu);
             Assert.Contains("tvTitle  TextView  \"Log Out\"", menu);
 
-            var expected = new[] { "VehicleIdentificationFragment", "RetrieveFragment", "InsightsFragment", "QuickGo",
+            var expected = new[] { "VehicleIdentificationFragment", "RetrieveFragment", "InsightsFragment", "QuickGo", "SupplierViewFragment",
                 "ChangePasswordFragment", "SettingFragment", "ReportScheduleFragment", "NotificationSetupFragment" };
             for (int i = 0; i < expected.Length; i++)
             {

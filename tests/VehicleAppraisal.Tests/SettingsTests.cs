@@ -345,7 +345,7 @@ namespace VehicleAppraisal.Tests
         {
             var phone = Start(Manager);
             phone.Run("tap button_bars");
-            phone.Run("item rvMenu 5");
+            phone.Run("item rvMenu 6");
             phone.Run("item rv_settings 10");
             phone.Run("tap rvValuers/1/RadioButton_Checked");
             phone.Run("check switchSupplierNotification off");
@@ -354,7 +354,7 @@ namespace VehicleAppraisal.Tests
             _fixture.NewPhoneData();
             phone = Start(Manager);
             phone.Run("tap button_bars");
-            phone.Run("item rvMenu 5");
+            phone.Run("item rvMenu 6");
             var screen = phone.Run("item rv_settings 10");
 
             Assert.Contains("switchSupplierNotification  Switch  \"Notify suppliers\" [ ]", screen);
