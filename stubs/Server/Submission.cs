@@ -225,6 +225,7 @@ namespace VehicleAppraisal.Server
                 return;
             }
             var to = (appraisal["VehicleAppraisalValuers"] as JsonArray ?? new JsonArray()).Where(v => (int?)v["StatusId"] == 1).Select(v => (string)v["ValuerUserName"])
+                .Concat((appraisal["VehicleAppraisalAppraisers"] as JsonArray ?? new JsonArray()).Where(a => (int?)a["StatusId"] == 1).Select(a => (string)a["AppraiserUserName"]))
                 .Concat((appraisal["VehicleAppraisalSuppliers"] as JsonArray ?? new JsonArray()).Where(s => (int?)s["StatusId"] == 1).Select(s => (string)s["SupplierUserName"]))
                 .Where(e => e != null).Distinct().ToList();
             if (to.Count > 0)

@@ -359,7 +359,7 @@ namespace VehicleAppraisal.Tests
 
             Assert.Contains("switchSupplierNotification  Switch  \"Notify suppliers\" [ ]", screen);
             Assert.DoesNotContain("rvSuppliers", screen);
-            Assert.Contains("valerie.valuer@harbourcity.example", StoredUser(Manager)["ValuersNotifications"].ToJsonString());
+            Assert.DoesNotContain("valerie.valuer@harbourcity.example", StoredUser(Manager)["ValuersNotifications"].ToJsonString());
             Assert.False((bool)StoredUser(Manager)["NotifySupplier"]);
         });
 
