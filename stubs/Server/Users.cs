@@ -11,7 +11,7 @@ namespace VehicleAppraisal.Server
         const string Supplier = "Supplier";
         const string TradeInValue = "Trade-In Value";
 
-        /// <summary>Menu options (ApplicationOption ids) each role opens; change password (6) is everyone's.</summary>
+        /// <summary>Menu options (ApplicationOption ids) each role opens; change password (6) is everyone's but a supplier's.</summary>
         static readonly Dictionary<string, int[]> RoleOptions = new Dictionary<string, int[]>(StringComparer.OrdinalIgnoreCase)
         {
             ["Salesperson"] = new[] { 1, 2 },
@@ -170,7 +170,8 @@ namespace VehicleAppraisal.Server
             user["AllowPpsrSearch"] = (bool?)request["AllowPpsrSearch"] ?? false;
             var roles = (request["Roles"] as JsonArray)?.Select(r => (string)r).Where(r => !string.IsNullOrEmpty(r)).Distinct().ToList() ?? new List<string>();
             user["Roles"] = new JsonArray(roles.Select(r => (JsonNode)r).ToArray());
-            user["RoleOptions"] = new JsonArray(roles.SelectMany(r => RoleOptions.TryGetValue(r, out var options) ? options : new int[0]).Append(6).Distinct().OrderBy(o => o).Select(o => (JsonNode)o).ToArray());
+            var supplierOnly = roles.Count == 1 && string.Equals(roles[0], Supplier, StringComparison.OrdinalIgnoreCase);
+            user["RoleOptions"] = new JsonArray(roles.SelectMany(r => RoleOptions.TryGetValue(r, out var options) ? options : new int[0]).Concat(supplierOnly ? new int[0] : new[] { 6 }).Distinct().OrderBy(o => o).Select(o => (JsonNode)o).ToArray());
 
             var guides = (user["AllowViewPricingGuides"] as JsonArray)?.Select(g => (string)g).Where(g => g != TradeInValue).ToList() ?? new List<string>();
             if ((bool?)request["AllowViewPricingGuidesValue"] == true)

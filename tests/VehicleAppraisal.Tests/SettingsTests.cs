@@ -306,6 +306,7 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("TextView_PhoneNumber  AndroidTextView  \"0400100021\"", screen);
             Assert.Contains("TextView_TerminationDate  AndroidTextView  \"" + DateTime.Today.ToString("dd MMM yyyy") + "\"", screen);
             Assert.Equal(Day(DateTime.Today), ((string)StoredUser("pat.parts@harbourcity.example")["TerminationDate"])?.Substring(0, 10));
+            Assert.Equal("[5]", StoredUser("pat.parts@harbourcity.example")["RoleOptions"].ToJsonString());
         });
 
         [Fact]
