@@ -240,6 +240,11 @@ namespace VehicleAppraisal.Tests
             var phone = StartNewAppraisal("wendy.valuer@westside.example", "DEMO02");
             FillCustomerAndOpenVehicle(phone);
             phone.Run("type vehicle_id_txt_registration_number ABC123");
+            // Two vehicles carry ABC123 in Victoria: they are listed to pick from.
+            phone.Run("tap vehicle_id_btn_rego_search");
+            phone.Run("type autocomplete_state VIC");
+            Assert.Contains("== dialog RedBookDirectGridDialog", phone.Run("tap btn_positive"));
+            phone.Run("tap iv_close");
 
             var dialog = phone.Run("tap vehicle_id_btn_rego_search");
             Assert.Contains("rd_btn_redbook  RadioButton  \"Redbook\" [x] (disabled)", dialog);
