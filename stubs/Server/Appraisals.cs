@@ -83,9 +83,9 @@ namespace VehicleAppraisal.Server
 
                 if (!Flag(appraisalOnly) && text.Length > 0)
                 {
-                    // Vehicles and customers not taken by any appraisal (another dealer's included).
+                    // The dealer's vehicles and customers not taken by any appraisal.
                     var appraisals = SharedData.List(store, "Appraisals");
-                    var vehicles = SharedData.List(store, "Vehicles").Where(v => !appraisals.Any(a => (int?)a["VehicleId"] == (int)v["Id"])
+                    var vehicles = SharedData.List(store, "Vehicles").Where(v => (string)v["DealerId"] == session.DealerId && !appraisals.Any(a => (int?)a["VehicleId"] == (int)v["Id"])
                         && Matches(v, Customer(store, (int?)v["OwnerCustomerId"] ?? 0)) && (byRego || byVin)).ToList();
                     rows.AddRange(vehicles.Select(v => (JsonNode)new JsonObject
                     {
@@ -100,7 +100,7 @@ namespace VehicleAppraisal.Server
                     if (byName)
                     {
                         rows.AddRange(SharedData.List(store, "Customers")
-                            .Where(c => !appraisals.Any(a => (int?)a["OwnerCustomerId"] == (int)c["Id"]) && !vehicles.Any(v => (int?)v["OwnerCustomerId"] == (int)c["Id"])
+                            .Where(c => (string)c["DealerId"] == session.DealerId && !appraisals.Any(a => (int?)a["OwnerCustomerId"] == (int)c["Id"]) && !vehicles.Any(v => (int?)v["OwnerCustomerId"] == (int)c["Id"])
                                 && Contains(CustomerName(c), text))
                             .Select(c => (JsonNode)new JsonObject
                             {
