@@ -83,9 +83,9 @@ namespace VehicleAppraisal.Server
 
                 if (!Flag(appraisalOnly) && text.Length > 0)
                 {
-                    // Vehicles and customers not taken by any appraisal (another dealer's included).
+                    // The dealer's vehicles and customers not taken by any appraisal.
                     var appraisals = SharedData.List(store, "Appraisals");
-                    var vehicles = SharedData.List(store, "Vehicles").Where(v => !appraisals.Any(a => (int?)a["VehicleId"] == (int)v["Id"])
+                    var vehicles = SharedData.List(store, "Vehicles").Where(v => (string)v["DealerId"] == session.DealerId && !appraisals.Any(a => (int?)a["VehicleId"] == (int)v["Id"])
                         && Matches(v, Customer(store, (int?)v["OwnerCustomerId"] ?? 0)) && (byRego || byVin)).ToList();
                     rows.AddRange(vehicles.Select(v => (JsonNode)new JsonObject
                     {
@@ -100,7 +100,7 @@ namespace VehicleAppraisal.Server
                     if (byName)
                     {
                         rows.AddRange(SharedData.List(store, "Customers")
-                            .Where(c => !appraisals.Any(a => (int?)a["OwnerCustomerId"] == (int)c["Id"]) && !vehicles.Any(v => (int?)v["OwnerCustomerId"] == (int)c["Id"])
+                            .Where(c => (string)c["DealerId"] == session.DealerId && !appraisals.Any(a => (int?)a["OwnerCustomerId"] == (int)c["Id"]) && !vehicles.Any(v => (int?)v["OwnerCustomerId"] == (int)c["Id"])
                                 && Contains(CustomerName(c), text))
                             .Select(c => (JsonNode)new JsonObject
                             {
@@ -130,7 +130,8 @@ namespace VehicleAppraisal.Server
 
         /// <summary>
         /// Completes the seeded appraisals once per server: their vehicles and customers join the
-        /// shared lists, the vehicles get their pricing-guide picks, children get ids.
+        /// shared lists as the appraisal's dealer's, the vehicles get their pricing-guide picks,
+        /// children get ids.
         /// </summary>
         static void Load(Store store)
         {
@@ -140,8 +141,10 @@ namespace VehicleAppraisal.Server
                 var customers = SharedData.List(store, "Customers");
                 foreach (var appraisal in SharedData.List(store, "Appraisals").Select(a => a.AsObject()))
                 {
+                    var dealerId = (string)store.Dealers.FirstOrDefault(d => store.DealerCompanyIds((string)d["DealerId"]).Contains(CompanyOf(store, appraisal)))?["DealerId"];
                     if (appraisal["OwnerCustomer"] is JsonObject customer)
                     {
+                        customer["DealerId"] ??= dealerId;
                         appraisal["OwnerCustomerId"] = (int)customer["Id"];
                         if (Customer(store, (int)customer["Id"]) == null)
                         {
@@ -150,6 +153,7 @@ namespace VehicleAppraisal.Server
                     }
                     if (appraisal["Vehicle"] is JsonObject vehicle)
                     {
+                        vehicle["DealerId"] ??= dealerId;
                         appraisal["VehicleId"] = (int)vehicle["Id"];
                         vehicle["OwnerCustomerId"] = (int?)appraisal["OwnerCustomerId"];
                         if (vehicle["VehicleModelPricingMappings"] == null)
@@ -254,9 +258,10 @@ namespace VehicleAppraisal.Server
         };
 
         /// <summary>
-        /// The appraisal as the app reads it: the current vehicle and customer, file URLs on the
-        /// asking host, IsLocked when another user (or the same user on another device) holds its
-        /// soft lock, and for a supplier only the supplier's own offer.
+        /// The appraisal as the app reads it: the current vehicle and customer, the salesperson's
+        /// name and phone from their user record, file URLs on the asking host, IsLocked when
+        /// another user (or the same user on another device) holds its soft lock, and for a
+        /// supplier only the supplier's own offer.
         /// </summary>
         public static JsonObject Reply(Store store, HttpContext context, JsonObject appraisal, string deviceId)
         {
@@ -264,6 +269,9 @@ namespace VehicleAppraisal.Server
             var reply = appraisal.DeepClone().AsObject();
             reply["Vehicle"] = Vehicle(store, (int?)appraisal["VehicleId"] ?? 0)?.DeepClone() ?? reply["Vehicle"]?.DeepClone();
             reply["OwnerCustomer"] = Customer(store, (int?)appraisal["OwnerCustomerId"] ?? 0)?.DeepClone() ?? reply["OwnerCustomer"]?.DeepClone();
+            var salesperson = FindUser(store, (string)appraisal["Salesperson"]);
+            reply["SalespersonName"] = (string)salesperson?["Fullname"] ?? (string)appraisal["SalespersonName"];
+            reply["SalespersonPhone"] = (string)salesperson?["PhoneNumber"] ?? (string)appraisal["SalespersonPhone"];
 
             var host = $"{context.Request.Scheme}://{context.Request.Host}";
             foreach (var image in (reply["VehicleAppraisalImages"] as JsonArray ?? new JsonArray()).Concat(ConditionImages(reply)))

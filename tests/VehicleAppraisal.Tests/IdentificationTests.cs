@@ -103,6 +103,9 @@ namespace VehicleAppraisal.Tests
         {
             var phone = StartNewAppraisal();
             FillCustomerAndOpenVehicle(phone);
+            // Only the dealer's own vehicles are listed (DEMO04 has PG012, PG112 and PG120).
+            phone.Run("type vehicle_id_txt_registration_number 12");
+            Assert.DoesNotContain("PG012", WaitFor(phone, "== popup"));
 
             PickRego(phone, "ABC123");
 
@@ -247,6 +250,11 @@ namespace VehicleAppraisal.Tests
             var phone = StartNewAppraisal("wendy.valuer@westside.example", "DEMO02");
             FillCustomerAndOpenVehicle(phone);
             phone.Run("type vehicle_id_txt_registration_number ABC123");
+            // Two vehicles carry ABC123 in Victoria: they are listed to pick from.
+            phone.Run("tap vehicle_id_btn_rego_search");
+            phone.Run("type autocomplete_state VIC");
+            Assert.Contains("== dialog RedBookDirectGridDialog", phone.Run("tap btn_positive"));
+            phone.Run("tap iv_close");
 
             var dialog = phone.Run("tap vehicle_id_btn_rego_search");
             Assert.Contains("rd_btn_redbook  RadioButton  \"Redbook\" [x] (disabled)", dialog);
@@ -308,6 +316,7 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("et_txt_input  EditText  \"Toyota\"", screen);
             Assert.Contains("et_txt_input  EditText  \"Utility\"", screen);
             Assert.Contains("et_txt_input  EditText  \"Light Commercial\"", screen);
+            Assert.Matches("vehicle_id_txt_engine_capacity  AndroidTextField\\s+layout_text_field  View\\s+input_text_field  EditText  \"2755\"", screen);
         }
 
         [Fact]
@@ -449,8 +458,8 @@ namespace VehicleAppraisal.Tests
             // Westside (DEMO02) has PPSR integration on.
             var phone = StartNewAppraisal("wendy.valuer@westside.example", "DEMO02");
             FillCustomerAndOpenVehicle(phone);
-            Pick(phone, "vehicle_id_txt_vin", "MNAUMFF50JW765432");
-            WaitFor(phone, "\"XYZ789\"");
+            // Harbour City's vehicle is not in Westside's list: its VIN is typed in full.
+            phone.Run("type vehicle_id_txt_vin MNAUMFF50JW765432");
             phone.Run("select tabs 2");
             phone.Run("select tabs 3");
             Assert.Contains("[0] Car History Report", phone.Run("tap btn_sub_menu"));

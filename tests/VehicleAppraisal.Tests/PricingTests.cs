@@ -64,6 +64,8 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("edtSelectTireCount  EditText  \"3\"", screen);
             Assert.Matches("lblName  AndroidTextView  \"Sue Supplier\"\\s+tvPrice  AndroidTextView  \"\\$18,900\"", screen);
             Assert.DoesNotContain("No suppliers found.", screen);
+            Assert.Contains("txtAppraisalSalePersonName  TextView  \"Sam Sales\"", screen);
+            Assert.Contains("txtAppraisalSalePersonPhone  TextView  \"0400 100 002\"", screen);
             Assert.Contains("== dialog TotalPriceInfoDialog", phone.Run("tap btnTotalPrice"));
             phone.Run("back");
 

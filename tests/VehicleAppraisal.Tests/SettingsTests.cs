@@ -306,6 +306,7 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("TextView_PhoneNumber  AndroidTextView  \"0400100021\"", screen);
             Assert.Contains("TextView_TerminationDate  AndroidTextView  \"" + DateTime.Today.ToString("dd MMM yyyy") + "\"", screen);
             Assert.Equal(Day(DateTime.Today), ((string)StoredUser("pat.parts@harbourcity.example")["TerminationDate"])?.Substring(0, 10));
+            Assert.Equal("[5]", StoredUser("pat.parts@harbourcity.example")["RoleOptions"].ToJsonString());
         });
 
         [Fact]
@@ -345,7 +346,7 @@ namespace VehicleAppraisal.Tests
         {
             var phone = Start(Manager);
             phone.Run("tap button_bars");
-            phone.Run("item rvMenu 5");
+            phone.Run("item rvMenu 6");
             phone.Run("item rv_settings 10");
             phone.Run("tap rvValuers/1/RadioButton_Checked");
             phone.Run("check switchSupplierNotification off");
@@ -354,12 +355,12 @@ namespace VehicleAppraisal.Tests
             _fixture.NewPhoneData();
             phone = Start(Manager);
             phone.Run("tap button_bars");
-            phone.Run("item rvMenu 5");
+            phone.Run("item rvMenu 6");
             var screen = phone.Run("item rv_settings 10");
 
             Assert.Contains("switchSupplierNotification  Switch  \"Notify suppliers\" [ ]", screen);
             Assert.DoesNotContain("rvSuppliers", screen);
-            Assert.Contains("valerie.valuer@harbourcity.example", StoredUser(Manager)["ValuersNotifications"].ToJsonString());
+            Assert.DoesNotContain("valerie.valuer@harbourcity.example", StoredUser(Manager)["ValuersNotifications"].ToJsonString());
             Assert.False((bool)StoredUser(Manager)["NotifySupplier"]);
         });
 
