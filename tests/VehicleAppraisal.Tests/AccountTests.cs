@@ -53,7 +53,6 @@ namespace VehicleAppraisal.Tests
 
         [Theory]
         [InlineData(Valuer, "DEMO01", "/ LandingFragment")]
-        [InlineData("sally.salesonly@harbourcity.example", "DEMO01", "/ LandingFragment")]
         [InlineData("sue.supplier@harbourcity.example", "DEMO01", "/ SupplierViewFragment")]
         [InlineData("alex.admin@westside.example", "DEMO02", "/ SettingFragment")]
         public void LoginReachesTheRoleScreenAndRestartGoesStraightBackIn(string email, string dealerId, string screen)
@@ -88,11 +87,11 @@ namespace VehicleAppraisal.Tests
         [Fact]
         public void ForgotPasswordThenResetWithTheIssuedCodeSignsInWithTheNewPassword()
         {
-            const string email = "nick.north@northerntrucks.example";
+            const string email = "sally.salesonly@harbourcity.example";
             var (phone, _) = _fixture.StartApp();
             phone.Run("tap btn_start");
             phone.Run("tap ib_dealer_setting");
-            phone.Run("type txtDealerId DEMO03");
+            phone.Run("type txtDealerId DEMO01");
             phone.Run("tap btnSave");
             phone.Run("tap tv_forgot_password");
             phone.Run("type txtUserId " + email);
@@ -103,6 +102,11 @@ namespace VehicleAppraisal.Tests
                 code = Store.ResetCodes[email].Code;
             try
             {
+                phone.Run("type txtCurrentPassword x" + code);
+                phone.Run("type txtNewPassword Newpass77");
+                phone.Run("type txtConfirmPassword Newpass77");
+                Assert.Contains("Invalid code.", phone.Run("tap btnSave"));
+                phone.Run("tap OK");
                 phone.Run("type txtCurrentPassword " + code);
                 phone.Run("type txtNewPassword Newpass77");
                 phone.Run("type txtConfirmPassword Newpass77");
@@ -198,17 +202,20 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("\"Dealer ID NOPE99 is not registered.\"", phone.Run("tap btnSave"));
             phone.Run("tap OK");
             Assert.False(Storage.Contains("StorageKeyDealerId"));
-            phone.Run("type txtDealerId DEMO01");
+            phone.Run("type txtDealerId DEMO03");
             phone.Run("tap btnSave");
 
-            // Login: empty fields, then a wrong password.
+            // Login: empty fields, a wrong password, then a dealer whose app access is off.
             Assert.Contains("error \"User ID is required.\"", phone.Run("tap btn_login"));
-            phone.Run("type edt_user_id " + Valuer);
+            phone.Run("type edt_user_id nick.north@northerntrucks.example");
             Assert.Contains("error \"Password is required.\"", phone.Run("tap btn_login"));
             phone.Run("type edt_password wrong");
             var screen = phone.Run("tap btn_login");
             Assert.Contains("\"The user name or password is incorrect.\"", screen);
             Assert.Contains("/ LoginFragment", screen);
+            phone.Run("tap OK");
+            phone.Run("type edt_password " + PhoneFixture.Password);
+            Assert.Contains("\"You do not have access to this dealer.\"", phone.Run("tap btn_login"));
             phone.Run("tap OK");
 
             // Forgot password: a user id that is not an e-mail address.

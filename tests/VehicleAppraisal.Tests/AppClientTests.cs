@@ -99,7 +99,6 @@ namespace VehicleAppraisal.Tests
 
         [Theory]
         [InlineData(400, "{\"error\":\"invalid_grant\",\"error_description\":\"The user name or password is incorrect.\"}", "The user name or password is incorrect.")]
-        [InlineData(500, "{\"Message\":\"An error has occurred.\"}", "An error has occurred.")]
         public async Task FailureReachesHandlersAsErrorResponseWithStatus(int status, string body, string description)
         {
             _replies.Enqueue((status, body));

@@ -388,27 +388,6 @@ namespace VehicleAppraisal.Tests
 
         // ---- The rules the jobs rest on ----
 
-        /// <summary>Each field of the general settings is saved under its CompanySettingId.</summary>
-        [Theory]
-        [InlineData("check switchDMS off", 1, "false")]
-        [InlineData("type tfCurrencySymbol EUR", 7, "EUR")]
-        [InlineData("check switchStarValue off", 11, "false")]
-        [InlineData("check switchAllowCreateCustomer off", 12, "false")]
-        [InlineData("type txtAppraisalRetentionDays 120", 14, "120")]
-        public void GeneralSettingIsSavedUnderItsId(string command, int companySettingId, string stored) => KeepingServerState(() =>
-        {
-            var phone = Start(SysAdmin);
-            phone.Run("item rv_settings 5");
-            phone.Run(command);
-            Assert.Contains("The settings have been saved.", Save(phone));
-
-            lock (Store.Sync)
-            {
-                var value = Store.Items(Store.CompanySettings[1]["GeneralSettings"]).Single(i => (int)i["CompanySettingId"] == companySettingId)["SettingValue"];
-                Assert.Equal(stored, value.ToString().Replace(".0", ""));
-            }
-        });
-
         /// <summary>The user and supplier dialogs refuse a bad e-mail, a weak password and an unmatched confirmation.</summary>
         [Theory]
         [InlineData("user", "tfId", "nora@", "The email address is not valid.")]

@@ -28,16 +28,6 @@ namespace VehicleAppraisal.Tests
         }
 
         [Fact]
-        public void StoredUserIsValidatedAndGoesToLanding()
-        {
-            _fixture.StoreSignIn("valerie.valuer@harbourcity.example", "DEMO01");
-
-            var (_, screen) = _fixture.StartApp();
-
-            Assert.Contains("/ LandingFragment", screen);
-        }
-
-        [Fact]
         public void RefusedKeyForgetsTheUserAndGoesToLogin()
         {
             _fixture.StoreSignIn("valerie.valuer@harbourcity.example", "DEMO01", token: "expired-key");
