@@ -89,11 +89,12 @@ namespace VehicleAppraisal.Android
         }
 
         /// <summary>
-        /// _selectedReportSchedule is left as it is, so after a list tap this button opens the
-        /// details for that earlier schedule rather than a blank one.
+        /// _selectedReportSchedule is cleared, so after a list tap this button still opens the
+        /// details for a blank schedule rather than that earlier one.
         /// </summary>
         private void BtnAddOnClick(object sender, System.EventArgs e)
         {
+            _selectedReportSchedule = null;
             Navigator.Navigate(InitScreen(ScreenType.ReportScheduleDetails), true);
         }
 
