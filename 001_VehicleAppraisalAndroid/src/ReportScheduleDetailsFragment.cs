@@ -97,6 +97,8 @@ namespace VehicleAppraisal.Android
 
         private User userSetup;
 
+        private ReportSchedule _reportSchedule;
+
         protected override int FragmentLayoutResId
 		{
 			get { return Resource.Layout.report_schedule_details; }
@@ -109,6 +111,7 @@ namespace VehicleAppraisal.Android
 
 			var fragment = new ReportScheduleDetailsFragment();
             fragment.userSetup = userSetup;
+            fragment._reportSchedule = reportSchedule;
 
 			fragment.Arguments = args;
 
@@ -186,11 +189,14 @@ namespace VehicleAppraisal.Android
             _statusButton.Add(_btnInProgress);
             _statusButton.Add(_btnLost);
 
-            // Every status starts out selected. The status buttons are toggled by membership in
-            // this list, not by a flag on each button.
+            // Every status starts out selected, then only the schedule's own stay (all of them for
+            // a new one). The status buttons are toggled by membership in this list, not by a flag
+            // on each button.
             _statusSelected.Add(_btnWon);
             _statusSelected.Add(_btnInProgress);
             _statusSelected.Add(_btnLost);
+            if (_reportSchedule.InsightStatuses != null)
+                _statusSelected.RemoveAll(status => !_reportSchedule.InsightStatuses.Contains(status == _btnWon ? InsightStatus.StatusWon : status == _btnLost ? InsightStatus.StatusLost : InsightStatus.StatusOpen));
         }
 
         void BindRoleDropdowns()
@@ -230,6 +236,10 @@ namespace VehicleAppraisal.Android
 			_adapter = new InsightReportAdapter(new List<InsightReportContent>(), Resource.Layout.layout_report_content_item);
 
 			_dropDownDay.SetAdapter(GetDaysMonth().ToList<IDropDownItem>());
+			if (_reportSchedule.DaysOfMonth?.Length > 0)
+				_dropDownDay.SelectedItemPosition = _reportSchedule.DaysOfMonth[0] - 1;
+			if (_reportSchedule.DateOption != 0)
+				_selectedDateOption = _reportSchedule.DateOption;
 
 			if (Arguments != null && Arguments.ContainsKey(KeyReportId))
 			{
@@ -253,10 +263,11 @@ namespace VehicleAppraisal.Android
 
 			LoadReport();
 
-			// Daily is the starting repeat. The rest of the fragment expects _btnSelectedRepeat to
-			// be set by this call.
-			ViewRepeatSetup(_btnDaily);
-			SetUpRepeatOption(_btnDaily);
+			// The schedule's repeat is the starting one (Daily for a new schedule). The rest of the
+			// fragment expects _btnSelectedRepeat to be set by this call.
+			var repeat = _reportSchedule.ScheduleType == ScheduleType.Weekly ? _btnWeekly : _reportSchedule.ScheduleType == ScheduleType.Monthly ? _btnMonthly : _btnDaily;
+			ViewRepeatSetup(repeat);
+			SetUpRepeatOption(repeat);
 
 
 			RefreshChartButtonsColor();
@@ -494,10 +505,11 @@ namespace VehicleAppraisal.Android
 			var schedule = new ReportSchedule
 			{
 				Id = _reportId,
-				Name = userSetup.FullName,
+				// What the form has no control for keeps the schedule's stored value.
+				Name = _reportSchedule.Name ?? userSetup.FullName,
 				ScheduleType = _btnSelectedRepeat == _btnWeekly ? ScheduleType.Weekly : _btnSelectedRepeat == _btnMonthly ? ScheduleType.Monthly : ScheduleType.Daily,
-				Time = DateTime.Today,
-				DaysOfWeek = new DayOfWeek[0],
+				Time = _reportId == 0 ? DateTime.Today : _reportSchedule.Time,
+				DaysOfWeek = _reportSchedule.DaysOfWeek ?? new DayOfWeek[0],
 				DaysOfMonth = _btnSelectedRepeat == _btnMonthly && _dropDownDay.SelectedItemPosition >= 0 ? new[] { _dropDownDay.SelectedItemPosition + 1 } : new int[0],
 				DateOption = _selectedDateOption,
 				Salesperson = _ddSalesperson.SelectedItemPosition > 0 ? _salespeople[_ddSalesperson.SelectedItemPosition].Username : null,
@@ -535,12 +547,16 @@ namespace VehicleAppraisal.Android
                         {
                             _allUsers = _responseObject.UserList;
 
-                            // Status colors are reset here; RefreshChartButtonsColor in
-                            // InitializeFragment has already painted them from _statusSelected.
+                            // Status colors are painted again from _statusSelected.
                             ResetDateButtonsColor();
-                            ResetStatusButtonsColor();
+                            RefreshChartButtonsColor();
 
                             InitRoleDropdowns();
+
+                            // The schedule's own filters, "all" (position 0) where it has none.
+                            selectedSalespersonIndex = _salespeople.FindIndex(user => user.Username == _reportSchedule.Salesperson);
+                            selectedAppraiserIndex = _appraisers.FindIndex(user => user.Username == _reportSchedule.Appraiser);
+                            selectedValuerIndex = _valuers.FindIndex(user => user.Username == _reportSchedule.Valuer);
 
                             _haveCachedData = true;
 

@@ -88,11 +88,16 @@ namespace VehicleAppraisal.Tests
             var screen = phone.Run("tap Report Schedule");
             Assert.Contains("lblScheduleType  AndroidTextView  \"Weekly\"", screen);
             int before;
+            JsonNode weekly;
             lock (Store.Sync)
             {
                 before = SharedData.List(Store, "ReportSchedules").Count;
+                weekly = SharedData.List(Store, "ReportSchedules").Single(s => (int)s["Id"] == 2).DeepClone();
             }
 
+            // Add after viewing a schedule still opens a new one.
+            Assert.Contains("tvInput  EditText  \"Valerie Valuer\"", phone.Run("item rvReportSchedule 1"));
+            phone.Run("back");
             phone.Run("tap btnAdd");
             phone.Run("tap btnMonth");
             phone.Run("tap dropDownDay/tvInput");
@@ -106,6 +111,7 @@ namespace VehicleAppraisal.Tests
             {
                 var schedules = SharedData.List(Store, "ReportSchedules");
                 Assert.Equal(before + 1, schedules.Count);
+                Assert.True(JsonNode.DeepEquals(weekly, schedules.Single(s => (int)s["Id"] == 2)));
                 created = schedules.Last().DeepClone();
             }
             Assert.Equal(1, (int)created["CompanyId"]);
@@ -121,6 +127,26 @@ namespace VehicleAppraisal.Tests
             {
                 var edited = SharedData.List(Store, "ReportSchedules").Single(s => (int)s["Id"] == (int)created["Id"]);
                 Assert.Equal((int)ScheduleType.Weekly, (int)edited["ScheduleType"]);
+            }
+
+            // Editing the weekly schedule's valuer keeps what the form has no control for.
+            phone.Run("item rvReportSchedule 1");
+            phone.Run("tap dropDownValuer/tvInput");
+            phone.Run("item popup 1");
+            phone.Run("tap btnOK");
+            _fixture.NewPhoneData();
+            (phone, _) = _fixture.StartApp();
+            _fixture.SignIn(phone, Manager);
+            phone.Run("tap button_bars");
+            screen = phone.Run("tap Report Schedule");
+            Assert.Contains("lblScheduleType  AndroidTextView  \"Weekly\"\n        lblTime  AndroidTextView  \"5:30", screen);
+            Assert.Contains("tvInput  EditText  \"Mark Manager\"", phone.Run("item rvReportSchedule 1"));
+            lock (Store.Sync)
+            {
+                var edited = SharedData.List(Store, "ReportSchedules").Single(s => (int)s["Id"] == 2);
+                Assert.Equal("Weekly valuer summary", (string)edited["Name"]);
+                Assert.Equal("[1,5]", edited["DaysOfWeek"].ToJsonString());
+                Assert.Equal(Manager, (string)edited["Valuer"]);
             }
         }
 
