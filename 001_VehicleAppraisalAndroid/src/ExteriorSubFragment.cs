@@ -196,6 +196,7 @@ namespace VehicleAppraisal.Android
             // check per tyre.
             ClearConditionCheckStatus(tyreCategoryIndex);
             MarkConditionCheckStatus(button, shouldCheck);
+            SyncTyreConditions();
         }
 
         private int GetTyreCategoryIndex(int buttonId)

@@ -120,6 +120,11 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("exterior_lrg  ImageButton  @selectedicon", phone.Run("tap exterior_lrg"));
             // A second tap on the chosen condition clears it.
             Assert.DoesNotContain("exterior_lrg  ImageButton  @selectedicon", phone.Run("tap exterior_lrg"));
+            // A save from the tyre page sends the picks made there.
+            Assert.Contains("The appraisal has been updated.", Save(phone));
+            phone.Run("back");
+            Assert.Contains((JsonArray)Stored("5e1d0a00-0000-4000-8000-000000000011")["VehicleAppraisalTyreConditions"],
+                t => (int)t["VehicleTyreCategoryId"] == 1 && (int)t["TyreConditionId"] == 3);
 
             phone.Run("item step_view/rvSteps 7");
             phone.Run("select tab_review 3");
