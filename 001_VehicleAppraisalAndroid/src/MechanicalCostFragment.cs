@@ -11,8 +11,7 @@ namespace VehicleAppraisal.Android
 {
     /// <summary>
     /// Appraisal step screen for mechanical cost, mechanical and appraisal notes and star rating;
-    /// edits are written straight into AppraisalInstance.Instance as the user types or leaves a
-    /// field.
+    /// edits are written straight into AppraisalInstance.Instance as the user types.
     /// </summary>
     public class MechanicalCostFragment : BaseFragment, View.IOnClickListener, IFragmentBackHandler
     {
@@ -92,7 +91,7 @@ namespace VehicleAppraisal.Android
             Toolbar.SetButtonClickListener(Resource.Id.btnGeneralMenu, this);
             // Handlers are attached in OnResume and detached in OnPause so a paused fragment never
             // writes into the shared appraisal; each += must keep a matching -= below.
-            _txtMechanicalCost.InputView.FocusChange += MechanicalCostInputChanged;
+            _txtMechanicalCost.InputView.AfterTextChanged += MechanicalCostInputChanged;
             _txtMechanicalNote.InputView.AfterTextChanged += MechanicalNoteTextChanged;
             _txtAppraisalNote.InputView.AfterTextChanged += AppraisalNoteTextChanged;
             _numberStar.OnNumberChanged += OnStarNumberChanged;
@@ -106,7 +105,7 @@ namespace VehicleAppraisal.Android
             // Clearing the toolbar listener stops a paused fragment from receiving general-menu
             // clicks.
             Toolbar.SetButtonClickListener(Resource.Id.btnGeneralMenu, null);
-            _txtMechanicalCost.InputView.FocusChange -= MechanicalCostInputChanged;
+            _txtMechanicalCost.InputView.AfterTextChanged -= MechanicalCostInputChanged;
             _txtMechanicalNote.InputView.AfterTextChanged -= MechanicalNoteTextChanged;
             _txtAppraisalNote.InputView.AfterTextChanged -= AppraisalNoteTextChanged;
             _numberStar.OnNumberChanged -= OnStarNumberChanged;
@@ -114,19 +113,15 @@ namespace VehicleAppraisal.Android
             _stepView.StepChanged -= HandleOnStepChanged;
         }
 
-        void MechanicalCostInputChanged(object sender, global::Android.Views.View.FocusChangeEventArgs e)
+        void MechanicalCostInputChanged(object sender, AfterTextChangedEventArgs e)
         {
-            if (!e.HasFocus)
-            {
-                // The cost is committed only when the field loses focus, so a value typed and
-                // never blurred is not stored or used in CalculateVehicleValue. An empty field
-                // stores 0. The input type allows digits only and the filter caps length at 10, so
-                // the text always parses as a whole number.
-                AppraisalInstance.Instance.MechanicalCost = !string.IsNullOrEmpty(_txtMechanicalCost.Input) ? double.Parse(_txtMechanicalCost.Input) : 0;
-                // Vehicle value depends on the mechanical cost, so it is recalculated each time
-                // the cost is committed.
-                AppraisalInstance.Instance.CalculateVehicleValue();
-            }
+            // The cost is committed as it is typed, as the notes are. An empty field stores 0.
+            // The input type allows digits only and the filter caps length at 10, so the text
+            // always parses as a whole number.
+            AppraisalInstance.Instance.MechanicalCost = !string.IsNullOrEmpty(_txtMechanicalCost.Input) ? double.Parse(_txtMechanicalCost.Input) : 0;
+            // Vehicle value depends on the mechanical cost, so it is recalculated each time
+            // the cost is committed.
+            AppraisalInstance.Instance.CalculateVehicleValue();
         }
 
         void AppraisalNoteTextChanged(object sender, AfterTextChangedEventArgs e)

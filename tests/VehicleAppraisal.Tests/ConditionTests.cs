@@ -159,6 +159,11 @@ namespace VehicleAppraisal.Tests
             phone.Run("item viewStepNavigation/rvSteps 6");
             phone.Run("type txtMechanicalCost/input_text_field 900");
             phone.Run("type txtMechanicalNote/input_text_field Needs new brake pads");
+            // A cost typed last is in the save.
+            phone.Run("type txtMechanicalCost/input_text_field 950");
+            Assert.Contains("The appraisal has been updated.", Save(phone));
+            phone.Run("back");
+            Assert.Equal(950, (double)Stored("5e1d0a00-0000-4000-8000-000000000011")["MechanicalCost"]);
             phone.Run("item step_navigation_view/rvSteps 7");
             phone.Run("select tab_review 3");
             screen = phone.Run("tap btnInteriorCostDetail");
