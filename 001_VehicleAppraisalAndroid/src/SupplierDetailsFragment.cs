@@ -842,6 +842,8 @@ namespace VehicleAppraisal.Android
             var statusClicked = _shareBusiness.StatusList[_ddStatus.SelectedItemPosition].Status;
 
             await _shareBusiness.SubmitOffer(_appraisalId, offerPrice, statusClicked);
+            // Enabled again also when the price or status was refused and nothing was sent.
+            _btnSubmit.Enabled = true;
         }
 
         public override async void OnClick(IDialogInterface dialog, int which)

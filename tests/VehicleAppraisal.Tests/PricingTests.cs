@@ -175,6 +175,11 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("/ SupplierDetailsFragment", details);
             Assert.Contains("txtVehicleRego  AndroidTextView  \"AXQ10A\"", details);
             Assert.Contains("lbl_name  AndroidTextView  \"Front left\"", details);
+            // Refused without a price, the offer goes once the price is given.
+            phone.Run("tap ddStatus/tvInput");
+            phone.Run("item popup 2");
+            Assert.Contains("Offer price is required.", phone.Run("tap btnSubmit"));
+            phone.Run("tap OK");
             phone.Run("type txtOfferPrice/input_text_field 5200");
             Assert.Contains("Your bid has been submitted.", phone.Run("tap btnSubmit"));
             var offer = ServerAppraisal("01")["VehicleAppraisalSuppliers"].Single(o => (string)o["SupplierUserName"] == Supplier);
