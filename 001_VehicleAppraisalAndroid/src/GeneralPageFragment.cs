@@ -212,6 +212,12 @@ namespace VehicleAppraisal.Android
         /// </summary>
         protected override async Task SaveSettings()
         {
+            // The toolbar Save checks the fields too, as the leave dialog does.
+            if (!Validate())
+            {
+                return;
+            }
+
             var settingsList = new List<SettingItem>();
             if (_dmsIntegrationSetting != null)
             {

@@ -125,8 +125,12 @@ namespace VehicleAppraisal.Tests
             try
             {
                 phone.Run("item rv_settings 5");
+                // The toolbar Save refuses an empty State, as the leave dialog does.
+                phone.Run("type txtState ");
                 phone.Run("type txtOdometerUnit Miles");
                 phone.Run("type tfCurrencySymbol EUR");
+                Assert.Contains("EditText  \"\" error \"State is required.\"", Save(phone));
+                phone.Run("type txtState NSW");
                 phone.Run("type txtAppraisalExpiryDays 45");
                 Assert.Contains("The settings have been saved.", Save(phone));
 
