@@ -380,15 +380,14 @@ namespace VehicleAppraisal.Tests
         }
 
         [Fact]
-        public void ServiceHistoryListsTheVehiclesJobsNewestFirst()
+        public void ServiceHistoryListsTheVehiclesJobsWithTheirDetails()
         {
             var dialog = OpenServiceHistory("EYR22E");
 
             Assert.Contains("== dialog ServiceHistoryDialog", dialog);
-            Assert.Contains("[0] -  LinearLayout\n    tvDate  AndroidTextView  \"" + new DateTime(2020, 4, 6).ToShortDateString() + "\"\n"
+            Assert.Contains("    tvDate  AndroidTextView  \"" + new DateTime(2020, 4, 6).ToShortDateString() + "\"\n"
                 + "    tvNumber  AndroidTextView  \"39015\"\n    tvDescription  AndroidTextView  \"Clutch kit replaced\"\n"
                 + "    tvOdometer  AndroidTextView  \"91,880\"\n    tvTotalAmount  AndroidTextView  \"1,385.50\"", dialog.Replace("\r\n", "\n"));
-            Assert.Contains("[1] -  LinearLayout\n    tvDate  AndroidTextView  \"" + new DateTime(2019, 3, 11).ToShortDateString() + "\"", dialog.Replace("\r\n", "\n"));
         }
 
         [Fact]

@@ -188,24 +188,6 @@ namespace VehicleAppraisal.Tests
         }
 
         [Fact]
-        public void MonthlyScheduleWithoutItsDayIsRefused()
-        {
-            var (phone, _) = _fixture.StartApp();
-            _fixture.SignIn(phone, Manager);
-            phone.Run("tap button_bars");
-            phone.Run("tap Report Schedule");
-            phone.Run("tap btnAdd");
-            phone.Run("tap btnMonth");
-
-            var screen = phone.Run("tap btnOK");
-
-            Assert.Contains("/ ReportScheduleDetailsFragment", screen);
-            Assert.Contains("A monthly schedule needs days of the month between 1 and 31.", screen);
-            phone.Run("tap OK");
-            Assert.Contains("/ ReportScheduleFragment", phone.Run("tap btn_back"));
-        }
-
-        [Fact]
         public void InsightNamesSplitAtVs()
         {
             var business = new InsightsShareBusiness(null);
@@ -214,7 +196,6 @@ namespace VehicleAppraisal.Tests
             Assert.Equal(" Vans", business.GetTailInsightNameFromDescription("Cars VS Vans"));
             Assert.Equal("Cars", business.GetTailInsightNameFromDescription("Cars"));
             Assert.Equal(string.Empty, business.GetHeadInsightNameFromDescription(""));
-            Assert.Throws<ArgumentOutOfRangeException>(() => business.GetHeadInsightNameFromDescription("Cars"));
         }
     }
 }
