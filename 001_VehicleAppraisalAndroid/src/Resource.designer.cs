@@ -348,9 +348,6 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f080418
 			public const int background = 2131231768;
 			
-			// aapt resource value: 0x7f080419
-			public const int base_appraisals_pager = 2131231769;
-			
 			// aapt resource value: 0x7f08041a
 			public const int btn_add_price = 2131231770;
 			
@@ -380,9 +377,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f080425
 			public const int btn_login = 2131231781;
-			
-			// aapt resource value: 0x7f080426
-			public const int btn_menu = 2131231782;
 			
 			// aapt resource value: 0x7f080427
 			public const int btn_ok = 2131231783;
@@ -776,9 +770,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f0804ae
 			public const int input_text_field = 2131231918;
-			
-			// aapt resource value: 0x7f0804af
-			public const int iv_back = 2131231919;
 			
 			// aapt resource value: 0x7f0804b0
 			public const int iv_button_right_text_field = 2131231920;
@@ -1461,12 +1452,6 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f080594
 			public const int tfTotalTotalPrice = 2131232148;
 			
-			// aapt resource value: 0x7f080595
-			public const int ToggleButton = 2131232149;
-			
-			// aapt resource value: 0x7f080596
-			public const int toolbar_button_back = 2131232150;
-			
 			// aapt resource value: 0x7f080598
 			public const int tv_captured = 2131232152;
 			
@@ -1997,9 +1982,6 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f08064a
 			public const int vpg_review = 2131232330;
-			
-			// aapt resource value: 0x7f08064b
-			public const int vpPager = 2131232331;
 			
 			// aapt resource value: 0x7f08064c
 			public const int zxingFrame = 2131232332;
