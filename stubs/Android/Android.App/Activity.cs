@@ -1,7 +1,6 @@
 // Stand-in for Mono.Android's Activity, Application and the [Activity] attribute. The device
 // (DeviceHost) creates activities and drives their lifecycle; SetContentView inflates into the window.
 using System;
-using System.Collections.Generic;
 
 using Android.Content;
 using Android.Content.PM;
@@ -24,22 +23,9 @@ namespace Android.App
 		public string Label { get; set; }
 		public bool MainLauncher { get; set; }
 		public string Theme { get; set; }
-		public string Icon { get; set; }
-		public string Name { get; set; }
 		public ConfigChanges ConfigurationChanges { get; set; }
 		public SoftInput WindowSoftInputMode { get; set; }
 		public LaunchMode LaunchMode { get; set; }
-		public ScreenOrientation ScreenOrientation { get; set; }
-		public bool NoHistory { get; set; }
-		public bool Exported { get; set; }
-	}
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
-	public sealed class ApplicationAttribute : Attribute
-	{
-		public string Label { get; set; }
-		public string Theme { get; set; }
-		public string Icon { get; set; }
 	}
 
 	public class Application : ContextWrapper
@@ -47,8 +33,6 @@ namespace Android.App
 		static Application _current;
 
 		public Application() : base(null) { }
-
-		protected Application(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		/// <summary>The application context (made on first use when the app has no Application class).</summary>
 		public static Context Context => Current;
@@ -63,17 +47,11 @@ namespace Android.App
 			}
 			set => _current = value;
 		}
-
-		public virtual void OnCreate() { }
-		public virtual void OnLowMemory() { }
 	}
 
 	public class ContextThemeWrapper : ContextWrapper
 	{
 		public ContextThemeWrapper() : base(null) { }
-		protected ContextThemeWrapper(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-		public virtual void SetTheme(int resid) => ThemeResId = resid;
-		public int ThemeResId { get; private set; }
 	}
 
 	public enum ActivityState
@@ -91,16 +69,12 @@ namespace Android.App
 	{
 		Window _window;
 		Intent _intent;
-		readonly Dictionary<int, Action<Result, Intent>> _resultRoutes = new Dictionary<int, Action<Result, Intent>>();
 
 		public Activity() { }
-
-		protected Activity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public ActivityState State { get; internal set; } = ActivityState.Initialized;
 
 		public Window Window => _window ?? (_window = new Window(this));
-		public IWindowManager WindowManager => (IWindowManager)GetSystemService(WindowService);
 		public Application Application => Application.Current;
 		public LayoutInflater LayoutInflater => LayoutInflater.From(this);
 		public View CurrentFocus => Window.CurrentFocus;
@@ -108,7 +82,6 @@ namespace Android.App
 		public bool IsDestroyed => State == ActivityState.Destroyed;
 		public ScreenOrientation RequestedOrientation { get; set; } = ScreenOrientation.Unspecified;
 		public string Title { get; set; }
-		public Activity Parent => null;
 		public Activity CallingActivity { get; internal set; }
 		internal int RequestCodeFromCaller { get; set; } = -1;
 		internal Result PendingResultCode { get; private set; } = Result.Canceled;
@@ -132,19 +105,9 @@ namespace Android.App
 			OnContentChanged();
 		}
 
-		public virtual void SetContentView(View view)
-		{
-			var content = (ViewGroup)Window.DecorView;
-			content.RemoveAllViews();
-			content.AddView(view);
-			ContentView = view;
-			OnContentChanged();
-		}
-
 		public virtual void OnContentChanged() { }
 
 		public T FindViewById<T>(int id) where T : View => Window.DecorView.FindViewById<T>(id);
-		public View FindViewById(int id) => Window.DecorView.FindViewById(id);
 
 		public void RunOnUiThread(Action action)
 		{
@@ -153,8 +116,6 @@ namespace Android.App
 			else
 				new Handler(Looper.MainLooper).Post(action);
 		}
-
-		public void RunOnUiThread(Java.Lang.IRunnable action) => RunOnUiThread(action.Run);
 
 		// Lifecycle (protected virtual, as in Xamarin; DeviceHost drives them).
 
@@ -167,15 +128,9 @@ namespace Android.App
 		protected virtual void OnStop() { }
 		protected virtual void OnDestroy() { }
 		protected virtual void OnNewIntent(Intent intent) { }
-		protected virtual void OnSaveInstanceState(Bundle outState) { }
 		protected virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
 		public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
-		public virtual void OnLowMemory() { }
-		public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
 		public virtual void OnAttachedToWindow() { }
-		public virtual void OnWindowFocusChanged(bool hasFocus) { }
-		public virtual bool DispatchTouchEvent(MotionEvent ev) => false;
-		public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) => false;
 
 		/// <summary>Back: finishes the activity.</summary>
 		public virtual void OnBackPressed() => Finish();
@@ -251,18 +206,6 @@ namespace Android.App
 
 		public virtual void StartActivityForResult(Intent intent, int requestCode) => DeviceHost.StartActivity(this, intent, requestCode, null);
 
-		public void StartActivityForResult(Type activityType, int requestCode) => StartActivityForResult(new Intent(this, activityType), requestCode);
-
-		public void StartActivity(Type activityType) => StartActivity(new Intent(this, activityType));
-
-		public void SetResult(Result resultCode) => SetResult(resultCode, null);
-
-		public void SetResult(Result resultCode, Intent data)
-		{
-			PendingResultCode = resultCode;
-			PendingResultData = data;
-		}
-
 		public virtual void Finish()
 		{
 			if (IsFinishing)
@@ -270,12 +213,6 @@ namespace Android.App
 			IsFinishing = true;
 			DeviceHost.FinishActivity(this);
 		}
-
-		public void FinishAffinity() => Finish();
-
-		public void RequestPermissions(string[] permissions, int requestCode) => DeviceHost.RequestPermissions(this, permissions, requestCode);
-
-		public bool ShouldShowRequestPermissionRationale(string permission) => false;
 
 		public Android.Database.ICursor ManagedQuery(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
 		{

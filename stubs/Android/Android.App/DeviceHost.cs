@@ -138,8 +138,6 @@ namespace Android.App
 
 		// ---- Activities ----
 
-		public static IReadOnlyList<Activity> Activities => _activities.ToList();
-
 		/// <summary>The activity on top (the one the user sees), or null.</summary>
 		public static Activity CurrentActivity => _activities.LastOrDefault();
 
@@ -369,8 +367,6 @@ namespace Android.App
 		/// <summary>Open dialogs and popups (Dialog, ListPopupWindow), bottom first.</summary>
 		public static IReadOnlyList<object> OpenWindows => _windows.ToList();
 
-		public static IReadOnlyList<Dialog> OpenDialogs => _windows.OfType<Dialog>().ToList();
-
 		internal static void Register(object window)
 		{
 			_windows.Remove(window);
@@ -378,8 +374,6 @@ namespace Android.App
 		}
 
 		internal static void Unregister(object window) => _windows.Remove(window);
-
-		public static IReadOnlyList<ShownToast> Toasts => _toasts.ToList();
 
 		/// <summary>Returns the toasts shown since the last call and forgets them.</summary>
 		public static IReadOnlyList<ShownToast> TakeToasts()
@@ -391,26 +385,14 @@ namespace Android.App
 
 		internal static void ShowToast(Android.Widget.Toast toast) => _toasts.Add(new ShownToast(toast.Text, DateTime.Now));
 
-		public static IReadOnlyList<Intent> Broadcasts => _broadcasts.ToList();
-
 		internal static void SendBroadcast(Intent intent) => _broadcasts.Add(intent);
 
 		// ---- Focus and touch ----
 
 		public static View FocusedView { get; internal set; }
 
-		/// <summary>A drag started with View.StartDrag that has not been dropped yet.</summary>
+		/// <summary>The last drag started with View.StartDrag; nothing drops it on the stand-in phone.</summary>
 		public static DragEvent CurrentDrag { get; internal set; }
-
-		/// <summary>Drops the current drag on a view at (x, y): Drop then Ended, as the system sends them.</summary>
-		public static bool Drop(View target, float x, float y)
-		{
-			var drag = CurrentDrag ?? throw new InvalidOperationException("No drag in progress");
-			bool result = target.DispatchDragEvent(drag.With(DragAction.Drop, x, y));
-			target.DispatchDragEvent(drag.With(DragAction.Ended, x, y));
-			CurrentDrag = null;
-			return result;
-		}
 
 		/// <summary>
 		/// Sends a touch to a view at (x, y): ancestors may intercept it (top down), then the view and its

@@ -21,25 +21,6 @@ namespace Android.Content
 			return File.OpenRead(path);
 		}
 
-		public Stream OpenOutputStream(Android.Net.Uri uri)
-		{
-			string path = Android.Net.Uri.ToLocalPath(uri) ?? throw new Java.IO.FileNotFoundException("No file behind " + uri);
-			Directory.CreateDirectory(Path.GetDirectoryName(path));
-			return new FileStream(path, FileMode.Create);
-		}
-
-		public string GetType(Android.Net.Uri uri)
-		{
-			string path = Android.Net.Uri.ToLocalPath(uri);
-			switch (Path.GetExtension(path ?? "").ToLowerInvariant())
-			{
-				case ".jpg": case ".jpeg": return "image/jpeg";
-				case ".png": return "image/png";
-				case ".pdf": return "application/pdf";
-				default: return null;
-			}
-		}
-
 		public ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
 		{
 			return new EmptyCursor(projection ?? new string[0]);
@@ -62,15 +43,10 @@ namespace Android.Database
 {
 	public interface ICursor : Android.Runtime.IJavaObject
 	{
-		int Count { get; }
 		bool MoveToFirst();
-		bool MoveToNext();
 		int GetColumnIndex(string columnName);
-		int GetColumnIndexOrThrow(string columnName);
 		string GetString(int columnIndex);
 		int GetInt(int columnIndex);
-		long GetLong(int columnIndex);
-		void Close();
 	}
 
 	sealed class EmptyCursor : Java.Lang.Object, ICursor
@@ -79,20 +55,9 @@ namespace Android.Database
 
 		public EmptyCursor(string[] columns) { _columns = new List<string>(columns); }
 
-		public int Count => 0;
 		public bool MoveToFirst() => false;
-		public bool MoveToNext() => false;
 		public int GetColumnIndex(string columnName) => _columns.IndexOf(columnName);
-		public int GetColumnIndexOrThrow(string columnName)
-		{
-			int index = GetColumnIndex(columnName);
-			if (index < 0)
-				throw new Java.Lang.IllegalArgumentException("column '" + columnName + "' does not exist");
-			return index;
-		}
 		public string GetString(int columnIndex) => throw new InvalidOperationException("Cursor has no rows");
 		public int GetInt(int columnIndex) => throw new InvalidOperationException("Cursor has no rows");
-		public long GetLong(int columnIndex) => throw new InvalidOperationException("Cursor has no rows");
-		public void Close() { }
 	}
 }

@@ -1,13 +1,11 @@
 // Stand-in for Mono.Android's Android.Content.Context and ContextWrapper: resources, files, shared
 // preferences, system services and activity starts, all served in-process.
-using System;
 using System.Collections.Generic;
 using System.IO;
 
 using Android.App;
 using Android.Content.PM;
 using Android.Content.Res;
-using Android.Util;
 using Android.Views;
 
 namespace Android.Content
@@ -26,18 +24,10 @@ namespace Android.Content
 		public const string LayoutInflaterService = "layout_inflater";
 		public const string InputMethodService = "input_method";
 		public const string WindowService = "window";
-		public const string ConnectivityService = "connectivity";
-		public const string ClipboardService = "clipboard";
-		public const string NotificationService = "notification";
-		public const string VibratorService = "vibrator";
 
 		LayoutInflater _inflater;
 
 		protected Context()
-		{
-		}
-
-		protected Context(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 		}
 
@@ -50,15 +40,11 @@ namespace Android.Content
 		public virtual Context ApplicationContext => (Context)Application.Current ?? this;
 
 		public virtual Java.IO.File FilesDir => EnsureDir(DeviceHost.DataFolder, "files");
-		public virtual Java.IO.File CacheDir => EnsureDir(DeviceHost.DataFolder, "cache");
-		public virtual Java.IO.File ExternalCacheDir => EnsureDir(DeviceHost.DataFolder, "external", "cache");
 
 		public virtual Java.IO.File GetExternalFilesDir(string type)
 		{
 			return string.IsNullOrEmpty(type) ? EnsureDir(DeviceHost.DataFolder, "external", "files") : EnsureDir(DeviceHost.DataFolder, "external", "files", type);
 		}
-
-		public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => EnsureDir(DeviceHost.DataFolder, "app_" + name);
 
 		static Java.IO.File EnsureDir(params string[] parts)
 		{
@@ -66,10 +52,6 @@ namespace Android.Content
 			Directory.CreateDirectory(path);
 			return new Java.IO.File(path);
 		}
-
-		public virtual string GetString(int resId) => Resources.GetString(resId);
-		public virtual string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
-		public Java.Lang.ICharSequence GetText(int resId) => new Java.Lang.String(Resources.GetString(resId));
 
 		public virtual Java.Lang.Object GetSystemService(string name)
 		{
@@ -93,14 +75,6 @@ namespace Android.Content
 		public virtual void StartActivity(Intent intent) => DeviceHost.StartActivity(this as Activity, intent, -1, null);
 
 		public virtual void SendBroadcast(Intent intent) => DeviceHost.SendBroadcast(intent);
-
-		public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs) => new TypedArray(set, attrs);
-		public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(set, attrs);
-
-		public Java.IO.File GetFileStreamPath(string name) => new Java.IO.File(FilesDir, name);
-		public Stream OpenFileInput(string name) => File.OpenRead(Path.Combine(FilesDir.Path, name));
-		public Stream OpenFileOutput(string name, FileCreationMode mode) => new FileStream(Path.Combine(FilesDir.Path, name), mode == FileCreationMode.Append ? FileMode.Append : FileMode.Create);
-		public bool DeleteFile(string name) => new Java.IO.File(FilesDir, name).Delete();
 	}
 
 	public class ContextWrapper : Context
@@ -110,19 +84,12 @@ namespace Android.Content
 			BaseContext = baseContext;
 		}
 
-		protected ContextWrapper(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
-		{
-		}
-
 		public Context BaseContext { get; private set; }
-
-		protected void AttachBaseContext(Context baseContext) => BaseContext = baseContext;
 	}
 
-	/// <summary>The window manager service; only the default display is asked for.</summary>
+	/// <summary>The window manager service.</summary>
 	public sealed class WindowManagerImpl : Java.Lang.Object, IWindowManager
 	{
 		internal static readonly WindowManagerImpl Instance = new WindowManagerImpl();
-		public Display DefaultDisplay { get; } = new Display();
 	}
 }

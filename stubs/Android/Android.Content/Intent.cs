@@ -42,18 +42,12 @@ namespace Android.Content
 	{
 		public const string ActionView = "android.intent.action.VIEW";
 		public const string ActionDial = "android.intent.action.DIAL";
-		public const string ActionCall = "android.intent.action.CALL";
 		public const string ActionSend = "android.intent.action.SEND";
-		public const string ActionSendto = "android.intent.action.SENDTO";
-		public const string ActionPick = "android.intent.action.PICK";
 		public const string ActionGetContent = "android.intent.action.GET_CONTENT";
 		public const string ActionMain = "android.intent.action.MAIN";
 		public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
-		public const string ExtraEmail = "android.intent.extra.EMAIL";
 		public const string ExtraSubject = "android.intent.extra.SUBJECT";
-		public const string ExtraText = "android.intent.extra.TEXT";
 		public const string ExtraStream = "android.intent.extra.STREAM";
-		public const string CategoryOpenable = "android.intent.category.OPENABLE";
 		public const string CategoryLauncher = "android.intent.category.LAUNCHER";
 
 		readonly Bundle _extras = new Bundle();
@@ -79,74 +73,24 @@ namespace Android.Content
 			Component = new ComponentName(packageContext, type);
 		}
 
-		public Intent(Intent other)
-		{
-			Action = other.Action;
-			Data = other.Data;
-			Type = other.Type;
-			Flags = other.Flags;
-			Component = other.Component;
-			_extras = new Bundle(other._extras);
-			_categories.AddRange(other._categories);
-		}
-
 		public string Action { get; set; }
 		public Android.Net.Uri Data { get; set; }
 		public string Type { get; set; }
 		public ActivityFlags Flags { get; set; }
 		public ComponentName Component { get; set; }
-		public ICollection<string> Categories => _categories;
 		public Bundle Extras => _extras;
 
-		public Intent SetAction(string action) { Action = action; return this; }
 		public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
 		public Intent SetType(string type) { Type = type; return this; }
 		public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
 		public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
 		public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 		public Intent AddCategory(string category) { _categories.Add(category); return this; }
-		public Intent SetClass(Context packageContext, Type type) { Component = new ComponentName(packageContext, type); return this; }
-		public Intent SetComponent(ComponentName component) { Component = component; return this; }
 
 		public Intent PutExtra(string name, string value) { _extras.PutString(name, value); return this; }
-		public Intent PutExtra(string name, string[] value) { _extras.PutStringArray(name, value); return this; }
-		public Intent PutExtra(string name, int value) { _extras.PutInt(name, value); return this; }
-		public Intent PutExtra(string name, long value) { _extras.PutLong(name, value); return this; }
-		public Intent PutExtra(string name, bool value) { _extras.PutBoolean(name, value); return this; }
-		public Intent PutExtra(string name, double value) { _extras.PutDouble(name, value); return this; }
 		public Intent PutExtra(string name, IParcelable value) { _extras.PutParcelable(name, value); return this; }
-		public Intent PutExtra(string name, Bundle value) { _extras.PutBundle(name, value); return this; }
-		public Intent PutExtras(Bundle extras)
-		{
-			foreach (var key in extras.KeySet())
-				PutRaw(key, extras.Get(key));
-			return this;
-		}
 
-		void PutRaw(string key, object value)
-		{
-			switch (value)
-			{
-				case string s: _extras.PutString(key, s); break;
-				case int i: _extras.PutInt(key, i); break;
-				case long l: _extras.PutLong(key, l); break;
-				case bool b: _extras.PutBoolean(key, b); break;
-				case double d: _extras.PutDouble(key, d); break;
-				case Bundle bundle: _extras.PutBundle(key, bundle); break;
-				case IParcelable p: _extras.PutParcelable(key, p); break;
-				case string[] a: _extras.PutStringArray(key, a); break;
-			}
-		}
-
-		public bool HasExtra(string name) => _extras.ContainsKey(name);
-		public string GetStringExtra(string name) => _extras.GetString(name);
-		public string[] GetStringArrayExtra(string name) => _extras.GetStringArray(name);
-		public int GetIntExtra(string name, int defaultValue) => _extras.GetInt(name, defaultValue);
-		public long GetLongExtra(string name, long defaultValue) => _extras.GetLong(name, defaultValue);
-		public bool GetBooleanExtra(string name, bool defaultValue) => _extras.GetBoolean(name, defaultValue);
-		public double GetDoubleExtra(string name, double defaultValue) => _extras.GetDouble(name, defaultValue);
 		public Java.Lang.Object GetParcelableExtra(string name) => _extras.GetParcelable(name);
-		public Bundle GetBundleExtra(string name) => _extras.GetBundle(name);
 
 		/// <summary>Own activities resolve to themselves; other actions resolve when the device says it can answer them.</summary>
 		public ComponentName ResolveActivity(Android.Content.PM.PackageManager pm)
@@ -182,7 +126,6 @@ namespace Android.Content
 
 	public interface IDialogInterface : Android.Runtime.IJavaObject
 	{
-		void Cancel();
 		void Dismiss();
 	}
 
@@ -204,11 +147,6 @@ namespace Android.Content
 	public interface IDialogInterfaceOnShowListener : Android.Runtime.IJavaObject
 	{
 		void OnShow(IDialogInterface dialog);
-	}
-
-	public interface IDialogInterfaceOnKeyListener : Android.Runtime.IJavaObject
-	{
-		bool OnKey(IDialogInterface dialog, Android.Views.Keycode keyCode, Android.Views.KeyEvent e);
 	}
 
 	public class DialogClickEventArgs : EventArgs

@@ -10,14 +10,12 @@ namespace Android.Content
 {
 	public interface ISharedPreferences : Android.Runtime.IJavaObject
 	{
-		IDictionary<string, object> All { get; }
 		bool Contains(string key);
 		string GetString(string key, string defValue);
 		int GetInt(string key, int defValue);
 		long GetLong(string key, long defValue);
 		float GetFloat(string key, float defValue);
 		bool GetBoolean(string key, bool defValue);
-		ICollection<string> GetStringSet(string key, ICollection<string> defValues);
 		ISharedPreferencesEditor Edit();
 	}
 
@@ -28,11 +26,8 @@ namespace Android.Content
 		ISharedPreferencesEditor PutLong(string key, long value);
 		ISharedPreferencesEditor PutFloat(string key, float value);
 		ISharedPreferencesEditor PutBoolean(string key, bool value);
-		ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values);
 		ISharedPreferencesEditor Remove(string key);
-		ISharedPreferencesEditor Clear();
 		bool Commit();
-		void Apply();
 	}
 
 	sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
@@ -108,8 +103,6 @@ namespace Android.Content
 			File.Move(tmp, _path, true);
 		}
 
-		public IDictionary<string, object> All { get { lock (_lock) return new Dictionary<string, object>(_values); } }
-
 		public bool Contains(string key) { lock (_lock) return _values.ContainsKey(key); }
 
 		T Read<T>(string key, T defValue)
@@ -129,11 +122,6 @@ namespace Android.Content
 		public long GetLong(string key, long defValue) => Read(key, defValue);
 		public float GetFloat(string key, float defValue) => Read(key, defValue);
 		public bool GetBoolean(string key, bool defValue) => Read(key, defValue);
-		public ICollection<string> GetStringSet(string key, ICollection<string> defValues)
-		{
-			lock (_lock)
-				return _values.TryGetValue(key, out var v) && v is List<string> list ? new List<string>(list) : defValues;
-		}
 
 		public ISharedPreferencesEditor Edit() => new Editor(this);
 
@@ -160,9 +148,7 @@ namespace Android.Content
 			public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
 			public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value);
 			public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
-			public ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values) => Put(key, values == null ? null : new List<string>(values));
 			public ISharedPreferencesEditor Remove(string key) { _changes.Remove(key); _removed.Add(key); return this; }
-			public ISharedPreferencesEditor Clear() { _clear = true; return this; }
 
 			public bool Commit()
 			{
@@ -178,8 +164,6 @@ namespace Android.Content
 				}
 				return true;
 			}
-
-			public void Apply() => Commit();
 		}
 	}
 }

@@ -35,10 +35,7 @@ namespace Android.Graphics
 		public int Width { get; private set; }
 		public int Height { get; private set; }
 		public Config BitmapConfig { get; }
-		public Config GetConfig() => BitmapConfig;
 		public bool IsRecycled { get; private set; }
-		public int ByteCount => Width * Height * 4;
-		public int RowBytes => Width * 4;
 
 		/// <summary>The encoded image this bitmap came from; null for a bitmap made blank.</summary>
 		public byte[] EncodedBytes { get; internal set; }
@@ -53,15 +50,7 @@ namespace Android.Graphics
 			return true;
 		}
 
-		public System.Threading.Tasks.Task<bool> CompressAsync(CompressFormat format, int quality, Stream stream) => System.Threading.Tasks.Task.FromResult(Compress(format, quality, stream));
-
-		public void Recycle() => IsRecycled = true;
-
-		public Bitmap Copy(Config config, bool isMutable) => new Bitmap(Width, Height, config, EncodedBytes);
-
 		public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height, config, null);
-
-		public static Bitmap CreateBitmap(Bitmap source) => new Bitmap(source.Width, source.Height, source.BitmapConfig, source.EncodedBytes);
 
 		public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height) => new Bitmap(width, height, source.BitmapConfig, source.EncodedBytes);
 
@@ -84,7 +73,6 @@ namespace Android.Graphics
 			public bool InJustDecodeBounds { get; set; }
 			public int InSampleSize { get; set; }
 			public Bitmap.Config InPreferredConfig { get; set; } = Bitmap.Config.Argb8888;
-			public bool InMutable { get; set; }
 			public int OutWidth { get; set; }
 			public int OutHeight { get; set; }
 			public string OutMimeType { get; set; }
@@ -103,8 +91,6 @@ namespace Android.Graphics
 
 		public static Bitmap DecodeFile(string pathName, Options opts) => File.Exists(pathName) ? Decode(File.ReadAllBytes(pathName), opts) : null;
 
-		public static Bitmap DecodeStream(Stream stream) => DecodeStream(stream, null, null);
-
 		public static Bitmap DecodeStream(Stream stream, Rect outPadding, Options opts)
 		{
 			if (stream == null)
@@ -116,12 +102,7 @@ namespace Android.Graphics
 			}
 		}
 
-		public static System.Threading.Tasks.Task<Bitmap> DecodeStreamAsync(Stream stream) => System.Threading.Tasks.Task.Run(() => DecodeStream(stream));
 		public static System.Threading.Tasks.Task<Bitmap> DecodeStreamAsync(Stream stream, Rect outPadding, Options opts) => System.Threading.Tasks.Task.Run(() => DecodeStream(stream, outPadding, opts));
-		public static System.Threading.Tasks.Task<Bitmap> DecodeFileAsync(string pathName, Options opts) => System.Threading.Tasks.Task.Run(() => DecodeFile(pathName, opts));
-		public static System.Threading.Tasks.Task<Bitmap> DecodeByteArrayAsync(byte[] data, int offset, int length) => System.Threading.Tasks.Task.Run(() => DecodeByteArray(data, offset, length));
-
-		public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => Drawables.Drawable.FromResource(id) is Drawables.BitmapDrawable bd ? bd.Bitmap : null;
 
 		/// <summary>Reads the image size from its header; returns null for bytes that are no PNG/JPEG/GIF/BMP, as Android does.</summary>
 		static Bitmap Decode(byte[] bytes, Options opts)
@@ -217,8 +198,6 @@ namespace Android.Graphics
 
 	public class Point : Java.Lang.Object
 	{
-		public Point() { }
-		public Point(int x, int y) { X = x; Y = y; }
 		public int X { get; set; }
 		public int Y { get; set; }
 		public void Set(int x, int y) { X = x; Y = y; }
@@ -226,7 +205,6 @@ namespace Android.Graphics
 
 	public class PointF : Java.Lang.Object
 	{
-		public PointF() { }
 		public PointF(float x, float y) { X = x; Y = y; }
 		public float X { get; set; }
 		public float Y { get; set; }
@@ -240,21 +218,8 @@ namespace Android.Graphics
 		public int Top { get; set; }
 		public int Right { get; set; }
 		public int Bottom { get; set; }
-		public int Width() => Right - Left;
 		public int Height() => Bottom - Top;
 		public void Set(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
-	}
-
-	public class RectF : Java.Lang.Object
-	{
-		public RectF() { }
-		public RectF(float left, float top, float right, float bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
-		public float Left { get; set; }
-		public float Top { get; set; }
-		public float Right { get; set; }
-		public float Bottom { get; set; }
-		public float Width() => Right - Left;
-		public float Height() => Bottom - Top;
 	}
 
 	/// <summary>Keeps the rotation and scale that were asked for, so a transformed bitmap gets its new size.</summary>
@@ -265,13 +230,6 @@ namespace Android.Graphics
 		public float ScaleY { get; private set; } = 1f;
 
 		public bool PostRotate(float degrees) { Rotation += degrees; return true; }
-		public bool PostRotate(float degrees, float px, float py) => PostRotate(degrees);
-		public void SetRotate(float degrees) => Rotation = degrees;
-		public bool PreRotate(float degrees) => PostRotate(degrees);
-		public bool PostScale(float sx, float sy) { ScaleX *= sx; ScaleY *= sy; return true; }
-		public bool PreScale(float sx, float sy) => PostScale(sx, sy);
-		public void SetScale(float sx, float sy) { ScaleX = sx; ScaleY = sy; }
-		public void Reset() { Rotation = 0; ScaleX = ScaleY = 1f; }
 	}
 
 	public class Paint : Java.Lang.Object
@@ -300,20 +258,11 @@ namespace Android.Graphics
 		public float TextSize { get; set; } = 12f;
 		public Typeface Typeface { get; private set; }
 		public Style PaintStyle { get; private set; }
-		public int Alpha { get => Color.A; set => Color = new Color(Color.R, Color.G, Color.B, value); }
 		public ColorFilter ColorFilter { get; private set; }
 
 		public void SetStyle(Style style) => PaintStyle = style;
 		public Typeface SetTypeface(Typeface typeface) => Typeface = typeface;
 		public ColorFilter SetColorFilter(ColorFilter filter) => ColorFilter = filter;
-
-		/// <summary>Text is measured as a fixed-width run (0.6 em per character); nothing is laid out.</summary>
-		public float MeasureText(string text) => (text?.Length ?? 0) * TextSize * 0.6f;
-
-		public void GetTextBounds(string text, int start, int end, Rect bounds)
-		{
-			bounds.Set(0, -(int)TextSize, (int)MeasureText(text.Substring(start, end - start)), 0);
-		}
 	}
 
 	public class ColorFilter : Java.Lang.Object
@@ -367,19 +316,13 @@ namespace Android.Graphics
 	/// <summary>A canvas records nothing but the bitmap it draws on; drawing a bitmap passes its image on.</summary>
 	public class Canvas : Java.Lang.Object
 	{
-		public Canvas() { }
 		public Canvas(Bitmap bitmap) { Bitmap = bitmap; }
 
 		public Bitmap Bitmap { get; private set; }
 		public int Width => Bitmap?.Width ?? 0;
 		public int Height => Bitmap?.Height ?? 0;
 
-		public void SetBitmap(Bitmap bitmap) => Bitmap = bitmap;
-
 		public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) => PassImage(bitmap);
-		public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) => PassImage(bitmap);
-		public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint) => PassImage(bitmap);
-		public void DrawBitmap(Bitmap bitmap, Rect src, RectF dst, Paint paint) => PassImage(bitmap);
 
 		void PassImage(Bitmap source)
 		{
@@ -387,13 +330,8 @@ namespace Android.Graphics
 				Bitmap.EncodedBytes = source.EncodedBytes;
 		}
 
-		public void DrawColor(Color color) { }
-		public void DrawColor(Color color, PorterDuff.Mode mode) { }
 		public void DrawText(string text, float x, float y, Paint paint) { }
-		public void DrawRect(RectF rect, Paint paint) { }
-		public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
 		public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
-		public void DrawLine(float startX, float startY, float stopX, float stopY, Paint paint) { }
 		public Path Clip { get; private set; }
 		public bool ClipPath(Path path)
 		{
@@ -402,9 +340,6 @@ namespace Android.Graphics
 		}
 		public int Save() => 1;
 		public void Restore() { }
-		public void Translate(float dx, float dy) { }
-		public void Rotate(float degrees) { }
-		public void Scale(float sx, float sy) { }
 	}
 }
 
@@ -426,7 +361,5 @@ namespace Android.Graphics
 		public void Reset() => _shapes.Clear();
 
 		public void AddCircle(float x, float y, float radius, Direction dir) => _shapes.Add("circle " + x + "," + y + " r" + radius);
-
-		public void AddRect(float left, float top, float right, float bottom, Direction dir) => _shapes.Add("rect " + left + "," + top + "," + right + "," + bottom);
 	}
 }

@@ -9,14 +9,8 @@ namespace Android.Graphics
 		readonly int _argb;
 
 		public Color(int argb) { _argb = argb; }
-		public Color(byte r, byte g, byte b) : this(255 << 24 | r << 16 | g << 8 | b) { }
 		public Color(int r, int g, int b) : this(255 << 24 | (r & 255) << 16 | (g & 255) << 8 | (b & 255)) { }
 		public Color(int r, int g, int b, int a) : this((a & 255) << 24 | (r & 255) << 16 | (g & 255) << 8 | (b & 255)) { }
-
-		public byte A => (byte)(_argb >> 24);
-		public byte R => (byte)(_argb >> 16);
-		public byte G => (byte)(_argb >> 8);
-		public byte B => (byte)_argb;
 
 		public int ToArgb() => _argb;
 
@@ -25,7 +19,6 @@ namespace Android.Graphics
 		public static Color Argb(int alpha, int red, int green, int blue) => new Color(red, green, blue, alpha);
 		public static Color Rgb(int red, int green, int blue) => new Color(red, green, blue);
 
-		public static int GetAlphaComponent(int color) => (color >> 24) & 255;
 		public static int GetRedComponent(int color) => (color >> 16) & 255;
 		public static int GetGreenComponent(int color) => (color >> 8) & 255;
 		public static int GetBlueComponent(int color) => color & 255;
@@ -70,15 +63,11 @@ namespace Android.Graphics
 		public static Color Green => new Color(unchecked((int)0xFF00FF00));
 		public static Color Blue => new Color(unchecked((int)0xFF0000FF));
 		public static Color Gray => new Color(unchecked((int)0xFF888888));
-		public static Color DarkGray => new Color(unchecked((int)0xFF444444));
 		public static Color LightGray => new Color(unchecked((int)0xFFCCCCCC));
-		public static Color Yellow => new Color(unchecked((int)0xFFFFFF00));
 
 		public bool Equals(Color other) => other._argb == _argb;
 		public override bool Equals(object obj) => obj is Color c && c._argb == _argb;
 		public override int GetHashCode() => _argb;
-		public static bool operator ==(Color a, Color b) => a._argb == b._argb;
-		public static bool operator !=(Color a, Color b) => a._argb != b._argb;
 		public override string ToString() => "#" + ((uint)_argb).ToString("X8", CultureInfo.InvariantCulture);
 	}
 
@@ -102,19 +91,12 @@ namespace Android.Graphics
 
 		public string Family { get; }
 		public TypefaceStyle Style { get; }
-		public bool IsBold => (Style & TypefaceStyle.Bold) != 0;
-		public bool IsItalic => (Style & TypefaceStyle.Italic) != 0;
 
 		public static Typeface Default { get; } = new Typeface("sans-serif", TypefaceStyle.Normal);
 		public static Typeface DefaultBold { get; } = new Typeface("sans-serif", TypefaceStyle.Bold);
-		public static Typeface SansSerif { get; } = new Typeface("sans-serif", TypefaceStyle.Normal);
-		public static Typeface Serif { get; } = new Typeface("serif", TypefaceStyle.Normal);
-		public static Typeface Monospace { get; } = new Typeface("monospace", TypefaceStyle.Normal);
 
 		public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface(family?.Family ?? "sans-serif", style);
-		public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface(familyName, style);
 		public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path) => new Typeface(path, TypefaceStyle.Normal);
-		public static Typeface DefaultFromStyle(TypefaceStyle style) => new Typeface("sans-serif", style);
 
 		public override string ToString() => Family + (Style == TypefaceStyle.Normal ? "" : " " + Style);
 	}

@@ -34,20 +34,12 @@ namespace Android.Media
 
 		readonly Dictionary<string, int> _tags = new Dictionary<string, int>();
 
-		public ExifInterface(string filename)
-		{
-			using (var stream = File.OpenRead(filename))
-				Read(stream);
-		}
-
 		public ExifInterface(Stream inputStream)
 		{
 			Read(inputStream);
 		}
 
 		public int GetAttributeInt(string tag, int defaultValue) => _tags.TryGetValue(tag, out var v) ? v : defaultValue;
-
-		public string GetAttribute(string tag) => _tags.TryGetValue(tag, out var v) ? v.ToString(System.Globalization.CultureInfo.InvariantCulture) : null;
 
 		void Read(Stream stream)
 		{

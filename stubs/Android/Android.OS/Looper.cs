@@ -1,5 +1,5 @@
 // Stand-in for Mono.Android's Android.OS.Looper/Handler: one main loop with a SynchronizationContext,
-// so await continuations, Handler posts, RunOnUiThread and View.Post all run on the main thread in order.
+// so await continuations, Handler posts and RunOnUiThread all run on the main thread in order.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -45,17 +45,6 @@ namespace Android.OS
 			}
 		}
 
-		public static Looper MyLooper() => MainLooper.IsCurrentThread ? MainLooper : null;
-
-		public static void Prepare()
-		{
-		}
-
-		public static void PrepareMainLooper()
-		{
-			MainLooper.BindToCurrentThread();
-		}
-
 		public Thread Thread { get; private set; }
 
 		public SynchronizationContext SynchronizationContext { get; }
@@ -82,24 +71,6 @@ namespace Android.OS
 				});
 				Monitor.PulseAll(_lock);
 			}
-		}
-
-		internal void RemoveByToken(object token)
-		{
-			lock (_lock)
-				_items.RemoveAll(i => ReferenceEquals(i.Token, token));
-		}
-
-		internal void RemoveByAction(Action action, object token)
-		{
-			lock (_lock)
-				_items.RemoveAll(i => i.Action == action && (token == null || ReferenceEquals(i.Token, token)));
-		}
-
-		/// <summary>Number of queued items, due now or later.</summary>
-		public int PendingCount
-		{
-			get { lock (_lock) return _items.Count; }
 		}
 
 		WorkItem TakeDue()
@@ -263,17 +234,9 @@ namespace Android.OS
 			_looper = looper ?? Looper.MainLooper;
 		}
 
-		public Looper Looper => _looper;
-
 		public bool Post(Action action)
 		{
 			_looper.Enqueue(action, 0, this);
-			return true;
-		}
-
-		public bool Post(Java.Lang.IRunnable runnable)
-		{
-			_looper.Enqueue(runnable.Run, 0, this);
 			return true;
 		}
 
@@ -281,22 +244,6 @@ namespace Android.OS
 		{
 			_looper.Enqueue(action, delayMillis, this);
 			return true;
-		}
-
-		public bool PostDelayed(Java.Lang.IRunnable runnable, long delayMillis)
-		{
-			_looper.Enqueue(runnable.Run, delayMillis, this);
-			return true;
-		}
-
-		public void RemoveCallbacks(Action action)
-		{
-			_looper.RemoveByAction(action, this);
-		}
-
-		public void RemoveCallbacksAndMessages(Java.Lang.Object token)
-		{
-			_looper.RemoveByToken(this);
 		}
 	}
 }

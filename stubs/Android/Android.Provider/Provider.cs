@@ -19,14 +19,11 @@ namespace Android.Provider
 				public const string BucketDisplayName = "bucket_display_name";
 				public const string DateTaken = "datetaken";
 				public const string MimeType = "mime_type";
-				public const string DisplayName = "_display_name";
-				public const string Size = "_size";
 			}
 
 			public static class Media
 			{
 				public static Android.Net.Uri ExternalContentUri { get; } = Android.Net.Uri.Parse("content://media/external/images/media");
-				public static Android.Net.Uri InternalContentUri { get; } = Android.Net.Uri.Parse("content://media/internal/images/media");
 			}
 		}
 	}

@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's Android.Runtime namespace (handle ownership, Register attribute, JavaCast).
+// Stand-in for Mono.Android's Android.Runtime namespace (handle ownership, JavaCast).
 using System;
 
 namespace Android.Runtime
@@ -13,25 +13,6 @@ namespace Android.Runtime
 
 	public interface IJavaObject : IDisposable
 	{
-		IntPtr Handle { get; }
-	}
-
-	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Constructor, AllowMultiple = false)]
-	public sealed class RegisterAttribute : Attribute
-	{
-		public RegisterAttribute(string name) { Name = name; }
-		public RegisterAttribute(string name, string signature, string connector) { Name = name; Signature = signature; Connector = connector; }
-		public string Name { get; }
-		public string Signature { get; set; }
-		public string Connector { get; set; }
-		public bool DoNotGenerateAcw { get; set; }
-	}
-
-	[AttributeUsage(AttributeTargets.All)]
-	public sealed class PreserveAttribute : Attribute
-	{
-		public bool AllMembers { get; set; }
-		public bool Conditional { get; set; }
 	}
 
 	public static class ResourceIdManager

@@ -49,26 +49,14 @@ namespace Android.Text
 
 	public interface ISpanned : ICharSequence
 	{
-		int GetSpanStart(Java.Lang.Object tag);
-		int GetSpanEnd(Java.Lang.Object tag);
 	}
 
 	public interface ISpannable : ISpanned
 	{
-		void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags);
-		void RemoveSpan(Java.Lang.Object what);
 	}
 
 	public interface IEditable : ISpannable
 	{
-		IEditable Append(ICharSequence text);
-		IEditable Append(string text);
-		IEditable Insert(int where, ICharSequence text);
-		IEditable Delete(int st, int en);
-		IEditable Replace(int st, int en, ICharSequence source);
-		void Clear();
-		IInputFilter[] GetFilters();
-		void SetFilters(IInputFilter[] filters);
 	}
 
 	public interface IInputFilter : Android.Runtime.IJavaObject
@@ -137,7 +125,6 @@ namespace Android.Text
 		readonly Dictionary<Java.Lang.Object, (int Start, int End, SpanTypes Flags)> _spans = new Dictionary<Java.Lang.Object, (int, int, SpanTypes)>();
 
 		public SpannableString(string source) { _text = source ?? ""; }
-		public SpannableString(ICharSequence source) { _text = source?.ToString() ?? ""; }
 
 		public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags)
 		{
@@ -146,13 +133,7 @@ namespace Android.Text
 			_spans[what] = (start, end, flags);
 		}
 
-		public void RemoveSpan(Java.Lang.Object what) => _spans.Remove(what);
-		public int GetSpanStart(Java.Lang.Object tag) => _spans.TryGetValue(tag, out var s) ? s.Start : -1;
-		public int GetSpanEnd(Java.Lang.Object tag) => _spans.TryGetValue(tag, out var s) ? s.End : -1;
-		public IEnumerable<Java.Lang.Object> Spans => _spans.Keys;
-
 		public int Length() => _text.Length;
-		public char CharAt(int index) => _text[index];
 		public ICharSequence SubSequenceFormatted(int start, int end) => new Java.Lang.String(_text.Substring(start, end - start));
 		public IEnumerator<char> GetEnumerator() => _text.GetEnumerator();
 		IEnumerator IEnumerable.GetEnumerator() => _text.GetEnumerator();
@@ -173,9 +154,6 @@ namespace Android.Text
 			End = 2,
 			Marquee = 3
 		}
-
-		public static bool IsEmpty(string str) => string.IsNullOrEmpty(str);
-		public static bool IsEmpty(ICharSequence str) => str == null || str.Length() == 0;
 	}
 
 	namespace Style
@@ -187,63 +165,15 @@ namespace Android.Text
 		public class ForegroundColorSpan : CharacterStyle
 		{
 			public ForegroundColorSpan(Android.Graphics.Color color) { ForegroundColor = color.ToArgb(); }
-			public ForegroundColorSpan(int color) { ForegroundColor = color; }
 			public int ForegroundColor { get; }
-		}
-
-		public class StyleSpan : CharacterStyle
-		{
-			public StyleSpan(Android.Graphics.TypefaceStyle style) { Style = style; }
-			public Android.Graphics.TypefaceStyle Style { get; }
-		}
-
-		public class UnderlineSpan : CharacterStyle
-		{
 		}
 	}
 
 	namespace Method
 	{
-		public interface ITransformationMethod : Android.Runtime.IJavaObject
-		{
-		}
-
-		public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod
-		{
-			static readonly PasswordTransformationMethod _instance = new PasswordTransformationMethod();
-			public static PasswordTransformationMethod Instance => _instance;
-		}
-
-		public class HideReturnsTransformationMethod : Java.Lang.Object, ITransformationMethod
-		{
-			static readonly HideReturnsTransformationMethod _instance = new HideReturnsTransformationMethod();
-			public static HideReturnsTransformationMethod Instance => _instance;
-		}
-
-		public interface IKeyListener : Android.Runtime.IJavaObject
-		{
-		}
-
-		/// <summary>Accepts only the given characters; the text view drops the others.</summary>
-		public class DigitsKeyListener : Java.Lang.Object, IKeyListener
-		{
-			public DigitsKeyListener(string accepted) { Accepted = accepted; }
-			public string Accepted { get; }
-			public static DigitsKeyListener GetInstance(string accepted) => new DigitsKeyListener(accepted);
-			public static DigitsKeyListener GetInstance(bool sign, bool @decimal) => new DigitsKeyListener("0123456789" + (sign ? "-+" : "") + (@decimal ? "." : ""));
-		}
-
+		/// <summary>Nothing uses it; it keeps the namespace the app imports.</summary>
 		public interface IMovementMethod : Android.Runtime.IJavaObject
 		{
-		}
-
-		public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod
-		{
-		}
-
-		public class LinkMovementMethod : Java.Lang.Object, IMovementMethod
-		{
-			public static LinkMovementMethod Instance { get; } = new LinkMovementMethod();
 		}
 	}
 }

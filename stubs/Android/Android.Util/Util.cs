@@ -8,14 +8,7 @@ namespace Android.Util
 {
 	public interface IAttributeSet : Android.Runtime.IJavaObject
 	{
-		int AttributeCount { get; }
-		string GetAttributeName(int index);
-		string GetAttributeValue(int index);
 		string GetAttributeValue(string namespaceUri, string name);
-		int GetAttributeIntValue(string namespaceUri, string attribute, int defaultValue);
-		bool GetAttributeBooleanValue(string namespaceUri, string attribute, bool defaultValue);
-		int GetAttributeResourceValue(string namespaceUri, string attribute, int defaultValue);
-		string IdAttribute { get; }
 	}
 
 	/// <summary>The attributes of one layout element, keyed by local name (android:, app: and plain alike).</summary>
@@ -28,31 +21,7 @@ namespace Android.Util
 			_attributes = attributes.ToList();
 		}
 
-		public int AttributeCount => _attributes.Count;
-		public string GetAttributeName(int index) => _attributes[index].Key;
-		public string GetAttributeValue(int index) => _attributes[index].Value;
 		public string GetAttributeValue(string namespaceUri, string name) => _attributes.Where(a => a.Key == name).Select(a => a.Value).FirstOrDefault();
-		public int GetAttributeIntValue(string namespaceUri, string attribute, int defaultValue)
-		{
-			var v = GetAttributeValue(namespaceUri, attribute);
-			return v == null ? defaultValue : int.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
-		}
-		public bool GetAttributeBooleanValue(string namespaceUri, string attribute, bool defaultValue)
-		{
-			var v = GetAttributeValue(namespaceUri, attribute);
-			return v == null ? defaultValue : bool.Parse(v);
-		}
-		public int GetAttributeResourceValue(string namespaceUri, string attribute, int defaultValue)
-		{
-			var v = GetAttributeValue(namespaceUri, attribute);
-			if (v == null || !v.StartsWith("@", StringComparison.Ordinal))
-				return defaultValue;
-			var parts = v.Substring(1).TrimStart('+').Split('/');
-			string kind = parts[0] == "dimen" ? "Dimension" : parts[0] == "anim" ? "Animation" : char.ToUpperInvariant(parts[0][0]) + parts[0].Substring(1);
-			int id = Android.Content.Res.ResourceTable.GetId(kind, parts[1]);
-			return id == 0 ? defaultValue : id;
-		}
-		public string IdAttribute => GetAttributeValue(null, "id");
 	}
 
 	public enum ComplexUnitType
@@ -68,12 +37,8 @@ namespace Android.Util
 	public class DisplayMetrics : Java.Lang.Object
 	{
 		public float Density { get; set; } = 2f;
-		public int DensityDpi { get; set; } = 320;
 		public float ScaledDensity { get; set; } = 2f;
-		public int WidthPixels { get; set; } = 1600;
-		public int HeightPixels { get; set; } = 2560;
 		public float Xdpi { get; set; } = 320f;
-		public float Ydpi { get; set; } = 320f;
 	}
 
 	public class TypedValue : Java.Lang.Object
@@ -81,7 +46,6 @@ namespace Android.Util
 		public int ResourceId { get; set; }
 		public int Data { get; set; }
 		public Android.Content.Res.DataType Type { get; set; }
-		public Java.Lang.ICharSequence String { get; set; }
 
 		public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
 		{
@@ -109,10 +73,7 @@ namespace Android.Util
 		}
 
 		public static int Debug(string tag, string msg) => Write("D", tag, msg);
-		public static int Info(string tag, string msg) => Write("I", tag, msg);
 		public static int Warn(string tag, string msg) => Write("W", tag, msg);
 		public static int Error(string tag, string msg) => Write("E", tag, msg);
-		public static int Error(string tag, string msg, Java.Lang.Throwable tr) => Write("E", tag, msg + " " + tr);
-		public static int Verbose(string tag, string msg) => Write("V", tag, msg);
 	}
 }

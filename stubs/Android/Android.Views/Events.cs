@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's input event types (MotionEvent, DragEvent, KeyEvent), gravity, window
+// Stand-in for Mono.Android's input event types (MotionEvent, DragEvent), gravity, window
 // flags and the ClipData a drag carries.
 using System;
 
@@ -36,18 +36,11 @@ namespace Android.Views
 		}
 
 		public MotionEventActions Action { get; }
-		public MotionEventActions ActionMasked => Action & MotionEventActions.Mask;
 		public long EventTime { get; }
 		public long DownTime { get; private set; }
-		public int PointerCount => 1;
-		public float RawX => _x;
-		public float RawY => _y;
 
 		public float GetX() => _x;
 		public float GetY() => _y;
-		public float GetX(int pointerIndex) => _x;
-		public float GetY(int pointerIndex) => _y;
-		public void Recycle() { }
 	}
 
 	public enum DragAction
@@ -74,44 +67,11 @@ namespace Android.Views
 			LocalState = localState;
 		}
 
-		/// <summary>The same drag at another step and place (for the device to send Drop and Ended).</summary>
-		public DragEvent With(DragAction action, float x, float y) => new DragEvent(action, x, y, ClipData, LocalState) { Result = Result };
-
 		public DragAction Action { get; }
 		public Android.Content.ClipData ClipData { get; }
 		public Java.Lang.Object LocalState { get; }
-		public bool Result { get; internal set; }
 		public float GetX() => _x;
 		public float GetY() => _y;
-	}
-
-	public enum Keycode
-	{
-		Unknown = 0,
-		Back = 4,
-		Enter = 66,
-		Del = 67,
-		Menu = 82,
-		Search = 84
-	}
-
-	public enum KeyEventActions
-	{
-		Down = 0,
-		Up = 1,
-		Multiple = 2
-	}
-
-	public sealed class KeyEvent : Java.Lang.Object
-	{
-		public KeyEvent(KeyEventActions action, Keycode code)
-		{
-			Action = action;
-			KeyCode = code;
-		}
-
-		public KeyEventActions Action { get; }
-		public Keycode KeyCode { get; }
 	}
 
 	[Flags]
@@ -164,25 +124,5 @@ namespace Android.Content
 {
 	public class ClipData : Java.Lang.Object
 	{
-		public ClipData(string label, string[] mimeTypes, Item item)
-		{
-			Label = label;
-			MimeTypes = mimeTypes;
-			ItemList.Add(item);
-		}
-
-		public string Label { get; }
-		public string[] MimeTypes { get; }
-		internal readonly System.Collections.Generic.List<Item> ItemList = new System.Collections.Generic.List<Item>();
-		public int ItemCount => ItemList.Count;
-		public Item GetItemAt(int index) => ItemList[index];
-
-		public static ClipData NewPlainText(string label, string text) => new ClipData(label, new[] { "text/plain" }, new Item(text));
-
-		public class Item : Java.Lang.Object
-		{
-			public Item(string text) { Text = text; }
-			public string Text { get; }
-		}
 	}
 }

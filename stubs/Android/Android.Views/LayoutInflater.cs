@@ -213,66 +213,13 @@ namespace Android.Views
 		public Context Context { get; }
 		public View DecorView { get; }
 		public WindowManagerFlags Flags { get; private set; }
-		public SoftInput SoftInputMode { get; private set; }
-		public Android.Graphics.Drawables.Drawable BackgroundDrawable { get; private set; }
-		public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
 		public View CurrentFocus => Android.App.DeviceHost.FocusedView is View v && ((ViewGroup)DecorView).FindFocus() == v ? v : null;
 
 		public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Flags = (Flags & ~mask) | (flags & mask);
-		public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
-		public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
-		public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
-		public void SetLayout(int width, int height)
-		{
-			Attributes.Width = width;
-			Attributes.Height = height;
-		}
-		public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) => BackgroundDrawable = drawable;
-		public void SetBackgroundDrawableResource(int resId) => BackgroundDrawable = Android.Graphics.Drawables.Drawable.FromResource(resId);
-		public void SetGravity(GravityFlags gravity) => Attributes.Gravity = gravity;
-		public void SetDimAmount(float amount) => Attributes.DimAmount = amount;
-		public T FindViewById<T>(int id) where T : View => DecorView.FindViewById<T>(id);
-		public void SetWindowAnimations(int resId) { }
-	}
-
-	public class WindowManagerLayoutParams : ViewGroup.LayoutParams
-	{
-		public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
-		public GravityFlags Gravity { get; set; }
-		public float DimAmount { get; set; }
-		public SoftInput SoftInputMode { get; set; }
-		public WindowManagerFlags Flags { get; set; }
-		public int X { get; set; }
-		public int Y { get; set; }
 	}
 
 	public interface IWindowManager : Android.Runtime.IJavaObject
 	{
-		Display DefaultDisplay { get; }
-	}
-
-	public class Display : Java.Lang.Object
-	{
-		public void GetSize(Android.Graphics.Point outSize)
-		{
-			var m = Android.Content.Res.Resources.Instance.DisplayMetrics;
-			outSize.Set(m.WidthPixels, m.HeightPixels);
-		}
-
-		public void GetMetrics(DisplayMetrics outMetrics)
-		{
-			var m = Android.Content.Res.Resources.Instance.DisplayMetrics;
-			outMetrics.Density = m.Density;
-			outMetrics.DensityDpi = m.DensityDpi;
-			outMetrics.ScaledDensity = m.ScaledDensity;
-			outMetrics.WidthPixels = m.WidthPixels;
-			outMetrics.HeightPixels = m.HeightPixels;
-			outMetrics.Xdpi = m.Xdpi;
-			outMetrics.Ydpi = m.Ydpi;
-		}
-
-		public int Width => Android.Content.Res.Resources.Instance.DisplayMetrics.WidthPixels;
-		public int Height => Android.Content.Res.Resources.Instance.DisplayMetrics.HeightPixels;
 	}
 }
 
@@ -288,7 +235,6 @@ namespace Android
 			public const int List = 16908298;
 			public const int Text1 = 16908308;
 			public const int Text2 = 16908309;
-			public const int Home = 16908332;
 		}
 
 		public sealed class Layout
@@ -306,8 +252,6 @@ namespace Android
 			public const string Camera = "android.permission.CAMERA";
 			public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
 			public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
-			public const string Internet = "android.permission.INTERNET";
-			public const string AccessNetworkState = "android.permission.ACCESS_NETWORK_STATE";
 			public const string CallPhone = "android.permission.CALL_PHONE";
 		}
 	}

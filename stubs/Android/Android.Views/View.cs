@@ -24,7 +24,6 @@ namespace Android.Views
 	{
 		IViewParent Parent { get; }
 		void RequestDisallowInterceptTouchEvent(bool disallowIntercept);
-		void RequestLayout();
 	}
 
 	public partial class View : Java.Lang.Object
@@ -34,15 +33,11 @@ namespace Android.Views
 		ViewStates _visibility = ViewStates.Visible;
 		bool _enabled = true;
 		bool _selected;
-		bool _activated;
 		Drawable _background;
 		ViewTreeObserver _treeObserver;
-		Dictionary<int, Java.Lang.Object> _keyedTags;
 		IOnClickListener _clickListener;
-		IOnLongClickListener _longClickListener;
 		IOnTouchListener _touchListener;
 		IOnFocusChangeListener _focusChangeListener;
-		IOnDragListener _dragListener;
 
 		public View(Context context)
 		{
@@ -55,10 +50,6 @@ namespace Android.Views
 		}
 
 		public View(Context context, IAttributeSet attrs, int defStyleAttr) : this(context, attrs)
-		{
-		}
-
-		public View(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context, attrs)
 		{
 		}
 
@@ -163,26 +154,10 @@ namespace Android.Views
 		public virtual bool LongClickable { get; set; }
 		public virtual bool Focusable { get; set; }
 		public virtual bool FocusableInTouchMode { get; set; }
-		public bool SoundEffectsEnabled { get; set; } = true;
-		public bool HapticFeedbackEnabled { get; set; } = true;
-		public bool KeepScreenOn { get; set; }
-		public virtual bool Pressed { get; set; }
 		public string ContentDescription { get; set; }
-		public virtual float Alpha { get; set; } = 1f;
-		public virtual float Elevation { get; set; }
-		public virtual float TranslationX { get; set; }
-		public virtual float TranslationY { get; set; }
-		public virtual float ScaleX { get; set; } = 1f;
-		public virtual float ScaleY { get; set; } = 1f;
-		public virtual float Rotation { get; set; }
-		public virtual float PivotX { get; set; }
-		public virtual float PivotY { get; set; }
-		public virtual float X { get; set; }
-		public virtual float Y { get; set; }
 		public int ScrollX { get; set; }
 		public int ScrollY { get; set; }
 		public int MinimumHeight { get; private set; }
-		public int MinimumWidth { get; private set; }
 		public bool WillNotCacheDrawing { get; private set; }
 
 		public virtual bool Selected
@@ -195,35 +170,16 @@ namespace Android.Views
 			}
 		}
 
-		public virtual bool Activated
-		{
-			get => _activated;
-			set => _activated = value;
-		}
-
 		public virtual Java.Lang.Object Tag { get; set; }
-
-		public Java.Lang.Object GetTag(int key) => _keyedTags != null && _keyedTags.TryGetValue(key, out var v) ? v : null;
-
-		public void SetTag(int key, Java.Lang.Object tag)
-		{
-			if (_keyedTags == null)
-				_keyedTags = new Dictionary<int, Java.Lang.Object>();
-			_keyedTags[key] = tag;
-		}
 
 		// Sizes: nothing is measured, so a view is as big as its layout parameters say in pixels
 		// (0 for match/wrap) unless the code set a size itself.
 		public int Width => Math.Max(0, LayoutParameters?.Width ?? 0);
 		public int Height => Math.Max(0, LayoutParameters?.Height ?? 0);
-		public int MeasuredWidth => MeasuredWidthValue;
-		public int MeasuredHeight => MeasuredHeightValue;
 		internal int MeasuredWidthValue;
 		internal int MeasuredHeightValue;
 		public int Left { get; private set; }
 		public int Top { get; private set; }
-		public int Right => Left + Width;
-		public int Bottom => Top + Height;
 
 		protected void SetMeasuredDimension(int measuredWidth, int measuredHeight)
 		{
@@ -245,7 +201,6 @@ namespace Android.Views
 		}
 
 		public void SetMinimumHeight(int minHeight) => MinimumHeight = minHeight;
-		public void SetMinimumWidth(int minWidth) => MinimumWidth = minWidth;
 		public void SetWillNotCacheDrawing(bool willNotCacheDrawing) => WillNotCacheDrawing = willNotCacheDrawing;
 
 		public ViewGroup.LayoutParams LayoutParameters { get; set; }
@@ -261,7 +216,6 @@ namespace Android.Views
 		public virtual void SetBackgroundColor(Color color) => _background = new ColorDrawable(color);
 		public void SetBackgroundResource(int resid) => _background = resid == 0 ? null : Drawable.FromResource(resid);
 		public void SetBackgroundDrawable(Drawable background) => _background = background;
-		public void SetBackground(Drawable background) => _background = background;
 
 		// Focus
 
@@ -323,7 +277,6 @@ namespace Android.Views
 		public event EventHandler<TouchEventArgs> Touch;
 		public event EventHandler<FocusChangeEventArgs> FocusChange;
 		public event EventHandler<DragEventArgs> Drag;
-		public event EventHandler<KeyEventArgs> KeyPress;
 		public event EventHandler<ViewAttachedToWindowEventArgs> ViewAttachedToWindow;
 		public event EventHandler<ViewDetachedFromWindowEventArgs> ViewDetachedFromWindow;
 
@@ -333,26 +286,6 @@ namespace Android.Views
 			if (l != null)
 				Clickable = true;
 		}
-
-		public void SetOnLongClickListener(IOnLongClickListener l)
-		{
-			_longClickListener = l;
-			if (l != null)
-				LongClickable = true;
-		}
-
-		public void SetOnTouchListener(IOnTouchListener l) => _touchListener = l;
-		public void SetOnDragListener(IOnDragListener l) => _dragListener = l;
-		public void SetOnKeyListener(IOnKeyListener l) => OnKeyListener = l;
-		internal IOnKeyListener OnKeyListener { get; private set; }
-
-		public IOnFocusChangeListener OnFocusChangeListener
-		{
-			get => _focusChangeListener;
-			set => _focusChangeListener = value;
-		}
-
-		public void SetOnFocusChangeListener(IOnFocusChangeListener l) => _focusChangeListener = l;
 
 		public bool HasOnClickListeners => _clickListener != null || Click != null;
 
@@ -391,19 +324,6 @@ namespace Android.Views
 			return handled;
 		}
 
-		public virtual bool PerformLongClick()
-		{
-			if (!_enabled)
-				return false;
-			if (LongClick != null)
-			{
-				var args = new LongClickEventArgs(true);
-				LongClick(this, args);
-				return args.Handled;
-			}
-			return _longClickListener != null && _longClickListener.OnLongClick(this);
-		}
-
 		/// <summary>Delivers a touch: the touch listener or Touch event first, then OnTouchEvent.</summary>
 		public virtual bool DispatchTouchEvent(MotionEvent e)
 		{
@@ -437,46 +357,12 @@ namespace Android.Views
 			return Clickable || LongClickable;
 		}
 
-		public virtual bool DispatchDragEvent(DragEvent e)
-		{
-			if (Drag != null)
-			{
-				var args = new DragEventArgs(true, e);
-				Drag(this, args);
-				return args.Handled;
-			}
-			if (_dragListener != null)
-				return _dragListener.OnDrag(this, e);
-			return OnDragEvent(e);
-		}
-
-		public virtual bool OnDragEvent(DragEvent e) => false;
-
-		public bool DispatchKeyEvent(KeyEvent e)
-		{
-			if (KeyPress != null)
-			{
-				var args = new KeyEventArgs(true, e.KeyCode, e);
-				KeyPress(this, args);
-				if (args.Handled)
-					return true;
-			}
-			if (OnKeyListener != null && OnKeyListener.OnKey(this, e.KeyCode, e))
-				return true;
-			return e.Action == KeyEventActions.Down ? OnKeyDown(e.KeyCode, e) : OnKeyUp(e.KeyCode, e);
-		}
-
-		public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) => false;
-		public virtual bool OnKeyUp(Keycode keyCode, KeyEvent e) => false;
-
-		/// <summary>Starts a drag: the drag's local state is kept for the device to drop on a view.</summary>
+		/// <summary>Starts a drag: DeviceHost keeps it with the drag's local state (the phone has no command that drops it).</summary>
 		public bool StartDrag(ClipData data, DragShadowBuilder shadowBuilder, Java.Lang.Object myLocalState, int flags)
 		{
 			Android.App.DeviceHost.CurrentDrag = new DragEvent(DragAction.Started, 0, 0, data, myLocalState);
 			return true;
 		}
-
-		public bool StartDragAndDrop(ClipData data, DragShadowBuilder shadowBuilder, Java.Lang.Object myLocalState, int flags) => StartDrag(data, shadowBuilder, myLocalState, flags);
 
 		// Tree and window
 
@@ -519,28 +405,6 @@ namespace Android.Views
 		internal ViewTreeObserver TreeObserverOrNull => _treeObserver;
 
 		public IBinder WindowToken => IsAttachedToWindow ? RootWindowToken.Instance : null;
-		public IBinder ApplicationWindowToken => WindowToken;
-
-		public Handler Handler => IsAttachedToWindow ? new Handler(Looper.MainLooper) : null;
-
-		/// <summary>Queues the action on the main loop (Android runs it after the view is attached).</summary>
-		public bool Post(Action action)
-		{
-			new Handler(Looper.MainLooper).Post(action);
-			return true;
-		}
-
-		public bool Post(Java.Lang.IRunnable action)
-		{
-			new Handler(Looper.MainLooper).Post(action);
-			return true;
-		}
-
-		public bool PostDelayed(Action action, long delayMillis)
-		{
-			new Handler(Looper.MainLooper).PostDelayed(action, delayMillis);
-			return true;
-		}
 
 		/// <summary>Schedules a layout pass of the window this view is in; the pass tells the global-layout listeners.</summary>
 		public virtual void RequestLayout()
@@ -553,17 +417,8 @@ namespace Android.Views
 		{
 		}
 
-		public void ForceLayout()
-		{
-		}
-
 		protected virtual void OnDraw(Canvas canvas)
 		{
-		}
-
-		public virtual void Draw(Canvas canvas)
-		{
-			OnDraw(canvas);
 		}
 
 		protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
@@ -574,15 +429,6 @@ namespace Android.Views
 		{
 		}
 
-		protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh)
-		{
-		}
-
-		public void Measure(int widthMeasureSpec, int heightMeasureSpec)
-		{
-			OnMeasure(widthMeasureSpec, heightMeasureSpec);
-		}
-
 		public void Layout(int l, int t, int r, int b)
 		{
 			Left = l;
@@ -590,35 +436,11 @@ namespace Android.Views
 			OnLayout(true, l, t, r, b);
 		}
 
-		public void GetLocationOnScreen(int[] location)
-		{
-			location[0] = Left;
-			location[1] = Top;
-		}
-
-		public void GetLocationInWindow(int[] location) => GetLocationOnScreen(location);
-
 		public void ScrollTo(int x, int y)
 		{
 			ScrollX = x;
 			ScrollY = y;
 		}
-
-		public virtual void ScrollBy(int x, int y)
-		{
-			ScrollX += x;
-			ScrollY += y;
-		}
-
-		public void StartAnimation(Android.Views.Animations.Animation animation)
-		{
-			Animation = animation;
-			animation?.RunOn(this);
-		}
-
-		public Android.Views.Animations.Animation Animation { get; private set; }
-
-		public void ClearAnimation() => Animation = null;
 
 		public bool DrawingCacheEnabled { get; set; }
 
@@ -647,10 +469,6 @@ namespace Android.Views
 				g.MoveToFront(this);
 		}
 
-		public void PerformHapticFeedback(FeedbackConstants feedbackConstant)
-		{
-		}
-
 		// Finding views
 
 		public T FindViewById<T>(int id) where T : View => (T)FindViewTraversal(id);
@@ -658,10 +476,6 @@ namespace Android.Views
 		public View FindViewById(int id) => FindViewTraversal(id);
 
 		internal virtual View FindViewTraversal(int id) => id == Id ? this : null;
-
-		public View FindViewWithTag(Java.Lang.Object tag) => FindViewWithTagTraversal(tag);
-
-		internal virtual View FindViewWithTagTraversal(Java.Lang.Object tag) => tag != null && tag.Equals(Tag) ? this : null;
 
 		public override string ToString()
 		{
@@ -676,11 +490,6 @@ namespace Android.Views
 			void OnClick(View v);
 		}
 
-		public interface IOnLongClickListener : IJavaObject
-		{
-			bool OnLongClick(View v);
-		}
-
 		public interface IOnTouchListener : IJavaObject
 		{
 			bool OnTouch(View v, MotionEvent e);
@@ -691,19 +500,8 @@ namespace Android.Views
 			void OnFocusChange(View v, bool hasFocus);
 		}
 
-		public interface IOnDragListener : IJavaObject
-		{
-			bool OnDrag(View v, DragEvent e);
-		}
-
-		public interface IOnKeyListener : IJavaObject
-		{
-			bool OnKey(View v, Keycode keyCode, KeyEvent e);
-		}
-
 		public class LongClickEventArgs : EventArgs
 		{
-			public LongClickEventArgs(bool handled) { Handled = handled; }
 			public bool Handled { get; set; }
 		}
 
@@ -722,17 +520,7 @@ namespace Android.Views
 
 		public class DragEventArgs : EventArgs
 		{
-			public DragEventArgs(bool handled, DragEvent e) { Handled = handled; Event = e; }
-			public bool Handled { get; set; }
 			public DragEvent Event { get; }
-		}
-
-		public class KeyEventArgs : EventArgs
-		{
-			public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e) { Handled = handled; KeyCode = keyCode; Event = e; }
-			public bool Handled { get; set; }
-			public Keycode KeyCode { get; }
-			public KeyEvent Event { get; }
 		}
 
 		public class ViewAttachedToWindowEventArgs : EventArgs
@@ -749,7 +537,6 @@ namespace Android.Views
 
 		public class DragShadowBuilder : Java.Lang.Object
 		{
-			public DragShadowBuilder() { }
 			public DragShadowBuilder(View view) { View = view; }
 			public View View { get; }
 			public virtual void OnProvideShadowMetrics(Point outShadowSize, Point outShadowTouchPoint) { }
@@ -760,7 +547,6 @@ namespace Android.Views
 		{
 			public static int GetSize(int measureSpec) => measureSpec & 0x3FFFFFFF;
 			public static MeasureSpecMode GetMode(int measureSpec) => (MeasureSpecMode)(measureSpec & unchecked((int)0xC0000000));
-			public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & 0x3FFFFFFF) | (int)mode;
 		}
 	}
 
@@ -779,13 +565,6 @@ namespace Android.Views
 		Up = 33,
 		Right = 66,
 		Down = 130
-	}
-
-	public enum FeedbackConstants
-	{
-		LongPress = 0,
-		VirtualKey = 1,
-		KeyboardTap = 3
 	}
 
 	public interface IBinder : IJavaObject

@@ -10,13 +10,6 @@ using Android.Util;
 
 namespace Android.Views
 {
-	public enum DescendantFocusability
-	{
-		BeforeDescendants = 131072,
-		AfterDescendants = 262144,
-		BlockDescendants = 393216
-	}
-
 	public abstract partial class ViewGroup : View, IViewParent
 	{
 		readonly List<View> _children = new List<View>();
@@ -26,10 +19,6 @@ namespace Android.Views
 		}
 
 		protected ViewGroup(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-		}
-
-		protected ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs)
 		{
 		}
 
@@ -46,10 +35,8 @@ namespace Android.Views
 
 		public int IndexOfChild(View child) => _children.IndexOf(child);
 
-		public DescendantFocusability DescendantFocusability { get; set; } = DescendantFocusability.BeforeDescendants;
 		public bool ClipChildren { get; private set; } = true;
 		public bool ClipToPadding { get; private set; } = true;
-		public bool MotionEventSplittingEnabled { get; set; }
 
 		public void SetClipChildren(bool clipChildren) => ClipChildren = clipChildren;
 		public void SetClipToPadding(bool clipToPadding) => ClipToPadding = clipToPadding;
@@ -57,7 +44,6 @@ namespace Android.Views
 		public virtual void AddView(View child) => AddView(child, -1, child.LayoutParameters ?? GenerateDefaultLayoutParams());
 		public virtual void AddView(View child, int index) => AddView(child, index, child.LayoutParameters ?? GenerateDefaultLayoutParams());
 		public virtual void AddView(View child, LayoutParams @params) => AddView(child, -1, @params);
-		public virtual void AddView(View child, int width, int height) => AddView(child, -1, new LayoutParams(width, height));
 
 		public virtual void AddView(View child, int index, LayoutParams @params)
 		{
@@ -77,12 +63,6 @@ namespace Android.Views
 			RequestLayout();
 		}
 
-		protected bool AddViewInLayout(View child, int index, LayoutParams @params)
-		{
-			AddView(child, index, @params);
-			return true;
-		}
-
 		public virtual void RemoveView(View view)
 		{
 			int index = _children.IndexOf(view);
@@ -100,15 +80,11 @@ namespace Android.Views
 			RequestLayout();
 		}
 
-		public void RemoveViewInLayout(View view) => RemoveView(view);
-
 		public virtual void RemoveAllViews()
 		{
 			while (_children.Count > 0)
 				RemoveViewAt(_children.Count - 1);
 		}
-
-		public void RemoveAllViewsInLayout() => RemoveAllViews();
 
 		public virtual void OnViewAdded(View child)
 		{
@@ -163,20 +139,6 @@ namespace Android.Views
 			return null;
 		}
 
-		internal override View FindViewWithTagTraversal(Java.Lang.Object tag)
-		{
-			var self = base.FindViewWithTagTraversal(tag);
-			if (self != null)
-				return self;
-			foreach (var child in _children)
-			{
-				var found = child.FindViewWithTagTraversal(tag);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
 		/// <summary>Touches go to the children unless this group intercepts them.</summary>
 		public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
 
@@ -195,7 +157,6 @@ namespace Android.Views
 		public class LayoutParams : Java.Lang.Object
 		{
 			public const int MatchParent = -1;
-			public const int FillParent = -1;
 			public const int WrapContent = -2;
 
 			public LayoutParams(int width, int height)
@@ -208,13 +169,6 @@ namespace Android.Views
 			{
 				Width = source.Width;
 				Height = source.Height;
-			}
-
-			public LayoutParams(Context context, IAttributeSet attrs)
-			{
-				var p = FromAttributes(attrs);
-				Width = p.Width;
-				Height = p.Height;
 			}
 
 			public int Width { get; set; }
@@ -253,8 +207,6 @@ namespace Android.Views
 			public int TopMargin { get; set; }
 			public int RightMargin { get; set; }
 			public int BottomMargin { get; set; }
-			public int MarginStart { get => LeftMargin; set => LeftMargin = value; }
-			public int MarginEnd { get => RightMargin; set => RightMargin = value; }
 
 			public void SetMargins(int left, int top, int right, int bottom)
 			{
@@ -270,15 +222,11 @@ namespace Android.Views
 	{
 		readonly List<IOnGlobalLayoutListener> _globalLayout = new List<IOnGlobalLayoutListener>();
 
-		public bool IsAlive => true;
-
 		public event EventHandler GlobalLayout;
 
 		public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => _globalLayout.Add(listener);
 
 		public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => _globalLayout.Remove(listener);
-
-		public void RemoveGlobalOnLayoutListener(IOnGlobalLayoutListener listener) => _globalLayout.Remove(listener);
 
 		internal void DispatchOnGlobalLayout()
 		{

@@ -31,20 +31,13 @@ namespace Android.Widget
 	public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
 	{
 		protected BaseAdapter() { }
-		protected BaseAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public abstract int Count { get; }
 		public abstract Java.Lang.Object GetItem(int position);
 		public abstract long GetItemId(int position);
 		public abstract View GetView(int position, View convertView, ViewGroup parent);
-		public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) => GetView(position, convertView, parent);
-		public virtual bool HasStableIds => false;
-		public virtual bool IsEmpty => Count == 0;
 
 		internal event Action Changed;
-
-		public virtual void NotifyDataSetChanged() => Changed?.Invoke();
-		public virtual void NotifyDataSetInvalidated() => Changed?.Invoke();
 	}
 
 	public abstract class BaseAdapter<T> : BaseAdapter
@@ -62,10 +55,6 @@ namespace Android.Widget
 		readonly int _textViewResourceId;
 		readonly List<T> _items;
 
-		public ArrayAdapter(Context context, int textViewResourceId) : this(context, textViewResourceId, 0, new List<T>()) { }
-		public ArrayAdapter(Context context, int textViewResourceId, IList<T> objects) : this(context, textViewResourceId, 0, objects) { }
-		public ArrayAdapter(Context context, int textViewResourceId, T[] objects) : this(context, textViewResourceId, 0, objects) { }
-
 		public ArrayAdapter(Context context, int resource, int textViewResourceId, IList<T> objects)
 		{
 			_context = context;
@@ -74,22 +63,9 @@ namespace Android.Widget
 			_items = new List<T>(objects ?? new List<T>());
 		}
 
-		public Context Context => _context;
 		public override int Count => _items.Count;
 		public override T this[int position] => _items[position];
 		public override long GetItemId(int position) => position;
-		public int GetPosition(T item) => _items.IndexOf(item);
-
-		public void Add(T item) { _items.Add(item); NotifyDataSetChanged(); }
-		public void AddAll(ICollection<T> items) { _items.AddRange(items); NotifyDataSetChanged(); }
-		public void Insert(T item, int index) { _items.Insert(index, item); NotifyDataSetChanged(); }
-		public void Remove(T item) { _items.Remove(item); NotifyDataSetChanged(); }
-		public void Clear() { _items.Clear(); NotifyDataSetChanged(); }
-
-		public int DropDownViewResource { get; private set; }
-		public void SetDropDownViewResource(int resource) => DropDownViewResource = resource;
-
-		public Filter Filter => new Filter();
 
 		public override View GetView(int position, View convertView, ViewGroup parent)
 		{
@@ -111,10 +87,6 @@ namespace Android.Widget
 	}
 
 	public interface IFilterable : IJavaObject
-	{
-	}
-
-	public class Filter : Java.Lang.Object
 	{
 	}
 
@@ -164,7 +136,6 @@ namespace Android.Widget
 		IListAdapter _adapter;
 
 		public ListView(Context context) : base(context) { }
-		public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
 		public IListAdapter Adapter
 		{
@@ -206,7 +177,6 @@ namespace Android.Widget
 		ISpinnerAdapter _adapter;
 		int _selected = InvalidPosition;
 
-		public Spinner(Context context) : base(context) { }
 		public Spinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
 		public ISpinnerAdapter Adapter
@@ -221,9 +191,6 @@ namespace Android.Widget
 					SetSelection(0);
 			}
 		}
-
-		public int SelectedItemPosition => _selected;
-		public Java.Lang.Object SelectedItem => _selected >= 0 && _adapter != null ? _adapter.GetItem(_selected) : null;
 
 		public event EventHandler<ItemSelectedEventArgs> ItemSelected;
 
@@ -254,16 +221,10 @@ namespace Android.Widget
 			_list = new ListView(context);
 		}
 
-		public ListPopupWindow(Context context, IAttributeSet attrs) : this(context) { }
-
 		public View AnchorView { get; set; }
 		public bool Modal { get; set; }
 		public int Width { get; set; } = ViewGroup.LayoutParams.WrapContent;
-		public int Height { get; set; } = ViewGroup.LayoutParams.WrapContent;
-		public int HorizontalOffset { get; set; }
-		public int VerticalOffset { get; set; }
 		public bool IsShowing { get; private set; }
-		public ListView ListView => IsShowing ? _list : null;
 		public IListAdapter Adapter => _adapter;
 
 		public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
@@ -276,9 +237,6 @@ namespace Android.Widget
 			if (IsShowing)
 				_list.Adapter = adapter;
 		}
-		public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) { }
-		public void SetPromptPosition(int position) { }
-		public void SetDropDownGravity(GravityFlags gravity) { }
 
 		public void Show()
 		{
@@ -331,28 +289,19 @@ namespace Android.Widget
 		public Context Context { get; }
 		public string Text { get; private set; }
 		public ToastLength Duration { get; set; }
-		public View View { get; set; }
 
 		public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(context, text, duration);
-		public static Toast MakeText(Context context, Java.Lang.ICharSequence text, ToastLength duration) => new Toast(context, text?.ToString(), duration);
-		public static Toast MakeText(Context context, int resId, ToastLength duration) => new Toast(context, context.GetString(resId), duration);
 
-		public void SetText(string text) => Text = text;
-		public void SetGravity(GravityFlags gravity, int xOffset, int yOffset) { }
 		public void Show() => DeviceHost.ShowToast(this);
-		public void Cancel() { }
 	}
 
 	public class DatePicker : FrameLayout
 	{
 		public DatePicker(Context context) : base(context) { }
-		public DatePicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
 		public int Year { get; private set; } = DateTime.Today.Year;
 		public int Month { get; private set; } = DateTime.Today.Month - 1;
 		public int DayOfMonth { get; private set; } = DateTime.Today.Day;
-		public long MinDate { get; set; }
-		public long MaxDate { get; set; }
 		public DateTime DateTime => new DateTime(Year, Month + 1, DayOfMonth);
 
 		public void UpdateDate(int year, int month, int dayOfMonth)

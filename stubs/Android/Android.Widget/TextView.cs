@@ -7,10 +7,8 @@ using System.Linq;
 
 using Android.Content;
 using Android.Graphics;
-using Android.Graphics.Drawables;
 using Android.Runtime;
 using Android.Text;
-using Android.Text.Method;
 using Android.Util;
 using Android.Views;
 using Android.Views.InputMethods;
@@ -108,23 +106,9 @@ namespace Android.Widget
 			set => SetText(value, BufferType.Normal);
 		}
 
-		public ICharSequence TextFormatted
-		{
-			get => _formatted ?? new Java.Lang.String(_text);
-			set => SetText(value, BufferType.Normal);
-		}
-
 		public void SetText(string text, BufferType type) => ReplaceText(text ?? "", null);
 
 		public void SetText(ICharSequence text, BufferType type) => ReplaceText(text?.ToString() ?? "", text is Java.Lang.String ? null : text);
-
-		public void SetText(int resid) => ReplaceText(Resources.GetString(resid), null);
-
-		public void SetText(char[] text, int start, int len) => ReplaceText(new string(text, start, len), null);
-
-		public void Append(string text) => ReplaceRange(_text.Length, _text.Length, text ?? "");
-
-		public int Length() => _text.Length;
 
 		/// <summary>Replaces the whole text: the filters see it as a replacement of the old text.</summary>
 		void ReplaceText(string text, ICharSequence formatted)
@@ -135,15 +119,6 @@ namespace Android.Widget
 				formatted = null;
 			ChangeText(filtered, 0, old.Length, filtered.Length, formatted);
 			_selectionStart = _selectionEnd = _text.Length;
-		}
-
-		/// <summary>Replaces a range, as typing or IEditable edits do.</summary>
-		internal void ReplaceRange(int start, int end, string replacement)
-		{
-			string filtered = ApplyFilters(replacement, start, end);
-			string text = _text.Substring(0, start) + filtered + _text.Substring(end);
-			ChangeText(text, start, end - start, filtered.Length, null);
-			_selectionStart = _selectionEnd = start + filtered.Length;
 		}
 
 		string ApplyFilters(string source, int dstart, int dend)
@@ -189,103 +164,41 @@ namespace Android.Widget
 		public event EventHandler<TextChangedEventArgs> TextChanged;
 		public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
 		public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
-		public event EventHandler<EditorActionEventArgs> EditorAction;
-
-		public void AddTextChangedListener(ITextWatcher watcher) => _watchers.Add(watcher);
-		public void RemoveTextChangedListener(ITextWatcher watcher) => _watchers.Remove(watcher);
 
 		public IEditable EditableText => _editable ?? (_editable = new Editable(this));
 
 		public void SetFilters(IInputFilter[] filters) => _filters = filters ?? throw new ArgumentNullException(nameof(filters));
-		public IInputFilter[] GetFilters() => _filters;
 
 		// Hint and error
 
 		public string Hint { get; set; }
-		public ICharSequence HintFormatted
-		{
-			get => Hint == null ? null : new Java.Lang.String(Hint);
-			set => Hint = value?.ToString();
-		}
-		public void SetHint(int resid) => Hint = Resources.GetString(resid);
 
 		public string Error { get; set; }
-		public ICharSequence ErrorFormatted
-		{
-			get => Error == null ? null : new Java.Lang.String(Error);
-			set => Error = value?.ToString();
-		}
-		public void SetError(string error, Drawable icon) => Error = error;
-		public void SetError(ICharSequence error, Drawable icon) => Error = error?.ToString();
 
 		// Appearance (kept, not drawn)
 
 		public int CurrentTextColor { get; private set; } = Color.Black;
-		public int CurrentHintTextColor { get; private set; } = Color.Gray;
 		public void SetTextColor(Color color) => CurrentTextColor = color;
-		public void SetTextColor(Android.Content.Res.ColorStateList colors) => CurrentTextColor = colors.DefaultColor;
-		public void SetHintTextColor(Color color) => CurrentHintTextColor = color;
-		public void SetHintTextColor(Android.Content.Res.ColorStateList colors) => CurrentHintTextColor = colors.DefaultColor;
-		public void SetLinkTextColor(Color color) { }
-		public void SetTextAppearance(int resId) => TextAppearance = resId;
-		public void SetTextAppearance(Context context, int resId) => TextAppearance = resId;
-		public int TextAppearance { get; private set; }
 
 		public Typeface Typeface { get; set; } = Typeface.Default;
-		public void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = Typeface.Create(tf, style);
-		public void SetTypeface(Typeface tf) => Typeface = tf;
 
 		public float TextSize { get; set; } = 28f;
-		public void SetTextSize(ComplexUnitType unit, float size) => TextSize = TypedValue.ApplyDimension(unit, size, Resources.DisplayMetrics);
 
 		public GravityFlags Gravity { get; set; } = GravityFlags.Top | GravityFlags.Start;
 		public TextUtils.TruncateAt Ellipsize { get; set; }
 		public int MaxLines { get; private set; } = int.MaxValue;
 		public int MinLines { get; private set; }
 		public bool IsSingleLine { get; private set; }
-		public bool AllCaps { get; private set; }
-		public Android.Graphics.PaintFlags PaintFlags { get; set; }
-		public TextPaint Paint { get; } = new TextPaint();
-		public int CompoundDrawablePadding { get; set; }
-		public bool LinksClickable { get; set; } = true;
-		public bool HorizontallyScrolling { get; private set; }
-		public bool IsCursorVisible { get; private set; } = true;
 
-		public void SetMaxLines(int maxLines) => MaxLines = maxLines;
 		public void SetMinLines(int minLines) => MinLines = minLines;
 		public void SetLines(int lines) { MinLines = lines; MaxLines = lines; }
-		public void SetSingleLine() => SetSingleLine(true);
 		public void SetSingleLine(bool singleLine) { IsSingleLine = singleLine; if (singleLine) MaxLines = 1; }
-		public void SetAllCaps(bool allCaps) => AllCaps = allCaps;
-		public void SetMaxEms(int maxEms) { }
-		public void SetMinWidth(int minPixels) => SetMinimumWidth(minPixels);
-		public void SetMaxWidth(int maxPixels) { }
 		public void SetWidth(int pixels) => LayoutParameters = new ViewGroup.LayoutParams(pixels, LayoutParameters?.Height ?? ViewGroup.LayoutParams.WrapContent);
-		public void SetHeight(int pixels) => LayoutParameters = new ViewGroup.LayoutParams(LayoutParameters?.Width ?? ViewGroup.LayoutParams.WrapContent, pixels);
-		public void SetHorizontallyScrolling(bool whether) => HorizontallyScrolling = whether;
-		public void SetCursorVisible(bool visible) => IsCursorVisible = visible;
-
-		public Drawable[] CompoundDrawables { get; private set; } = new Drawable[4];
-
-		public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom)
-		{
-			CompoundDrawables = new[] { left, top, right, bottom }.Select(id => id == 0 ? null : Drawable.FromResource(id)).ToArray();
-		}
-
-		public void SetCompoundDrawablesWithIntrinsicBounds(Drawable left, Drawable top, Drawable right, Drawable bottom) => CompoundDrawables = new[] { left, top, right, bottom };
-		public void SetCompoundDrawables(Drawable left, Drawable top, Drawable right, Drawable bottom) => CompoundDrawables = new[] { left, top, right, bottom };
 
 		// Input
 
 		public InputTypes InputType { get; set; } = InputTypes.Null;
 		public ImeAction ImeOptions { get; set; }
-		public ITransformationMethod TransformationMethod { get; set; }
-		public IKeyListener KeyListener { get; set; }
-		public IMovementMethod MovementMethod { get; set; }
-		public void SetRawInputType(InputTypes type) => InputType = type;
-
-		public int SelectionStart => _selectionStart;
-		public int SelectionEnd => _selectionEnd;
 
 		internal void SetSelectionRange(int start, int stop)
 		{
@@ -293,45 +206,6 @@ namespace Android.Widget
 				throw new IndexOutOfRangeException("setSpan (" + start + " ... " + stop + ") ends beyond length " + _text.Length);
 			_selectionStart = start;
 			_selectionEnd = stop;
-		}
-
-		/// <summary>Runs the editor action (the keyboard's action key): the EditorAction event, else the listener.</summary>
-		public bool OnEditorAction(ImeAction actionCode)
-		{
-			if (EditorAction != null)
-			{
-				var args = new EditorActionEventArgs(true, actionCode, null);
-				EditorAction(this, args);
-				if (args.Handled)
-					return true;
-			}
-			if (_editorActionListener != null && _editorActionListener.OnEditorAction(this, actionCode, null))
-				return true;
-			if (actionCode == ImeAction.Done)
-				InputMethodManager.Instance.HideSoftInputFromWindow(WindowToken, HideSoftInputFlags.None);
-			return false;
-		}
-
-		IOnEditorActionListener _editorActionListener;
-		public void SetOnEditorActionListener(IOnEditorActionListener l) => _editorActionListener = l;
-
-		public interface IOnEditorActionListener : IJavaObject
-		{
-			bool OnEditorAction(TextView v, ImeAction actionId, KeyEvent e);
-		}
-
-		public class EditorActionEventArgs : EventArgs
-		{
-			public EditorActionEventArgs(bool handled, ImeAction actionId, KeyEvent e)
-			{
-				Handled = handled;
-				ActionId = actionId;
-				Event = e;
-			}
-
-			public bool Handled { get; set; }
-			public ImeAction ActionId { get; }
-			public KeyEvent Event { get; }
 		}
 
 		/// <summary>The editable view of the text; every edit goes through the text view.</summary>
@@ -343,35 +217,15 @@ namespace Android.Widget
 
 			string Text => _owner._text;
 			public int Length() => Text.Length;
-			public char CharAt(int index) => Text[index];
 			public ICharSequence SubSequenceFormatted(int start, int end) => new Java.Lang.String(Text.Substring(start, end - start));
 			public IEnumerator<char> GetEnumerator() => Text.GetEnumerator();
 			System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => Text.GetEnumerator();
-			public int GetSpanStart(Java.Lang.Object tag) => -1;
-			public int GetSpanEnd(Java.Lang.Object tag) => -1;
-			public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags) { }
-			public void RemoveSpan(Java.Lang.Object what) { }
-			public IEditable Append(ICharSequence text) { _owner.ReplaceRange(Text.Length, Text.Length, text.ToString()); return this; }
-			public IEditable Append(string text) { _owner.ReplaceRange(Text.Length, Text.Length, text); return this; }
-			public IEditable Insert(int where, ICharSequence text) { _owner.ReplaceRange(where, where, text.ToString()); return this; }
-			public IEditable Delete(int st, int en) { _owner.ReplaceRange(st, en, ""); return this; }
-			public IEditable Replace(int st, int en, ICharSequence source) { _owner.ReplaceRange(st, en, source.ToString()); return this; }
-			public void Clear() => _owner.ReplaceRange(0, Text.Length, "");
-			public IInputFilter[] GetFilters() => _owner.GetFilters();
-			public void SetFilters(IInputFilter[] filters) => _owner.SetFilters(filters);
 			public override string ToString() => Text;
 		}
 	}
 
 	public class EditText : TextView
 	{
-		public EditText(Context context) : base(context)
-		{
-			Focusable = true;
-			FocusableInTouchMode = true;
-			Clickable = true;
-		}
-
 		public EditText(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
 			Focusable = true;
@@ -379,17 +233,7 @@ namespace Android.Widget
 			Clickable = true;
 		}
 
-		public EditText(Context context, IAttributeSet attrs, int defStyleAttr) : this(context, attrs)
-		{
-		}
-
-		protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-		{
-		}
-
 		public void SetSelection(int index) => SetSelectionRange(index, index);
-		public void SetSelection(int start, int stop) => SetSelectionRange(start, stop);
-		public void SelectAll() => SetSelectionRange(0, Text.Length);
 
 		/// <summary>
 		/// Typing into an edit text: focus, then the text is replaced as the user would type it. As on
@@ -403,17 +247,6 @@ namespace Android.Widget
 			if (error != null && ReferenceEquals(Error, error))
 				Error = null;
 		}
-	}
-
-	public class AutoCompleteTextView : EditText
-	{
-		public AutoCompleteTextView(Context context) : base(context) { }
-		public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected AutoCompleteTextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-		public int Threshold { get; set; } = 2;
-		public IListAdapter Adapter { get; private set; }
-		public void SetAdapter(IListAdapter adapter) => Adapter = adapter;
 	}
 }
 

@@ -23,8 +23,6 @@ namespace Java.Net
 		public int ReadTimeout { get; set; }
 		public abstract Stream InputStream { get; }
 		public abstract void SetRequestProperty(string key, string value);
-		public abstract void AddRequestProperty(string key, string value);
-		public abstract string GetRequestProperty(string key);
 	}
 
 	public class HttpURLConnection : URLConnection
@@ -38,20 +36,8 @@ namespace Java.Net
 		public HttpURLConnection(URL url) : base(url) { }
 
 		public string RequestMethod { get; set; } = "GET";
-		public bool InstanceFollowRedirects { get; set; } = true;
-
-		public IDictionary<string, List<string>> RequestProperties => _headers;
 
 		public override void SetRequestProperty(string key, string value) => _headers[key] = new List<string> { value };
-
-		public override void AddRequestProperty(string key, string value)
-		{
-			if (!_headers.TryGetValue(key, out var list))
-				_headers[key] = list = new List<string>();
-			list.Add(value);
-		}
-
-		public override string GetRequestProperty(string key) => _headers.TryGetValue(key, out var list) && list.Count > 0 ? list[0] : null;
 
 		public void Connect()
 		{
@@ -82,12 +68,6 @@ namespace Java.Net
 					throw new Java.IO.IOException("HTTP " + (int)_response.StatusCode + " for " + Url.Spec);
 				return _response.Content.ReadAsStreamAsync().GetAwaiter().GetResult();
 			}
-		}
-
-		public void Disconnect()
-		{
-			_response?.Dispose();
-			_response = null;
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's Java.Util types (Calendar, Locale, ArrayList, Date) over .NET.
+// Stand-in for Mono.Android's Java.Util types (Calendar, Locale, ArrayList) over .NET.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,8 +25,6 @@ namespace Java.Util
 
 	public sealed class Locale : Java.Lang.Object
 	{
-		public Locale(string language) : this(language, "") { }
-
 		public Locale(string language, string country)
 		{
 			Language = language ?? "";
@@ -47,18 +45,7 @@ namespace Java.Util
 			}
 		}
 
-		public static Locale English => new Locale("en");
-		public static Locale Us => new Locale("en", "US");
-
 		public override string ToString() => string.IsNullOrEmpty(Country) ? Language : Language + "_" + Country;
-	}
-
-	public class Date : Java.Lang.Object
-	{
-		public Date() : this(DateTimeOffset.Now.ToUnixTimeMilliseconds()) { }
-		public Date(long millis) { Time = millis; }
-		public long Time { get; set; }
-		public override string ToString() => DateTimeOffset.FromUnixTimeMilliseconds(Time).LocalDateTime.ToString(CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>Gregorian calendar over a local DateTime; months are 0-based as in Java.</summary>
@@ -71,20 +58,7 @@ namespace Java.Util
 			_value = DateTime.Now;
 		}
 
-		public static Calendar Instance => new Calendar();
 		public static Calendar GetInstance(Locale locale) => new Calendar();
-
-		public long TimeInMillis
-		{
-			get => new DateTimeOffset(_value).ToUnixTimeMilliseconds();
-			set => _value = DateTimeOffset.FromUnixTimeMilliseconds(value).LocalDateTime;
-		}
-
-		public Date Time
-		{
-			get => new Date(TimeInMillis);
-			set => TimeInMillis = value.Time;
-		}
 
 		public int Get(CalendarField field)
 		{
@@ -105,45 +79,6 @@ namespace Java.Util
 				default: throw new ArgumentOutOfRangeException(nameof(field));
 			}
 		}
-
-		public void Set(CalendarField field, int value)
-		{
-			switch (field)
-			{
-				case CalendarField.Year: _value = _value.AddYears(value - _value.Year); break;
-				case CalendarField.Month: _value = _value.AddMonths(value - (_value.Month - 1)); break;
-				case CalendarField.DayOfMonth: _value = _value.AddDays(value - _value.Day); break;
-				case CalendarField.HourOfDay: _value = _value.AddHours(value - _value.Hour); break;
-				case CalendarField.Minute: _value = _value.AddMinutes(value - _value.Minute); break;
-				case CalendarField.Second: _value = _value.AddSeconds(value - _value.Second); break;
-				case CalendarField.Millisecond: _value = _value.AddMilliseconds(value - _value.Millisecond); break;
-				default: throw new ArgumentOutOfRangeException(nameof(field));
-			}
-		}
-
-		public void Set(int year, int month, int day)
-		{
-			_value = new DateTime(year, 1, 1, _value.Hour, _value.Minute, _value.Second, _value.Kind).AddMonths(month).AddDays(day - 1);
-		}
-
-		public void Add(CalendarField field, int amount)
-		{
-			switch (field)
-			{
-				case CalendarField.Year: _value = _value.AddYears(amount); break;
-				case CalendarField.Month: _value = _value.AddMonths(amount); break;
-				case CalendarField.DayOfMonth:
-				case CalendarField.DayOfYear:
-				case CalendarField.DayOfWeek: _value = _value.AddDays(amount); break;
-				case CalendarField.WeekOfYear: _value = _value.AddDays(7 * amount); break;
-				case CalendarField.HourOfDay:
-				case CalendarField.Hour: _value = _value.AddHours(amount); break;
-				case CalendarField.Minute: _value = _value.AddMinutes(amount); break;
-				case CalendarField.Second: _value = _value.AddSeconds(amount); break;
-				case CalendarField.Millisecond: _value = _value.AddMilliseconds(amount); break;
-				default: throw new ArgumentOutOfRangeException(nameof(field));
-			}
-		}
 	}
 
 	public class ArrayList : Java.Lang.Object, IList
@@ -151,13 +86,9 @@ namespace Java.Util
 		readonly List<object> _items = new List<object>();
 
 		public ArrayList() { }
-		public ArrayList(ICollection items) { foreach (var i in items) _items.Add(i); }
 
 		public bool Add(Java.Lang.Object item) { _items.Add(item); return true; }
 		int IList.Add(object value) { _items.Add(value); return _items.Count - 1; }
-		public Java.Lang.Object Get(int index) => Java.Lang.Object.FromObject(_items[index]);
-		public int Size() => _items.Count;
-		public bool IsEmpty => _items.Count == 0;
 		public void Clear() => _items.Clear();
 		public bool Contains(object value) => _items.Contains(value);
 		public int IndexOf(object value) => _items.IndexOf(value);

@@ -106,9 +106,6 @@ namespace FFImageLoading.Work
 
 	public interface IScheduledWork
 	{
-		bool IsCancelled { get; }
-		bool IsCompleted { get; }
-		void Cancel();
 	}
 
 	/// <summary>What to load and how; built fluently from ImageService.LoadUrl and run by Into/IntoAsync.</summary>
@@ -173,12 +170,6 @@ namespace FFImageLoading.Work
 		}
 
 		public List<ITransformation> Transformations { get; } = new List<ITransformation>();
-
-		public TaskParameter Transform(ITransformation transformation)
-		{
-			Transformations.Add(transformation);
-			return this;
-		}
 
 		internal string CacheKey => Path + ";" + DownSampleWidth + "x" + DownSampleHeight + string.Concat(Transformations.Select(t => ";" + t.Key));
 	}

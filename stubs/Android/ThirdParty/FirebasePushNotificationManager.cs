@@ -38,16 +38,5 @@ namespace Plugin.FirebasePushNotification
 				lock (_lock)
 					_delayedNotificationData = data;
 		}
-
-		/// <summary>Gives the data of the notification that opened the app once, then forgets it.</summary>
-		public static IDictionary<string, object> TakeDelayedNotificationData()
-		{
-			lock (_lock)
-			{
-				var data = _delayedNotificationData;
-				_delayedNotificationData = null;
-				return data;
-			}
-		}
 	}
 }

@@ -40,8 +40,6 @@ namespace Google.Cloud.Vision.V1
 		public ByteString Content { get; set; } = ByteString.Empty;
 
 		public static Image FromBytes(byte[] bytes) => new Image { Content = ByteString.CopyFrom(bytes) };
-
-		public static Image FromFile(string path) => FromBytes(File.ReadAllBytes(path));
 	}
 
 	public sealed class ImageContext

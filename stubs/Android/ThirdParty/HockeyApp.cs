@@ -57,12 +57,6 @@ namespace HockeyApp.Android.Metrics
 
 		public static bool IsRegistered => AppIdentifier != null;
 
-		/// <summary>Events tracked since registration, in order.</summary>
-		public static IReadOnlyList<KeyValuePair<string, IDictionary<string, string>>> TrackedEvents
-		{
-			get { lock (_events) return _events.ToArray(); }
-		}
-
 		public static void Register(global::Android.App.Application application, string appIdentifier)
 		{
 			AppIdentifier = appIdentifier;

@@ -8,7 +8,6 @@ using System.Linq;
 
 using Android.Content;
 using Android.Graphics;
-using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
@@ -31,11 +30,6 @@ namespace Xamarin.Controls
 		}
 
 		public SignaturePadView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
-		{
-			Initialize();
-		}
-
-		protected SignaturePadView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 			Initialize();
 		}
@@ -99,22 +93,6 @@ namespace Xamarin.Controls
 		}
 
 		public bool IsBlank => _strokes.Count == 0;
-
-		/// <summary>Every stroke's points, strokes separated by an empty point (as the library gives them).</summary>
-		public PointF[] Points
-		{
-			get
-			{
-				var points = new List<PointF>();
-				foreach (var stroke in _strokes)
-				{
-					if (points.Count > 0)
-						points.Add(new PointF(-10000, -10000));
-					points.AddRange(stroke);
-				}
-				return points.ToArray();
-			}
-		}
 
 		public event EventHandler StrokeCompleted;
 		public event EventHandler Cleared;

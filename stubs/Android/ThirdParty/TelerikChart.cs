@@ -11,7 +11,6 @@ using System.Linq;
 using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
-using Android.Util;
 using Android.Widget;
 
 using Com.Telerik.Widget.Chart.Engine.ChartAreas;
@@ -80,10 +79,6 @@ namespace Com.Telerik.Widget.Palettes
 				return null;
 			return entries[index % entries.Count];
 		}
-
-		public PaletteEntry GetEntry(string family) => GetEntry(family, 0);
-
-		public int EntryCount(string family) => family != null && _families.TryGetValue(family, out var entries) ? entries.Count : 0;
 	}
 }
 
@@ -130,10 +125,6 @@ namespace Com.Telerik.Widget.Chart.Engine.ElementTree
 		{
 		}
 
-		public ChartNode(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-		{
-		}
-
 		internal ChartNode ParentNode { get; set; }
 
 		/// <summary>The area of the chart this node belongs to; null while it is in no chart.</summary>
@@ -151,10 +142,6 @@ namespace Com.Telerik.Widget.Chart.Engine.DataPoints
 		{
 		}
 
-		public DataPoint(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-		{
-		}
-
 		/// <summary>Position of the point in its series, -1 while it is in none.</summary>
 		public int Index() => IndexValue;
 
@@ -167,17 +154,9 @@ namespace Com.Telerik.Widget.Chart.Engine.DataPoints
 
 	public class SingleValueDataPoint : DataPoint
 	{
-		public SingleValueDataPoint()
-		{
-		}
-
 		public SingleValueDataPoint(double value)
 		{
 			Value = value;
-		}
-
-		public SingleValueDataPoint(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-		{
 		}
 
 		public virtual double Value { get; set; }
@@ -185,15 +164,7 @@ namespace Com.Telerik.Widget.Chart.Engine.DataPoints
 
 	public class PieDataPoint : SingleValueDataPoint
 	{
-		public PieDataPoint()
-		{
-		}
-
 		public PieDataPoint(double value) : base(value)
-		{
-		}
-
-		public PieDataPoint(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 		}
 
@@ -213,10 +184,6 @@ namespace Com.Telerik.Widget.Chart.Engine.Databinding
 	public abstract class DataPointBinding : Java.Lang.Object
 	{
 		protected DataPointBinding()
-		{
-		}
-
-		protected DataPointBinding(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 		}
 
@@ -283,11 +250,6 @@ namespace Com.Telerik.Widget.Chart.Visualization.Common
 			Init();
 		}
 
-		protected RadChartViewBase(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-			Init();
-		}
-
 		protected RadChartViewBase(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 			Init();
@@ -336,10 +298,6 @@ namespace Com.Telerik.Widget.Chart.Visualization.Common
 		IEnumerable _data;
 
 		protected ChartSeries()
-		{
-		}
-
-		protected ChartSeries(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 		}
 
@@ -401,7 +359,6 @@ namespace Com.Telerik.Widget.Chart.Visualization.Common.Renderers
 {
 	public interface IChartLabelRenderer
 	{
-		void RenderLabel(Canvas canvas, ChartNode relatedLabelNode);
 	}
 
 	public abstract class BaseLabelRenderer : Java.Lang.Object, IChartLabelRenderer
@@ -432,10 +389,6 @@ namespace Com.Telerik.Widget.Chart.Visualization.PieChart
 		{
 		}
 
-		public RadPieChartView(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-		}
-
 		public RadPieChartView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 		}
@@ -447,11 +400,6 @@ namespace Com.Telerik.Widget.Chart.Visualization.PieChart
 		AngleRange _angleRange = new AngleRange(0.0, 360.0);
 
 		public PieSeries()
-		{
-			LabelRenderer = new PieSeriesLabelRenderer(this);
-		}
-
-		public PieSeries(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 			LabelRenderer = new PieSeriesLabelRenderer(this);
 		}
@@ -512,10 +460,6 @@ namespace Com.Telerik.Widget.Chart.Visualization.PieChart
 	public class DoughnutSeries : PieSeries
 	{
 		public DoughnutSeries()
-		{
-		}
-
-		public DoughnutSeries(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 		}
 

@@ -159,8 +159,6 @@ namespace Com.Nostra13.Universalimageloader.Core
 		internal DisplayImageOptions DefaultDisplayImageOptions { get; }
 		internal IImageDownloader Downloader { get; }
 
-		public static ImageLoaderConfiguration CreateDefault(Context context) => new Builder(context).Build();
-
 		public class Builder : Java.Lang.Object
 		{
 			internal Context ContextValue;

@@ -14,8 +14,6 @@ namespace ZXing.Mobile
 {
 	public class MobileBarcodeScanningOptions
 	{
-		public List<BarcodeFormat> PossibleFormats { get; set; } = new List<BarcodeFormat>();
-
 		public static MobileBarcodeScanningOptions Default => new MobileBarcodeScanningOptions();
 	}
 
@@ -116,9 +114,6 @@ namespace ZXing.Mobile
 			Application = app;
 		}
 
-		public string TopText { get; set; }
-		public string BottomText { get; set; }
-
 		public Task<Result> Scan() => Scan(MobileBarcodeScanningOptions.Default);
 
 		public Task<Result> Scan(MobileBarcodeScanningOptions options)
@@ -151,8 +146,6 @@ namespace ZXing.Mobile
 		}
 
 		public MobileBarcodeScanningOptions ScanningOptions { get; set; } = MobileBarcodeScanningOptions.Default;
-
-		public bool IsScanning => _request != null;
 
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{

@@ -72,13 +72,6 @@ namespace Android.Content.PM
 		public string DataDir { get; set; }
 	}
 
-	public class PackageInfo : Java.Lang.Object
-	{
-		public string PackageName { get; set; }
-		public string VersionName { get; set; }
-		public int VersionCode { get; set; }
-	}
-
 	public class PackageManager : Java.Lang.Object
 	{
 		internal static readonly PackageManager Instance = new PackageManager();
@@ -93,15 +86,6 @@ namespace Android.Content.PM
 		}
 
 		public string GetApplicationLabel(ApplicationInfo info) => info.Label;
-
-		public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
-		{
-			if (packageName != AppPackageName)
-				throw new NameNotFoundException(packageName);
-			return new PackageInfo { PackageName = packageName, VersionName = App.DeviceHost.Manifest.VersionName, VersionCode = App.DeviceHost.Manifest.VersionCode };
-		}
-
-		public bool HasSystemFeature(string name) => true;
 
 		public class NameNotFoundException : Java.Lang.Exception
 		{

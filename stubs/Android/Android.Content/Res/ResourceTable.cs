@@ -112,23 +112,6 @@ namespace Android.Content.Res
 			}
 		}
 
-		/// <summary>Finds the kind and name of any resource id.</summary>
-		public static bool TryFind(int id, out string kind, out string name)
-		{
-			foreach (var k in new[] { "String", "Color", "Dimension", "Integer", "Boolean", "Drawable", "Mipmap", "Layout", "Id", "Style", "Array", "Animation", "Attribute" })
-			{
-				name = GetName(k, id);
-				if (name != null)
-				{
-					kind = k;
-					return true;
-				}
-			}
-			kind = null;
-			name = null;
-			return false;
-		}
-
 		public static string LayoutPath(int layoutId)
 		{
 			string name = GetName("Layout", layoutId);
@@ -212,14 +195,6 @@ namespace Android.Content.Res
 				name = parts[1];
 			}
 			return null;
-		}
-
-		public static IList<string> GetArray(int id)
-		{
-			string name = GetName("Array", id) ?? throw new Resources.NotFoundException("Resource ID #0x" + id.ToString("x") + " is not an array");
-			lock (_lock)
-				LoadValues();
-			return _arrays.TryGetValue(name, out var list) ? list : throw new Resources.NotFoundException("Array resource '" + name + "' is not in Resources/values");
 		}
 
 		/// <summary>Resolves text as written in a layout: a literal, or @string/name.</summary>

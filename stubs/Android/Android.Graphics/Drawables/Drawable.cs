@@ -24,15 +24,10 @@ namespace Android.Graphics.Drawables
 		public int ResourceId { get; internal set; }
 		public string ResourceName { get; internal set; }
 
-		public virtual int IntrinsicWidth => -1;
-		public virtual int IntrinsicHeight => -1;
 		public Rect Bounds { get; } = new Rect();
-		public virtual int Alpha { get; set; } = 255;
 		public ColorFilter ColorFilter { get; private set; }
-		public ColorStateList TintList { get; private set; }
 
 		public void SetBounds(int left, int top, int right, int bottom) => Bounds.Set(left, top, right, bottom);
-		public virtual Drawable Mutate() => this;
 
 		/// <summary>Makes new drawables that share this one's source (resource, bitmap, colour).</summary>
 		public virtual ConstantState GetConstantState() => new ConstantState(this);
@@ -57,11 +52,7 @@ namespace Android.Graphics.Drawables
 				return copy;
 			}
 		}
-		public void SetColorFilter(ColorFilter filter) => ColorFilter = filter;
 		public void SetColorFilter(Color color, PorterDuff.Mode mode) => ColorFilter = new PorterDuffColorFilter(color, mode);
-		public void ClearColorFilter() => ColorFilter = null;
-		public void SetTintList(ColorStateList tint) => TintList = tint;
-		public void SetTint(int tintColor) => TintList = new ColorStateList(tintColor);
 		public virtual void Draw(Canvas canvas) { }
 
 		/// <summary>Loads Resources/drawable*/name.* (or mipmap*) for a Drawable or Mipmap id; image files become bitmap drawables.</summary>
@@ -110,16 +101,12 @@ namespace Android.Graphics.Drawables
 	public class BitmapDrawable : Drawable
 	{
 		public BitmapDrawable(Bitmap bitmap) { Bitmap = bitmap; }
-		public BitmapDrawable(Resources res, Bitmap bitmap) { Bitmap = bitmap; }
 
 		public Bitmap Bitmap { get; }
-		public override int IntrinsicWidth => Bitmap?.Width ?? -1;
-		public override int IntrinsicHeight => Bitmap?.Height ?? -1;
 	}
 
 	public class ColorDrawable : Drawable
 	{
-		public ColorDrawable() { }
 		public ColorDrawable(Color color) { Color = color; }
 		public Color Color { get; set; }
 	}
@@ -129,16 +116,9 @@ namespace Android.Graphics.Drawables
 		public GradientDrawable() { }
 
 		public ShapeType Shape { get; private set; }
-		public Color Color { get; private set; }
 		public float CornerRadius { get; private set; }
-		public int StrokeWidth { get; private set; }
-		public Color StrokeColor { get; private set; }
 
 		public void SetShape(ShapeType shape) => Shape = shape;
-		public void SetColor(int argb) => Color = new Color(argb);
-		public void SetColor(Color color) => Color = color;
 		public void SetCornerRadius(float radius) => CornerRadius = radius;
-		public void SetStroke(int width, Color color) { StrokeWidth = width; StrokeColor = color; }
-		public void SetStroke(int width, int color) { StrokeWidth = width; StrokeColor = new Color(color); }
 	}
 }

@@ -1,13 +1,9 @@
 // Stand-in for the Android support library's Fragment (Android.Support.V4.App): the lifecycle
 // callbacks are run by the FragmentManager that hosts the fragment; requests for activity results
 // and permissions go through the hosting activity.
-using System;
-
 using Android.App;
 using Android.Content;
-using Android.Content.PM;
 using Android.OS;
-using Android.Runtime;
 using Android.Views;
 
 namespace Android.Support.V4.App
@@ -29,10 +25,6 @@ namespace Android.Support.V4.App
 		Bundle _arguments;
 
 		public Fragment()
-		{
-		}
-
-		protected Fragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 		}
 
@@ -63,21 +55,12 @@ namespace Android.Support.V4.App
 		public Android.Content.Res.Resources Resources => (HostActivity ?? (Context)Application.Context).Resources;
 		public View View { get; internal set; }
 		public string Tag { get; internal set; }
-		public int Id => ContainerId;
 		public FragmentManager FragmentManager => Manager;
-		public Fragment ParentFragment => Manager?.ParentFragment;
 		public Fragment TargetFragment { get; private set; }
 		public int TargetRequestCode { get; private set; }
 		public bool IsAdded => HostActivity != null && Added;
-		public bool IsDetached => Detached;
-		public bool IsRemoving => Removing;
 		public bool IsHidden { get; internal set; }
-		public bool IsResumed => State == FragmentState.Resumed;
-		public bool IsInLayout => false;
-		public bool IsVisible => IsAdded && !IsHidden && View != null && View.IsAttachedToWindow && View.Visibility == ViewStates.Visible;
-		public bool RetainInstance { get; set; }
 		public bool UserVisibleHint { get; set; } = true;
-		public bool HasOptionsMenu { get; private set; }
 		public LayoutInflater LayoutInflater { get; private set; }
 
 		/// <summary>The manager for fragments inside this one; its lifecycle follows this fragment.</summary>
@@ -96,8 +79,6 @@ namespace Android.Support.V4.App
 			}
 		}
 
-		internal FragmentManager ChildManagerOrNull => _childFragmentManager;
-
 		View ContainerLookupForChildren(int id) => View?.FindViewById(id);
 
 		internal static FragmentState ChildStateFor(FragmentState state) => state;
@@ -108,22 +89,9 @@ namespace Android.Support.V4.App
 			TargetRequestCode = requestCode;
 		}
 
-		public void SetHasOptionsMenu(bool hasMenu) => HasOptionsMenu = hasMenu;
-
-		public string GetString(int resId) => Resources.GetString(resId);
-		public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
-		public Java.Lang.ICharSequence GetText(int resId) => Resources.GetText(resId);
-
 		public FragmentActivity RequireActivity() => HostActivity ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to an activity.");
-		public Context RequireContext() => RequireActivity();
 
 		// Lifecycle callbacks
-
-		public virtual void OnAttach(Context context)
-		{
-			if (context is Android.App.Activity activity)
-				OnAttach(activity);
-		}
 
 		public virtual void OnAttach(Android.App.Activity activity)
 		{
@@ -177,10 +145,6 @@ namespace Android.Support.V4.App
 		{
 		}
 
-		public virtual void OnSaveInstanceState(Bundle outState)
-		{
-		}
-
 		public virtual void OnHiddenChanged(bool hidden)
 		{
 		}
@@ -189,15 +153,7 @@ namespace Android.Support.V4.App
 		{
 		}
 
-		public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig)
-		{
-		}
-
 		public virtual void OnActivityResult(int requestCode, int resultCode, Intent data)
-		{
-		}
-
-		public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
 		{
 		}
 
@@ -300,12 +256,6 @@ namespace Android.Support.V4.App
 		// Requests through the activity
 
 		public void StartActivity(Intent intent) => RequireActivity().StartActivity(intent);
-
-		public void StartActivityForResult(Intent intent, int requestCode) => RequireActivity().StartActivityFromFragment(this, intent, requestCode);
-
-		public void RequestPermissions(string[] permissions, int requestCode) => RequireActivity().RequestPermissionsFromFragment(this, permissions, requestCode);
-
-		public bool ShouldShowRequestPermissionRationale(string permission) => false;
 
 		public override string ToString() => GetType().Name + (Tag != null ? "{" + Tag + "}" : "");
 	}

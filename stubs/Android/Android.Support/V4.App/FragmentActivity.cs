@@ -1,7 +1,6 @@
 // Stand-in for the support library's FragmentActivity, DialogFragment, pager adapters and
 // ActivityCompat: the activity's lifecycle drives its FragmentManager; results and permission answers
 // for requests a fragment made go back to that fragment.
-using System;
 using System.Collections.Generic;
 
 using Android.App;
@@ -22,8 +21,6 @@ namespace Android.Support.V4.App
 		bool _activityCreatedDispatched;
 
 		public FragmentActivity() { }
-
-		protected FragmentActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public FragmentManager SupportFragmentManager
 		{
@@ -105,57 +102,16 @@ namespace Android.Support.V4.App
 			}
 			base.OnActivityResult(requestCode, resultCode, data);
 		}
-
-		int AllocateIndex(Fragment fragment)
-		{
-			int index = _resultFragments.IndexOf(null);
-			if (index < 0)
-			{
-				_resultFragments.Add(fragment);
-				return _resultFragments.Count - 1;
-			}
-			_resultFragments[index] = fragment;
-			return index;
-		}
-
-		public void StartActivityFromFragment(Fragment fragment, Intent intent, int requestCode)
-		{
-			if (requestCode == -1)
-			{
-				StartActivityForResult(intent, -1);
-				return;
-			}
-			if ((requestCode & unchecked((int)0xffff0000)) != 0)
-				throw new Java.Lang.IllegalArgumentException("Can only use lower 16 bits for requestCode");
-			int index = AllocateIndex(fragment);
-			StartActivityForResult(intent, ((index + 1) << 16) + (requestCode & 0xffff));
-		}
-
-		internal void RequestPermissionsFromFragment(Fragment fragment, string[] permissions, int requestCode)
-		{
-			if ((requestCode & unchecked((int)0xffff0000)) != 0)
-				throw new Java.Lang.IllegalArgumentException("Can only use lower 16 bits for requestCode");
-			DeviceHost.RequestPermissions(this, permissions, requestCode, (perms, results) =>
-			{
-				if (fragment.IsAdded)
-					fragment.OnRequestPermissionsResult(requestCode, perms, results);
-			});
-		}
 	}
 
 	public class DialogFragment : Fragment, IDialogInterfaceOnCancelListener, IDialogInterfaceOnDismissListener
 	{
-		public const int StyleNormal = 0;
 		public const int StyleNoTitle = 1;
-		public const int StyleNoFrame = 2;
-		public const int StyleNoInput = 3;
 
 		bool _dismissed;
 		bool _viewDestroyed;
 
 		public DialogFragment() { }
-
-		protected DialogFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public Dialog Dialog { get; private set; }
 		public bool ShowsDialog { get; set; } = true;
@@ -192,22 +148,7 @@ namespace Android.Support.V4.App
 		// queued, so a Dismiss before the add runs queues the remove behind it.
 		FragmentManager _showingManager;
 
-		public virtual int Show(FragmentTransaction transaction, string tag)
-		{
-			_dismissed = false;
-			transaction.Add(this, tag);
-			return transaction.Commit();
-		}
-
-		public void ShowNow(FragmentManager manager, string tag)
-		{
-			_dismissed = false;
-			manager.BeginTransaction().Add(this, tag).CommitNow();
-		}
-
 		public virtual void Dismiss() => DismissInternal();
-
-		public virtual void DismissAllowingStateLoss() => DismissInternal();
 
 		void DismissInternal()
 		{
@@ -303,8 +244,6 @@ namespace Android.Support.V4.App
 
 		protected FragmentPagerAdapter(FragmentManager fm) { _manager = fm; }
 
-		protected FragmentPagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
 		public abstract Fragment GetItem(int position);
 
 		public virtual long GetItemId(int position) => position;
@@ -377,8 +316,6 @@ namespace Android.Support.V4.App
 
 		protected FragmentStatePagerAdapter(FragmentManager fm) { _manager = fm; }
 
-		protected FragmentStatePagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
 		public abstract Fragment GetItem(int position);
 
 		public override void StartUpdate(ViewGroup container)
@@ -440,9 +377,5 @@ namespace Android.Support.V4.App
 	public class ActivityCompat : Android.Support.V4.Content.ContextCompat
 	{
 		public static void RequestPermissions(Activity activity, string[] permissions, int requestCode) => DeviceHost.RequestPermissions(activity, permissions, requestCode);
-
-		public static bool ShouldShowRequestPermissionRationale(Activity activity, string permission) => false;
-
-		public static void FinishAffinity(Activity activity) => activity.Finish();
 	}
 }

@@ -22,8 +22,6 @@ namespace Android.Support.V4.App
 
 	public interface IBackStackEntry : Android.Runtime.IJavaObject
 	{
-		int Id { get; }
-		string Name { get; }
 	}
 
 	public class FragmentManager : Java.Lang.Object
@@ -57,20 +55,9 @@ namespace Android.Support.V4.App
 			_containerLookup = containerLookup;
 		}
 
-		public bool IsDestroyed => _destroyed;
-		public bool IsStateSaved => false;
-
-		/// <summary>The fragments added to this manager, in the order they were added.</summary>
-		public IList<Fragment> Fragments => _added.ToList();
-
 		public int BackStackEntryCount => _backStack.Count;
 
-		public IBackStackEntry GetBackStackEntryAt(int index) => _backStack[index];
-
 		public event EventHandler BackStackChanged;
-
-		public void AddOnBackStackChangedListener(IOnBackStackChangedListener listener) => _backStackListeners.Add(listener);
-		public void RemoveOnBackStackChangedListener(IOnBackStackChangedListener listener) => _backStackListeners.Remove(listener);
 
 		public FragmentTransaction BeginTransaction() => new BackStackRecord(this);
 
@@ -412,18 +399,10 @@ namespace Android.Support.V4.App
 
 		public void PopBackStack(string name, PopBackStackFlags flags) => PopBackStack(name, (int)flags);
 
-		public void PopBackStack(int id, int flags) => Enqueue(() => PopInternal(null, id, flags));
-
 		public bool PopBackStackImmediate()
 		{
 			ExecutePendingTransactions();
 			return PopInternal(null, -1, 0);
-		}
-
-		public bool PopBackStackImmediate(string name, int flags)
-		{
-			ExecutePendingTransactions();
-			return PopInternal(name, -1, flags);
 		}
 
 		/// <summary>Pops the top entry (no name, no id), or every entry above the named one (and it too with Inclusive).</summary>
@@ -537,8 +516,6 @@ namespace Android.Support.V4.App
 			public override FragmentTransaction Replace(int containerViewId, Fragment fragment) => AddOp(OpCmd.Replace, fragment, containerViewId, null);
 			public override FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => AddOp(OpCmd.Replace, fragment, containerViewId, tag);
 			public override FragmentTransaction Remove(Fragment fragment) => AddOp(OpCmd.Remove, fragment, 0, null);
-			public override FragmentTransaction Hide(Fragment fragment) => AddOp(OpCmd.Hide, fragment, 0, null);
-			public override FragmentTransaction Show(Fragment fragment) => AddOp(OpCmd.Show, fragment, 0, null);
 			public override FragmentTransaction Detach(Fragment fragment) => AddOp(OpCmd.Detach, fragment, 0, null);
 			public override FragmentTransaction Attach(Fragment fragment) => AddOp(OpCmd.Attach, fragment, 0, null);
 
@@ -548,8 +525,6 @@ namespace Android.Support.V4.App
 				Name = name;
 				return this;
 			}
-
-			public override bool IsEmpty => Ops.Count == 0;
 
 			void CheckCommit()
 			{
@@ -580,33 +555,21 @@ namespace Android.Support.V4.App
 
 	public abstract class FragmentTransaction : Java.Lang.Object
 	{
-		public const int TransitNone = 0;
-		public const int TransitFragmentOpen = 4097;
-		public const int TransitFragmentClose = 8194;
-		public const int TransitFragmentFade = 4099;
-
 		public abstract FragmentTransaction Add(Fragment fragment, string tag);
 		public abstract FragmentTransaction Add(int containerViewId, Fragment fragment);
 		public abstract FragmentTransaction Add(int containerViewId, Fragment fragment, string tag);
 		public abstract FragmentTransaction Replace(int containerViewId, Fragment fragment);
 		public abstract FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag);
 		public abstract FragmentTransaction Remove(Fragment fragment);
-		public abstract FragmentTransaction Hide(Fragment fragment);
-		public abstract FragmentTransaction Show(Fragment fragment);
 		public abstract FragmentTransaction Detach(Fragment fragment);
 		public abstract FragmentTransaction Attach(Fragment fragment);
 		public abstract FragmentTransaction AddToBackStack(string name);
-		public abstract bool IsEmpty { get; }
 		public abstract int Commit();
 		public abstract int CommitAllowingStateLoss();
 		public abstract void CommitNow();
 		public abstract void CommitNowAllowingStateLoss();
 
 		// Animations and transitions are not shown; the calls are accepted as on a device with animations off.
-		public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
 		public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
-		public FragmentTransaction SetTransition(int transit) => this;
-		public FragmentTransaction SetReorderingAllowed(bool reorderingAllowed) => this;
-		public FragmentTransaction DisallowAddToBackStack() => this;
 	}
 }

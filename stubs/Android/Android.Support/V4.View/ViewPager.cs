@@ -24,7 +24,6 @@ namespace Android.Support.V4.View
 		internal event Action DataSetChanged;
 
 		protected PagerAdapter() { }
-		protected PagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public abstract int Count { get; }
 		public abstract bool IsViewFromObject(View view, Java.Lang.Object @object);
@@ -36,8 +35,6 @@ namespace Android.Support.V4.View
 		public virtual void FinishUpdate(ViewGroup container) { }
 		public virtual int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
 		public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
-		public string GetPageTitle(int position) => GetPageTitleFormatted(position)?.ToString();
-		public virtual float GetPageWidth(int position) => 1f;
 
 		public virtual void NotifyDataSetChanged() => DataSetChanged?.Invoke();
 	}
@@ -109,8 +106,6 @@ namespace Android.Support.V4.View
 			}
 		}
 
-		public int PageMargin { get; set; }
-
 		public void SetCurrentItem(int item, bool smoothScroll)
 		{
 			if (_adapter == null || _adapter.Count <= 0)
@@ -149,15 +144,6 @@ namespace Android.Support.V4.View
 
 		public void AddOnPageChangeListener(IOnPageChangeListener listener) => _listeners.Add(listener);
 		public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => _listeners.Remove(listener);
-		public void ClearOnPageChangeListeners() => _listeners.Clear();
-
-		[Obsolete]
-		public void SetOnPageChangeListener(IOnPageChangeListener listener)
-		{
-			_listeners.Clear();
-			if (listener != null)
-				_listeners.Add(listener);
-		}
 
 		public void SetPageTransformer(bool reverseDrawingOrder, IPageTransformer transformer) => PageTransformer = transformer;
 		public IPageTransformer PageTransformer { get; private set; }
@@ -295,7 +281,6 @@ namespace Android.Support.V4.View
 
 		public interface IPageTransformer : IJavaObject
 		{
-			void TransformPage(View page, float position);
 		}
 	}
 }

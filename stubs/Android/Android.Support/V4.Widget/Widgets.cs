@@ -23,9 +23,7 @@ namespace Android.Support.V4.Widget
 		readonly Dictionary<int, int> _lockModes = new Dictionary<int, int>();
 		readonly List<IDrawerListener> _listeners = new List<IDrawerListener>();
 
-		public DrawerLayout(Context context) : base(context) { }
 		public DrawerLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected DrawerLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public event EventHandler<DrawerOpenedEventArgs> DrawerOpened;
 		public event EventHandler<DrawerClosedEventArgs> DrawerClosed;
@@ -74,7 +72,6 @@ namespace Android.Support.V4.Widget
 
 		public bool IsDrawerOpen(int drawerGravity) => _open.Contains(Side(drawerGravity));
 		public bool IsDrawerOpen(Android.Views.View drawer) => drawer.LayoutParameters is LayoutParams p && _open.Contains(Side(p.Gravity));
-		public bool IsDrawerVisible(int drawerGravity) => IsDrawerOpen(drawerGravity);
 
 		public void OpenDrawer(int gravity)
 		{
@@ -88,8 +85,6 @@ namespace Android.Support.V4.Widget
 			}
 		}
 
-		public void OpenDrawer(GravityFlags gravity) => OpenDrawer((int)gravity);
-
 		public void CloseDrawer(int gravity)
 		{
 			int side = Side(gravity);
@@ -101,8 +96,6 @@ namespace Android.Support.V4.Widget
 				DrawerClosed?.Invoke(this, new DrawerClosedEventArgs(drawer));
 			}
 		}
-
-		public void CloseDrawer(GravityFlags gravity) => CloseDrawer((int)gravity);
 
 		public void CloseDrawers()
 		{
@@ -126,11 +119,6 @@ namespace Android.Support.V4.Widget
 				OpenDrawer(side);
 		}
 
-		public int GetDrawerLockMode(int edgeGravity) => _lockModes.TryGetValue(Side(edgeGravity), out var mode) ? mode : LockModeUnlocked;
-
-		public void AddDrawerListener(IDrawerListener listener) => _listeners.Add(listener);
-		public void RemoveDrawerListener(IDrawerListener listener) => _listeners.Remove(listener);
-
 		IEnumerable<Android.Views.View> IVisibleChildren.VisibleChildren()
 		{
 			foreach (var child in Children)
@@ -142,8 +130,6 @@ namespace Android.Support.V4.Widget
 
 		public new class LayoutParams : MarginLayoutParams
 		{
-			public LayoutParams(int width, int height) : base(width, height) { }
-			public LayoutParams(int width, int height, int gravity) : base(width, height) { Gravity = gravity; }
 			public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
 			public int Gravity { get; set; }
 		}
@@ -152,8 +138,6 @@ namespace Android.Support.V4.Widget
 		{
 			void OnDrawerOpened(Android.Views.View drawerView);
 			void OnDrawerClosed(Android.Views.View drawerView);
-			void OnDrawerSlide(Android.Views.View drawerView, float slideOffset);
-			void OnDrawerStateChanged(int newState);
 		}
 
 		public class DrawerOpenedEventArgs : EventArgs
@@ -171,37 +155,14 @@ namespace Android.Support.V4.Widget
 
 	public class NestedScrollView : FrameLayout
 	{
-		public NestedScrollView(Context context) : base(context) { }
 		public NestedScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected NestedScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-		public bool FillViewport { get; set; }
 		public bool NestedScrollingEnabled { get; set; } = true;
-
-		public event EventHandler<ScrollChangeEventArgs> ScrollChange;
-
-		public void SmoothScrollTo(int x, int y)
-		{
-			int oldX = ScrollX, oldY = ScrollY;
-			ScrollTo(x, y);
-			ScrollChange?.Invoke(this, new ScrollChangeEventArgs(this, x, y, oldX, oldY));
-		}
-
-		public bool FullScroll(FocusSearchDirection direction)
-		{
-			SmoothScrollTo(ScrollX, direction == FocusSearchDirection.Up ? 0 : ScrollY);
-			return true;
-		}
 	}
 
 	/// <summary>Shows and hides at once (no minimum show time).</summary>
 	public class ContentLoadingProgressBar : ProgressBar
 	{
-		public ContentLoadingProgressBar(Context context) : base(context) { }
 		public ContentLoadingProgressBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		protected ContentLoadingProgressBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-		public void Show() => Visibility = ViewStates.Visible;
-		public void Hide() => Visibility = ViewStates.Gone;
 	}
 }

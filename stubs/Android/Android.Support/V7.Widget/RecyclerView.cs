@@ -19,15 +19,12 @@ namespace Android.Support.V7.Widget
 	public class RecyclerView : ViewGroup
 	{
 		public const int NoPosition = -1;
-		public const int Horizontal = 0;
-		public const int Vertical = 1;
 
 		Adapter _adapter;
 		LayoutManager _layoutManager;
 		readonly List<ViewHolder> _holders = new List<ViewHolder>();
 		readonly List<ItemDecoration> _decorations = new List<ItemDecoration>();
 		readonly List<IOnItemTouchListener> _touchListeners = new List<IOnItemTouchListener>();
-		readonly List<OnScrollListener> _scrollListeners = new List<OnScrollListener>();
 		bool _binding;
 		bool _rebindPosted;
 
@@ -37,14 +34,9 @@ namespace Android.Support.V7.Widget
 		protected RecyclerView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public bool HasFixedSize { get; set; }
-		public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
 		public bool NestedScrollingEnabled { get; set; } = true;
 		public int ItemViewCacheSize { get; private set; } = 2;
 		public void SetItemViewCacheSize(int size) => ItemViewCacheSize = size;
-		public ItemAnimator ItemAnimatorValue { get; private set; }
-		public void SetItemAnimator(ItemAnimator animator) => ItemAnimatorValue = animator;
-
-		public Adapter GetAdapter() => _adapter;
 
 		public void SetAdapter(Adapter adapter)
 		{
@@ -68,8 +60,6 @@ namespace Android.Support.V7.Widget
 			}
 		}
 
-		public void SwapAdapter(Adapter adapter, bool removeAndRecycleExistingViews) => SetAdapter(adapter);
-
 		public LayoutManager GetLayoutManager() => _layoutManager;
 
 		public void SetLayoutManager(LayoutManager layout)
@@ -83,15 +73,8 @@ namespace Android.Support.V7.Widget
 
 		public void AddItemDecoration(ItemDecoration decor) => _decorations.Add(decor);
 		public void RemoveItemDecoration(ItemDecoration decor) => _decorations.Remove(decor);
-		public int ItemDecorationCount => _decorations.Count;
 
 		public void AddOnItemTouchListener(IOnItemTouchListener listener) => _touchListeners.Add(listener);
-		public void RemoveOnItemTouchListener(IOnItemTouchListener listener) => _touchListeners.Remove(listener);
-		public void AddOnScrollListener(OnScrollListener listener) => _scrollListeners.Add(listener);
-		public void RemoveOnScrollListener(OnScrollListener listener) => _scrollListeners.Remove(listener);
-		public void ClearOnScrollListeners() => _scrollListeners.Clear();
-
-		public event EventHandler<ScrollEventArgs> Scroll;
 
 		/// <summary>Item touch listeners see the touch first and may take it, as in RecyclerView.</summary>
 		public override bool OnInterceptTouchEvent(MotionEvent e)
@@ -128,53 +111,11 @@ namespace Android.Support.V7.Widget
 			base.RequestDisallowInterceptTouchEvent(disallowIntercept);
 		}
 
-		/// <summary>Scrolling shows nothing new (every item is already bound); the scroll listeners are told.</summary>
-		public void ScrollToPosition(int position)
-		{
-			if (_layoutManager != null)
-				_layoutManager.ScrollTarget = position;
-			ReportScroll(0, 0);
-		}
-
-		public void SmoothScrollToPosition(int position) => ScrollToPosition(position);
-
-		public override void ScrollBy(int x, int y) => ReportScroll(x, y);
-
-		void ReportScroll(int dx, int dy)
-		{
-			foreach (var l in _scrollListeners.ToList())
-				l.OnScrolled(this, dx, dy);
-			Scroll?.Invoke(this, new ScrollEventArgs(this, dx, dy));
-		}
-
-		public class ScrollEventArgs : EventArgs
-		{
-			public ScrollEventArgs(RecyclerView recyclerView, int dx, int dy) { RecyclerView = recyclerView; Dx = dx; Dy = dy; }
-			public RecyclerView RecyclerView { get; }
-			public int Dx { get; }
-			public int Dy { get; }
-		}
-
-		/// <summary>The holders of the bound items, in adapter order.</summary>
-		public IReadOnlyList<ViewHolder> Holders => _holders.ToList();
-
 		public ViewHolder FindViewHolderForAdapterPosition(int position) => _holders.FirstOrDefault(h => h.AdapterPosition == position);
-		public ViewHolder FindViewHolderForLayoutPosition(int position) => FindViewHolderForAdapterPosition(position);
 
 		public ViewHolder GetChildViewHolder(View child) => _holders.FirstOrDefault(h => h.ItemView == child);
 
-		public ViewHolder FindContainingViewHolder(View view)
-		{
-			for (View v = view; v != null; v = v.Parent as View)
-			{
-				if (v.Parent == this)
-					return GetChildViewHolder(v);
-			}
-			return null;
-		}
-
 		public int GetChildAdapterPosition(View child) => GetChildViewHolder(child)?.AdapterPosition ?? NoPosition;
-		public int GetChildLayoutPosition(View child) => GetChildAdapterPosition(child);
 
 		void ClearHolders()
 		{
@@ -296,8 +237,6 @@ namespace Android.Support.V7.Widget
 				ItemView = itemView ?? throw new Java.Lang.IllegalArgumentException("itemView may not be null");
 			}
 
-			protected ViewHolder(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
 			public View ItemView { get; }
 			internal RecyclerView Owner;
 			internal int Position = NoPosition;
@@ -305,12 +244,7 @@ namespace Android.Support.V7.Widget
 			internal long ItemIdValue = NoPosition;
 
 			public int AdapterPosition => Position;
-			public int LayoutPosition => Position;
-			public int OldPosition => NoPosition;
 			public int ItemViewType => ItemViewTypeValue;
-			public long ItemId => ItemIdValue;
-			public bool IsRecyclable { get; set; } = true;
-			public void SetIsRecyclable(bool recyclable) => IsRecyclable = recyclable;
 
 			public override string ToString() => "ViewHolder{" + GetType().Name + " position=" + Position + "}";
 		}
@@ -320,7 +254,6 @@ namespace Android.Support.V7.Widget
 			internal readonly List<RecyclerView> Observers = new List<RecyclerView>();
 
 			protected Adapter() { }
-			protected Adapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 			public abstract int ItemCount { get; }
 			public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
@@ -328,8 +261,6 @@ namespace Android.Support.V7.Widget
 			public virtual int GetItemViewType(int position) => 0;
 			public virtual long GetItemId(int position) => NoPosition;
 			public bool HasStableIds { get; set; }
-			public void SetHasStableIds(bool hasStableIds) => HasStableIds = hasStableIds;
-			public bool HasObservers => Observers.Count > 0;
 
 			public virtual void OnViewAttachedToWindow(Java.Lang.Object holder) { }
 			public virtual void OnViewDetachedFromWindow(Java.Lang.Object holder) { }
@@ -349,8 +280,6 @@ namespace Android.Support.V7.Widget
 					rv.RebindItem(position);
 			}
 
-			public void NotifyItemChanged(int position, Java.Lang.Object payload) => NotifyItemChanged(position);
-
 			public void NotifyItemRangeChanged(int positionStart, int itemCount)
 			{
 				for (int i = positionStart; i < positionStart + itemCount; i++)
@@ -364,52 +293,24 @@ namespace Android.Support.V7.Widget
 				foreach (var rv in Observers.ToList())
 					rv.RebindLater();
 			}
-
-			public void NotifyItemRemoved(int position) => NotifyDataSetChanged();
-			public void NotifyItemRangeRemoved(int positionStart, int itemCount) => NotifyDataSetChanged();
-			public void NotifyItemMoved(int fromPosition, int toPosition) => NotifyDataSetChanged();
 		}
 
 		public abstract class LayoutManager : Java.Lang.Object
 		{
 			protected LayoutManager() { }
-			protected LayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 			internal RecyclerView RecyclerView { get; set; }
-			internal int ScrollTarget { get; set; }
-
-			public int ItemCount => RecyclerView?.GetAdapter()?.ItemCount ?? 0;
-			public int ChildCount => RecyclerView?.ChildCount ?? 0;
-			public View GetChildAt(int index) => RecyclerView?.GetChildAt(index);
-			public View FindViewByPosition(int position) => RecyclerView?.FindViewHolderForAdapterPosition(position)?.ItemView;
-			public virtual bool CanScrollVertically() => false;
-			public virtual bool CanScrollHorizontally() => false;
-			public void ScrollToPosition(int position) => ScrollTarget = position;
 		}
 
 		public abstract class ItemDecoration : Java.Lang.Object
 		{
 			protected ItemDecoration() { }
-			protected ItemDecoration(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 			public virtual void GetItemOffsets(Rect outRect, View view, RecyclerView parent, State state) { }
-			public virtual void OnDraw(Canvas c, RecyclerView parent, State state) { }
-			public virtual void OnDrawOver(Canvas c, RecyclerView parent, State state) { }
 		}
 
 		public class State : Java.Lang.Object
 		{
-			public int ItemCount { get; internal set; }
-		}
-
-		public abstract class ItemAnimator : Java.Lang.Object
-		{
-		}
-
-		public abstract class OnScrollListener : Java.Lang.Object
-		{
-			public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
-			public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
 		}
 
 		public interface IOnItemTouchListener : IJavaObject
@@ -434,20 +335,8 @@ namespace Android.Support.V7.Widget
 			ReverseLayout = reverseLayout;
 		}
 
-		protected LinearLayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
 		public int Orientation { get; set; }
 		public bool ReverseLayout { get; set; }
-		public bool StackFromEnd { get; set; }
-
-		public override bool CanScrollVertically() => Orientation == Vertical;
-		public override bool CanScrollHorizontally() => Orientation == Horizontal;
-
-		public int FindFirstVisibleItemPosition() => ItemCount > 0 ? 0 : RecyclerView.NoPosition;
-		public int FindFirstCompletelyVisibleItemPosition() => FindFirstVisibleItemPosition();
-		public int FindLastVisibleItemPosition() => ItemCount - 1;
-		public int FindLastCompletelyVisibleItemPosition() => ItemCount - 1;
-		public void ScrollToPositionWithOffset(int position, int offset) => ScrollTarget = position;
 	}
 
 	public class GridLayoutManager : LinearLayoutManager
@@ -457,49 +346,6 @@ namespace Android.Support.V7.Widget
 			SpanCount = spanCount;
 		}
 
-		public GridLayoutManager(Context context, int spanCount, int orientation, bool reverseLayout) : base(context, orientation, reverseLayout)
-		{
-			SpanCount = spanCount;
-		}
-
 		public int SpanCount { get; set; }
-
-		public SpanSizeLookup SpanSizeLookupValue { get; private set; }
-		public void SetSpanSizeLookup(SpanSizeLookup lookup) => SpanSizeLookupValue = lookup;
-
-		public abstract class SpanSizeLookup : Java.Lang.Object
-		{
-			public abstract int GetSpanSize(int position);
-		}
-	}
-
-	public class StaggeredGridLayoutManager : RecyclerView.LayoutManager
-	{
-		public StaggeredGridLayoutManager(int spanCount, int orientation)
-		{
-			SpanCount = spanCount;
-			Orientation = orientation;
-		}
-
-		public int SpanCount { get; set; }
-		public int Orientation { get; set; }
-	}
-
-	/// <summary>A plain toolbar view with a title; the app draws its own toolbar.</summary>
-	public class Toolbar : Android.Views.ViewGroup
-	{
-		public Toolbar(Context context) : base(context) { }
-		public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public string Title { get; set; }
-		public string Subtitle { get; set; }
-	}
-
-	public class CardView : Android.Widget.FrameLayout
-	{
-		public CardView(Context context) : base(context) { }
-		public CardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public float Radius { get; set; }
-		public float CardElevation { get; set; }
-		public void SetCardBackgroundColor(Color color) => SetBackgroundColor(color);
 	}
 }
