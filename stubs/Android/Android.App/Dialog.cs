@@ -16,8 +16,6 @@ namespace Android.App
 		bool _created;
 		IDialogInterfaceOnDismissListener _dismissListener;
 		IDialogInterfaceOnCancelListener _cancelListener;
-		IDialogInterfaceOnShowListener _showListener;
-		View _contentView;
 
 		public Dialog(Context context) : this(context, 0)
 		{
@@ -55,7 +53,6 @@ namespace Android.App
 		{
 			var decor = (ViewGroup)Window.DecorView;
 			decor.RemoveAllViews();
-			_contentView = view;
 			if (view != null)
 				decor.AddView(view);
 		}
@@ -111,7 +108,6 @@ namespace Android.App
 			Window.DecorView.DispatchAttachedToWindow();
 			DeviceHost.Register(this);
 			Window.DecorView.RequestLayout();
-			_showListener?.OnShow(this);
 			ShowEvent?.Invoke(this, EventArgs.Empty);
 		}
 
@@ -157,7 +153,7 @@ namespace Android.App
 		}
 	}
 
-	/// <summary>What an alert dialog shows: title, message, buttons, items and an optional custom view.</summary>
+	/// <summary>What an alert dialog shows: title, message, buttons and an optional custom view.</summary>
 	public sealed class AlertContent
 	{
 		public const int Button1 = 16908313;
@@ -172,8 +168,6 @@ namespace Android.App
 
 		public string Message { get; internal set; }
 		public View CustomView { get; internal set; }
-		public string[] Items { get; internal set; }
-		internal EventHandler<DialogClickEventArgs> ItemHandler;
 
 		internal static int ViewIdFor(int which)
 		{
@@ -185,7 +179,7 @@ namespace Android.App
 			}
 		}
 
-		/// <summary>Builds the alert's view: title, message, items, custom view, then the buttons.</summary>
+		/// <summary>Builds the alert's view: title, message, custom view, then the buttons.</summary>
 		internal View Build(Dialog dialog)
 		{
 			var context = dialog.Context;
@@ -194,20 +188,6 @@ namespace Android.App
 				root.AddView(new TextView(context) { Id = TitleId, Text = dialog.Title });
 			if (Message != null)
 				root.AddView(new TextView(context) { Id = MessageId, Text = Message });
-			if (Items != null)
-			{
-				for (int i = 0; i < Items.Length; i++)
-				{
-					int which = i;
-					var item = new TextView(context) { Id = Android.Resource.Id.Text1, Text = Items[i], Clickable = true };
-					item.Click += (s, e) =>
-					{
-						ItemHandler?.Invoke(dialog, new DialogClickEventArgs(which));
-						dialog.Dismiss();
-					};
-					root.AddView(item);
-				}
-			}
 			if (CustomView != null)
 			{
 				if (CustomView.Parent is ViewGroup oldParent)
@@ -244,7 +224,7 @@ namespace Android.App
 		}
 	}
 
-	public class AlertDialog : Dialog, IAlertDialog
+	public class AlertDialog : Dialog
 	{
 		readonly AlertContent _alert = new AlertContent();
 
@@ -260,11 +240,6 @@ namespace Android.App
 		public void SetMessage(string message) => SetMessage(message == null ? null : new Java.Lang.String(message));
 		public virtual void SetView(View view) => _alert.CustomView = view;
 		public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => _alert.SetButton(whichButton, text, null, handler);
-	}
-
-	/// <summary>What both AlertDialog classes (this one and the support library's) offer their builder.</summary>
-	public interface IAlertDialog
-	{
 	}
 
 	public enum ProgressDialogStyle

@@ -78,7 +78,6 @@ namespace Android.Content
 		public string Type { get; set; }
 		public ActivityFlags Flags { get; set; }
 		public ComponentName Component { get; set; }
-		public Bundle Extras => _extras;
 
 		public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
 		public Intent SetType(string type) { Type = type; return this; }
@@ -142,11 +141,6 @@ namespace Android.Content
 	public interface IDialogInterfaceOnCancelListener : Android.Runtime.IJavaObject
 	{
 		void OnCancel(IDialogInterface dialog);
-	}
-
-	public interface IDialogInterfaceOnShowListener : Android.Runtime.IJavaObject
-	{
-		void OnShow(IDialogInterface dialog);
 	}
 
 	public class DialogClickEventArgs : EventArgs

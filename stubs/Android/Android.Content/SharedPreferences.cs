@@ -130,7 +130,6 @@ namespace Android.Content
 			readonly SharedPreferences _owner;
 			readonly Dictionary<string, object> _changes = new Dictionary<string, object>();
 			readonly HashSet<string> _removed = new HashSet<string>();
-			bool _clear;
 
 			public Editor(SharedPreferences owner) { _owner = owner; }
 
@@ -154,7 +153,7 @@ namespace Android.Content
 			{
 				lock (_owner._lock)
 				{
-					var values = _clear ? new Dictionary<string, object>() : new Dictionary<string, object>(_owner._values);
+					var values = new Dictionary<string, object>(_owner._values);
 					foreach (var key in _removed)
 						values.Remove(key);
 					foreach (var pair in _changes)

@@ -11,11 +11,7 @@ namespace Android.OS
 		{
 		}
 
-		public ICollection<string> KeySet() => _values.Keys;
 		public bool ContainsKey(string key) => _values.ContainsKey(key);
-		public bool IsEmpty => _values.Count == 0;
-
-		public object Get(string key) => _values.TryGetValue(key, out var v) ? v : null;
 
 		T Read<T>(string key, T defaultValue) => _values.TryGetValue(key, out var v) && v is T t ? t : defaultValue;
 

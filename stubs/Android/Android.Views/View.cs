@@ -36,8 +36,6 @@ namespace Android.Views
 		Drawable _background;
 		ViewTreeObserver _treeObserver;
 		IOnClickListener _clickListener;
-		IOnTouchListener _touchListener;
-		IOnFocusChangeListener _focusChangeListener;
 
 		public View(Context context)
 		{
@@ -262,7 +260,6 @@ namespace Android.Views
 		internal void DispatchFocusChanged(bool hasFocus)
 		{
 			OnFocusChanged(hasFocus, FocusSearchDirection.Down, null);
-			_focusChangeListener?.OnFocusChange(this, hasFocus);
 			FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus));
 		}
 
@@ -273,10 +270,12 @@ namespace Android.Views
 		// Listeners and events
 
 		public event EventHandler Click;
+#pragma warning disable CS0067 // LongClick and Drag: the app listens, but nothing on the stand-in phone long-presses or drops
 		public event EventHandler<LongClickEventArgs> LongClick;
 		public event EventHandler<TouchEventArgs> Touch;
 		public event EventHandler<FocusChangeEventArgs> FocusChange;
 		public event EventHandler<DragEventArgs> Drag;
+#pragma warning restore CS0067
 		public event EventHandler<ViewAttachedToWindowEventArgs> ViewAttachedToWindow;
 		public event EventHandler<ViewDetachedFromWindowEventArgs> ViewDetachedFromWindow;
 
@@ -324,7 +323,7 @@ namespace Android.Views
 			return handled;
 		}
 
-		/// <summary>Delivers a touch: the touch listener or Touch event first, then OnTouchEvent.</summary>
+		/// <summary>Delivers a touch: the Touch event first, then OnTouchEvent.</summary>
 		public virtual bool DispatchTouchEvent(MotionEvent e)
 		{
 			if (_enabled)
@@ -335,10 +334,6 @@ namespace Android.Views
 					Touch(this, args);
 					if (args.Handled)
 						return true;
-				}
-				else if (_touchListener != null && _touchListener.OnTouch(this, e))
-				{
-					return true;
 				}
 			}
 			return OnTouchEvent(e);
@@ -488,16 +483,6 @@ namespace Android.Views
 		public interface IOnClickListener : IJavaObject
 		{
 			void OnClick(View v);
-		}
-
-		public interface IOnTouchListener : IJavaObject
-		{
-			bool OnTouch(View v, MotionEvent e);
-		}
-
-		public interface IOnFocusChangeListener : IJavaObject
-		{
-			void OnFocusChange(View v, bool hasFocus);
 		}
 
 		public class LongClickEventArgs : EventArgs

@@ -37,7 +37,6 @@ namespace Android.Widget
 		public abstract long GetItemId(int position);
 		public abstract View GetView(int position, View convertView, ViewGroup parent);
 
-		internal event Action Changed;
 	}
 
 	public abstract class BaseAdapter<T> : BaseAdapter
@@ -142,11 +141,7 @@ namespace Android.Widget
 			get => _adapter;
 			set
 			{
-				if (_adapter is BaseAdapter old)
-					old.Changed -= Populate;
 				_adapter = value;
-				if (_adapter is BaseAdapter b)
-					b.Changed += Populate;
 				Populate();
 			}
 		}

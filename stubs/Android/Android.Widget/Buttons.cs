@@ -26,7 +26,6 @@ namespace Android.Widget
 	{
 		bool _checked;
 		bool _broadcasting;
-		IOnCheckedChangeListener _listener;
 
 		protected CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
@@ -46,7 +45,6 @@ namespace Android.Widget
 				_broadcasting = true;
 				try
 				{
-					_listener?.OnCheckedChanged(this, value);
 					CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
 					CheckedStateChangedInternal?.Invoke(this, value);
 				}
@@ -76,11 +74,6 @@ namespace Android.Widget
 		{
 			public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; }
 			public bool IsChecked { get; }
-		}
-
-		public interface IOnCheckedChangeListener : IJavaObject
-		{
-			void OnCheckedChanged(CompoundButton buttonView, bool isChecked);
 		}
 	}
 
@@ -112,7 +105,6 @@ namespace Android.Widget
 		int _checkedId = NoId;
 		static int _nextGeneratedId = 0x00F00000;
 		bool _protect;
-		IOnCheckedChangeListener _listener;
 
 		public RadioGroup(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
@@ -194,7 +186,6 @@ namespace Android.Widget
 			if (_checkedId == id)
 				return;
 			_checkedId = id;
-			_listener?.OnCheckedChanged(this, id);
 			CheckedChange?.Invoke(this, new CheckedChangeEventArgs(id));
 		}
 
@@ -202,11 +193,6 @@ namespace Android.Widget
 		{
 			public CheckedChangeEventArgs(int checkedId) { CheckedId = checkedId; }
 			public int CheckedId { get; }
-		}
-
-		public interface IOnCheckedChangeListener : IJavaObject
-		{
-			void OnCheckedChanged(RadioGroup group, int checkedId);
 		}
 	}
 

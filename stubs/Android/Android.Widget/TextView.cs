@@ -26,12 +26,9 @@ namespace Android.Widget
 		}
 
 		string _text = "";
-		ICharSequence _formatted;
 		IInputFilter[] _filters = new IInputFilter[0];
 		readonly List<ITextWatcher> _watchers = new List<ITextWatcher>();
 		Editable _editable;
-		int _selectionStart;
-		int _selectionEnd;
 
 		public TextView(Context context) : base(context)
 		{
@@ -70,7 +67,6 @@ namespace Android.Widget
 			var color = attrs.GetAttributeValue(null, "textColor");
 			if (color != null && (color.StartsWith("#", StringComparison.Ordinal) || color.StartsWith("@color/", StringComparison.Ordinal)))
 				CurrentTextColor = Android.Content.Res.ResourceTable.ParseColor(color);
-			_selectionStart = _selectionEnd = _text.Length;
 		}
 
 		static InputTypes ParseInputType(string value)
@@ -106,19 +102,16 @@ namespace Android.Widget
 			set => SetText(value, BufferType.Normal);
 		}
 
-		public void SetText(string text, BufferType type) => ReplaceText(text ?? "", null);
+		public void SetText(string text, BufferType type) => ReplaceText(text ?? "");
 
-		public void SetText(ICharSequence text, BufferType type) => ReplaceText(text?.ToString() ?? "", text is Java.Lang.String ? null : text);
+		public void SetText(ICharSequence text, BufferType type) => ReplaceText(text?.ToString() ?? "");
 
 		/// <summary>Replaces the whole text: the filters see it as a replacement of the old text.</summary>
-		void ReplaceText(string text, ICharSequence formatted)
+		void ReplaceText(string text)
 		{
 			string old = _text;
 			string filtered = ApplyFilters(text, 0, old.Length);
-			if (formatted != null && filtered != text)
-				formatted = null;
-			ChangeText(filtered, 0, old.Length, filtered.Length, formatted);
-			_selectionStart = _selectionEnd = _text.Length;
+			ChangeText(filtered, 0, old.Length, filtered.Length);
 		}
 
 		string ApplyFilters(string source, int dstart, int dend)
@@ -135,7 +128,7 @@ namespace Android.Widget
 			return current.ToString();
 		}
 
-		void ChangeText(string text, int start, int before, int after, ICharSequence formatted)
+		void ChangeText(string text, int start, int before, int after)
 		{
 			bool same = text == _text;
 			var oldSeq = new Java.Lang.String(_text);
@@ -143,7 +136,6 @@ namespace Android.Widget
 				w.BeforeTextChanged(oldSeq, start, before, after);
 			BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(_text, start, before, after));
 			_text = text;
-			_formatted = formatted;
 			var newSeq = new Java.Lang.String(_text);
 			OnTextChanged(newSeq, start, before, after);
 			foreach (var w in _watchers.ToList())
@@ -204,8 +196,6 @@ namespace Android.Widget
 		{
 			if (start < 0 || start > _text.Length || stop < 0 || stop > _text.Length)
 				throw new IndexOutOfRangeException("setSpan (" + start + " ... " + stop + ") ends beyond length " + _text.Length);
-			_selectionStart = start;
-			_selectionEnd = stop;
 		}
 
 		/// <summary>The editable view of the text; every edit goes through the text view.</summary>

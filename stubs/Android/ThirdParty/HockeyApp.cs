@@ -1,6 +1,6 @@
 // Stand-in for HockeySDK.Xamarin's Android part (HockeyApp.Android), which no registry serves here.
 // There is no HockeyApp service to reach: crash reports are written as files in the app's data folder
-// and events tracked after registration are kept in memory and logged.
+// and events tracked after registration are logged.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,8 +51,6 @@ namespace HockeyApp.Android.Metrics
 {
 	public static class MetricsManager
 	{
-		static readonly List<KeyValuePair<string, IDictionary<string, string>>> _events = new List<KeyValuePair<string, IDictionary<string, string>>>();
-
 		public static string AppIdentifier { get; private set; }
 
 		public static bool IsRegistered => AppIdentifier != null;
@@ -67,8 +65,6 @@ namespace HockeyApp.Android.Metrics
 		{
 			if (!IsRegistered || string.IsNullOrEmpty(eventName))
 				return;
-			lock (_events)
-				_events.Add(new KeyValuePair<string, IDictionary<string, string>>(eventName, properties == null ? null : new Dictionary<string, string>(properties)));
 			global::Android.Util.Log.Debug("HockeyApp", "Event: " + eventName);
 		}
 	}

@@ -17,7 +17,6 @@ namespace Android.Content.Res
 		static readonly Dictionary<string, Dictionary<int, string>> _namesById = new Dictionary<string, Dictionary<int, string>>();
 		static readonly Dictionary<string, Dictionary<string, int>> _idsByName = new Dictionary<string, Dictionary<string, int>>();
 		static Dictionary<string, string> _values;
-		static Dictionary<string, List<string>> _arrays;
 		static string _folder;
 
 		/// <summary>Set by the device to point at the app's Resources folder; found beside the app assembly otherwise.</summary>
@@ -35,7 +34,7 @@ namespace Android.Content.Res
 				_folder = candidates.FirstOrDefault(Directory.Exists) ?? candidates[0];
 				return _folder;
 			}
-			set { _folder = value; _values = null; _arrays = null; }
+			set { _folder = value; _values = null; }
 		}
 
 		/// <summary>The app's Resource class: the loaded type named Resource that has a nested Layout class.</summary>
@@ -128,7 +127,6 @@ namespace Android.Content.Res
 			if (_values != null)
 				return;
 			var values = new Dictionary<string, string>(StringComparer.Ordinal);
-			var arrays = new Dictionary<string, List<string>>(StringComparer.Ordinal);
 			string dir = Path.Combine(ResourcesFolder, "values");
 			if (Directory.Exists(dir))
 			{
@@ -144,10 +142,7 @@ namespace Android.Content.Res
 						if (type == "item")
 							type = (string)el.Attribute("type") ?? "item";
 						if (type == "string-array" || type == "integer-array" || type == "array")
-						{
-							arrays[name] = el.Elements("item").Select(i => Unescape(i.Value)).ToList();
 							continue;
-						}
 						if (type == "style" || type == "declare-styleable" || type == "attr")
 							continue;
 						values[type + "/" + name] = type == "string" ? Unescape(el.Value) : el.Value.Trim();
@@ -155,7 +150,6 @@ namespace Android.Content.Res
 				}
 			}
 			_values = values;
-			_arrays = arrays;
 		}
 
 		static string Unescape(string text)

@@ -25,7 +25,7 @@ namespace Android.Support.V7.App
 		protected AppCompatDialog(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 	}
 
-	public class AlertDialog : AppCompatDialog, IAlertDialog
+	public class AlertDialog : AppCompatDialog
 	{
 		readonly AlertContent _alert = new AlertContent();
 
