@@ -12,11 +12,7 @@ namespace Android.Content
 {
 	public enum FileCreationMode
 	{
-		Private = 0,
-		Append = 32768,
-		WorldReadable = 1,
-		WorldWriteable = 2,
-		MultiProcess = 4
+		Private = 0
 	}
 
 	public abstract class Context : Java.Lang.Object

@@ -9,13 +9,7 @@ namespace Android.Content
 	[Flags]
 	public enum ActivityFlags
 	{
-		GrantReadUriPermission = 1,
-		GrantWriteUriPermission = 2,
-		NoHistory = 1073741824,
-		SingleTop = 536870912,
-		NewTask = 268435456,
-		ClearTop = 67108864,
-		ClearTask = 32768
+		GrantReadUriPermission = 1
 	}
 
 	public sealed class ComponentName : Java.Lang.Object

@@ -10,15 +10,11 @@ namespace Android.Graphics
 		public enum CompressFormat
 		{
 			Jpeg = 0,
-			Png = 1,
-			Webp = 2
+			Png = 1
 		}
 
 		public enum Config
 		{
-			Alpha8 = 1,
-			Rgb565 = 3,
-			Argb4444 = 4,
 			Argb8888 = 5
 		}
 
@@ -236,16 +232,13 @@ namespace Android.Graphics
 	{
 		public enum Align
 		{
-			Left = 0,
-			Center = 1,
-			Right = 2
+			Center = 1
 		}
 
 		public enum Style
 		{
 			Fill = 0,
-			Stroke = 1,
-			FillAndStroke = 2
+			Stroke = 1
 		}
 
 		public Paint() { }
@@ -292,24 +285,7 @@ namespace Android.Graphics
 	{
 		public enum Mode
 		{
-			Clear = 0,
-			Src = 1,
-			Dst = 2,
-			SrcOver = 3,
-			DstOver = 4,
-			SrcIn = 5,
-			DstIn = 6,
-			SrcOut = 7,
-			DstOut = 8,
-			SrcAtop = 9,
-			DstAtop = 10,
-			Xor = 11,
-			Darken = 16,
-			Lighten = 17,
-			Multiply = 13,
-			Screen = 14,
-			Add = 12,
-			Overlay = 15
+			Multiply = 13
 		}
 	}
 
@@ -350,8 +326,7 @@ namespace Android.Graphics
 	{
 		public enum Direction
 		{
-			Cw = 0,
-			Ccw = 1
+			Cw = 0
 		}
 
 		readonly System.Collections.Generic.List<string> _shapes = new System.Collections.Generic.List<string>();

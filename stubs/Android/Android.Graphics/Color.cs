@@ -75,9 +75,7 @@ namespace Android.Graphics
 	public enum TypefaceStyle
 	{
 		Normal = 0,
-		Bold = 1,
-		Italic = 2,
-		BoldItalic = 3
+		Bold = 1
 	}
 
 	/// <summary>A typeface is its family (or asset path) and style; fonts are not loaded.</summary>

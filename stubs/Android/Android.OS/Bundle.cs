@@ -39,21 +39,7 @@ namespace Android.OS
 
 	public enum BuildVersionCodes
 	{
-		Base = 1,
-		Honeycomb = 11,
-		IceCreamSandwich = 14,
-		JellyBean = 16,
-		JellyBeanMr1 = 17,
-		JellyBeanMr2 = 18,
-		Kitkat = 19,
-		Lollipop = 21,
-		LollipopMr1 = 22,
-		M = 23,
-		N = 24,
-		NMr1 = 25,
-		O = 26,
-		OMr1 = 27,
-		P = 28
+		OMr1 = 27
 	}
 
 	public static class Build

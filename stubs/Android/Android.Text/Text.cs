@@ -18,29 +18,19 @@ namespace Android.Text
 		TextFlagCapCharacters = 4096,
 		TextFlagCapWords = 8192,
 		TextFlagCapSentences = 16384,
-		TextFlagAutoCorrect = 32768,
-		TextFlagAutoComplete = 65536,
 		TextFlagMultiLine = 131072,
-		TextFlagNoSuggestions = 524288,
 		TextVariationNormal = 0,
-		TextVariationUri = 16,
 		TextVariationEmailAddress = 32,
 		TextVariationPersonName = 96,
-		TextVariationPostalAddress = 112,
 		TextVariationPassword = 128,
-		TextVariationVisiblePassword = 144,
 		NumberFlagSigned = 4096,
-		NumberFlagDecimal = 8192,
-		NumberVariationPassword = 16
+		NumberFlagDecimal = 8192
 	}
 
 	[Flags]
 	public enum SpanTypes
 	{
-		InclusiveExclusive = 17,
-		InclusiveInclusive = 18,
-		ExclusiveExclusive = 33,
-		ExclusiveInclusive = 34
+		ExclusiveExclusive = 33
 	}
 
 	public interface INoCopySpan : Android.Runtime.IJavaObject
@@ -149,10 +139,7 @@ namespace Android.Text
 	{
 		public enum TruncateAt
 		{
-			Start = 0,
-			Middle = 1,
-			End = 2,
-			Marquee = 3
+			End = 2
 		}
 	}
 

@@ -9,11 +9,7 @@ namespace Android.Views
 		Down = 0,
 		Up = 1,
 		Move = 2,
-		Cancel = 3,
-		Outside = 4,
-		PointerDown = 5,
-		PointerUp = 6,
-		Mask = 255
+		Cancel = 3
 	}
 
 	public sealed class MotionEvent : Java.Lang.Object
@@ -46,11 +42,8 @@ namespace Android.Views
 	public enum DragAction
 	{
 		Started = 1,
-		Location = 2,
 		Drop = 3,
-		Ended = 4,
-		Entered = 5,
-		Exited = 6
+		Ended = 4
 	}
 
 	public sealed class DragEvent : Java.Lang.Object
@@ -77,17 +70,9 @@ namespace Android.Views
 	[Flags]
 	public enum GravityFlags
 	{
-		NoGravity = 0,
 		Left = 3,
 		Right = 5,
 		Top = 48,
-		Bottom = 80,
-		CenterVertical = 16,
-		CenterHorizontal = 1,
-		Center = 17,
-		FillVertical = 112,
-		FillHorizontal = 7,
-		Fill = 119,
 		Start = 8388611,
 		End = 8388613
 	}
@@ -95,28 +80,14 @@ namespace Android.Views
 	[Flags]
 	public enum SoftInput
 	{
-		StateUnspecified = 0,
-		StateUnchanged = 1,
-		StateHidden = 2,
-		StateAlwaysHidden = 3,
-		StateVisible = 4,
-		StateAlwaysVisible = 5,
-		AdjustUnspecified = 0,
 		AdjustResize = 16,
-		AdjustPan = 32,
-		AdjustNothing = 48
+		AdjustPan = 32
 	}
 
 	[Flags]
 	public enum WindowManagerFlags
 	{
-		DimBehind = 2,
-		NotFocusable = 8,
-		NotTouchable = 16,
-		KeepScreenOn = 128,
-		Fullscreen = 1024,
-		Secure = 8192,
-		AltFocusableIm = 131072
+		KeepScreenOn = 128
 	}
 }
 

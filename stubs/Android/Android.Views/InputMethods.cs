@@ -6,23 +6,13 @@ namespace Android.Views.InputMethods
 	[Flags]
 	public enum ImeAction
 	{
-		Unspecified = 0,
-		None = 1,
-		Go = 2,
-		Search = 3,
-		Send = 4,
 		Next = 5,
-		Done = 6,
-		Previous = 7,
-		ImeMaskAction = 255,
-		ImeFlagNoExtractUi = 268435456
+		Done = 6
 	}
 
 	[Flags]
 	public enum HideSoftInputFlags
 	{
-		None = 0,
-		ImplicitOnly = 1,
 		NotAlways = 2
 	}
 

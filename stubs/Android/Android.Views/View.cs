@@ -537,18 +537,12 @@ namespace Android.Views
 
 	public enum MeasureSpecMode
 	{
-		Unspecified = 0,
 		Exactly = 1073741824,
 		AtMost = -2147483648
 	}
 
 	public enum FocusSearchDirection
 	{
-		Backward = 1,
-		Forward = 2,
-		Left = 17,
-		Up = 33,
-		Right = 66,
 		Down = 130
 	}
 

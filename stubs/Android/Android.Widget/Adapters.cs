@@ -267,8 +267,7 @@ namespace Android.Widget
 
 	public enum ToastLength
 	{
-		Short = 0,
-		Long = 1
+		Short = 0
 	}
 
 	/// <summary>A shown toast is recorded with DeviceHost for the device to print.</summary>

@@ -20,9 +20,7 @@ namespace Android.Widget
 	{
 		public enum BufferType
 		{
-			Normal = 0,
-			Spannable = 1,
-			Editable = 2
+			Normal = 0
 		}
 
 		string _text = "";
@@ -245,11 +243,6 @@ namespace Android.Graphics
 	[Flags]
 	public enum PaintFlags
 	{
-		AntiAlias = 1,
-		FilterBitmap = 2,
-		Dither = 4,
-		UnderlineText = 8,
-		StrikeThruText = 16,
-		FakeBoldText = 32
+		AntiAlias = 1
 	}
 }

@@ -13,7 +13,6 @@ namespace Java.Util
 		Month = 2,
 		WeekOfYear = 3,
 		DayOfMonth = 5,
-		Date = 5,
 		DayOfYear = 6,
 		DayOfWeek = 7,
 		HourOfDay = 11,

@@ -43,9 +43,7 @@ namespace FFImageLoading.Cache
 	public enum CacheType
 	{
 		Memory,
-		Disk,
-		All,
-		None
+		All
 	}
 }
 
@@ -92,10 +90,7 @@ namespace FFImageLoading.Work
 	{
 		Filepath,
 		Url,
-		ApplicationBundle,
-		CompiledResource,
-		Stream,
-		EmbeddedResource
+		CompiledResource
 	}
 
 	public interface ITransformation
@@ -226,7 +221,7 @@ namespace FFImageLoading
 				_memoryCache.Clear();
 		}
 
-		/// <summary>Only a memory cache is kept, so Disk has nothing to clear.</summary>
+		/// <summary>Only a memory cache is kept; there is no disk cache to clear.</summary>
 		public Task InvalidateCacheAsync(CacheType cacheType)
 		{
 			if (cacheType == CacheType.Memory || cacheType == CacheType.All)

@@ -195,7 +195,6 @@ namespace Com.Telerik.Widget.Chart.Visualization.Common
 {
 	public enum SeriesSelectionMode
 	{
-		None,
 		Series,
 		DataPoint
 	}
@@ -497,8 +496,7 @@ namespace Com.Telerik.Widget.Chart.Visualization.Behaviors
 	public enum ChartSelectionMode
 	{
 		None,
-		Single,
-		Multiple
+		Single
 	}
 
 	public abstract class ChartBehavior : Java.Lang.Object

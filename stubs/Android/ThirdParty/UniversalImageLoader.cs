@@ -24,7 +24,6 @@ namespace Com.Nostra13.Universalimageloader.Core.Assist
 		{
 			IoError,
 			DecodingError,
-			NetworkDenied,
 			OutOfMemory,
 			Unknown
 		}

@@ -13,56 +13,30 @@ namespace Android.Content.PM
 	[Flags]
 	public enum ConfigChanges
 	{
-		Mcc = 1,
-		Mnc = 2,
 		Locale = 4,
-		Touchscreen = 8,
 		Keyboard = 16,
 		KeyboardHidden = 32,
-		Navigation = 64,
 		Orientation = 128,
 		ScreenLayout = 256,
-		UiMode = 512,
-		ScreenSize = 1024,
-		SmallestScreenSize = 2048,
-		Density = 4096,
-		LayoutDirection = 8192,
-		FontScale = 1073741824
+		ScreenSize = 1024
 	}
 
 	public enum LaunchMode
 	{
 		Multiple = 0,
 		SingleTop = 1,
-		SingleTask = 2,
 		SingleInstance = 3
 	}
 
 	public enum ScreenOrientation
 	{
-		Unspecified = -1,
-		Landscape = 0,
-		Portrait = 1,
-		User = 2,
-		Behind = 3,
-		Sensor = 4,
-		Nosensor = 5,
-		SensorLandscape = 6,
-		SensorPortrait = 7,
-		ReverseLandscape = 8,
-		ReversePortrait = 9,
-		FullSensor = 10,
-		Locked = 14
+		Unspecified = -1
 	}
 
 	[Flags]
 	public enum PackageInfoFlags
 	{
-		Activities = 1,
-		Receivers = 2,
-		Services = 4,
-		Providers = 8,
-		MetaData = 128
+		Activities = 1
 	}
 
 	public class ApplicationInfo : Java.Lang.Object

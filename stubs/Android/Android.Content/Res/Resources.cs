@@ -9,15 +9,10 @@ namespace Android.Content.Res
 	[Flags]
 	public enum ScreenLayout
 	{
-		SizeUndefined = 0,
-		SizeSmall = 1,
-		SizeNormal = 2,
 		SizeLarge = 3,
 		SizeXlarge = 4,
 		SizeMask = 15,
-		LongNo = 16,
-		LongYes = 32,
-		LongMask = 48
+		LongNo = 16
 	}
 
 	public class Configuration : Java.Lang.Object
@@ -72,12 +67,7 @@ namespace Android.Content.Res
 
 	public enum DataType
 	{
-		Null = 0,
-		Reference = 1,
-		String = 3,
-		Dimension = 5,
-		IntDec = 16,
-		IntColorArgb8 = 28
+		Reference = 1
 	}
 
 	/// <summary>The app's assets; typefaces made from them keep the path, nothing is read.</summary>

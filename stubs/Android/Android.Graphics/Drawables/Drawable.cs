@@ -10,10 +10,7 @@ namespace Android.Graphics.Drawables
 {
 	public enum ShapeType
 	{
-		Rectangle = 0,
-		Oval = 1,
-		Line = 2,
-		Ring = 3
+		Rectangle = 0
 	}
 
 	public class Drawable : Java.Lang.Object

@@ -16,7 +16,6 @@ namespace Android.Support.V4.App
 	[Flags]
 	public enum PopBackStackFlags
 	{
-		None = 0,
 		Inclusive = 1
 	}
 
