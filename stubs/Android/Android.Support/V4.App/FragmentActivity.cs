@@ -235,51 +235,38 @@ namespace Android.Support.V4.App
 		}
 	}
 
-	/// <summary>Pages are fragments that stay in the manager (detached when off screen), tagged android:switcher:&lt;pager id&gt;:&lt;item id&gt;.</summary>
-	public abstract class FragmentPagerAdapter : Android.Support.V4.View.PagerAdapter
+	/// <summary>
+	/// What both fragment pager adapters share: pages are fragments, added and taken away in one
+	/// transaction per update, and the primary page is the one the user sees.
+	/// </summary>
+	public abstract class FragmentPagerAdapterBase : Android.Support.V4.View.PagerAdapter
 	{
 		readonly FragmentManager _manager;
 		FragmentTransaction _current;
 		Fragment _primary;
 
-		protected FragmentPagerAdapter(FragmentManager fm) { _manager = fm; }
+		private protected FragmentPagerAdapterBase(FragmentManager fm) { _manager = fm; }
+
+		private protected FragmentManager Manager => _manager;
+		private protected Fragment Primary => _primary;
+
+		/// <summary>The transaction of the update under way, begun when first asked for.</summary>
+		private protected FragmentTransaction Transaction
+		{
+			get
+			{
+				if (_current == null)
+					_current = _manager.BeginTransaction();
+				return _current;
+			}
+		}
 
 		public abstract Fragment GetItem(int position);
-
-		public virtual long GetItemId(int position) => position;
 
 		public override void StartUpdate(ViewGroup container)
 		{
 			if (container.Id == Android.Views.View.NoId)
 				throw new Java.Lang.IllegalStateException("ViewPager with adapter " + this + " requires a view id");
-		}
-
-		public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
-		{
-			if (_current == null)
-				_current = _manager.BeginTransaction();
-			long itemId = GetItemId(position);
-			string name = "android:switcher:" + container.Id + ":" + itemId;
-			var fragment = _manager.FindFragmentByTag(name);
-			if (fragment != null)
-			{
-				_current.Attach(fragment);
-			}
-			else
-			{
-				fragment = GetItem(position);
-				_current.Add(container.Id, fragment, name);
-			}
-			if (fragment != _primary)
-				fragment.UserVisibleHint = false;
-			return fragment;
-		}
-
-		public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
-		{
-			if (_current == null)
-				_current = _manager.BeginTransaction();
-			_current.Detach((Fragment)@object);
 		}
 
 		public override void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object)
@@ -306,72 +293,66 @@ namespace Android.Support.V4.App
 		public override bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object) => ((Fragment)@object).View == view;
 	}
 
-	/// <summary>Pages are fragments that are removed when off screen and made again with GetItem.</summary>
-	public abstract class FragmentStatePagerAdapter : Android.Support.V4.View.PagerAdapter
+	/// <summary>Pages are fragments that stay in the manager (detached when off screen), tagged android:switcher:&lt;pager id&gt;:&lt;item id&gt;.</summary>
+	public abstract class FragmentPagerAdapter : FragmentPagerAdapterBase
 	{
-		readonly FragmentManager _manager;
-		FragmentTransaction _current;
-		readonly List<Fragment> _fragments = new List<Fragment>();
-		Fragment _primary;
+		protected FragmentPagerAdapter(FragmentManager fm) : base(fm) { }
 
-		protected FragmentStatePagerAdapter(FragmentManager fm) { _manager = fm; }
+		public virtual long GetItemId(int position) => position;
 
-		public abstract Fragment GetItem(int position);
-
-		public override void StartUpdate(ViewGroup container)
+		public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
 		{
-			if (container.Id == Android.Views.View.NoId)
-				throw new Java.Lang.IllegalStateException("ViewPager with adapter " + this + " requires a view id");
+			var transaction = Transaction;
+			long itemId = GetItemId(position);
+			string name = "android:switcher:" + container.Id + ":" + itemId;
+			var fragment = Manager.FindFragmentByTag(name);
+			if (fragment != null)
+			{
+				transaction.Attach(fragment);
+			}
+			else
+			{
+				fragment = GetItem(position);
+				transaction.Add(container.Id, fragment, name);
+			}
+			if (fragment != Primary)
+				fragment.UserVisibleHint = false;
+			return fragment;
 		}
+
+		public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) => Transaction.Detach((Fragment)@object);
+	}
+
+	/// <summary>Pages are fragments that are removed when off screen and made again with GetItem.</summary>
+	public abstract class FragmentStatePagerAdapter : FragmentPagerAdapterBase
+	{
+		readonly List<Fragment> _fragments = new List<Fragment>();
+
+		protected FragmentStatePagerAdapter(FragmentManager fm) : base(fm) { }
 
 		public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
 		{
 			if (_fragments.Count > position && _fragments[position] != null)
 				return _fragments[position];
-			if (_current == null)
-				_current = _manager.BeginTransaction();
+			var transaction = Transaction;
 			var fragment = GetItem(position);
 			while (_fragments.Count <= position)
 				_fragments.Add(null);
 			fragment.UserVisibleHint = false;
 			_fragments[position] = fragment;
-			_current.Add(container.Id, fragment);
+			transaction.Add(container.Id, fragment);
 			return fragment;
 		}
 
 		public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
 		{
 			var fragment = (Fragment)@object;
-			if (_current == null)
-				_current = _manager.BeginTransaction();
+			var transaction = Transaction;
 			while (_fragments.Count <= position)
 				_fragments.Add(null);
 			_fragments[position] = null;
-			_current.Remove(fragment);
+			transaction.Remove(fragment);
 		}
-
-		public override void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object)
-		{
-			var fragment = @object as Fragment;
-			if (fragment == _primary)
-				return;
-			if (_primary != null)
-				_primary.UserVisibleHint = false;
-			if (fragment != null)
-				fragment.UserVisibleHint = true;
-			_primary = fragment;
-		}
-
-		public override void FinishUpdate(ViewGroup container)
-		{
-			if (_current != null)
-			{
-				_current.CommitNowAllowingStateLoss();
-				_current = null;
-			}
-		}
-
-		public override bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object) => ((Fragment)@object).View == view;
 	}
 
 	public class ActivityCompat : Android.Support.V4.Content.ContextCompat
