@@ -8,14 +8,9 @@ namespace Android.Media
 {
 	public enum Orientation
 	{
-		Undefined = 0,
 		Normal = 1,
-		FlipHorizontal = 2,
 		Rotate180 = 3,
-		FlipVertical = 4,
-		Transpose = 5,
 		Rotate90 = 6,
-		Transverse = 7,
 		Rotate270 = 8
 	}
 
@@ -34,20 +29,12 @@ namespace Android.Media
 
 		readonly Dictionary<string, int> _tags = new Dictionary<string, int>();
 
-		public ExifInterface(string filename)
-		{
-			using (var stream = File.OpenRead(filename))
-				Read(stream);
-		}
-
 		public ExifInterface(Stream inputStream)
 		{
 			Read(inputStream);
 		}
 
 		public int GetAttributeInt(string tag, int defaultValue) => _tags.TryGetValue(tag, out var v) ? v : defaultValue;
-
-		public string GetAttribute(string tag) => _tags.TryGetValue(tag, out var v) ? v.ToString(System.Globalization.CultureInfo.InvariantCulture) : null;
 
 		void Read(Stream stream)
 		{

@@ -43,9 +43,7 @@ namespace FFImageLoading.Cache
 	public enum CacheType
 	{
 		Memory,
-		Disk,
-		All,
-		None
+		All
 	}
 }
 
@@ -92,10 +90,7 @@ namespace FFImageLoading.Work
 	{
 		Filepath,
 		Url,
-		ApplicationBundle,
-		CompiledResource,
-		Stream,
-		EmbeddedResource
+		CompiledResource
 	}
 
 	public interface ITransformation
@@ -106,9 +101,6 @@ namespace FFImageLoading.Work
 
 	public interface IScheduledWork
 	{
-		bool IsCancelled { get; }
-		bool IsCompleted { get; }
-		void Cancel();
 	}
 
 	/// <summary>What to load and how; built fluently from ImageService.LoadUrl and run by Into/IntoAsync.</summary>
@@ -174,12 +166,6 @@ namespace FFImageLoading.Work
 
 		public List<ITransformation> Transformations { get; } = new List<ITransformation>();
 
-		public TaskParameter Transform(ITransformation transformation)
-		{
-			Transformations.Add(transformation);
-			return this;
-		}
-
 		internal string CacheKey => Path + ";" + DownSampleWidth + "x" + DownSampleHeight + string.Concat(Transformations.Select(t => ";" + t.Key));
 	}
 
@@ -235,7 +221,7 @@ namespace FFImageLoading
 				_memoryCache.Clear();
 		}
 
-		/// <summary>Only a memory cache is kept, so Disk has nothing to clear.</summary>
+		/// <summary>Only a memory cache is kept; there is no disk cache to clear.</summary>
 		public Task InvalidateCacheAsync(CacheType cacheType)
 		{
 			if (cacheType == CacheType.Memory || cacheType == CacheType.All)

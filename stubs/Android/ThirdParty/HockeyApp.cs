@@ -1,6 +1,6 @@
 // Stand-in for HockeySDK.Xamarin's Android part (HockeyApp.Android), which no registry serves here.
 // There is no HockeyApp service to reach: crash reports are written as files in the app's data folder
-// and events tracked after registration are kept in memory and logged.
+// and events tracked after registration are logged.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,17 +51,9 @@ namespace HockeyApp.Android.Metrics
 {
 	public static class MetricsManager
 	{
-		static readonly List<KeyValuePair<string, IDictionary<string, string>>> _events = new List<KeyValuePair<string, IDictionary<string, string>>>();
-
 		public static string AppIdentifier { get; private set; }
 
 		public static bool IsRegistered => AppIdentifier != null;
-
-		/// <summary>Events tracked since registration, in order.</summary>
-		public static IReadOnlyList<KeyValuePair<string, IDictionary<string, string>>> TrackedEvents
-		{
-			get { lock (_events) return _events.ToArray(); }
-		}
 
 		public static void Register(global::Android.App.Application application, string appIdentifier)
 		{
@@ -73,8 +65,6 @@ namespace HockeyApp.Android.Metrics
 		{
 			if (!IsRegistered || string.IsNullOrEmpty(eventName))
 				return;
-			lock (_events)
-				_events.Add(new KeyValuePair<string, IDictionary<string, string>>(eventName, properties == null ? null : new Dictionary<string, string>(properties)));
 			global::Android.Util.Log.Debug("HockeyApp", "Event: " + eventName);
 		}
 	}

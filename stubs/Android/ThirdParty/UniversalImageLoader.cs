@@ -24,7 +24,6 @@ namespace Com.Nostra13.Universalimageloader.Core.Assist
 		{
 			IoError,
 			DecodingError,
-			NetworkDenied,
 			OutOfMemory,
 			Unknown
 		}
@@ -158,8 +157,6 @@ namespace Com.Nostra13.Universalimageloader.Core
 		internal Context Context { get; }
 		internal DisplayImageOptions DefaultDisplayImageOptions { get; }
 		internal IImageDownloader Downloader { get; }
-
-		public static ImageLoaderConfiguration CreateDefault(Context context) => new Builder(context).Build();
 
 		public class Builder : Java.Lang.Object
 		{

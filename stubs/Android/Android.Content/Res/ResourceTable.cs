@@ -17,7 +17,6 @@ namespace Android.Content.Res
 		static readonly Dictionary<string, Dictionary<int, string>> _namesById = new Dictionary<string, Dictionary<int, string>>();
 		static readonly Dictionary<string, Dictionary<string, int>> _idsByName = new Dictionary<string, Dictionary<string, int>>();
 		static Dictionary<string, string> _values;
-		static Dictionary<string, List<string>> _arrays;
 		static string _folder;
 
 		/// <summary>Set by the device to point at the app's Resources folder; found beside the app assembly otherwise.</summary>
@@ -35,7 +34,7 @@ namespace Android.Content.Res
 				_folder = candidates.FirstOrDefault(Directory.Exists) ?? candidates[0];
 				return _folder;
 			}
-			set { _folder = value; _values = null; _arrays = null; }
+			set { _folder = value; _values = null; }
 		}
 
 		/// <summary>The app's Resource class: the loaded type named Resource that has a nested Layout class.</summary>
@@ -112,23 +111,6 @@ namespace Android.Content.Res
 			}
 		}
 
-		/// <summary>Finds the kind and name of any resource id.</summary>
-		public static bool TryFind(int id, out string kind, out string name)
-		{
-			foreach (var k in new[] { "String", "Color", "Dimension", "Integer", "Boolean", "Drawable", "Mipmap", "Layout", "Id", "Style", "Array", "Animation", "Attribute" })
-			{
-				name = GetName(k, id);
-				if (name != null)
-				{
-					kind = k;
-					return true;
-				}
-			}
-			kind = null;
-			name = null;
-			return false;
-		}
-
 		public static string LayoutPath(int layoutId)
 		{
 			string name = GetName("Layout", layoutId);
@@ -145,7 +127,6 @@ namespace Android.Content.Res
 			if (_values != null)
 				return;
 			var values = new Dictionary<string, string>(StringComparer.Ordinal);
-			var arrays = new Dictionary<string, List<string>>(StringComparer.Ordinal);
 			string dir = Path.Combine(ResourcesFolder, "values");
 			if (Directory.Exists(dir))
 			{
@@ -161,10 +142,7 @@ namespace Android.Content.Res
 						if (type == "item")
 							type = (string)el.Attribute("type") ?? "item";
 						if (type == "string-array" || type == "integer-array" || type == "array")
-						{
-							arrays[name] = el.Elements("item").Select(i => Unescape(i.Value)).ToList();
 							continue;
-						}
 						if (type == "style" || type == "declare-styleable" || type == "attr")
 							continue;
 						values[type + "/" + name] = type == "string" ? Unescape(el.Value) : el.Value.Trim();
@@ -172,7 +150,6 @@ namespace Android.Content.Res
 				}
 			}
 			_values = values;
-			_arrays = arrays;
 		}
 
 		static string Unescape(string text)
@@ -212,14 +189,6 @@ namespace Android.Content.Res
 				name = parts[1];
 			}
 			return null;
-		}
-
-		public static IList<string> GetArray(int id)
-		{
-			string name = GetName("Array", id) ?? throw new Resources.NotFoundException("Resource ID #0x" + id.ToString("x") + " is not an array");
-			lock (_lock)
-				LoadValues();
-			return _arrays.TryGetValue(name, out var list) ? list : throw new Resources.NotFoundException("Array resource '" + name + "' is not in Resources/values");
 		}
 
 		/// <summary>Resolves text as written in a layout: a literal, or @string/name.</summary>

@@ -1,7 +1,6 @@
 // Stand-in for the support library's FragmentActivity, DialogFragment, pager adapters and
 // ActivityCompat: the activity's lifecycle drives its FragmentManager; results and permission answers
 // for requests a fragment made go back to that fragment.
-using System;
 using System.Collections.Generic;
 
 using Android.App;
@@ -22,8 +21,6 @@ namespace Android.Support.V4.App
 		bool _activityCreatedDispatched;
 
 		public FragmentActivity() { }
-
-		protected FragmentActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public FragmentManager SupportFragmentManager
 		{
@@ -105,57 +102,16 @@ namespace Android.Support.V4.App
 			}
 			base.OnActivityResult(requestCode, resultCode, data);
 		}
-
-		int AllocateIndex(Fragment fragment)
-		{
-			int index = _resultFragments.IndexOf(null);
-			if (index < 0)
-			{
-				_resultFragments.Add(fragment);
-				return _resultFragments.Count - 1;
-			}
-			_resultFragments[index] = fragment;
-			return index;
-		}
-
-		public void StartActivityFromFragment(Fragment fragment, Intent intent, int requestCode)
-		{
-			if (requestCode == -1)
-			{
-				StartActivityForResult(intent, -1);
-				return;
-			}
-			if ((requestCode & unchecked((int)0xffff0000)) != 0)
-				throw new Java.Lang.IllegalArgumentException("Can only use lower 16 bits for requestCode");
-			int index = AllocateIndex(fragment);
-			StartActivityForResult(intent, ((index + 1) << 16) + (requestCode & 0xffff));
-		}
-
-		internal void RequestPermissionsFromFragment(Fragment fragment, string[] permissions, int requestCode)
-		{
-			if ((requestCode & unchecked((int)0xffff0000)) != 0)
-				throw new Java.Lang.IllegalArgumentException("Can only use lower 16 bits for requestCode");
-			DeviceHost.RequestPermissions(this, permissions, requestCode, (perms, results) =>
-			{
-				if (fragment.IsAdded)
-					fragment.OnRequestPermissionsResult(requestCode, perms, results);
-			});
-		}
 	}
 
 	public class DialogFragment : Fragment, IDialogInterfaceOnCancelListener, IDialogInterfaceOnDismissListener
 	{
-		public const int StyleNormal = 0;
 		public const int StyleNoTitle = 1;
-		public const int StyleNoFrame = 2;
-		public const int StyleNoInput = 3;
 
 		bool _dismissed;
 		bool _viewDestroyed;
 
 		public DialogFragment() { }
-
-		protected DialogFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public Dialog Dialog { get; private set; }
 		public bool ShowsDialog { get; set; } = true;
@@ -192,22 +148,7 @@ namespace Android.Support.V4.App
 		// queued, so a Dismiss before the add runs queues the remove behind it.
 		FragmentManager _showingManager;
 
-		public virtual int Show(FragmentTransaction transaction, string tag)
-		{
-			_dismissed = false;
-			transaction.Add(this, tag);
-			return transaction.Commit();
-		}
-
-		public void ShowNow(FragmentManager manager, string tag)
-		{
-			_dismissed = false;
-			manager.BeginTransaction().Add(this, tag).CommitNow();
-		}
-
 		public virtual void Dismiss() => DismissInternal();
-
-		public virtual void DismissAllowingStateLoss() => DismissInternal();
 
 		void DismissInternal()
 		{
@@ -294,53 +235,38 @@ namespace Android.Support.V4.App
 		}
 	}
 
-	/// <summary>Pages are fragments that stay in the manager (detached when off screen), tagged android:switcher:&lt;pager id&gt;:&lt;item id&gt;.</summary>
-	public abstract class FragmentPagerAdapter : Android.Support.V4.View.PagerAdapter
+	/// <summary>
+	/// What both fragment pager adapters share: pages are fragments, added and taken away in one
+	/// transaction per update, and the primary page is the one the user sees.
+	/// </summary>
+	public abstract class FragmentPagerAdapterBase : Android.Support.V4.View.PagerAdapter
 	{
 		readonly FragmentManager _manager;
 		FragmentTransaction _current;
 		Fragment _primary;
 
-		protected FragmentPagerAdapter(FragmentManager fm) { _manager = fm; }
+		private protected FragmentPagerAdapterBase(FragmentManager fm) { _manager = fm; }
 
-		protected FragmentPagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+		private protected FragmentManager Manager => _manager;
+		private protected Fragment Primary => _primary;
+
+		/// <summary>The transaction of the update under way, begun when first asked for.</summary>
+		private protected FragmentTransaction Transaction
+		{
+			get
+			{
+				if (_current == null)
+					_current = _manager.BeginTransaction();
+				return _current;
+			}
+		}
 
 		public abstract Fragment GetItem(int position);
-
-		public virtual long GetItemId(int position) => position;
 
 		public override void StartUpdate(ViewGroup container)
 		{
 			if (container.Id == Android.Views.View.NoId)
 				throw new Java.Lang.IllegalStateException("ViewPager with adapter " + this + " requires a view id");
-		}
-
-		public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
-		{
-			if (_current == null)
-				_current = _manager.BeginTransaction();
-			long itemId = GetItemId(position);
-			string name = "android:switcher:" + container.Id + ":" + itemId;
-			var fragment = _manager.FindFragmentByTag(name);
-			if (fragment != null)
-			{
-				_current.Attach(fragment);
-			}
-			else
-			{
-				fragment = GetItem(position);
-				_current.Add(container.Id, fragment, name);
-			}
-			if (fragment != _primary)
-				fragment.UserVisibleHint = false;
-			return fragment;
-		}
-
-		public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
-		{
-			if (_current == null)
-				_current = _manager.BeginTransaction();
-			_current.Detach((Fragment)@object);
 		}
 
 		public override void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object)
@@ -367,82 +293,70 @@ namespace Android.Support.V4.App
 		public override bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object) => ((Fragment)@object).View == view;
 	}
 
-	/// <summary>Pages are fragments that are removed when off screen and made again with GetItem.</summary>
-	public abstract class FragmentStatePagerAdapter : Android.Support.V4.View.PagerAdapter
+	/// <summary>Pages are fragments that stay in the manager (detached when off screen), tagged android:switcher:&lt;pager id&gt;:&lt;item id&gt;.</summary>
+	public abstract class FragmentPagerAdapter : FragmentPagerAdapterBase
 	{
-		readonly FragmentManager _manager;
-		FragmentTransaction _current;
-		readonly List<Fragment> _fragments = new List<Fragment>();
-		Fragment _primary;
+		protected FragmentPagerAdapter(FragmentManager fm) : base(fm) { }
 
-		protected FragmentStatePagerAdapter(FragmentManager fm) { _manager = fm; }
+		public virtual long GetItemId(int position) => position;
 
-		protected FragmentStatePagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-		public abstract Fragment GetItem(int position);
-
-		public override void StartUpdate(ViewGroup container)
+		public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
 		{
-			if (container.Id == Android.Views.View.NoId)
-				throw new Java.Lang.IllegalStateException("ViewPager with adapter " + this + " requires a view id");
+			var transaction = Transaction;
+			long itemId = GetItemId(position);
+			string name = "android:switcher:" + container.Id + ":" + itemId;
+			var fragment = Manager.FindFragmentByTag(name);
+			if (fragment != null)
+			{
+				transaction.Attach(fragment);
+			}
+			else
+			{
+				fragment = GetItem(position);
+				transaction.Add(container.Id, fragment, name);
+			}
+			if (fragment != Primary)
+				fragment.UserVisibleHint = false;
+			return fragment;
 		}
+
+		public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) => Transaction.Detach((Fragment)@object);
+	}
+
+	/// <summary>Pages are fragments that are removed when off screen and made again with GetItem.</summary>
+	public abstract class FragmentStatePagerAdapter : FragmentPagerAdapterBase
+	{
+		readonly List<Fragment> _fragments = new List<Fragment>();
+
+		protected FragmentStatePagerAdapter(FragmentManager fm) : base(fm) { }
 
 		public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
 		{
 			if (_fragments.Count > position && _fragments[position] != null)
 				return _fragments[position];
-			if (_current == null)
-				_current = _manager.BeginTransaction();
+			var transaction = Transaction;
 			var fragment = GetItem(position);
 			while (_fragments.Count <= position)
 				_fragments.Add(null);
 			fragment.UserVisibleHint = false;
 			_fragments[position] = fragment;
-			_current.Add(container.Id, fragment);
+			transaction.Add(container.Id, fragment);
 			return fragment;
 		}
 
 		public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
 		{
 			var fragment = (Fragment)@object;
-			if (_current == null)
-				_current = _manager.BeginTransaction();
+			var transaction = Transaction;
 			while (_fragments.Count <= position)
 				_fragments.Add(null);
 			_fragments[position] = null;
-			_current.Remove(fragment);
+			transaction.Remove(fragment);
 		}
-
-		public override void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object)
-		{
-			var fragment = @object as Fragment;
-			if (fragment == _primary)
-				return;
-			if (_primary != null)
-				_primary.UserVisibleHint = false;
-			if (fragment != null)
-				fragment.UserVisibleHint = true;
-			_primary = fragment;
-		}
-
-		public override void FinishUpdate(ViewGroup container)
-		{
-			if (_current != null)
-			{
-				_current.CommitNowAllowingStateLoss();
-				_current = null;
-			}
-		}
-
-		public override bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object) => ((Fragment)@object).View == view;
 	}
 
 	public class ActivityCompat : Android.Support.V4.Content.ContextCompat
 	{
 		public static void RequestPermissions(Activity activity, string[] permissions, int requestCode) => DeviceHost.RequestPermissions(activity, permissions, requestCode);
-
-		public static bool ShouldShowRequestPermissionRationale(Activity activity, string permission) => false;
-
-		public static void FinishAffinity(Activity activity) => activity.Finish();
 	}
 }
