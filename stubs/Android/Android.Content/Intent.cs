@@ -36,12 +36,9 @@ namespace Android.Content
 	{
 		public const string ActionView = "android.intent.action.VIEW";
 		public const string ActionDial = "android.intent.action.DIAL";
-		public const string ActionSend = "android.intent.action.SEND";
 		public const string ActionGetContent = "android.intent.action.GET_CONTENT";
 		public const string ActionMain = "android.intent.action.MAIN";
 		public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
-		public const string ExtraSubject = "android.intent.extra.SUBJECT";
-		public const string ExtraStream = "android.intent.extra.STREAM";
 		public const string CategoryLauncher = "android.intent.category.LAUNCHER";
 
 		readonly Bundle _extras = new Bundle();
@@ -80,7 +77,6 @@ namespace Android.Content
 		public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 		public Intent AddCategory(string category) { _categories.Add(category); return this; }
 
-		public Intent PutExtra(string name, string value) { _extras.PutString(name, value); return this; }
 		public Intent PutExtra(string name, IParcelable value) { _extras.PutParcelable(name, value); return this; }
 
 		public Java.Lang.Object GetParcelableExtra(string name) => _extras.GetParcelable(name);
