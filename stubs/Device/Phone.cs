@@ -1,5 +1,5 @@
 // Stand-in for the phone: starts the app's main activity on the Android stand-in, takes a person's
-// commands (tap, type, check, item, select, back, photo, scan) and prints what the screen shows.
+// commands (tap, longpress, type, check, item, select, back, photo, scan) and prints what the screen shows.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,7 +19,7 @@ namespace VehicleAppraisal.Device
 {
 	public class Phone
 	{
-		public const string Help = "commands: screen | tap ID|TEXT | type ID TEXT | check ID on|off | item ID N | select ID N | back | photo FILE | scan TEXT | quit";
+		public const string Help = "commands: screen | tap ID|TEXT | longpress ID|TEXT | type ID TEXT | check ID on|off | item ID N | select ID N | back | photo FILE | scan TEXT | quit";
 
 		public TimeSpan IdleTimeout { get; set; } = TimeSpan.FromSeconds(30);
 
@@ -120,6 +120,12 @@ namespace VehicleAppraisal.Device
 					return null;
 				case "tap":
 					DeviceHost.Tap(Find(Rest(args, 0)));
+					return null;
+				case "longpress":
+					var pressed = Find(Rest(args, 0));
+					if (!pressed.IsShown)
+						throw new InvalidOperationException(pressed + " is not on screen");
+					pressed.PerformLongClick();
 					return null;
 				case "type":
 					if (Find(Arg(args, 0)) is DatePicker picker && DateTime.TryParse(args.Length > 1 ? args[1] : "", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var date))

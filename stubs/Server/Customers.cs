@@ -1,7 +1,8 @@
 // Stand-in for the appraisal backend: customers and organisations (shared list Customers).
 // Searches filter by the name, phone and e-mail parts the app passes and page by start/limit; one
-// customer is found by its id or its DMS (third-party) id; creates assign ids (refused while the
-// company does not allow creating customers), updates replace the record. Phone numbers are checked.
+// customer is found by its id or its DMS (third-party) id, an organisation's contact person by its id;
+// creates assign ids (refused while the company does not allow creating customers), updates replace
+// the record (a contact person inside its organisation). Phone numbers are checked.
 using System.Text.Json.Nodes;
 
 namespace VehicleAppraisal.Server
@@ -25,7 +26,7 @@ namespace VehicleAppraisal.Server
             {
                 lock (store.Sync)
                 {
-                    var customer = Find(store, id, true);
+                    var customer = Find(store, id, true) ?? OrganisationOf(store, id)?["Contact"];
                     return customer == null ? Store.Message(404, $"Customer {id} was not found.") : Store.Json(customer.DeepClone());
                 }
             });
@@ -69,7 +70,8 @@ namespace VehicleAppraisal.Server
                 {
                     var customers = SharedData.List(store, "Customers");
                     var old = Find(store, id, false);
-                    if (old == null)
+                    var organisation = old == null ? OrganisationOf(store, id) : null;
+                    if (old == null && organisation == null)
                     {
                         return Store.Message(404, $"Customer {id} was not found.");
                     }
@@ -80,6 +82,12 @@ namespace VehicleAppraisal.Server
                     }
 
                     customer["Id"] = id;
+                    if (organisation != null)
+                    {
+                        Own(customer);
+                        organisation["Contact"] = customer;
+                        return Store.Json(customer.DeepClone());
+                    }
                     customer["ThirdPartyCustomerId"] ??= old["ThirdPartyCustomerId"]?.DeepClone();
                     customer["StatusId"] = (int?)customer["StatusId"] ?? (int?)old["StatusId"] ?? 1;
                     customer["DealerId"] = (string)old["DealerId"];
@@ -120,6 +128,10 @@ namespace VehicleAppraisal.Server
         static JsonNode Find(Store store, int id, bool orThirdPartyId) =>
             All(store).FirstOrDefault(c => (int?)c["Id"] == id)
             ?? (orThirdPartyId ? All(store).FirstOrDefault(c => (int?)c["ThirdPartyCustomerId"] == id) : null);
+
+        /// <summary>The organisation whose contact person has this id (call under store.Sync).</summary>
+        static JsonNode OrganisationOf(Store store, int id) =>
+            All(store).FirstOrDefault(c => (int?)c["Contact"]?["Id"] == id);
 
         /// <summary>The next id no customer or contact person has.</summary>
         static int NextId(Store store) =>

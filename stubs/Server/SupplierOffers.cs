@@ -2,7 +2,7 @@
 // (kept in the appraisal's VehicleAppraisalSuppliers). A supplier lists the in-progress appraisals
 // it was notified of: new ones, or those it already answered ("following"); it answers with a
 // review status and a price. Valuers list the dealer's appraisals with offers the same way, one
-// row per appraisal, and an appraisal's offers, and move them on.
+// row per appraisal (its owner named as in the search rows), and an appraisal's offers, and move them on.
 using System.Text.Json.Nodes;
 
 namespace VehicleAppraisal.Server
@@ -32,7 +32,13 @@ namespace VehicleAppraisal.Server
                         .Select(x =>
                         {
                             var offer = x.Offer.DeepClone().AsObject();
-                            offer["VehicleAppraisal"] = Appraisals.Reply(store, context, x.Appraisal, null);
+                            var appraisal = Appraisals.Reply(store, context, x.Appraisal, null);
+                            // The list rows name the owner as the search rows do, a person too.
+                            if (appraisal["OwnerCustomer"] is JsonObject owner)
+                            {
+                                owner["CustomerName"] = Appraisals.CustomerName(owner);
+                            }
+                            offer["VehicleAppraisal"] = appraisal;
                             return (JsonNode)offer;
                         });
                     var skip = int.TryParse(start, out var s) ? Math.Max(s, 0) : 0;

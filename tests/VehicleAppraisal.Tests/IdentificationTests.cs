@@ -158,10 +158,11 @@ namespace VehicleAppraisal.Tests
         [Fact]
         public void SalespersonSavesTheNewAppraisal()
         {
+            // XYZ789's owner is an organisation: it and its contact person are updated on the save.
             var phone = StartNewAppraisal("sally.salesonly@harbourcity.example");
             FillCustomerAndOpenVehicle(phone);
-            PickRego(phone, "ABC123");
-            WaitFor(phone, "\"JTNK4RBE303012345\"");
+            PickRego(phone, "XYZ789");
+            WaitFor(phone, "\"MNAUMFF50JW765432\"");
             phone.Run("select tabs 2");
             phone.Run("select tabs 3");
             phone.Run("tap rbNo");
@@ -177,10 +178,13 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("The appraisal has been created.", screen);
             Assert.Contains("/ LandingFragment", phone.Run("tap OK"));
             phone.Run("tap Retrieve Appraisal");
-            Assert.Contains("\"ABC123\"", phone.Run("select tabs 1"));
+            Assert.Contains("\"XYZ789\"", phone.Run("select tabs 1"));
             // Reopened, its encumbrance page has the saved answer checked.
             phone.Run("item recyclerViewResult 0");
             Assert.Contains("rbNo  RadioButton  \"No\" [x]", phone.Run("select tabs 3"));
+            var customer = phone.Run("select tabs 0");
+            Assert.Contains("\"Coastal Plumbing Pty Ltd\"", customer);
+            Assert.Contains("\"Noah\"", customer);
         }
 
         [Fact]

@@ -73,6 +73,8 @@ namespace VehicleAppraisal.Tests
 
             Assert.Contains("The insights report has been sent.", phone.Run("tap btnEmail"));
             phone.Run("tap OK");
+            // A long press on a row asks the dialler to call its customer.
+            Assert.Contains("android.intent.action.DIAL tel:0410 100 200", phone.Run("longpress rvFilteredData/0"));
             Assert.Contains("/ PriceFragment", phone.Run("item rvFilteredData 0"));
             lock (Store.Sync)
             {

@@ -270,8 +270,8 @@ namespace Android.Views
 		// Listeners and events
 
 		public event EventHandler Click;
-#pragma warning disable CS0067 // LongClick and Drag: the app listens, but nothing on the stand-in phone long-presses or drops
 		public event EventHandler<LongClickEventArgs> LongClick;
+#pragma warning disable CS0067 // Drag: the app listens, but nothing on the stand-in phone drops
 		public event EventHandler<TouchEventArgs> Touch;
 		public event EventHandler<FocusChangeEventArgs> FocusChange;
 		public event EventHandler<DragEventArgs> Drag;
@@ -350,6 +350,16 @@ namespace Android.Views
 				return true;
 			}
 			return Clickable || LongClickable;
+		}
+
+		/// <summary>Raises LongClick, as a long press does; a disabled view ignores it.</summary>
+		public virtual bool PerformLongClick()
+		{
+			if (!_enabled || LongClick == null)
+				return false;
+			var e = new LongClickEventArgs();
+			LongClick(this, e);
+			return e.Handled;
 		}
 
 		/// <summary>Starts a drag: DeviceHost keeps it with the drag's local state (the phone has no command that drops it).</summary>
