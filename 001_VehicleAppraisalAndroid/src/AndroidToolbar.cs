@@ -231,9 +231,8 @@ namespace VehicleAppraisal.Android
                                           new SubMenuItem(SubMenu.ChangePassword, StringResources.MenuChangePassword),
                                           new SubMenuItem(SubMenu.Logout, StringResources.MenuLogOut));
 
-                    // An appraisal that is new in the app gets no Save, Print or detail print. The
-                    // review screen checks IsNewInApp but not IsLocked, so a locked appraisal that
-                    // is not new still shows Save here.
+                    // An appraisal that is new in the app gets no Save, Print or detail print, and a
+                    // locked one gets Print and detail print but no Save, as on the flow screens.
                     if (!AppraisalInstance.Instance.IsNewInApp)
                     {
                         // The inserts depend on their order. Save takes index 0 and Print index 1,
@@ -244,6 +243,8 @@ namespace VehicleAppraisal.Android
 
                         if (isValuer)
                             _subMenuList.Insert(2, new SubMenuItem(SubMenu.PrintDetail, StringResources.DetailPrint));
+                        if (AppraisalInstance.Instance.IsLocked)
+                            _subMenuList.RemoveAt(0);
                     }
 
                     _tvTitle.Text = StringResources.TitleReview;

@@ -235,6 +235,12 @@ namespace VehicleAppraisal.Tests
             Shows(phone.Run("tap button_search"), "lbl_errorMsg  AndroidTextView  \"No results found.\"");
             phone.Run("type txt_searchText/input_text_field CZS16C");
             Shows(phone.Run("tap button_search"), "locked by Sam Sales");
+            // Opened anyway, its Review offers Print but no Save over Sam's work.
+            phone.Run("tap Yes");
+            phone.Run("item stepView/rvSteps 7");
+            var menu = phone.Run("tap btn_sub_menu");
+            Assert.DoesNotContain("] Save", menu);
+            Assert.Contains("[0] Print", menu);
 
             // A scanned rego without an appraisal says so and scans again.
             phone = StartQuickGoScanner();
