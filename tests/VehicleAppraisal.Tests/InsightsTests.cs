@@ -59,13 +59,17 @@ namespace VehicleAppraisal.Tests
             phone.Run("tap ddLocation");
             phone.Run("tap rv_option/1/ImageButton_Check");
             phone.Run("tap btn_ok");
+            // A tick closed with X is not applied.
+            phone.Run("tap ddLocation");
+            phone.Run("tap rv_option/1/ImageButton_Check");
+            phone.Run("tap iv_close");
 
             phone.Run("tap ddSalesperson/tvInput");
             screen = phone.Run("item popup 1");
             Assert.Contains("Sally Salesonly", screen);
             Assert.Contains("Status- Won: 0%; Lost: 0%; Pending: 0%; Valued: 0%", screen);
             phone.Run("tap ddSalesperson/tvInput");
-            phone.Run("item popup 0");
+            Assert.DoesNotContain("\"BYR13B\"", phone.Run("item popup 0"));
 
             screen = phone.Run("tap pendingChart/StateChangeableDoughnutChartView");
             Assert.DoesNotContain("lblStatus  AndroidTextView  \"Pending\"", screen);

@@ -71,9 +71,9 @@ namespace VehicleAppraisal.Android.Implementations.UIComponents.Dialog
                 if(locationAll != null && locationAll.IsIncluded)
                     this.Locations = this.Locations.Where(l => l.IsIncluded = true).ToList();
 
-                // The adapter gets a copy of the list, so rows added to or removed from Locations
-                // later do not reach the adapter; the Location objects themselves are shared.
-                _adapter.DataSource = new List<Location>(this.Locations);
+                // The adapter gets copies of the Location objects, so ticks reach Locations only
+                // when OK hands the copies back; closing with X leaves Locations as they were.
+                _adapter.DataSource = this.Locations.Select(l => new Location { LocationId = l.LocationId, DMSLocationId = l.DMSLocationId, LocationName = l.LocationName, Status = l.Status, CompanyId = l.CompanyId, IsIncluded = l.IsIncluded }).ToList();
                 _adapter.NotifyDataSetChanged();
             }
         }
@@ -111,6 +111,7 @@ namespace VehicleAppraisal.Android.Implementations.UIComponents.Dialog
             var view = sender as View;
             if (_btnPositive?.Id == view.Id && _positiveButtonListener != null)
             {
+                Locations = _adapter.DataSource;
                 var locations = _adapter.DataSource.Where(l => l.IsIncluded).ToList();
                 // With nothing checked LocationContent is empty, with one checked it is that
                 // location's dropdown title, and with several it is a count such as "3 locations".
