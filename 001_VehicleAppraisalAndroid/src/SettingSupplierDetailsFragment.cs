@@ -219,8 +219,8 @@ namespace VehicleAppraisal.Android
         }
 
         /// <summary>
-        /// Copies only Email, FullName, PhoneNumber and the two dates. Username and
-        /// AllowNotification are not cached, so a rollback leaves them as they are.
+        /// Copies every field the edit dialog sets: Email, FullName, PhoneNumber, the two dates
+        /// and AllowNotification, so a rollback undoes the whole refused edit.
         /// </summary>
         void CacheSupplier(User source, User des)
         {
@@ -229,6 +229,7 @@ namespace VehicleAppraisal.Android
             des.PhoneNumber = source.PhoneNumber;
             des.CommenceDate = source.CommenceDate;
             des.TerminationDate = source.TerminationDate;
+            des.AllowNotification = source.AllowNotification;
         }
 
         #endregion

@@ -217,8 +217,8 @@ namespace VehicleAppraisal.Android
         }
 
         /// <summary>
-        /// Copies only these seven fields; roles, username and location are not copied, so a
-        /// rollback leaves them unchanged.
+        /// Copies every field the edit dialog sets, roles, location and the PPSR and pricing-guide
+        /// choices included, so a rollback undoes the whole refused edit.
         /// </summary>
         private void CacheUser(User source, User des)
         {
@@ -229,6 +229,10 @@ namespace VehicleAppraisal.Android
             des.TerminationDate = source.TerminationDate;
             des.DmsUserId = source.DmsUserId;
             des.AllowNotification = source.AllowNotification;
+            des.Roles = source.Roles;
+            des.DefaultLocationId = source.DefaultLocationId;
+            des.AllowPpsrSearch = source.AllowPpsrSearch;
+            des.AllowViewPricingGuides = source.AllowViewPricingGuides;
         }
 
         #endregion

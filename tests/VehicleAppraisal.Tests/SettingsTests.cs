@@ -302,6 +302,13 @@ namespace VehicleAppraisal.Tests
 
             phone.Run("tap Pat Parts");
             phone.Run("tap Button_SupplierConfig");
+            // A refused edit is rolled back whole, Notification too.
+            phone.Run("check switchNotification on");
+            phone.Run("type tfPhoneNumber 12");
+            Assert.Contains("The phone number 12 is not valid.", phone.Run("tap btnPositive"));
+            phone.Run("tap OK");
+            phone.Run("tap btnClose");
+            Assert.Contains("switchNotification  Switch  \"Notification\" [ ]", phone.Run("tap Button_SupplierConfig"));
             phone.Run("type tfPhoneNumber 0400100021");
             PickDate(phone, "tfCommenceDate", DateTime.Today.AddMonths(-1));
             PickDate(phone, "tfTerminationDate", DateTime.Today);
@@ -329,6 +336,14 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("tv_name  AndroidTextView  \"Nora Newhire\"", phone.Run("tap apcBTN_positive"));
 
             phone.Run("tap Nora Newhire");
+            // A refused edit is rolled back whole, roles and switches too.
+            phone.Run("tap button_edit");
+            phone.Run("tap frag_user_config_rbAppraiser");
+            phone.Run("check frag_user_config_switchAllowViewPricingGuides off");
+            phone.Run("type frag_user_config_tfPhoneNumber 12");
+            Assert.Contains("The phone number 12 is not valid.", phone.Run("tap apcBTN_positive"));
+            phone.Run("tap OK");
+            phone.Run("tap apcBTN_negative");
             Assert.Contains("frag_user_config_switchAllowViewPricingGuides  Switch  \"Allow View Pricing Guides\" [x]", phone.Run("tap button_edit"));
             phone.Run("type frag_user_config_tfPhoneNumber 0400 555 999");
             PickDate(phone, "frag_user_config_pickerCommenceDate", DateTime.Today.AddMonths(-1));
