@@ -17,6 +17,8 @@ namespace VehicleAppraisal.Android
         private const string KeyEmail = "KeyEmail";
 
         private string _email;
+        private GetUserInfoResponseObject _userInfoResponseObject;
+        private string _userInfoResponseString;
         private Button _btnSave;
 
         protected Button _btnCancel;
@@ -179,10 +181,25 @@ namespace VehicleAppraisal.Android
                     var userInfoResponseObject = e.ResponseObject as GetUserInfoResponseObject;
                     if (userInfoResponseObject != null)
                     {
-                        _loginSB.HandleGetUserInfoSuccess(userInfoResponseObject, e.ResponseString, false);
+                        // As on login, the user is stored only once the dealer's access is verified.
+                        _userInfoResponseObject = userInfoResponseObject;
+                        _userInfoResponseString = e.ResponseString;
+                        await _loginSB.VerifyDealerAccess(AppStorage.GetValue("StorageKeyDealerId", string.Empty));
+                    }
+                    break;
+
+                case "ServiceVerifyDealerAccessTag":
+                    var verifyDealerResponseObject = e.ResponseObject as VerifyDealerAccessResponseObject;
+                    if (verifyDealerResponseObject.IsValidAccess)
+                    {
+                        _loginSB.HandleGetUserInfoSuccess(_userInfoResponseObject, _userInfoResponseString, false);
                         // The side menu is refreshed once the user info is stored, so it shows the
                         // new profile.
                         ReloadMenu();
+                    }
+                    else
+                    {
+                        ShowErrorDialog(StringResources.ErrorDealerAccess);
                     }
                     break;
 

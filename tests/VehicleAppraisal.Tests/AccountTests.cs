@@ -222,6 +222,22 @@ namespace VehicleAppraisal.Tests
             phone.Run("tap tv_forgot_password");
             phone.Run("type txtUserId valerie.valuer");
             Assert.Contains("error \"The email address is not valid.\"", phone.Run("tap btnSendPassword"));
+
+            // A password reset signs in only where login would.
+            const string nick = "nick.north@northerntrucks.example";
+            phone.Run("type txtUserId " + nick);
+            phone.Run("tap btnSendPassword");
+            phone.Run("tap OK");
+            string code;
+            lock (Store.Sync)
+                code = Store.ResetCodes[nick].Code;
+            phone.Run("type txtCurrentPassword " + code);
+            phone.Run("type txtNewPassword Newpass77");
+            phone.Run("type txtConfirmPassword Newpass77");
+            phone.Run("tap btnSave");
+            screen = phone.Run("tap OK");
+            RestorePassword(nick);
+            Assert.Contains("\"You do not have access to this dealer.\"", screen);
         }
     }
 }
