@@ -336,8 +336,9 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("tv_name  AndroidTextView  \"Nora Newhire\"", phone.Run("tap apcBTN_positive"));
 
             phone.Run("tap Nora Newhire");
-            // A refused edit is rolled back whole, roles and switches too.
+            // One tap unticks a ticked role; a refused edit is rolled back whole, roles and switches too.
             phone.Run("tap button_edit");
+            Assert.Contains("frag_user_config_rbValuer  RadioButton  \"Valuer\" [ ]", phone.Run("tap frag_user_config_rbValuer"));
             phone.Run("tap frag_user_config_rbAppraiser");
             phone.Run("check frag_user_config_switchAllowViewPricingGuides off");
             phone.Run("type frag_user_config_tfPhoneNumber 12");

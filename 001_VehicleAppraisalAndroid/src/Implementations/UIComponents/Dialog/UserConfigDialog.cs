@@ -352,6 +352,9 @@ namespace VehicleAppraisal.Android.Implementations.UIComponents.Dialog
                     }
                 }
             }
+
+            // The Checked changes above set the flag; cleared so the first click is judged on its own.
+            _isCheckedChangedTriggered = false;
         }
 
         private void UpdateRequiredLabels()
@@ -613,8 +616,7 @@ namespace VehicleAppraisal.Android.Implementations.UIComponents.Dialog
         {
             _tvRolesError.Text = string.Empty;
             // This flag must be set before RadioButtonClick reads it. The handler order is
-            // CheckedChange first, then Click. It also gets set by the programmatic Checked
-            // changes in SetData; the next click clears it.
+            // CheckedChange first, then Click. SetData clears what its own Checked changes set.
             _isCheckedChangedTriggered = true;
         }
 
