@@ -274,7 +274,7 @@ namespace VehicleAppraisal.Android
                         option.IsEdit = _settingOptionDialog.Option.IsEdit;
                         option.Description = _settingOptionDialog.Option.Description;
                         option.DefaultPrice = _settingOptionDialog.Option.DefaultPrice;
-                        _adapter.NotifyItemChanged(_optionList.IndexOf(option));
+                        _adapter.NotifyItemChanged(_adapter.DataSource.FindIndex(category => category.Id == option.VehicleOptionTypeCategoryId));
                     }
                 }
 

@@ -207,6 +207,10 @@ namespace VehicleAppraisal.Tests
             phone.Run("tap " + bullBar + "setting_option_item_edit_button");
             phone.Run("type tf_option Steel bull bar");
             phone.Run("tap btn_positive");
+            // An edited row shows its new name at once.
+            phone.Run("tap setting_option_list/1/setting_option_item_list/0/setting_option_item_edit_button");
+            phone.Run("type tf_option Heated leather seats");
+            Assert.Contains("RadioButton  \"Heated leather seats\"", phone.Run("tap btn_positive"));
             phone.Run("tap " + bullBar + "setting_option_item_checkbox");
             Assert.Contains("The settings have been saved.", Save(phone));
 
