@@ -67,9 +67,9 @@ namespace VehicleAppraisal.Android
             imageView.Click += ImageView_Click;
             imageView.SetImageDrawable(null);
 
-            // A remote URL takes priority over a local path and is downsampled to 480x480. If both
-            // are empty, the slot stays blank.
-            if (!string.IsNullOrEmpty(item.ImageUrl))
+            // A local photo not yet uploaded takes priority over the remote URL, which is
+            // downsampled to 480x480. If both are empty, the slot stays blank.
+            if (!string.IsNullOrEmpty(item.ImageUrl) && string.IsNullOrEmpty(item.LocalImageUrl))
             {
                 await ImageService.Instance.LoadUrl(item.ImageUrl)
                                     .DownSample(width: 480, height: 480)

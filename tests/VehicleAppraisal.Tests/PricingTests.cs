@@ -125,6 +125,16 @@ namespace VehicleAppraisal.Tests
             var phone = OpenAppraisal(Valuer, "GXQ28G");
             phone.Run("item rvSteps 5");
             phone.Run("item ImageList 0");
+            // A saved photo retaken on a new install: Review shows the new one.
+            phone.Run("tap btnUploadPicture");
+            phone.Run("photo " + RetrieveTests.Plate("plate-xq.png"));
+            phone.Run("tap btnBack");
+            phone.Run("tap btn_sub_menu");
+            Assert.Contains("The appraisal has been updated.", phone.Run("item popup 0"));
+            _fixture.NewPhoneData();
+            phone = OpenAppraisal(Valuer, "GXQ28G");
+            phone.Run("item rvSteps 5");
+            phone.Run("item ImageList 0");
             phone.Run("tap btnTakePicture");
             phone.Run("tap btnTakePicture");
             phone.Run("photo " + RetrieveTests.Plate());
