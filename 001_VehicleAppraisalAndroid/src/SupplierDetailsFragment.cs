@@ -482,14 +482,14 @@ namespace VehicleAppraisal.Android
                 _lblEmptyExterior.Visibility = ViewStates.Visible;
             }
 
-            if (appraisal.Inclusions != null && appraisal.Inclusions.Count > 0)
+            if (appraisal.Inclusions != null && appraisal.Inclusions.Exists(inclusion => inclusion.Status == 1))
             {
                 _inclusionAdapter.DataSource.Clear();
-                _inclusionAdapter.DataSource.AddRange(appraisal.Inclusions);
+                _inclusionAdapter.DataSource.AddRange(appraisal.Inclusions.FindAll(inclusion => inclusion.Status == 1));
                 _inclusionAdapter.NotifyDataSetChanged();
                 // The list scrolls only with more than two rows. One or two rows are shown without
                 // scrolling inside the parent layout.
-                _rvInclusions.Scrollable = appraisal.Inclusions.Count > 2;
+                _rvInclusions.Scrollable = _inclusionAdapter.DataSource.Count > 2;
                 _lblEmptyInclusion.Visibility = ViewStates.Gone;
             }
             else
@@ -498,12 +498,12 @@ namespace VehicleAppraisal.Android
                 _lblEmptyInclusion.Visibility = ViewStates.Visible;
             }
 
-            if (appraisal.Options != null && appraisal.Options.Count > 0)
+            if (appraisal.Options != null && appraisal.Options.Exists(option => option.Status == 1))
             {
                 _optionAdapter.DataSource.Clear();
-                _optionAdapter.DataSource.AddRange(appraisal.Options);
+                _optionAdapter.DataSource.AddRange(appraisal.Options.FindAll(option => option.Status == 1));
                 _optionAdapter.NotifyDataSetChanged();
-                _rvOptions.Scrollable = appraisal.Options.Count > 2;
+                _rvOptions.Scrollable = _optionAdapter.DataSource.Count > 2;
                 _lblEmptyOption.Visibility = ViewStates.Gone;
             }
             else

@@ -245,6 +245,7 @@ namespace VehicleAppraisal.Share
 			// Inner join: damages whose type id is not in local storage are dropped from the
 			// summary.
 			return (from damage in AppraisalInstance.Instance.ExteriorConditionList
+					where damage.Status == 1
 					join damageType in storedExteriorDamages on damage.ConditionTypeId equals damageType.Id
 					select new AppraisalDamage { DamageType = damageType.Description, Description = damage.ConditionDescription, Cost = damage.ConditionValue })
 					.ToList();
@@ -254,6 +255,7 @@ namespace VehicleAppraisal.Share
 		{
 			List<VehicleInteriorCondition> storedInteriorDamages = await Screen.DatabaseStorage.GetAll<VehicleInteriorCondition>();
 			return (from damage in AppraisalInstance.Instance.InteriorConditionList
+					where damage.Status == 1
 					join damageType in storedInteriorDamages on damage.ConditionTypeId equals damageType.Id
 					select new AppraisalDamage { DamageType = damageType.Description, Description = damage.ConditionDescription, Cost = damage.ConditionValue })
 					.ToList();
@@ -263,6 +265,7 @@ namespace VehicleAppraisal.Share
 		{
 			List<VehicleInclusion> vehicleInclusions = await Screen.DatabaseStorage.GetAll<VehicleInclusion>();
 			return (from inclusion in AppraisalInstance.Instance.InclusionList
+					where inclusion.Status == 1
 					join vehicleInclusion in vehicleInclusions on inclusion.VehicleInclusionId equals vehicleInclusion.Id
 					select new AppraisalInclusionSummary { InclusionName = vehicleInclusion.Description, Description = inclusion.Description, Cost = inclusion.InclusionValue ?? 0 })
 					.ToList();
@@ -272,6 +275,7 @@ namespace VehicleAppraisal.Share
 		{
 			List<VehicleOptionType> optionTypes = await Screen.DatabaseStorage.GetAll<VehicleOptionType>();
 			return (from option in AppraisalInstance.Instance.OptionList
+					where option.Status == 1
 					join optionType in optionTypes on option.OptionTypeId equals optionType.Id
 					select new AppraisalOptionSummary { OptionName = optionType.Description, Description = option.Description, Cost = option.OptionValue ?? 0 })
 					.ToList();

@@ -189,6 +189,17 @@ namespace VehicleAppraisal.Tests
             screen = phone.Run("tap btnOptionAmountDetail");
             Assert.Contains("tvOptionName  TextView  \"Alloy wheels\"", screen);
             Assert.Contains("tv_total_amount  AndroidTextViewHeavy  \"$400\"", screen);
+
+            // Unticked, the option is no longer listed.
+            phone.Run("back");
+            phone.Run("item rvSteps 4");
+            phone.Run("item rvOptionTypeCategory 1");
+            phone.Run("tap rvOptionList/0/rv_option_detail/0/btn_check");
+            phone.Run("item viewStepNavigation/rvSteps 7");
+            phone.Run("select tab_review 3");
+            screen = phone.Run("tap btnOptionAmountDetail");
+            Assert.Contains("tv_total_amount  AndroidTextViewHeavy  \"$0\"", screen);
+            Assert.DoesNotContain("Alloy wheels", screen);
         }
 
         [Fact]
@@ -279,6 +290,13 @@ namespace VehicleAppraisal.Tests
             phone.Run("tap btnDeleteExterior");
             phone.Run("tap Yes");
             Assert.Contains("tvConditionPrice  TextView  \"$0\"", phone.Run("screen"));
+            // The damage summary lists the active damages only.
+            phone.Run("item rvSteps 7");
+            phone.Run("select tab_review 3");
+            screen = phone.Run("tap btnExteriorCostDetail");
+            Assert.Contains("== dialog DamageSummaryDialog", screen);
+            Assert.DoesNotContain("tvDamageType", screen);
+            phone.Run("back");
             Save(phone);
 
             _fixture.NewPhoneData();

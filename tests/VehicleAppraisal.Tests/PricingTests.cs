@@ -192,6 +192,23 @@ namespace VehicleAppraisal.Tests
         [Fact]
         public void SupplierSeesDetailsAndMakesAnOfferTheDealerSees()
         {
+            // An inclusion and an option ticked and saved, then unticked and saved.
+            var valuer = OpenAppraisal(Valuer, "AXQ10A");
+            valuer.Run("item rvSteps 3");
+            valuer.Run("check rvInclusions/0/cbIncluded on");
+            valuer.Run("item rvSteps 4");
+            valuer.Run("item rvOptionTypeCategory 1");
+            valuer.Run("tap rvOptionList/0/rv_option_detail/0/btn_check");
+            valuer.Run("tap btn_sub_menu");
+            valuer.Run("item popup 0");
+            valuer.Run("tap OK");
+            valuer.Run("tap rvOptionList/0/rv_option_detail/0/btn_check");
+            valuer.Run("item rvSteps 3");
+            valuer.Run("check rvInclusions/0/cbIncluded off");
+            valuer.Run("tap btn_sub_menu");
+            Assert.Contains("The appraisal has been updated.", valuer.Run("item popup 0"));
+            _fixture.NewPhoneData();
+
             var (phone, _) = _fixture.StartApp();
             var list = _fixture.SignIn(phone, Supplier);
             Assert.Contains("/ SupplierViewFragment", list);
@@ -201,6 +218,8 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("/ SupplierDetailsFragment", details);
             Assert.Contains("txtVehicleRego  AndroidTextView  \"AXQ10A\"", details);
             Assert.Contains("lbl_name  AndroidTextView  \"Front left\"", details);
+            Assert.Contains("lblEmptyInclusion  AndroidTextView  \"No records found.\"", details);
+            Assert.Contains("lblEmptyOption  AndroidTextView  \"No records found.\"", details);
             // Refused without a price, the offer goes once the price is given.
             phone.Run("tap ddStatus/tvInput");
             phone.Run("item popup 2");
