@@ -89,7 +89,7 @@ namespace VehicleAppraisal.Android
             base.OnStart();
             // The body style can only be changed while no damage markers exist, since the markers
             // are placed relative to the current car picture.
-            _ddBodyStyle.Enabled = AppraisalInstance.Instance.ExteriorConditionList.Count == 0;
+            _ddBodyStyle.Enabled = _exteriorSB.GetActiveConditions().Count == 0;
             // The cached lists must be loaded before BindData, which reads them. The server
             // request comes last, and its reply is handled in OnResponseSuccess.
             await PopulateDataSources();
@@ -273,7 +273,7 @@ namespace VehicleAppraisal.Android
             BindTotalCost();
             // Re-evaluated after each added marker, so the body style dropdown locks as soon as
             // the first damage is placed.
-            _ddBodyStyle.Enabled = AppraisalInstance.Instance.ExteriorConditionList.Count == 0;
+            _ddBodyStyle.Enabled = _exteriorSB.GetActiveConditions().Count == 0;
         }
 
         private void BodyStyleItemClick(object sender, DropDownItemClickEventArgs e)

@@ -79,7 +79,7 @@ namespace VehicleAppraisal.Android
 
             // The seat count is locked once any interior mark exists, since the picture the marks
             // sit on depends on it.
-            _ddNoOfSeats.Enabled = AppraisalInstance.Instance.InteriorConditionList.Count == 0;
+            _ddNoOfSeats.Enabled = _interiorSB.GetActiveConditions().Count == 0;
             // Local data is bound first so the screen fills at once. The seat request then runs,
             // and its response arrives in OnResponseSuccess.
             await PopulateDataSources();
@@ -248,7 +248,7 @@ namespace VehicleAppraisal.Android
         {
             BindTotalCost();
             // Adding the first mark disables the seat dropdown, matching the rule in OnStart.
-            _ddNoOfSeats.Enabled = AppraisalInstance.Instance.InteriorConditionList.Count == 0;
+            _ddNoOfSeats.Enabled = _interiorSB.GetActiveConditions().Count == 0;
         }
 
         private void NoOfSeatsItemClick(object sender, DropDownItemClickEventArgs e)

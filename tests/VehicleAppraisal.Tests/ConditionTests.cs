@@ -289,7 +289,10 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("/ ConditionDescriptionFragment", screen);
             phone.Run("tap btnDeleteExterior");
             phone.Run("tap Yes");
-            Assert.Contains("tvConditionPrice  TextView  \"$0\"", phone.Run("screen"));
+            screen = phone.Run("screen");
+            Assert.Contains("tvConditionPrice  TextView  \"$0\"", screen);
+            // With no active damage left, the body style can be changed again.
+            Assert.DoesNotContain("ddBodyStyle  DropDownField (disabled)", screen);
             // The damage summary lists the active damages only.
             phone.Run("item rvSteps 7");
             phone.Run("select tab_review 3");
