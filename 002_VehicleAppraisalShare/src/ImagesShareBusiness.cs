@@ -68,7 +68,7 @@ namespace VehicleAppraisal.Share
                         imagesList.Add(image);
                     }
 
-                    image.IsEdited = image.ImageDescription != shadedOutlineStyle.ImageDescription || !string.IsNullOrEmpty(shadedOutlineStyle.ImageLocalUrl);
+                    image.IsEdited |= image.ImageDescription != shadedOutlineStyle.ImageDescription || !string.IsNullOrEmpty(shadedOutlineStyle.ImageLocalUrl);
                     image.LocalImageUrl = shadedOutlineStyle.ImageLocalUrl;
                     image.ImageUrl = shadedOutlineStyle.ImageUrl;
                     image.ImageDescription = shadedOutlineStyle.ImageDescription;

@@ -97,6 +97,19 @@ namespace VehicleAppraisal.Tests
             var images = (JsonArray)Stored("5e1d0a00-0000-4000-8000-000000000010")["VehicleAppraisalImages"];
             Assert.Equal(2, images.Count);
             Assert.Contains(images, i => (string)i["Description"] == "Front view" && (bool)i["IsHeroImage"]);
+
+            // On a new install, a saved photo's new description is kept when its slot is opened again.
+            _fixture.NewPhoneData();
+            _fixture.StoreSignIn(Email, "DEMO01");
+            phone = Open("KXQ37B");
+            phone.Run("item stepView/rvSteps 5");
+            phone.Run("item ImageList 2");
+            phone.Run("type tvDescription Side view");
+            phone.Run("tap btnBack");
+            phone.Run("item ImageList 2");
+            phone.Run("tap btnBack");
+            Assert.Contains("The appraisal has been updated.", Save(phone));
+            Assert.Contains((JsonArray)Stored("5e1d0a00-0000-4000-8000-000000000010")["VehicleAppraisalImages"], i => (string)i["Description"] == "Side view");
         }
 
         [Fact]
