@@ -593,7 +593,7 @@ namespace VehicleAppraisal.Android
                     await _completionSB.SubmitAppraisal();
                 }
             }
-            else
+            else if (IsPageValidated())
             {
                 Navigator.Navigate(InitScreen(ScreenType.Pricing), true);
             }

@@ -168,6 +168,9 @@ namespace VehicleAppraisal.Tests
             phone.Run("select vpg_review 3");
 
             Assert.Contains("-  TextView  \"Clear\"", phone.Run("tap signatureView"));
+            // Next goes to Pricing with the signature; back on Completion it shows as stored.
+            Assert.Contains("/ PriceFragment", phone.Run("tap btnSave"));
+            Assert.Contains("signatureView  CustomSignatureView (disabled)", phone.Run("back"));
             phone.Run("check rdWon on");
             phone.Run("check switchNotification on");
             var valuers = phone.Run("screen");
