@@ -478,8 +478,6 @@ namespace VehicleAppraisal.Share
                 IsLocked = ExistingAppraisal.IsLocked;
                 BaseValue = ExistingAppraisal.BaseValue ?? 0;
 
-                CalculateAppraisalValue();
-
                 // Body style and seat count replace the Init defaults of 1 and 2 only when the
                 // stored appraisal has a value.
                 if (ExistingAppraisal.ExteriorBodyStyleId.HasValue)
@@ -517,6 +515,7 @@ namespace VehicleAppraisal.Share
                 UpdateTotalInclusionCost();
                 UpdateTotalInteriorConditionCost();
                 UpdateTotalExteriorConditionCost();
+                CalculateAppraisalValue();
             }
         }
 

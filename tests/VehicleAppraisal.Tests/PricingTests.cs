@@ -239,6 +239,15 @@ namespace VehicleAppraisal.Tests
             _fixture.NewPhoneData();
             var pricing = OpenAppraisal(Valuer, "AXQ10A").Run("screen");
             Assert.Matches("lblName  AndroidTextView  \"Sue Supplier\"\\s+tvPrice  AndroidTextView  \"\\$5,200\"\\s+tvStatus  AndroidTextView  \"Reviewed - Offer\"", pricing);
+
+            // A salesperson's save from Review, changing nothing, keeps the scratch deducted.
+            _fixture.NewPhoneData();
+            var sales = OpenAppraisal("sam.sales@harbourcity.example", "AXQ10A");
+            sales.Run("tap Yes");
+            sales.Run("item rvSteps 7");
+            sales.Run("tap btn_sub_menu");
+            Assert.Contains("The appraisal has been updated.", sales.Run("item popup 0"));
+            Assert.Equal(7150, (double)ServerAppraisal("01")["AppraisalValue"]);
         }
 
         [Fact]
