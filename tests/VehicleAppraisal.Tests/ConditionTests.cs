@@ -97,6 +97,19 @@ namespace VehicleAppraisal.Tests
             var images = (JsonArray)Stored("5e1d0a00-0000-4000-8000-000000000010")["VehicleAppraisalImages"];
             Assert.Equal(2, images.Count);
             Assert.Contains(images, i => (string)i["Description"] == "Front view" && (bool)i["IsHeroImage"]);
+
+            // On a new install, a saved photo's new description is kept when its slot is opened again.
+            _fixture.NewPhoneData();
+            _fixture.StoreSignIn(Email, "DEMO01");
+            phone = Open("KXQ37B");
+            phone.Run("item stepView/rvSteps 5");
+            phone.Run("item ImageList 2");
+            phone.Run("type tvDescription Side view");
+            phone.Run("tap btnBack");
+            phone.Run("item ImageList 2");
+            phone.Run("tap btnBack");
+            Assert.Contains("The appraisal has been updated.", Save(phone));
+            Assert.Contains((JsonArray)Stored("5e1d0a00-0000-4000-8000-000000000010")["VehicleAppraisalImages"], i => (string)i["Description"] == "Side view");
         }
 
         [Fact]
@@ -189,6 +202,17 @@ namespace VehicleAppraisal.Tests
             screen = phone.Run("tap btnOptionAmountDetail");
             Assert.Contains("tvOptionName  TextView  \"Alloy wheels\"", screen);
             Assert.Contains("tv_total_amount  AndroidTextViewHeavy  \"$400\"", screen);
+
+            // Unticked, the option is no longer listed.
+            phone.Run("back");
+            phone.Run("item rvSteps 4");
+            phone.Run("item rvOptionTypeCategory 1");
+            phone.Run("tap rvOptionList/0/rv_option_detail/0/btn_check");
+            phone.Run("item viewStepNavigation/rvSteps 7");
+            phone.Run("select tab_review 3");
+            screen = phone.Run("tap btnOptionAmountDetail");
+            Assert.Contains("tv_total_amount  AndroidTextViewHeavy  \"$0\"", screen);
+            Assert.DoesNotContain("Alloy wheels", screen);
         }
 
         [Fact]
@@ -278,7 +302,17 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("/ ConditionDescriptionFragment", screen);
             phone.Run("tap btnDeleteExterior");
             phone.Run("tap Yes");
-            Assert.Contains("tvConditionPrice  TextView  \"$0\"", phone.Run("screen"));
+            screen = phone.Run("screen");
+            Assert.Contains("tvConditionPrice  TextView  \"$0\"", screen);
+            // With no active damage left, the body style can be changed again.
+            Assert.DoesNotContain("ddBodyStyle  DropDownField (disabled)", screen);
+            // The damage summary lists the active damages only.
+            phone.Run("item rvSteps 7");
+            phone.Run("select tab_review 3");
+            screen = phone.Run("tap btnExteriorCostDetail");
+            Assert.Contains("== dialog DamageSummaryDialog", screen);
+            Assert.DoesNotContain("tvDamageType", screen);
+            phone.Run("back");
             Save(phone);
 
             _fixture.NewPhoneData();

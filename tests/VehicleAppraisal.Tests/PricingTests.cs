@@ -125,6 +125,16 @@ namespace VehicleAppraisal.Tests
             var phone = OpenAppraisal(Valuer, "GXQ28G");
             phone.Run("item rvSteps 5");
             phone.Run("item ImageList 0");
+            // A saved photo retaken on a new install: Review shows the new one.
+            phone.Run("tap btnUploadPicture");
+            phone.Run("photo " + RetrieveTests.Plate("plate-xq.png"));
+            phone.Run("tap btnBack");
+            phone.Run("tap btn_sub_menu");
+            Assert.Contains("The appraisal has been updated.", phone.Run("item popup 0"));
+            _fixture.NewPhoneData();
+            phone = OpenAppraisal(Valuer, "GXQ28G");
+            phone.Run("item rvSteps 5");
+            phone.Run("item ImageList 0");
             phone.Run("tap btnTakePicture");
             phone.Run("tap btnTakePicture");
             phone.Run("photo " + RetrieveTests.Plate());
@@ -158,6 +168,9 @@ namespace VehicleAppraisal.Tests
             phone.Run("select vpg_review 3");
 
             Assert.Contains("-  TextView  \"Clear\"", phone.Run("tap signatureView"));
+            // Next goes to Pricing with the signature; back on Completion it shows as stored.
+            Assert.Contains("/ PriceFragment", phone.Run("tap btnSave"));
+            Assert.Contains("signatureView  CustomSignatureView (disabled)", phone.Run("back"));
             phone.Run("check rdWon on");
             phone.Run("check switchNotification on");
             var valuers = phone.Run("screen");
@@ -182,6 +195,23 @@ namespace VehicleAppraisal.Tests
         [Fact]
         public void SupplierSeesDetailsAndMakesAnOfferTheDealerSees()
         {
+            // An inclusion and an option ticked and saved, then unticked and saved.
+            var valuer = OpenAppraisal(Valuer, "AXQ10A");
+            valuer.Run("item rvSteps 3");
+            valuer.Run("check rvInclusions/0/cbIncluded on");
+            valuer.Run("item rvSteps 4");
+            valuer.Run("item rvOptionTypeCategory 1");
+            valuer.Run("tap rvOptionList/0/rv_option_detail/0/btn_check");
+            valuer.Run("tap btn_sub_menu");
+            valuer.Run("item popup 0");
+            valuer.Run("tap OK");
+            valuer.Run("tap rvOptionList/0/rv_option_detail/0/btn_check");
+            valuer.Run("item rvSteps 3");
+            valuer.Run("check rvInclusions/0/cbIncluded off");
+            valuer.Run("tap btn_sub_menu");
+            Assert.Contains("The appraisal has been updated.", valuer.Run("item popup 0"));
+            _fixture.NewPhoneData();
+
             var (phone, _) = _fixture.StartApp();
             var list = _fixture.SignIn(phone, Supplier);
             Assert.Contains("/ SupplierViewFragment", list);
@@ -191,6 +221,8 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("/ SupplierDetailsFragment", details);
             Assert.Contains("txtVehicleRego  AndroidTextView  \"AXQ10A\"", details);
             Assert.Contains("lbl_name  AndroidTextView  \"Front left\"", details);
+            Assert.Contains("lblEmptyInclusion  AndroidTextView  \"No records found.\"", details);
+            Assert.Contains("lblEmptyOption  AndroidTextView  \"No records found.\"", details);
             // Refused without a price, the offer goes once the price is given.
             phone.Run("tap ddStatus/tvInput");
             phone.Run("item popup 2");
@@ -207,6 +239,15 @@ namespace VehicleAppraisal.Tests
             _fixture.NewPhoneData();
             var pricing = OpenAppraisal(Valuer, "AXQ10A").Run("screen");
             Assert.Matches("lblName  AndroidTextView  \"Sue Supplier\"\\s+tvPrice  AndroidTextView  \"\\$5,200\"\\s+tvStatus  AndroidTextView  \"Reviewed - Offer\"", pricing);
+
+            // A salesperson's save from Review, changing nothing, keeps the scratch deducted.
+            _fixture.NewPhoneData();
+            var sales = OpenAppraisal("sam.sales@harbourcity.example", "AXQ10A");
+            sales.Run("tap Yes");
+            sales.Run("item rvSteps 7");
+            sales.Run("tap btn_sub_menu");
+            Assert.Contains("The appraisal has been updated.", sales.Run("item popup 0"));
+            Assert.Equal(7150, (double)ServerAppraisal("01")["AppraisalValue"]);
         }
 
         [Fact]
