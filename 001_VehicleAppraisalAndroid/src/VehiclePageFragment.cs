@@ -874,9 +874,6 @@ private async Task ChangeVehicle(Vehicle vehicle)
                     var redBookVehicleSearchResponse = e.ResponseObject as RedBookVehicleSearchResponse;
                     if (redBookVehicleSearchResponse?.Vehicles != null)
                     {
-                        // The first hit's VIN is remembered even when several vehicles come back.
-                        // HandleSelectedRedbook later copies it into the VIN field.
-                        _vinRedbookSearch = redBookVehicleSearchResponse.Vehicles.FirstOrDefault()?.Vin;
                         // A single hit is loaded directly. Several hits are listed for the user to
                         // choose from.
                         if (redBookVehicleSearchResponse.Vehicles.Count == 1)
@@ -1810,6 +1807,9 @@ private async Task ChangeVehicle(Vehicle vehicle)
             if (redbookVehicle == null)
                 return;
 
+            // The picked vehicle's VIN is remembered; HandleSelectedRedbook later copies it into
+            // the VIN field.
+            _vinRedbookSearch = redbookVehicle.Vin;
             // Only the Redbook code is used. The full model arrives under the Redbook-by-code tag
             // and is applied by HandleSelectedRedbook.
             await this.VehicleSB.RequestRedBookModel(redbookVehicle.RedBookCode);

@@ -264,6 +264,17 @@ namespace VehicleAppraisal.Tests
             Assert.DoesNotContain("== dialog", screen);
             Assert.Contains("et_input  EditText  \"JTNK4RBE303012345\"", screen);
             Assert.Contains("\"2019 Toyota Corolla SX ZWE211R Auto MY19\"", screen);
+
+            // A vehicle picked from the list brings its own VIN, not the first hit's.
+            _fixture.NewPhoneData();
+            phone = StartNewAppraisal("wendy.valuer@westside.example", "DEMO02");
+            FillCustomerAndOpenVehicle(phone);
+            phone.Run("type vehicle_id_txt_registration_number ABC123");
+            phone.Run("tap vehicle_id_btn_rego_search");
+            phone.Run("type autocomplete_state VIC");
+            phone.Run("tap btn_positive");
+            phone.Run("item rv_red_book 1");
+            Assert.Contains("et_input  EditText  \"MR0FA3CD100123456\"", phone.Run("tap btn_ok"));
         }
 
         [Fact]
