@@ -620,13 +620,16 @@ namespace VehicleAppraisal.Share
         }
 
         /// <summary>
-        /// A null customer is ignored. When the new customer has no address or phone, the previous
-        /// CustomerAddress or CustomerPhone is kept.
+        /// A null customer is ignored. Otherwise the previous organisation, CustomerAddress and
+        /// CustomerPhone are cleared, so only the new customer's own are kept.
         /// </summary>
         public void UpdateCustomer(Customer customer)
         {
             if (customer != null)
             {
+                Organization = null;
+                CustomerAddress = null;
+                CustomerPhone = null;
                 if (customer.Contact != null)
                 {
                     Organization = customer;

@@ -150,7 +150,12 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("\"12 Harbour Street, Pyrmont, NSW, 2009, Australia\"", screen);
             // The stored number, "0412 345 678", moves on; letters in it are refused.
             Assert.Contains("lblBodyStyle", phone.Run("tap btnNext"));
-            phone.Run("select tabs 0");
+            // A vehicle's owner then replaces the customer with only its own organisation and address.
+            PickRego(phone, "XYZ");
+            Assert.DoesNotContain("12 Harbour Street", phone.Run("select tabs 0"));
+            phone.Run("select tabs 1");
+            PickRego(phone, "ABC");
+            Assert.DoesNotContain("Coastal Plumbing", phone.Run("select tabs 0"));
             phone.Run("type txtPhoneNumber 04x22");
             Assert.Contains("error \"The phone number is not valid.\"", phone.Run("tap btnNext"));
         }
