@@ -303,8 +303,6 @@ namespace VehicleAppraisal.Android
 					{
 						if(_carHistoryReport != null)
                         {
-							// The warranty page (2) has no screen type of its own here, so
-							// returning from the PDF from that page uses the customer screen.
 							ScreenType screenType = ScreenType.IdentificationCustomer;
 							if(_pager.CurrentItem == 0)
                             {
@@ -313,6 +311,10 @@ namespace VehicleAppraisal.Android
 							else if (_pager.CurrentItem == 1)
 							{
 								screenType = ScreenType.IdentificationVehicle;
+							}
+							else if (_pager.CurrentItem == 2)
+							{
+								screenType = ScreenType.NewAppraisalWarranty;
 							}
 							else if (_pager.CurrentItem == 3)
 							{
@@ -429,6 +431,10 @@ namespace VehicleAppraisal.Android
 						else if (_pager.CurrentItem == 1)
 						{
 							screenType = ScreenType.IdentificationVehicle;
+						}
+						else if (_pager.CurrentItem == 2)
+						{
+							screenType = ScreenType.NewAppraisalWarranty;
 						}
 						else if (_pager.CurrentItem == 3)
 						{

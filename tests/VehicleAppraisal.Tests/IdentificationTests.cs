@@ -488,6 +488,15 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("CarHistory_MNAUMFF50JW765432", screen);
             // Back from the report returns to the encumbrance page it was opened from.
             Assert.Contains("ddSalesperson", phone.Run("back"));
+            // And to the warranty page, with the kept report or a new one.
+            phone.Run("select tabs 2");
+            foreach (var answer in new[] { "Yes", "No" })
+            {
+                phone.Run("tap btn_sub_menu");
+                phone.Run("item popup 0");
+                Assert.Contains("/ PdfFragment", phone.Run("tap " + answer));
+                Assert.Contains("\"No warranties.\"", phone.Run("back"));
+            }
         }
     }
 }
