@@ -177,9 +177,9 @@ namespace VehicleAppraisal.Android
 				if(currentPage.IsPageValidated())
                 {
 					var nextPosition = _pager.CurrentItem + 1;
-					// Every page from the next one up to index 2 must also be valid before the
-					// step change is allowed. The encumbrance page (3) is not checked.
-					for(var idx = nextPosition ; idx < 3 ; idx++)
+					// Every page from the next one up to the encumbrance page (3) must also be
+					// valid before the step change is allowed.
+					for(var idx = nextPosition ; idx < 4 ; idx++)
                     {
 						var page = _pagerAdapter.GetItem(idx) as BasePagerFragment;
 						if (page == null || !page.IsPageValidated())  

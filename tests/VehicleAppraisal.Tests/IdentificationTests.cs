@@ -196,7 +196,10 @@ namespace VehicleAppraisal.Tests
             PickRego(phone, "ABC123");
             WaitFor(phone, "\"JTNK4RBE303012345\"");
             phone.Run("select tabs 2");
+            // The step bar's jump past the encumbrance page is refused too.
+            Assert.Contains("/ VehicleIdentificationFragment", phone.Run("item step_view/rvSteps 7"));
             var page = phone.Run("select tabs 3");
+            Assert.Contains("error \"Salesperson is required.\"", page);
             Assert.Contains("TextView_Name  TextView  \"Sam Sales\"", page);
             Assert.DoesNotContain("No appraisers found.", page);
 
@@ -205,6 +208,8 @@ namespace VehicleAppraisal.Tests
             var picker = phone.Run("tap ddSalesperson/tvInput");
             Assert.Contains("[1] Sam Sales", picker);
             Assert.Contains("tvInput  EditText  \"Sam Sales\"", phone.Run("item popup 1"));
+            phone.Run("select tabs 2");
+            Assert.Contains("/ ReviewFragment", phone.Run("item step_view/rvSteps 7"));
         }
 
         [Fact]
