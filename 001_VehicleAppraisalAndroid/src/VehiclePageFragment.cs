@@ -576,12 +576,9 @@ private async Task ChangeVehicle(Vehicle vehicle)
             _txtComplianceNo.Input = vehicle.ComplianceNo;
             _txtDescription.Input = vehicle.Description;
 
-            if (vehicle.RegistrationExpiryDate != null)
-                _txtExpiryDate.Date = vehicle.RegistrationExpiryDate.Value;
-            if (vehicle.BuildDate != null)
-                _txtBuildDate.Date = vehicle.BuildDate.Value;
-			if (vehicle.ComplianceDate != null)
-				_txtComplianceDate.Date = vehicle.ComplianceDate.Value;
+            _txtExpiryDate.Date = vehicle.RegistrationExpiryDate;
+            _txtBuildDate.Date = vehicle.BuildDate;
+			_txtComplianceDate.Date = vehicle.ComplianceDate;
             _txtVIN.Input = vehicle.VIN;
             // _existingVin records the VIN the screen was loaded with. Every rollback and
             // confirm-dialog decision compares the typed VIN against it.

@@ -112,6 +112,10 @@ namespace VehicleAppraisal.Tests
             var screen = WaitFor(phone, "\"JTNK4RBE303012345\"");
             Assert.Contains("et_input  EditText  \"JTNK4RBE303012345\"", screen);
             Assert.Contains("\"2019 Toyota Corolla SX ZWE211R Auto MY19\"", screen);
+            Assert.Contains("etInput  EditText  \"07/2019\"", screen);
+            // Another vehicle picked shows its own dates: AXQ10A has none.
+            PickRego(phone, "AXQ10A");
+            Assert.DoesNotContain("\"07/2019\"", WaitFor(phone, "\"2012 Toyota Corolla Ascent Sport Hatchback\""));
         }
 
         [Fact]
