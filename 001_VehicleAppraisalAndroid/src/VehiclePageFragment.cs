@@ -1769,11 +1769,11 @@ private async Task ChangeVehicle(Vehicle vehicle)
             // A registration already entered is never overwritten by the VIN lookup result.
             _txtRegistrationNumber.Input = string.IsNullOrEmpty(_txtRegistrationNumber.Input) ? vinLink.RegoNumber : _txtRegistrationNumber.Input;
 			_txtModel.Input = vinLink.Model;
-			// VIN lookup results carry no engine, transmission or other details, so these fields
-			// are blanked to avoid mixing in data from a previous vehicle.
+			// VIN lookup results carry no engine or other details besides the transmission, so
+			// these fields are blanked to avoid mixing in data from a previous vehicle.
 			_txtEngine.Input = "";
 			_txtEngineNo.Input = "";
-			_txtTransmission.Input = "";
+			_txtTransmission.Input = vinLink.Transmission;
 			_txtExteriorColour.Input = "";
 			_txtInteriorColour.Input = "";
 			_txtMileage.Input = "";
@@ -1791,8 +1791,8 @@ private async Task ChangeVehicle(Vehicle vehicle)
             }
 			if (makeIndex >= 0)
 				_txtMake.SelectedItemPosition = makeIndex;
-			// Body style is always cleared because the VIN lookup result has none to bind.
-			_txtBodyStyle.SelectedItemPosition = -1;
+			// The result's body style is bound; one missing from the list clears the selection.
+			_txtBodyStyle.SelectedItemPosition = _bodyStyleList?.FindIndex((m) => m.BodyStyleId == vinLink.BodyStyleId) ?? -1;
         }
 
         /// <summary>

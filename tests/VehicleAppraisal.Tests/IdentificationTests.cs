@@ -360,6 +360,8 @@ namespace VehicleAppraisal.Tests
                 Assert.Contains("\"Toyota Hilux GUN126 Double Cab 2.8DT\"", screen);
                 Assert.Contains("et_input  EditText  \"MR0FA3CD100123456\"", screen);
                 Assert.Contains("et_txt_input  EditText  \"Toyota\"", screen);
+                Assert.Contains("input_text_field  EditText  \"Automatic\"", screen);
+                Assert.Contains("et_txt_input  EditText  \"Utility\"", screen);
             }
             finally
             {
