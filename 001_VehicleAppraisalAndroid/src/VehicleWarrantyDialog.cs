@@ -161,49 +161,50 @@ namespace VehicleAppraisal.Android
             {
                 SoftKeyboardUtil.HideKeyboard(Context);
 
-                // Values are written into the shared instance before validation, so a failed check
-                // still leaves the edited values on it.
-                var warranty = AppraisalInstance.Instance.VehicleWarrantyInformation ?? new VehicleWarrantyInformation();
                 var selectedIndex = _txtWanrrantyCode.SelectedItemPosition;
                 // The code comes from the selected list position, not the typed text, so free text
                 // with no selection counts as missing.
-                warranty.WarrantyCode = selectedIndex >= 0 ? _warrantyList[selectedIndex]?.WarrantyCode : string.Empty;
-                warranty.IsTransferable = _switchTrasferable.Checked;
-                warranty.StatusId = _switchStatus.Checked ? (int)VehicleWarrantyStatus.Active : (int)VehicleWarrantyStatus.Inactive;
-                // int.Parse throws on a value beyond int range even though the field takes digits
-                // only.
-                warranty.WarrantyExpiryKm = string.IsNullOrEmpty(_txtExpiryKm.Input) ? (int?)null : int.Parse(_txtExpiryKm.Input);
-                warranty.WarrantyExpiryDate = _txtExpiryDate.Date;
-                warranty.Description = _txtDescription.Input;
-                // After the first successful save the warranty is no longer treated as new, so
-                // Remove shows next time.
-                warranty.IsAdd = false;
+                var warrantyCode = selectedIndex >= 0 ? _warrantyList[selectedIndex]?.WarrantyCode : string.Empty;
 
                 // Every check runs, so all missing fields show errors at once; the dialog only
                 // closes when all pass.
                 var isValid = true;
-                if (string.IsNullOrEmpty(warranty.WarrantyCode))
+                if (string.IsNullOrEmpty(warrantyCode))
                 {
                     isValid = false;
                     _txtWanrrantyCode.Error = StringResources.ErrorWarrantyCodeRequired;
                 }
-                if (string.IsNullOrEmpty(warranty.Description))
+                if (string.IsNullOrEmpty(_txtDescription.Input))
                 {
                     isValid = false;
                     _txtDescription.Error = StringResources.ErrorDescriptionRequired;
                 }
-                if (!warranty.WarrantyExpiryDate.HasValue)
+                if (!_txtExpiryDate.Date.HasValue)
                 {
                     isValid = false;
                     _txtExpiryDate.Error = StringResources.ErrorExpityDateRequired;
                 }
-                if (!warranty.WarrantyExpiryKm.HasValue)
+                if (string.IsNullOrEmpty(_txtExpiryKm.Input))
                 {
                     isValid = false;
                     _txtExpiryKm.Error = StringResources.ErrorExpiryKmRequired;
                 }
                 if (isValid)
                 {
+                    // Values are written into the shared instance only after every check passes,
+                    // so a refused edit leaves the warranty as it was.
+                    var warranty = AppraisalInstance.Instance.VehicleWarrantyInformation ?? new VehicleWarrantyInformation();
+                    warranty.WarrantyCode = warrantyCode;
+                    warranty.IsTransferable = _switchTrasferable.Checked;
+                    warranty.StatusId = _switchStatus.Checked ? (int)VehicleWarrantyStatus.Active : (int)VehicleWarrantyStatus.Inactive;
+                    // int.Parse throws on a value beyond int range even though the field takes
+                    // digits only.
+                    warranty.WarrantyExpiryKm = string.IsNullOrEmpty(_txtExpiryKm.Input) ? (int?)null : int.Parse(_txtExpiryKm.Input);
+                    warranty.WarrantyExpiryDate = _txtExpiryDate.Date;
+                    warranty.Description = _txtDescription.Input;
+                    // After the first successful save the warranty is no longer treated as new, so
+                    // Remove shows next time.
+                    warranty.IsAdd = false;
                     base.DialogButtonClick(sender, e);
                 }
             }

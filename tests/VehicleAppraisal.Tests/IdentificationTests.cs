@@ -391,6 +391,14 @@ namespace VehicleAppraisal.Tests
 
             Assert.Contains("tvWarrantyCode  AndroidTextView  \"TFW\"", screen);
             Assert.Contains("tvExpiryKm  AndroidTextView  \"100,000\"", screen);
+            // A refused edit that is then closed leaves the warranty as it was.
+            phone.Run("item rvWarrantyList 0");
+            phone.Run("type txt_expiry_km_value 77777");
+            phone.Run("type txt_description_value ");
+            Assert.Contains("error \"Description is required.\"", phone.Run("tap btn_positive"));
+            phone.Run("tap btn_close");
+            phone.Run("select tabs 1");
+            Assert.Contains("tvExpiryKm  AndroidTextView  \"100,000\"", phone.Run("select tabs 2"));
             Assert.Contains("rgEncumbrance  RadioGroup", phone.Run("tap btnNext"));
         }
 
