@@ -177,9 +177,9 @@ namespace VehicleAppraisal.Android
 				if(currentPage.IsPageValidated())
                 {
 					var nextPosition = _pager.CurrentItem + 1;
-					// Every page from the next one up to index 2 must also be valid before the
-					// step change is allowed. The encumbrance page (3) is not checked.
-					for(var idx = nextPosition ; idx < 3 ; idx++)
+					// Every page from the next one up to the encumbrance page (3) must also be
+					// valid before the step change is allowed.
+					for(var idx = nextPosition ; idx < 4 ; idx++)
                     {
 						var page = _pagerAdapter.GetItem(idx) as BasePagerFragment;
 						if (page == null || !page.IsPageValidated())  
@@ -303,8 +303,6 @@ namespace VehicleAppraisal.Android
 					{
 						if(_carHistoryReport != null)
                         {
-							// The warranty page (2) has no screen type of its own here, so
-							// returning from the PDF from that page uses the customer screen.
 							ScreenType screenType = ScreenType.IdentificationCustomer;
 							if(_pager.CurrentItem == 0)
                             {
@@ -313,6 +311,10 @@ namespace VehicleAppraisal.Android
 							else if (_pager.CurrentItem == 1)
 							{
 								screenType = ScreenType.IdentificationVehicle;
+							}
+							else if (_pager.CurrentItem == 2)
+							{
+								screenType = ScreenType.NewAppraisalWarranty;
 							}
 							else if (_pager.CurrentItem == 3)
 							{
@@ -429,6 +431,10 @@ namespace VehicleAppraisal.Android
 						else if (_pager.CurrentItem == 1)
 						{
 							screenType = ScreenType.IdentificationVehicle;
+						}
+						else if (_pager.CurrentItem == 2)
+						{
+							screenType = ScreenType.NewAppraisalWarranty;
 						}
 						else if (_pager.CurrentItem == 3)
 						{

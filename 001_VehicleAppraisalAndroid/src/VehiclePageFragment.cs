@@ -576,12 +576,9 @@ private async Task ChangeVehicle(Vehicle vehicle)
             _txtComplianceNo.Input = vehicle.ComplianceNo;
             _txtDescription.Input = vehicle.Description;
 
-            if (vehicle.RegistrationExpiryDate != null)
-                _txtExpiryDate.Date = vehicle.RegistrationExpiryDate.Value;
-            if (vehicle.BuildDate != null)
-                _txtBuildDate.Date = vehicle.BuildDate.Value;
-			if (vehicle.ComplianceDate != null)
-				_txtComplianceDate.Date = vehicle.ComplianceDate.Value;
+            _txtExpiryDate.Date = vehicle.RegistrationExpiryDate;
+            _txtBuildDate.Date = vehicle.BuildDate;
+			_txtComplianceDate.Date = vehicle.ComplianceDate;
             _txtVIN.Input = vehicle.VIN;
             // _existingVin records the VIN the screen was loaded with. Every rollback and
             // confirm-dialog decision compares the typed VIN against it.
@@ -874,9 +871,6 @@ private async Task ChangeVehicle(Vehicle vehicle)
                     var redBookVehicleSearchResponse = e.ResponseObject as RedBookVehicleSearchResponse;
                     if (redBookVehicleSearchResponse?.Vehicles != null)
                     {
-                        // The first hit's VIN is remembered even when several vehicles come back.
-                        // HandleSelectedRedbook later copies it into the VIN field.
-                        _vinRedbookSearch = redBookVehicleSearchResponse.Vehicles.FirstOrDefault()?.Vin;
                         // A single hit is loaded directly. Several hits are listed for the user to
                         // choose from.
                         if (redBookVehicleSearchResponse.Vehicles.Count == 1)
@@ -1775,11 +1769,11 @@ private async Task ChangeVehicle(Vehicle vehicle)
             // A registration already entered is never overwritten by the VIN lookup result.
             _txtRegistrationNumber.Input = string.IsNullOrEmpty(_txtRegistrationNumber.Input) ? vinLink.RegoNumber : _txtRegistrationNumber.Input;
 			_txtModel.Input = vinLink.Model;
-			// VIN lookup results carry no engine, transmission or other details, so these fields
-			// are blanked to avoid mixing in data from a previous vehicle.
+			// VIN lookup results carry no engine or other details besides the transmission, so
+			// these fields are blanked to avoid mixing in data from a previous vehicle.
 			_txtEngine.Input = "";
 			_txtEngineNo.Input = "";
-			_txtTransmission.Input = "";
+			_txtTransmission.Input = vinLink.Transmission;
 			_txtExteriorColour.Input = "";
 			_txtInteriorColour.Input = "";
 			_txtMileage.Input = "";
@@ -1797,8 +1791,8 @@ private async Task ChangeVehicle(Vehicle vehicle)
             }
 			if (makeIndex >= 0)
 				_txtMake.SelectedItemPosition = makeIndex;
-			// Body style is always cleared because the VIN lookup result has none to bind.
-			_txtBodyStyle.SelectedItemPosition = -1;
+			// The result's body style is bound; one missing from the list clears the selection.
+			_txtBodyStyle.SelectedItemPosition = _bodyStyleList?.FindIndex((m) => m.BodyStyleId == vinLink.BodyStyleId) ?? -1;
         }
 
         /// <summary>
@@ -1810,6 +1804,9 @@ private async Task ChangeVehicle(Vehicle vehicle)
             if (redbookVehicle == null)
                 return;
 
+            // The picked vehicle's VIN is remembered; HandleSelectedRedbook later copies it into
+            // the VIN field.
+            _vinRedbookSearch = redbookVehicle.Vin;
             // Only the Redbook code is used. The full model arrives under the Redbook-by-code tag
             // and is applied by HandleSelectedRedbook.
             await this.VehicleSB.RequestRedBookModel(redbookVehicle.RedBookCode);

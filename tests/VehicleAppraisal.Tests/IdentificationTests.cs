@@ -112,6 +112,10 @@ namespace VehicleAppraisal.Tests
             var screen = WaitFor(phone, "\"JTNK4RBE303012345\"");
             Assert.Contains("et_input  EditText  \"JTNK4RBE303012345\"", screen);
             Assert.Contains("\"2019 Toyota Corolla SX ZWE211R Auto MY19\"", screen);
+            Assert.Contains("etInput  EditText  \"07/2019\"", screen);
+            // Another vehicle picked shows its own dates: AXQ10A has none.
+            PickRego(phone, "AXQ10A");
+            Assert.DoesNotContain("\"07/2019\"", WaitFor(phone, "\"2012 Toyota Corolla Ascent Sport Hatchback\""));
         }
 
         [Fact]
@@ -150,7 +154,12 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("\"12 Harbour Street, Pyrmont, NSW, 2009, Australia\"", screen);
             // The stored number, "0412 345 678", moves on; letters in it are refused.
             Assert.Contains("lblBodyStyle", phone.Run("tap btnNext"));
-            phone.Run("select tabs 0");
+            // A vehicle's owner then replaces the customer with only its own organisation and address.
+            PickRego(phone, "XYZ");
+            Assert.DoesNotContain("12 Harbour Street", phone.Run("select tabs 0"));
+            phone.Run("select tabs 1");
+            PickRego(phone, "ABC");
+            Assert.DoesNotContain("Coastal Plumbing", phone.Run("select tabs 0"));
             phone.Run("type txtPhoneNumber 04x22");
             Assert.Contains("error \"The phone number is not valid.\"", phone.Run("tap btnNext"));
         }
@@ -195,7 +204,10 @@ namespace VehicleAppraisal.Tests
             PickRego(phone, "ABC123");
             WaitFor(phone, "\"JTNK4RBE303012345\"");
             phone.Run("select tabs 2");
+            // The step bar's jump past the encumbrance page is refused too.
+            Assert.Contains("/ VehicleIdentificationFragment", phone.Run("item step_view/rvSteps 7"));
             var page = phone.Run("select tabs 3");
+            Assert.Contains("error \"Salesperson is required.\"", page);
             Assert.Contains("TextView_Name  TextView  \"Sam Sales\"", page);
             Assert.DoesNotContain("No appraisers found.", page);
 
@@ -204,6 +216,8 @@ namespace VehicleAppraisal.Tests
             var picker = phone.Run("tap ddSalesperson/tvInput");
             Assert.Contains("[1] Sam Sales", picker);
             Assert.Contains("tvInput  EditText  \"Sam Sales\"", phone.Run("item popup 1"));
+            phone.Run("select tabs 2");
+            Assert.Contains("/ ReviewFragment", phone.Run("item step_view/rvSteps 7"));
         }
 
         [Fact]
@@ -268,6 +282,17 @@ namespace VehicleAppraisal.Tests
             Assert.DoesNotContain("== dialog", screen);
             Assert.Contains("et_input  EditText  \"JTNK4RBE303012345\"", screen);
             Assert.Contains("\"2019 Toyota Corolla SX ZWE211R Auto MY19\"", screen);
+
+            // A vehicle picked from the list brings its own VIN, not the first hit's.
+            _fixture.NewPhoneData();
+            phone = StartNewAppraisal("wendy.valuer@westside.example", "DEMO02");
+            FillCustomerAndOpenVehicle(phone);
+            phone.Run("type vehicle_id_txt_registration_number ABC123");
+            phone.Run("tap vehicle_id_btn_rego_search");
+            phone.Run("type autocomplete_state VIC");
+            phone.Run("tap btn_positive");
+            phone.Run("item rv_red_book 1");
+            Assert.Contains("et_input  EditText  \"MR0FA3CD100123456\"", phone.Run("tap btn_ok"));
         }
 
         [Fact]
@@ -339,6 +364,8 @@ namespace VehicleAppraisal.Tests
                 Assert.Contains("\"Toyota Hilux GUN126 Double Cab 2.8DT\"", screen);
                 Assert.Contains("et_input  EditText  \"MR0FA3CD100123456\"", screen);
                 Assert.Contains("et_txt_input  EditText  \"Toyota\"", screen);
+                Assert.Contains("input_text_field  EditText  \"Automatic\"", screen);
+                Assert.Contains("et_txt_input  EditText  \"Utility\"", screen);
             }
             finally
             {
@@ -368,6 +395,14 @@ namespace VehicleAppraisal.Tests
 
             Assert.Contains("tvWarrantyCode  AndroidTextView  \"TFW\"", screen);
             Assert.Contains("tvExpiryKm  AndroidTextView  \"100,000\"", screen);
+            // A refused edit that is then closed leaves the warranty as it was.
+            phone.Run("item rvWarrantyList 0");
+            phone.Run("type txt_expiry_km_value 77777");
+            phone.Run("type txt_description_value ");
+            Assert.Contains("error \"Description is required.\"", phone.Run("tap btn_positive"));
+            phone.Run("tap btn_close");
+            phone.Run("select tabs 1");
+            Assert.Contains("tvExpiryKm  AndroidTextView  \"100,000\"", phone.Run("select tabs 2"));
             Assert.Contains("rgEncumbrance  RadioGroup", phone.Run("tap btnNext"));
         }
 
@@ -476,6 +511,15 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("CarHistory_MNAUMFF50JW765432", screen);
             // Back from the report returns to the encumbrance page it was opened from.
             Assert.Contains("ddSalesperson", phone.Run("back"));
+            // And to the warranty page, with the kept report or a new one.
+            phone.Run("select tabs 2");
+            foreach (var answer in new[] { "Yes", "No" })
+            {
+                phone.Run("tap btn_sub_menu");
+                phone.Run("item popup 0");
+                Assert.Contains("/ PdfFragment", phone.Run("tap " + answer));
+                Assert.Contains("\"No warranties.\"", phone.Run("back"));
+            }
         }
     }
 }
