@@ -237,13 +237,16 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("/ SupplierViewFragment", phone.Run("tap btn_back"));
 
             _fixture.NewPhoneData();
-            var pricing = OpenAppraisal(Valuer, "AXQ10A").Run("screen");
-            Assert.Matches("lblName  AndroidTextView  \"Sue Supplier\"\\s+tvPrice  AndroidTextView  \"\\$5,200\"\\s+tvStatus  AndroidTextView  \"Reviewed - Offer\"", pricing);
+            var dealer = OpenAppraisal(Valuer, "AXQ10A");
+            Assert.Matches("lblName  AndroidTextView  \"Sue Supplier\"\\s+tvPrice  AndroidTextView  \"\\$5,200\"\\s+tvStatus  AndroidTextView  \"Reviewed - Offer\"", dealer.Run("screen"));
+            // Closed, the valuer no longer holds its lock.
+            dealer.Run("tap btn_sub_menu");
+            dealer.Run("item popup 2");
+            dealer.Run("tap Yes");
 
             // A salesperson's save from Review, changing nothing, keeps the scratch deducted.
             _fixture.NewPhoneData();
             var sales = OpenAppraisal("sam.sales@harbourcity.example", "AXQ10A");
-            sales.Run("tap Yes");
             sales.Run("item rvSteps 7");
             sales.Run("tap btn_sub_menu");
             Assert.Contains("The appraisal has been updated.", sales.Run("item popup 0"));
