@@ -239,7 +239,7 @@ namespace VehicleAppraisal.Tests
             _fixture.NewPhoneData();
             var dealer = OpenAppraisal(Valuer, "AXQ10A");
             Assert.Matches("lblName  AndroidTextView  \"Sue Supplier\"\\s+tvPrice  AndroidTextView  \"\\$5,200\"\\s+tvStatus  AndroidTextView  \"Reviewed - Offer\"", dealer.Run("screen"));
-            // Closed, the valuer no longer holds its lock.
+            // Closed, so the valuer no longer holds its lock.
             dealer.Run("tap btn_sub_menu");
             dealer.Run("item popup 2");
             dealer.Run("tap Yes");
@@ -251,6 +251,11 @@ namespace VehicleAppraisal.Tests
             sales.Run("tap btn_sub_menu");
             Assert.Contains("The appraisal has been updated.", sales.Run("item popup 0"));
             Assert.Equal(7150, (double)ServerAppraisal("01")["AppraisalValue"]);
+            // Closed, so the later tests find AXQ10A unlocked.
+            sales.Run("tap OK");
+            sales.Run("tap btn_sub_menu");
+            sales.Run("item popup 2");
+            sales.Run("tap Yes");
         }
 
         [Fact]
