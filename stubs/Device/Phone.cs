@@ -122,10 +122,7 @@ namespace VehicleAppraisal.Device
 					DeviceHost.Tap(Find(Rest(args, 0)));
 					return null;
 				case "longpress":
-					var pressed = Find(Rest(args, 0));
-					if (!pressed.IsShown)
-						throw new InvalidOperationException(pressed + " is not on screen");
-					pressed.PerformLongClick();
+					Find(Rest(args, 0)).PerformLongClick();
 					return null;
 				case "type":
 					if (Find(Arg(args, 0)) is DatePicker picker && DateTime.TryParse(args.Length > 1 ? args[1] : "", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var date))

@@ -237,12 +237,12 @@ namespace VehicleAppraisal.Tests
             Assert.Contains("/ SupplierViewFragment", phone.Run("tap btn_back"));
 
             _fixture.NewPhoneData();
-            var dealer = OpenAppraisal(Valuer, "AXQ10A");
-            Assert.Matches("lblName  AndroidTextView  \"Sue Supplier\"\\s+tvPrice  AndroidTextView  \"\\$5,200\"\\s+tvStatus  AndroidTextView  \"Reviewed - Offer\"", dealer.Run("screen"));
+            valuer = OpenAppraisal(Valuer, "AXQ10A");
+            Assert.Matches("lblName  AndroidTextView  \"Sue Supplier\"\\s+tvPrice  AndroidTextView  \"\\$5,200\"\\s+tvStatus  AndroidTextView  \"Reviewed - Offer\"", valuer.Run("screen"));
             // Closed, so the valuer no longer holds its lock.
-            dealer.Run("tap btn_sub_menu");
-            dealer.Run("item popup 2");
-            dealer.Run("tap Yes");
+            valuer.Run("tap btn_sub_menu");
+            valuer.Run("item popup 2");
+            valuer.Run("tap Yes");
 
             // A salesperson's save from Review, changing nothing, keeps the scratch deducted.
             _fixture.NewPhoneData();
