@@ -48,6 +48,7 @@ namespace VehicleAppraisal.Android
 				{
 					_etInput.Clickable = true;
 					_etInput.FocusableInTouchMode = false;
+					_etInput.Click -= InputClick;
 					_etInput.Click += InputClick;
 				}
 			}
