@@ -301,6 +301,11 @@ namespace VehicleAppraisal.Android
 
 		private void ShowPopupItems()
 		{
+			if (_filteredList == null)
+				return;
+
+			_filteredList = _filteredList.Where(item => !string.IsNullOrEmpty(item.GetDropDownTitle())).ToList();
+
 			List<string> items = new List<string>();
 
 			foreach (var item in _filteredList)
