@@ -271,6 +271,7 @@ namespace VehicleAppraisal.Android
             // popup.
             if (IsFocused)
             {
+                _filteredList = _filteredList?.Where(d => !string.IsNullOrEmpty(d.GetDropDownTitle())).ToList();
                 if (_filteredList?.Count > 0)
                 {
 
