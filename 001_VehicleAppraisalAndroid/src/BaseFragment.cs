@@ -395,9 +395,18 @@ namespace VehicleAppraisal.Android
                 await _menuBusiness.SearchAppraisalByRegoNumberOrVin(regoNumber, vin);
             });
 
-            // ContinueWith runs the dialog creation with the default scheduler, not the UI
-            // context, and runs it even if the search task faulted.
-            await getAppraisalHistoryTask.ContinueWith(async t1 => { await CreateAppraisalHistoryDialog(); });
+            // The dialog is created back on the UI context, and still runs if the search task
+            // faulted.
+            try
+            {
+                await getAppraisalHistoryTask;
+            }
+            catch (Exception ex)
+            {
+                Log(ex.Message);
+            }
+
+            await CreateAppraisalHistoryDialog();
         }
 
         private void ShowSearchAppraisalDialog()
