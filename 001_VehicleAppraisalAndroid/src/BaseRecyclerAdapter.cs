@@ -41,8 +41,9 @@ namespace VehicleAppraisal.Android
                 // Contents are copied into the existing list instead of keeping the caller's list,
                 // so later changes to that list do not reach the adapter. A null value throws in
                 // AddRange after the old rows have been cleared.
+                var items = value == null ? null : value.ToList();
                 _dataSource.Clear();
-                _dataSource.AddRange(value);
+                _dataSource.AddRange(items);
                 this.NotifyDataSetChanged();
             }
         }
@@ -250,6 +251,10 @@ namespace VehicleAppraisal.Android
             {
                 // Rows are added after the old count. For example, with 20 rows and 10 new ones,
                 // positions 20 to 29 are reported as inserted.
+                if( _dataSource == null )
+                {
+                    _dataSource = new List<TItemData>();
+                }
                 var insertedItemCount = _dataSource.Count;
                 this._dataSource.AddRange( data );
                 this.NotifyItemRangeInserted( insertedItemCount, data.Count );
