@@ -36,6 +36,8 @@ namespace VehicleAppraisal.Android
         /// </summary>
         private Uri _currentPhotoUri;
 
+        private long _captureStartMillis;
+
         public event EventHandler<OnPhotoCapturedEventArgs> OnPhotoCaptured;
 
         public class OnPhotoCapturedEventArgs : EventArgs
@@ -78,6 +80,7 @@ namespace VehicleAppraisal.Android
                 intent.PutExtra(MediaStore.ExtraOutput, _currentPhotoUri);
                 // SetFlags replaces any flags already on the intent instead of adding to them.
                 intent.SetFlags(ActivityFlags.GrantReadUriPermission);
+                _captureStartMillis = Java.Lang.JavaSystem.CurrentTimeMillis();
                 _activity.StartActivityForResult(intent, RequestCameraCapture);
             }
         }
@@ -137,8 +140,9 @@ namespace VehicleAppraisal.Android
                     if (OnPhotoCaptured != null)
                     {
                         // The newest gallery row is taken as the camera app's duplicate. When that
-                        // row's path contains the app label, or the gallery is empty, the id is 0
-                        // and is still passed to RemoveImage.
+                        // row's path contains the app label, it was taken before the capture
+                        // started, or the gallery is empty, the id is 0 and is still passed to
+                        // RemoveImage.
                         var imageID = GetLastImageId();
                         RemoveImage(imageID);
                         // Orientation is read from the saved file before decoding, so RotateImage
@@ -181,6 +185,11 @@ namespace VehicleAppraisal.Android
                 string fullPath = imageCursor.GetString(imageCursor.GetColumnIndex(MediaStore.Images.ImageColumns.Data));
                 // if the file belongs to the app, its id isn't returned
                 if (fullPath.Contains(appName))
+                {
+                    return 0;
+                }
+                long dateTaken = imageCursor.GetLong(imageCursor.GetColumnIndex(MediaStore.Images.ImageColumns.DateTaken));
+                if (dateTaken < _captureStartMillis)
                 {
                     return 0;
                 }

@@ -47,6 +47,7 @@ namespace Android.Database
 		int GetColumnIndex(string columnName);
 		string GetString(int columnIndex);
 		int GetInt(int columnIndex);
+		long GetLong(int columnIndex);
 	}
 
 	sealed class EmptyCursor : Java.Lang.Object, ICursor
@@ -59,5 +60,6 @@ namespace Android.Database
 		public int GetColumnIndex(string columnName) => _columns.IndexOf(columnName);
 		public string GetString(int columnIndex) => throw new InvalidOperationException("Cursor has no rows");
 		public int GetInt(int columnIndex) => throw new InvalidOperationException("Cursor has no rows");
+		public long GetLong(int columnIndex) => throw new InvalidOperationException("Cursor has no rows");
 	}
 }

@@ -132,6 +132,11 @@ namespace Java.Lang
 		public override int GetHashCode() => Value.GetHashCode();
 	}
 
+	public static class JavaSystem
+	{
+		public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+	}
+
 	public sealed class Class : Object
 	{
 		readonly Type _type;
