@@ -289,6 +289,17 @@ namespace VehicleAppraisal.Android
             }
         }
 
+        private bool IsSaveAllowed()
+        {
+            if (!IsFinalStep)
+            {
+                return true;
+            }
+            bool isValuerUserCreatedAppraisal = AppInstance.CurrentUser.IsValuer && AppraisalInstance.Instance.IsOpenFromPending;
+            return AppraisalInstance.Instance.IsOpen
+                && (isValuerUserCreatedAppraisal || AppraisalInstance.Instance.HasTakenPartIn(AppInstance.CurrentUser.Username));
+        }
+
         private void LockRadioButtonsInGroup(RadioGroup radioGroup)
         {
             for (int i = 0; i < radioGroup.ChildCount; i++)
@@ -556,8 +567,9 @@ namespace VehicleAppraisal.Android
             base.OnResponseFailed(sender, e);
 
             DismissProgressDialog();
-            // Any failed call re-enables Save so the user can retry the whole submit.
-            _btnSave.Enabled = true;
+            // Any failed call re-enables Save, unless the appraisal is closed or role-locked, so
+            // the user can retry the whole submit.
+            _btnSave.Enabled = IsSaveAllowed();
 
             var errorRes = e.ResponseObject as ErrorResponseObject;
             ShowErrorResponse(errorRes);
