@@ -173,6 +173,8 @@ namespace VehicleAppraisal.Android
             _txtSurname.Error = null;
             _txtEmail.Error = null;
             _txtPhoneNumber.Error = null;
+
+			LockControlsBasedOnRole();
 		}
 
 		private void ValidateCustomer()
