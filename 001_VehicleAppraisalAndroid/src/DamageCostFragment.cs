@@ -28,6 +28,11 @@ namespace VehicleAppraisal.Android
         /// compares against it.
         /// </summary>
         string _existingDamageCostSettingsSnapshot;
+        /// <summary>
+        /// Set when one of the two group updates of the current save has succeeded, or when a
+        /// group has nothing to send.
+        /// </summary>
+        bool _otherConditionGroupSaved;
 
         protected override int FragmentLayoutResId => Resource.Layout.fragment_settings_damage_cost;
 
@@ -125,13 +130,15 @@ namespace VehicleAppraisal.Android
 
         protected override async System.Threading.Tasks.Task SaveSettings()
         {
+            // A group without conditions sends no update, so the other one alone retakes the snapshot.
+            _otherConditionGroupSaved = _conditionTypeSettings.Any(t => !(t.ConditionSettings?.Count > 0));
             await RestfulApi.UpdateVehicleConditionSettings(_conditionTypeSettings);
         }
 
         /// <summary>
         /// Responses are told apart by tag string. A successful save refreshes the local cache from
-        /// the edited in-memory list and retakes the snapshot, so the saved values no longer count
-        /// as changes.
+        /// the edited in-memory list and, once both groups have saved, retakes the snapshot, so the
+        /// saved values no longer count as changes.
         /// </summary>
         protected override void OnResponseSuccess(object sender, ServiceResponseEventArgs<BaseResponseObject> e)
         {
@@ -170,7 +177,10 @@ namespace VehicleAppraisal.Android
                         StatusId = c.StatusId
                     }).ToList();
                     DatabaseStorage.Populate<VehicleExteriorCondition>(exteriorConditions);
-                    _existingDamageCostSettingsSnapshot = GetConditionTypesSnapshot();
+                    if (_otherConditionGroupSaved)
+                        _existingDamageCostSettingsSnapshot = GetConditionTypesSnapshot();
+                    else
+                        _otherConditionGroupSaved = true;
                     ShowSettingDialog();
                     break;
                 case "ServiceInteriorConditionSettingUpdateTag":
@@ -182,7 +192,10 @@ namespace VehicleAppraisal.Android
                         StatusId = c.StatusId
                     }).ToList();
                     DatabaseStorage.Populate<VehicleInteriorCondition>(interiorConditions);
-                    _existingDamageCostSettingsSnapshot = GetConditionTypesSnapshot();
+                    if (_otherConditionGroupSaved)
+                        _existingDamageCostSettingsSnapshot = GetConditionTypesSnapshot();
+                    else
+                        _otherConditionGroupSaved = true;
                     DismissProgressDialog();
                     break;
                 default:
