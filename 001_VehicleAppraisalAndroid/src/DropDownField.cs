@@ -60,8 +60,8 @@ namespace VehicleAppraisal.Android
         }
 
         /// <summary>
-        /// A null or empty list still replaces DataSource, but the adapter already in the popup is
-        /// kept.
+        /// A null or empty list still replaces DataSource, and the popup is then left with no
+        /// items.
         /// </summary>
         public void SetAdapter(List<IDropDownItem> dataSource)
         {
@@ -77,6 +77,10 @@ namespace VehicleAppraisal.Android
                 var adapter = new ArrayAdapter<string>(Context, Resource.Layout.listview_general_item, Resource.Id.tvListItemText, displayList);
                 _popupWindow.SetAdapter(adapter);
 
+            }
+            else
+            {
+                _popupWindow.SetAdapter(new ArrayAdapter<string>(Context, Resource.Layout.listview_general_item, Resource.Id.tvListItemText, new List<string>()));
             }
         }
 
