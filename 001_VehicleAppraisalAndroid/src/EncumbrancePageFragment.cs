@@ -579,7 +579,10 @@ namespace VehicleAppraisal.Android
         {
             base.OnResponseFailed(sender, e);
             DismissProgressDialog();
-            _btnNext.Enabled = true;
+            if (e.Tag != "ServiceAllSalespeopleTag" && e.Tag != "ServiceAllAppraisersTag")
+            {
+                _btnNext.Enabled = true;
+            }
 
             var strTag = e.Tag;
             if (strTag == "ServiceAllAppraisersTag")
