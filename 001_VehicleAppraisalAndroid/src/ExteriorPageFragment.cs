@@ -51,7 +51,7 @@ namespace VehicleAppraisal.Android
                 fragment = new ExteriorConditionFragment();
             }
 
-            FragmentManager.BeginTransaction().Replace(Resource.Id.fl_container, fragment).Commit();
+            ChildFragmentManager.BeginTransaction().Replace(Resource.Id.fl_container, fragment).Commit();
         }
     }
 }
