@@ -152,11 +152,10 @@ namespace VehicleAppraisal.Android
                     var color = GetColor(_tyreConditions[j].ColorRgb);
                     conditionButton.Background.SetColorFilter(color, PorterDuff.Mode.Multiply);
 
-                    if (_tyreCategories?.Count > 0)
+                    if (_tyreCategories?.Count > i)
                     {
                         int conditionId = GetTyreConditionId(conditionButton.Id);
-                        // Row i is matched to category i, so there must be at least five
-                        // categories when conditions are present.
+                        // Row i is matched to category i; rows without a category stay unmarked.
                         var shouldCheck = _tyreCategories[i].TyreConditionId == conditionId;
                         MarkConditionCheckStatus(conditionButton, shouldCheck);
                     }
@@ -185,6 +184,10 @@ namespace VehicleAppraisal.Android
         {
             var button = sender as ImageButton;
             var tyreCategoryIndex = GetTyreCategoryIndex(button.Id);
+            if (_tyreCategories == null || tyreCategoryIndex >= _tyreCategories.Count)
+            {
+                return;
+            }
             var conditionId = GetTyreConditionId(button.Id);
             var conditionSelected = _tyreCategories[tyreCategoryIndex];
             // Tapping the condition that is already selected clears it to null; tapping any other
