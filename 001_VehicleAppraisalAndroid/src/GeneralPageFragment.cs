@@ -337,6 +337,7 @@ namespace VehicleAppraisal.Android
                     if (responseObject?.SettingItem != null)
                     {
                         _dmsIntegrationSetting = responseObject.SettingItem;
+                        _switchDMS.CheckedChange -= _switchDMS_CheckedChange;
                         _switchDMS.Checked = (bool)_dmsIntegrationSetting.SettingValue;
                         // The handler is attached after Checked is set, so loading the value does
                         // not start a DMS settings request.
@@ -540,6 +541,7 @@ namespace VehicleAppraisal.Android
                             case SettingIdDms:
                             {
                                 _dmsIntegrationSetting = setting;
+                                _switchDMS.CheckedChange -= _switchDMS_CheckedChange;
                                 _switchDMS.Checked = (bool)_dmsIntegrationSetting.SettingValue;
                                 _switchDMS.CheckedChange += _switchDMS_CheckedChange;
                                 break;
