@@ -15,6 +15,7 @@ namespace VehicleAppraisal.Android
     {
         public const float ROUND_CORNER_RADIUS = 8f;
         private List<ProgressItem> _listProgressItems;
+        private float _backgroundCornerRadius;
 
         /// <summary>
         /// Rebuilds the bar's children from the list, one segment per item. Percentages are
@@ -70,12 +71,18 @@ namespace VehicleAppraisal.Android
 
         protected override void OnDraw(Canvas canvas)
         {
+            var cornerRadius = Height / ROUND_CORNER_RADIUS;
+            if (Background is GradientDrawable && cornerRadius == _backgroundCornerRadius)
+            {
+                return;
+            }
             var gradientDrawable = new GradientDrawable();
             gradientDrawable.SetShape(ShapeType.Rectangle);
             // The corner radius scales with the height: a height of 40 gives a radius of 5.
-            gradientDrawable.SetCornerRadius(Height / ROUND_CORNER_RADIUS);
+            gradientDrawable.SetCornerRadius(cornerRadius);
+            gradientDrawable.SetColor(new Color(230, 230, 230));
+            _backgroundCornerRadius = cornerRadius;
             Background = gradientDrawable;
-            SetBackgroundColor(new Color(230, 230, 230));
         }
 
         protected HorizontalChartView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)

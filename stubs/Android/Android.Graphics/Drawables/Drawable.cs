@@ -114,8 +114,10 @@ namespace Android.Graphics.Drawables
 
 		public ShapeType Shape { get; private set; }
 		public float CornerRadius { get; private set; }
+		public Color Color { get; private set; }
 
 		public void SetShape(ShapeType shape) => Shape = shape;
 		public void SetCornerRadius(float radius) => CornerRadius = radius;
+		public void SetColor(Color color) => Color = color;
 	}
 }
