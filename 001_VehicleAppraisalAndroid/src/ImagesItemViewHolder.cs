@@ -15,6 +15,7 @@ namespace VehicleAppraisal.Android
         readonly ImageViewAsync _ivImage;
         readonly TextView _tvDescription;
         public CheckBox CbHeroImage { get; private set; }
+        VehicleShadedOutlineStyle _boundData;
 
         public ImagesItemViewHolder(View view) : base(view)
         {
@@ -29,6 +30,7 @@ namespace VehicleAppraisal.Android
         /// </summary>
         public override async void LoadData(VehicleShadedOutlineStyle data)
         {
+            _boundData = data;
             if (data.Id != null)
             {
                 // The holder is reset first so a recycled view shows no leftover image, text or
@@ -47,7 +49,8 @@ namespace VehicleAppraisal.Android
                     // items leave the checkbox disabled.
                     CbHeroImage.Enabled = true;
                     var bitmap = await ImageUtil.DecodePhotoAndRotate(ItemView.Context, global::Android.Net.Uri.Parse(data.ImageLocalUrl), new PixelConverter(ItemView.Context).FromDp(144));
-                    _ivImage.SetImageBitmap(bitmap);
+                    if (ReferenceEquals(_boundData, data))
+                        _ivImage.SetImageBitmap(bitmap);
                 }
                 else if (!string.IsNullOrEmpty(data.ImageUrl))
                 {
