@@ -71,9 +71,16 @@ namespace VehicleAppraisal.Android
             // downsampled to 480x480. If both are empty, the slot stays blank.
             if (!string.IsNullOrEmpty(item.ImageUrl) && string.IsNullOrEmpty(item.LocalImageUrl))
             {
-                await ImageService.Instance.LoadUrl(item.ImageUrl)
-                                    .DownSample(width: 480, height: 480)
-                                    .IntoAsync(imageView);
+                try
+                {
+                    await ImageService.Instance.LoadUrl(item.ImageUrl)
+                                        .DownSample(width: 480, height: 480)
+                                        .IntoAsync(imageView);
+                }
+                catch (System.Exception)
+                {
+                    // The slot stays blank when the image cannot be loaded.
+                }
             }
             else if (!string.IsNullOrEmpty(item.LocalImageUrl))
             {
