@@ -280,11 +280,11 @@ namespace VehicleAppraisal.Android
         {
             if (subMenuItem.Title == StringResources.MenuSave)
             {
-                // GetItem on this adapter builds a new page fragment on each call. The check
-                // therefore runs on fresh instances, not on the pages on screen.
-                for (var c = 0; c < _adapter.Count; c++)
+                // The check runs on the page fragments the pager has attached, which are the
+                // pages on screen, not on new instances from GetItem.
+                foreach (var child in ChildFragmentManager.Fragments)
                 {
-                    if (_adapter.GetItem(c) is BasePagerFragment fragment && !fragment.IsPageValidated())
+                    if (child is BasePagerFragment fragment && !fragment.IsPageValidated())
                     {
                         return;
                     }

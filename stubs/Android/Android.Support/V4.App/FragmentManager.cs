@@ -56,6 +56,8 @@ namespace Android.Support.V4.App
 
 		public int BackStackEntryCount => _backStack.Count;
 
+		public IList<Fragment> Fragments => _added.ToList();
+
 		public event EventHandler BackStackChanged;
 
 		public FragmentTransaction BeginTransaction() => new BackStackRecord(this);
