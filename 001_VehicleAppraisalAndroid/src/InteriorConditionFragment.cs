@@ -118,9 +118,12 @@ namespace VehicleAppraisal.Android
             {
                 var selectedNoOfSeat = _noOfSeatList.Find(obj => obj.NoOfSeatsId == AppraisalInstance.Instance.InteriorNoOfSeatsId);
                 _ddNoOfSeats.SetSelected(selectedNoOfSeat);
-                // Find returns null when no stored entry matches InteriorNoOfSeatsId, and
-                // selectedNoOfSeat is used here without a check.
-                _ivInterior.SetImage(selectedNoOfSeat.ImageUrl);
+                // Find returns null when no stored entry matches InteriorNoOfSeatsId, so the
+                // picture is set only when an entry was found.
+                if (selectedNoOfSeat != null)
+                {
+                    _ivInterior.SetImage(selectedNoOfSeat.ImageUrl);
+                }
             }
         }
 
