@@ -44,7 +44,7 @@ namespace VehicleAppraisal.Android
             }
             
             // Each initialization replaces whatever the shadow frame currently holds.
-            FragmentManager.BeginTransaction()
+            ChildFragmentManager.BeginTransaction()
                .Replace(Resource.Id.shadow, fragment)
                .Commit();
         }
