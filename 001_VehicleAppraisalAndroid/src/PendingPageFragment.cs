@@ -109,7 +109,7 @@ namespace VehicleAppraisal.Android
                     {
                         DismissProgressDialog();
 
-                        // A null or empty result shows the empty label but keeps the rows already
+                        // A null or empty result shows the empty label and clears the rows already
                         // in the list.
                         if (e.ResponseObject is AppraisalSearchResponseObject response && response.AppraisalResultList != null && response.AppraisalResultList.Count > 0)
                         {
@@ -119,6 +119,8 @@ namespace VehicleAppraisal.Android
                         }
                         else
                         {
+                            _adapter.DataSource.Clear();
+                            _adapter.NotifyDataSetChanged();
                             _lblEmpty.Visibility = ViewStates.Visible;
                         }
                     }
