@@ -317,9 +317,12 @@ namespace VehicleAppraisal.Android
 
             // This is a snapshot of the suppliers as loaded. Turning the switch off clears
             // AppraisalInstance.Instance.Suppliers, and turning it back on restores them from this
-            // copy. AddRange needs Suppliers to be non-null here.
+            // copy. A null Suppliers gives an empty copy.
             _appraisalSuppliers = new List<AppraisalSupplierOffer>();
-		    _appraisalSuppliers.AddRange(AppraisalInstance.Instance.Suppliers);
+		    if (AppraisalInstance.Instance.Suppliers != null)
+		    {
+		        _appraisalSuppliers.AddRange(AppraisalInstance.Instance.Suppliers);
+		    }
 
             if (AppInstance.CurrentUser.AllowNotification)
             {
@@ -680,9 +683,11 @@ namespace VehicleAppraisal.Android
 							return;
 						}
 					            
-					    // AddRange throws if RedbookResponse is null while the response object is
-					    // not.
-					    AppraisalInstance.Instance.RedbookSearchResults.AddRange(resultResponse.RedbookResponse);
+					    // A null RedbookResponse leaves the search results empty.
+					    if (resultResponse.RedbookResponse != null)
+					    {
+					        AppraisalInstance.Instance.RedbookSearchResults.AddRange(resultResponse.RedbookResponse);
+					    }
 
 						_dialogFragment = AppDialogFragment.InitDialogFragment("RedBookPriceGridDialog", "");
 						ShowDialogFragment(_dialogFragment, "RedBookPriceGridDialog");
@@ -723,7 +728,10 @@ namespace VehicleAppraisal.Android
 							return;
 						}
 					            
-					    AppraisalInstance.Instance.GlassGuideSearchResults.AddRange(gResultResponse.GlassGuideRepsonse);
+					    if (gResultResponse.GlassGuideRepsonse != null)
+					    {
+					        AppraisalInstance.Instance.GlassGuideSearchResults.AddRange(gResultResponse.GlassGuideRepsonse);
+					    }
 
 						_dialogFragment = AppDialogFragment.InitDialogFragment("GlassGuidePriceGridDialog", "");
 						ShowDialogFragment(_dialogFragment, "GlassGuidePriceGridDialog");
