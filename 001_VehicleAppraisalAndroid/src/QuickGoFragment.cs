@@ -260,6 +260,21 @@ namespace VehicleAppraisal.Android
                     DismissProgressDialog();
                     scannerFragment.StartScanning(ScanCompletedHandler, null);
                     break;
+
+                case ServiceSearchCustomerTag:
+                case ServiceDMSCustomerSearchTag:
+                case ServiceDMSVehicleSearchTag:
+                case ServiceDMSAppraisalSearchTag:
+                case ServiceGetSearchAppraisalsTag:
+
+                    DismissProgressDialog();
+                    scannerFragment.StartScanning(ScanCompletedHandler, null);
+                    base.OnResponseFailed(sender, e);
+                    break;
+
+                default:
+                    base.OnResponseFailed(sender, e);
+                    break;
             }
         }
 
