@@ -101,7 +101,7 @@ namespace VehicleAppraisal.Android
             // Hide soft keyboard
             SoftKeyboardUtil.HideKeyboard(Context);
             // Pages that are not a BasePagerFragment get no PageSelected notice.
-            BasePagerFragment pagerFragment = _adapter.GetItem(e.Position) as BasePagerFragment;
+            BasePagerFragment pagerFragment = _adapter.InstantiateItem(_pager, e.Position) as BasePagerFragment;
             if (pagerFragment != null)
             {
                 pagerFragment.PageSelected();
