@@ -22,7 +22,7 @@ namespace VehicleAppraisal.Android
     {
         protected override void OnCreate(Bundle savedInstanceState)
         {
-           
+            base.OnCreate(savedInstanceState);
         }
 
         private async void Button_Click(object sender, System.EventArgs e)
