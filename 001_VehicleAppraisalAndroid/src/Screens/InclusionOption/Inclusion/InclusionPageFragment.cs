@@ -153,6 +153,8 @@ namespace VehicleAppraisal.Android.Screens.InclusionOption.Inclusion
           e.Data.IsIncluded = !e.Data.IsIncluded;
           _adapter.NotifyItemChanged(e.Position);
           _inclusionSB.SyncAppraisalnclusion(_adapter.DataSource);
+          var totalCost = AppraisalInstance.Instance.UpdateTotalInclusionCost(_adapter.DataSource);
+          _tvPrice.Text = totalCost.ToCurrency(AppStorage.GetValue("StorageKeySettingCurrencySymbol", ""));
           break;
         case Resource.Id.btnProperty:
         case Resource.Id.viewClickableArea:
