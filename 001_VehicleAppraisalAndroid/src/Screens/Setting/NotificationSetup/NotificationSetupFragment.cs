@@ -642,14 +642,14 @@ namespace VehicleAppraisal.Android.Screens.Setting.NotificationSetup
                     // change.
                     if (appraiser.IsSelected)
                     {
-                        if (!AppInstance.CurrentUser.AppraiserNotifications.Contains(appraiser.Username))
+                        if (AppInstance.CurrentUser.AppraiserNotifications?.Contains(appraiser.Username) != true)
                         {
                             return true;
                         }
                     }
                     else
                     {
-                        if (AppInstance.CurrentUser.AppraiserNotifications.Contains(appraiser.Username))
+                        if (AppInstance.CurrentUser.AppraiserNotifications?.Contains(appraiser.Username) == true)
                         {
                             return true;
                         }
@@ -664,14 +664,14 @@ namespace VehicleAppraisal.Android.Screens.Setting.NotificationSetup
                 {
                     if (valuer.IsSelected)
                     {
-                        if (!AppInstance.CurrentUser.ValuersNotifications.Contains(valuer.Username))
+                        if (AppInstance.CurrentUser.ValuersNotifications?.Contains(valuer.Username) != true)
                         {
                             return true;
                         }
                     }
                     else
                     {
-                        if (AppInstance.CurrentUser.ValuersNotifications.Contains(valuer.Username))
+                        if (AppInstance.CurrentUser.ValuersNotifications?.Contains(valuer.Username) == true)
                         {
                             return true;
                         }
@@ -686,14 +686,14 @@ namespace VehicleAppraisal.Android.Screens.Setting.NotificationSetup
                 {
                     if (supplier.IsSelected)
                     {
-                        if (!AppInstance.CurrentUser.SupplierNotifications.Contains(supplier.Username))
+                        if (AppInstance.CurrentUser.SupplierNotifications?.Contains(supplier.Username) != true)
                         {
                             return true;
                         }
                     }
                     else
                     {
-                        if (AppInstance.CurrentUser.SupplierNotifications.Contains(supplier.Username))
+                        if (AppInstance.CurrentUser.SupplierNotifications?.Contains(supplier.Username) == true)
                         {
                             return true;
                         }
