@@ -150,7 +150,7 @@ namespace VehicleAppraisal.Android
 					case Resource.Id.tfYear:
 						// The `as` casts mean an item of another type sends no request instead of
 						// throwing.
-						var selectedMake = _tfMake.DataSource[_tfMake.SelectedItemPosition] as RedbookMake;
+						var selectedMake = _tfMake.SelectedItemPosition >= 0 ? _tfMake.DataSource[_tfMake.SelectedItemPosition] as RedbookMake : null;
 						var selectedYear = e.Item as RedbookYear;
 						if (selectedYear != null && selectedMake != null)
 						{
@@ -159,7 +159,8 @@ namespace VehicleAppraisal.Android
 						break;
 					case Resource.Id.tfFamily:
 						//autoload
-						GetAppraisals(((RedbookMake)_tfMake.DataSource[_tfMake.SelectedItemPosition]).MakeId, _tfFamily.Input);
+						if (_tfMake.SelectedItemPosition >= 0)
+							GetAppraisals(((RedbookMake)_tfMake.DataSource[_tfMake.SelectedItemPosition]).MakeId, _tfFamily.Input);
 						break;
 				}
 			}

@@ -127,6 +127,13 @@ namespace VehicleAppraisal.Tests
             Shows(screen, "etInput  EditText  \"CX-5\"");
             Shows(screen, "\"GXQ28G\"");
             Assert.DoesNotContain("\"BYR13B\"", screen);
+
+            // With a make typed that matches none, a year or family picked asks nothing.
+            phone.Run("type tfMake zzz");
+            phone.Run("type tfYear 20");
+            Assert.DoesNotContain("app error", phone.Run("item popup 0"));
+            phone.Run("type tfFamily CX");
+            Assert.DoesNotContain("app error", phone.Run("item popup 0"));
         }
 
         [Fact]
