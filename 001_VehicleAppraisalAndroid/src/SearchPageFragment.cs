@@ -196,9 +196,9 @@ namespace VehicleAppraisal.Android
                     AppraisalSearchResponseObject searchResponse = e.ResponseObject as AppraisalSearchResponseObject;
                     if (searchResponse?.AppraisalResultList != null && searchResponse.AppraisalResultList.Count > 0)
                     {
-                        // A single match is opened straight away instead of being listed; no
-                        // device id is passed on this path.
-                        if (searchResponse.AppraisalResultList.Count == 1)
+                        // A single match on the first page is opened straight away instead of being
+                        // listed; no device id is passed on this path.
+                        if (searchResponse.AppraisalResultList.Count == 1 && _adapter.DataSource.Count == 0)
                         {
                             thirdPartyAppraisalId = searchResponse.AppraisalResultList[0].ThirdPartyAppraisalId;
                             await _searchSB.HandleResultItemClick(searchResponse.AppraisalResultList[0], null);
@@ -221,7 +221,14 @@ namespace VehicleAppraisal.Android
                     else
                     {
                         DismissProgressDialog();
-                        _lblEmpty.Visibility = ViewStates.Visible;
+                        if (_adapter.DataSource.Count > 0)
+                        {
+                            _adapter.LoadMore(new List<AppraisalSearchResult>(), false);
+                        }
+                        else
+                        {
+                            _lblEmpty.Visibility = ViewStates.Visible;
+                        }
                     }
 
                     break;
