@@ -135,7 +135,7 @@ namespace VehicleAppraisal.Android
             // Elapsed runs on a thread-pool thread and the timer repeats by default, so it is
             // stopped to fire only once. PerformSearch is raised on this thread; only the progress
             // bar is posted to the UI thread.
-            _searchTimer.Stop();
+            (sender as System.Timers.Timer)?.Stop();
 
             if (PerformSearch != null)
             {
