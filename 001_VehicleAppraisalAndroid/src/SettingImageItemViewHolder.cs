@@ -16,6 +16,7 @@ namespace VehicleAppraisal.Android
         #region Local variables
         readonly ImageViewAsync _ivImage;
         AndroidTextView _lblText;
+        int _loadVersion;
         #endregion
 
         public SettingImageItemViewHolder(View itemView) : base(itemView)
@@ -39,20 +40,24 @@ namespace VehicleAppraisal.Android
             // load. Without this, a recycled cell would briefly show the old item.
             _ivImage.SetImageDrawable(null);
             _lblText.Text = string.Empty;
+            int version = ++_loadVersion;
 
             if (!string.IsNullOrEmpty(data.ImageLocalUrl))
             {
-                _ivImage.SetImageBitmap(
-                    await ImageUtil.DecodePhotoAndRotate(ItemView.Context, global::Android.Net.Uri.Parse(data.ImageLocalUrl),
-                                                         minSize));
+                var bitmap = await ImageUtil.DecodePhotoAndRotate(ItemView.Context, global::Android.Net.Uri.Parse(data.ImageLocalUrl),
+                                                         minSize);
+                if (version == _loadVersion)
+                    _ivImage.SetImageBitmap(bitmap);
             }
             else if (!string.IsNullOrEmpty(data.WatermarkImage))
             {
                 // The downloaded image is downsampled to the cell size, and the download is tried
                 // up to 3 more times, 200 ms apart.
-                await ImageService.Instance.LoadUrl(data.WatermarkImage)
+                var drawable = await ImageService.Instance.LoadUrl(data.WatermarkImage)
                     .DownSample(minSize, minSize, false)
-                    .Retry(3, 200).IntoAsync(_ivImage);
+                    .Retry(3, 200).AsBitmapDrawableAsync();
+                if (version == _loadVersion)
+                    _ivImage.SetImageDrawable(drawable);
 
                 GC.Collect();
             }

@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 
 using Android.Content;
 using Android.Graphics;
+using Android.Graphics.Drawables;
 using Android.Runtime;
 using Android.Util;
 using Android.Widget;
@@ -250,25 +251,7 @@ namespace FFImageLoading
 				if (parameters.LoadingPlaceholderPath != null)
 					ShowPlaceholder(imageView, parameters.LoadingPlaceholderPath, parameters.LoadingPlaceholderSource);
 
-				Bitmap bitmap;
-				lock (_lock)
-					_memoryCache.TryGetValue(parameters.CacheKey, out bitmap);
-
-				if (bitmap == null)
-				{
-					byte[] data = await FetchWithRetryAsync(parameters, work);
-					if (work.IsCancelled)
-						return;
-					bitmap = BitmapFactory.DecodeByteArray(data, 0, data.Length);
-					if (bitmap == null)
-						throw new InvalidDataException("Image could not be decoded: " + parameters.Path);
-					bitmap = DownSample(bitmap, parameters);
-					foreach (var transformation in parameters.Transformations)
-						bitmap = transformation.Transform(bitmap);
-					lock (_lock)
-						_memoryCache[parameters.CacheKey] = bitmap;
-				}
-
+				Bitmap bitmap = await LoadBitmapAsync(parameters, work);
 				if (work.IsCancelled)
 					return;
 				imageView.SetImageBitmap(bitmap);
@@ -290,6 +273,30 @@ namespace FFImageLoading
 			{
 				work.IsCompleted = true;
 			}
+		}
+
+		/// <summary>The cached or fetched, downsampled and transformed bitmap; null once the work is cancelled.</summary>
+		internal async Task<Bitmap> LoadBitmapAsync(TaskParameter parameters, ScheduledWork work)
+		{
+			Bitmap bitmap;
+			lock (_lock)
+				_memoryCache.TryGetValue(parameters.CacheKey, out bitmap);
+
+			if (bitmap == null)
+			{
+				byte[] data = await FetchWithRetryAsync(parameters, work);
+				if (work.IsCancelled)
+					return null;
+				bitmap = BitmapFactory.DecodeByteArray(data, 0, data.Length);
+				if (bitmap == null)
+					throw new InvalidDataException("Image could not be decoded: " + parameters.Path);
+				bitmap = DownSample(bitmap, parameters);
+				foreach (var transformation in parameters.Transformations)
+					bitmap = transformation.Transform(bitmap);
+				lock (_lock)
+					_memoryCache[parameters.CacheKey] = bitmap;
+			}
+			return bitmap;
 		}
 
 		void ShowError(TaskParameter parameters, ImageView imageView, ScheduledWork work)
@@ -404,6 +411,12 @@ namespace FFImageLoading
 			var work = parameters.Service.Schedule(parameters, imageView, out var task);
 			task.ContinueWith(t => { _ = t.Exception; }, TaskContinuationOptions.OnlyOnFaulted);
 			return work;
+		}
+
+		/// <summary>Loads the image into a drawable of its own, set on no view; throws when the load fails.</summary>
+		public static async Task<BitmapDrawable> AsBitmapDrawableAsync(this TaskParameter parameters)
+		{
+			return new BitmapDrawable(await parameters.Service.LoadBitmapAsync(parameters, new ScheduledWork()));
 		}
 
 		/// <summary>Completes once the image is set on the view; throws when the load fails.</summary>
