@@ -84,7 +84,7 @@ namespace VehicleAppraisal.Android
             {
                 var responseObject = e.ResponseObject as AppraisalSoftLockListResponseObject;
 
-                if (responseObject?.AppraisalSoftLockList?.Count > 0)
+                if (responseObject?.AppraisalSoftLockList != null)
                 {
                     _softLockList = responseObject.AppraisalSoftLockList;
 
