@@ -196,9 +196,12 @@ namespace VehicleAppraisal.Android
 
             ShowErrorResponse(errorResponse);
 
-            // This runs for every failed response, whatever its tag, and before the tag is
-            // checked.
-            CacheSupplier(_oldSupplier, Supplier);
+            // This runs for every failed response while Supplier is set, whatever its tag, and
+            // before the tag is checked.
+            if (Supplier != null)
+            {
+                CacheSupplier(_oldSupplier, Supplier);
+            }
 
             var tag = e.Tag;
             if (tag == "ServiceSupplierUpdateTag")
