@@ -15,6 +15,8 @@ namespace VehicleAppraisal.Android
         private FFImageLoadingCircleView _ivAvatar;
         private AndroidTextView _tvName;
         private AndroidTextView _tvInactive;
+        private int _nameMinWidth;
+        private int _nameMaxWidth;
 
         #endregion
 
@@ -24,6 +26,8 @@ namespace VehicleAppraisal.Android
         {
             _ivAvatar = itemView.FindViewById<FFImageLoadingCircleView>(Resource.Id.img_avatar);
             _tvName = itemView.FindViewById<AndroidTextView>(Resource.Id.tv_name);
+            _nameMinWidth = _tvName.MinWidth;
+            _nameMaxWidth = _tvName.MaxWidth;
             _tvInactive = itemView.FindViewById<AndroidTextView>(Resource.Id.tv_inactive);
         }
 
@@ -34,6 +38,8 @@ namespace VehicleAppraisal.Android
         public override void LoadData(User data)
         {
             _tvName.Text = string.Empty;
+            _tvName.SetMinWidth(_nameMinWidth);
+            _tvName.SetMaxWidth(_nameMaxWidth);
             SetInactiveTextView();
             _tvInactive.Visibility = ViewStates.Gone;
             _ivAvatar.SetImageResource(Resource.Drawable.NoImage);

@@ -183,7 +183,16 @@ namespace Android.Widget
 		public void SetMinLines(int minLines) => MinLines = minLines;
 		public void SetLines(int lines) { MinLines = lines; MaxLines = lines; }
 		public void SetSingleLine(bool singleLine) { IsSingleLine = singleLine; if (singleLine) MaxLines = 1; }
-		public void SetWidth(int pixels) => LayoutParameters = new ViewGroup.LayoutParams(pixels, LayoutParameters?.Height ?? ViewGroup.LayoutParams.WrapContent);
+		public int MinWidth { get; private set; }
+		public int MaxWidth { get; private set; } = int.MaxValue;
+
+		public void SetMinWidth(int pixels) => MinWidth = pixels;
+		public void SetMaxWidth(int pixels) => MaxWidth = pixels;
+		public void SetWidth(int pixels)
+		{
+			MinWidth = MaxWidth = pixels;
+			LayoutParameters = new ViewGroup.LayoutParams(pixels, LayoutParameters?.Height ?? ViewGroup.LayoutParams.WrapContent);
+		}
 
 		// Input
 
