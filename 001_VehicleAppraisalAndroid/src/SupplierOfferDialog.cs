@@ -98,7 +98,9 @@ namespace VehicleAppraisal.Android
             if (_btnPositive != null && button != null && button.Id == _btnPositive.Id && _positiveButtonListener != null)
             {
                 // update Offer
-                var statusCode = SupplierSB.StatusList[_ddStatus.SelectedItemPosition].Status;
+                // With no status picked (-1) the offer's own status is checked and sent.
+                var position = _ddStatus.SelectedItemPosition;
+                var statusCode = position >= 0 ? SupplierSB.StatusList[position].Status : SupplierOffer.AppraisalStatus ?? 0;
                 SupplierOffer.Note = _txtNote.Input;
                 var updateOfferStatus = await SupplierSB.UpdateSupplierOffer(SupplierOffer, statusCode);
 
