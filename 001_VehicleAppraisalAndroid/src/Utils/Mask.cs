@@ -19,8 +19,8 @@ namespace VehicleAppraisal.Android.Utils
 
         /// <summary>
         /// Only the part after the first '.' is checked against secondRound. For example, "12.345"
-        /// with 2 becomes "12.34" with the cursor at the end. Only one trailing character is
-        /// removed per call.
+        /// with 2 typed at the end becomes "12.34" with the cursor at the end. Only one character,
+        /// the one before the cursor in the decimal part (else the last one), is removed per call.
         /// </summary>
         public void DecimalValidation(string s, int firstRound, int secondRound)
         {
@@ -34,8 +34,10 @@ namespace VehicleAppraisal.Android.Utils
                 {
                     // Setting Text fires OnTextChanged again. The shortened text passes the check,
                     // which ends the re-entry.
-                    _editText.Text = s.Remove(s.Length - 1);
-                    _editText.SetSelection(s.Length - 1);
+                    var cursor = _editText.SelectionStart;
+                    if (cursor <= s.IndexOf('.') + 1 || cursor > s.Length) cursor = s.Length;
+                    _editText.Text = s.Remove(cursor - 1, 1);
+                    _editText.SetSelection(cursor - 1);
                     return;
                 }
             }

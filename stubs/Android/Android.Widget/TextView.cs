@@ -134,6 +134,7 @@ namespace Android.Widget
 				w.BeforeTextChanged(oldSeq, start, before, after);
 			BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(_text, start, before, after));
 			_text = text;
+			SelectionStart = start + after;
 			var newSeq = new Java.Lang.String(_text);
 			OnTextChanged(newSeq, start, before, after);
 			foreach (var w in _watchers.ToList())
@@ -199,10 +200,14 @@ namespace Android.Widget
 		public InputTypes InputType { get; set; } = InputTypes.Null;
 		public ImeAction ImeOptions { get; set; }
 
+		/// <summary>The cursor: after the last change, or where SetSelection put it.</summary>
+		public int SelectionStart { get; private set; }
+
 		internal void SetSelectionRange(int start, int stop)
 		{
 			if (start < 0 || start > _text.Length || stop < 0 || stop > _text.Length)
 				throw new IndexOutOfRangeException("setSpan (" + start + " ... " + stop + ") ends beyond length " + _text.Length);
+			SelectionStart = start;
 		}
 
 		/// <summary>The editable view of the text; every edit goes through the text view.</summary>
