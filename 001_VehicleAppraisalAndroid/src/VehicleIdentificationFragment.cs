@@ -380,6 +380,10 @@ namespace VehicleAppraisal.Android
 
                         DisplayAppraisalUpdateResult(response.Appraisal.WarningMessage);
 					}
+					else
+					{
+						DismissProgressDialog();
+					}
 
 					break;
 
