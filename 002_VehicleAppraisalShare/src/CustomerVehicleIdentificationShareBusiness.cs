@@ -190,7 +190,7 @@ namespace VehicleAppraisal.Share
         {
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.AppendFormat("{0}?", ServiceConstants.ServiceCustomersUrl);
-            stringBuilder.AppendFormat("customerName={0}", customerName);
+            stringBuilder.AppendFormat("customerName={0}", Uri.EscapeDataString(customerName ?? string.Empty));
             stringBuilder.AppendFormat("&givenName=&surname=&phoneNumber=&emailAddress=");
             stringBuilder.AppendFormat("&start={0}&limit={1}", 0, 99);
 
@@ -203,8 +203,8 @@ namespace VehicleAppraisal.Share
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.AppendFormat("{0}?", ServiceConstants.ServiceCustomersUrl);
             stringBuilder.AppendFormat("customerName=");
-            stringBuilder.AppendFormat("&givenName={0}&surname={1}", givenName, surName);
-            stringBuilder.AppendFormat("&phoneNumber={0}&emailAddress={1}", phoneNumber, emailAddress);
+            stringBuilder.AppendFormat("&givenName={0}&surname={1}", Uri.EscapeDataString(givenName ?? string.Empty), Uri.EscapeDataString(surName ?? string.Empty));
+            stringBuilder.AppendFormat("&phoneNumber={0}&emailAddress={1}", Uri.EscapeDataString(phoneNumber ?? string.Empty), Uri.EscapeDataString(emailAddress ?? string.Empty));
             stringBuilder.AppendFormat("&start={0}&limit={1}", 0, 99);
 
             string url = stringBuilder.ToString();
