@@ -19,9 +19,9 @@ namespace VehicleAppraisal.Share
 			if (!string.IsNullOrEmpty(description))
 			{
 				// Everything before the first "VS" is returned, e.g. "Cars VS Vans" gives "Cars ".
-				// If "VS" is absent, IndexOf returns -1 and Substring throws
-				// ArgumentOutOfRangeException.
-				return description.Substring(0, description.IndexOf("VS", StringComparison.CurrentCulture));
+				// If "VS" is absent, the whole string comes back.
+				int separatorIndex = description.IndexOf("VS", StringComparison.CurrentCulture);
+				return separatorIndex < 0 ? description : description.Substring(0, separatorIndex);
 			}
 
 			return string.Empty;
