@@ -11,6 +11,11 @@ namespace VehicleAppraisal.Share
     /// </summary>
     public class LandingShareBusiness : BaseShareBusiness<ILandingScreen>
     {
+        /// <summary>
+        /// The settings responses received since InitializeData queued its four settings requests.
+        /// </summary>
+        int _settingsResponseCount;
+
         public LandingShareBusiness(ILandingScreen screen) : base(screen)
         {
         }
@@ -145,8 +150,10 @@ namespace VehicleAppraisal.Share
                 taskList.Add(Screen.Client.ExecuteGet<VinLinkMakeResponseObject>("ServiceVinLinkMakeTag", ServiceConstants.ServiceVinLinkMakeUrl, null));
             }
 
-            if (!Screen.AppStorage.GetValue("StorageKeyInitSettings", false))
+            var requestSettings = !Screen.AppStorage.GetValue("StorageKeyInitSettings", false);
+            if (requestSettings)
             {
+                _settingsResponseCount = 0;
                 // The settings requests pass companyId=0 and locationId=0, unlike the empty values
                 // used by the other lookup URLs.
                 var url = $"{ServiceConstants.ServiceSettingsGetExternalLookupUrl}?companyId=0&locationId=0";
@@ -161,10 +168,9 @@ namespace VehicleAppraisal.Share
                 url = $"{ServiceConstants.ServiceSettingsGetGeneralSettingsUrl}?companyId=0&locationId=0";
                 taskList.Add(Screen.Client.ExecuteGet<GetSettingsResponseObject>("ServiceSettingsGetGeneralSettingsTag", url, null));
 
-                // The settings flag is set as soon as the four requests are queued, before any of
-                // them completes, so a failed or empty settings response is not retried on a later
-                // start. Every other lookup flag is set only by its success handler.
-                Screen.AppStorage.SetValue("StorageKeyInitSettings", true);
+                // The settings flag is set only once all four settings requests have succeeded, so
+                // a failed settings request is retried on a later start. Every other lookup flag
+                // is set only by its success handler.
             }
 
             if (!Screen.AppStorage.GetValue("StorageKeyInitApplicationOption", false))
@@ -186,6 +192,10 @@ namespace VehicleAppraisal.Share
                     // after every task has finished, so handlers for requests that did succeed may
                     // already have written to storage and set their flags.
                     await Task.WhenAll(taskList);
+                    if (requestSettings && _settingsResponseCount == 4)
+                    {
+                        Screen.AppStorage.SetValue("StorageKeyInitSettings", true);
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -326,6 +336,7 @@ namespace VehicleAppraisal.Share
                 case "ServiceGetOdometerUnitTag":
                 case "ServiceGetCurrencySymbolTag":
                 case "ServiceSettingsGetPPSRIntegrationTag":
+                    _settingsResponseCount++;
                     var getSettingResponseObject = e.ResponseObject as GetSettingsResponseObject;
                     // A settings response may carry a single SettingItem, a SettingList, or both,
                     // and each entry is saved on its own. A null response or an empty list saves
@@ -351,6 +362,7 @@ namespace VehicleAppraisal.Share
                 // General settings are read by CompanySettingId through SaveGeneralSettings, not
                 // by Id. That is why they cannot share the branch above.
                 case "ServiceSettingsGetGeneralSettingsTag":
+                    _settingsResponseCount++;
                     var settingResponseObject = e.ResponseObject as GetSettingsResponseObject;
                     if (settingResponseObject != null && settingResponseObject.SettingList != null && settingResponseObject.SettingList.Count > 0)
                     {
@@ -500,12 +512,11 @@ namespace VehicleAppraisal.Share
             }
         }
         /// <summary>
-        /// Unlike the other lookups, this handler sets its flag for any non-null response, even
-        /// when the list is empty or null.
+        /// Like the other lookups, this handler sets its flag only when the list is not empty.
         /// </summary>
         private void HandleApplicationOptionSuccess(ApplicationOptionResponseObject responseObject)
         {
-            if (responseObject != null)
+            if (responseObject?.ApplicationOptionList?.Count > 0)
             {
                 Screen.AppStorage.SetValue("StorageKeyInitApplicationOption", true);
                 // Populate receives the list exactly as it came back from the service.
