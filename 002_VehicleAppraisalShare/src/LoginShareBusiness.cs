@@ -38,7 +38,7 @@ namespace VehicleAppraisal.Share
                 _userPassword = password;
 
                 var serviceLoginUri = ServiceConstants.ServiceLoginUrl;
-                var content = $"grant_type=password&username={email}&password={password}";
+                var content = $"grant_type=password&username={Uri.EscapeDataString(email)}&password={Uri.EscapeDataString(password)}";
 
                 Screen.Client.SetDealerIdHeader(dealerId);
                 await Screen.Client.ExecutePost<LoginResponseObject>("ServiceLoginTag", serviceLoginUri, content);
@@ -80,11 +80,11 @@ namespace VehicleAppraisal.Share
             SaveUserLocal(response.User, jsonString, isRememberUsername);
 
             var roleOptions = response.User.RoleOptions;
-            roleOptions = roleOptions.Distinct().ToList();
+            roleOptions = roleOptions?.Distinct().ToList();
 
             if (response.User.Roles.Count == 1 && response.User.IsAdmin || response.User.Roles.Count == 2 && response.User.IsAdmin && response.User.IsSysAdmin)
             {
-                roleOptions.Remove(6);
+                roleOptions?.Remove(6);
             }
             
             if (roleOptions != null && roleOptions.Count == 1)

@@ -72,6 +72,30 @@ namespace VehicleAppraisal.Tests
         }
 
         [Fact]
+        public void PasswordWithAmpersandAndPlusSignsIn()
+        {
+            const string email = "sally.salesonly@harbourcity.example";
+            lock (Store.Sync)
+                Store.FindUserByEmail(email)["Password"] = "Pass&word+1";
+            try
+            {
+                var (phone, _) = _fixture.StartApp();
+                phone.Run("tap btn_start");
+                phone.Run("tap ib_dealer_setting");
+                phone.Run("type txtDealerId DEMO01");
+                phone.Run("tap btnSave");
+                phone.Run("type edt_user_id " + email);
+                phone.Run("type edt_password Pass&word+1");
+
+                Assert.Contains("/ LandingFragment", phone.Run("tap btn_login"));
+            }
+            finally
+            {
+                RestorePassword(email);
+            }
+        }
+
+        [Fact]
         public void LandingShowsTheUsersOptionsLoadedFromTheServer()
         {
             var (phone, _) = _fixture.StartApp();
