@@ -33,14 +33,15 @@ namespace VehicleAppraisal.Share
         }
 
         /// <summary>
-        /// Returns the text before the first "VS". When the description has no "VS", IndexOf gives
-        /// -1 and Substring throws.
+        /// Returns the text before the first "VS". When the description has no "VS", the whole
+        /// description comes back.
         /// </summary>
         public string GetHeadInsightNameFromDescription(string description)
         {
             if (!string.IsNullOrEmpty(description))
             {
-                return description.Substring(0, description.IndexOf("VS"));
+                int index = description.IndexOf("VS");
+                return index < 0 ? description : description.Substring(0, index);
             }
             return string.Empty;
         }
