@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using VehicleAppraisal.Share.Localization;
 
@@ -142,7 +143,7 @@ namespace VehicleAppraisal.Share
                 {
                     this.Screen.ShowProgressDialog();
                     string url = $"{ServiceConstants.ServiceAppraisalsUrl}?includeCustomerName={includeCustomerName}&includeVin={includeVin}" +
-                     $"&includeRegoNumber={includeRegoNumber}&includeWon={includeWon}&includeLost={includeLost}&searchString={searchText}" +
+                     $"&includeRegoNumber={includeRegoNumber}&includeWon={includeWon}&includeLost={includeLost}&searchString={Uri.EscapeDataString(searchText)}" +
                      $"&appraisalOnly=false&currentUserOnly=true&start={start}&limit=99";
 
                     await this.Screen.Client.ExecuteGet<AppraisalSearchResponseObject>(ServiceConstants.ServiceAppraisalSearchTag, url);
