@@ -55,6 +55,7 @@ namespace VehicleAppraisal.Share
                 _userSupplierOffer = appraisal.Suppliers.Find(obj => obj.SupplierName == user.Email);
                 return _userSupplierOffer;
             }
+            _userSupplierOffer = null;
             return null;
         }
 
