@@ -128,7 +128,7 @@ namespace VehicleAppraisal.Android
 			// _filteredList. Every touch event posts again.
 			_imageView.Touch += (sender, e) =>
 			{
-				//Issue #15069: need a workaround for an issue where ShowViapopup items will display from the currently filtered 
+				//Workaround for popup items that ShowPopupItems displays from the currently filtered 
 				//item list. the code has been modified to redraw the filtered list
 				using (var handler = new Handler(Looper.MainLooper))
 					handler.Post(() =>
