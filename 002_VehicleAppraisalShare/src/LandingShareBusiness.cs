@@ -150,8 +150,7 @@ namespace VehicleAppraisal.Share
                 taskList.Add(Screen.Client.ExecuteGet<VinLinkMakeResponseObject>("ServiceVinLinkMakeTag", ServiceConstants.ServiceVinLinkMakeUrl, null));
             }
 
-            var requestSettings = !Screen.AppStorage.GetValue("StorageKeyInitSettings", false);
-            if (requestSettings)
+            if (!Screen.AppStorage.GetValue("StorageKeyInitSettings", false))
             {
                 _settingsResponseCount = 0;
                 // The settings requests pass companyId=0 and locationId=0, unlike the empty values
@@ -192,7 +191,7 @@ namespace VehicleAppraisal.Share
                     // after every task has finished, so handlers for requests that did succeed may
                     // already have written to storage and set their flags.
                     await Task.WhenAll(taskList);
-                    if (requestSettings && _settingsResponseCount == 4)
+                    if (_settingsResponseCount == 4)
                     {
                         Screen.AppStorage.SetValue("StorageKeyInitSettings", true);
                     }
