@@ -28,12 +28,12 @@ namespace VehicleAppraisal.Android
 
         protected override int FragmentLayoutResId => Resource.Layout.content_supplier;
 
-        public static RetrieveFragment InitFragment(int position)
+        public static SupplierViewFragment InitFragment(int position)
         {
             var retBundle = new Bundle();
             retBundle.PutInt(KeyPosition, position);
 
-            var fragment = new RetrieveFragment()
+            var fragment = new SupplierViewFragment()
             {
                 Arguments = retBundle
             };
