@@ -20,7 +20,9 @@ namespace VehicleAppraisal.Android
 
         public InsightItemViewHolder(View itemView) : base(itemView)
         {
-
+            _lblInsightText1 = itemView.FindViewById<AndroidTextView>(Resource.Id.lblInsightText1);
+            _lblInsightText2 = itemView.FindViewById<AndroidTextView>(Resource.Id.lblInsightText2);
+            _lblVS = itemView.FindViewById<AndroidTextView>(Resource.Id.lblVS);
         }
 
         #endregion
