@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 
+using Newtonsoft.Json;
+
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -26,6 +28,8 @@ namespace VehicleAppraisal.Android
 	public class ReportScheduleDetailsFragment : BaseFragment, View.IOnClickListener
 	{
 		private const string KeyReportId = "KeyReportId";
+		private const string KeyReportSchedule = "KeyReportSchedule";
+		private const string KeyUserSetup = "KeyUserSetup";
 
 		private AndroidTextView _lblFilters;
 
@@ -108,6 +112,8 @@ namespace VehicleAppraisal.Android
 		{
 			var args = new Bundle();
 			args.PutInt(KeyReportId, reportSchedule.Id);
+			args.PutString(KeyReportSchedule, JsonConvert.SerializeObject(reportSchedule));
+			args.PutString(KeyUserSetup, JsonConvert.SerializeObject(userSetup));
 
 			var fragment = new ReportScheduleDetailsFragment();
             fragment.userSetup = userSetup;
@@ -121,6 +127,10 @@ namespace VehicleAppraisal.Android
 
 		protected override void BindControls(View rootView)
 		{
+			// A fragment that the system recreates has only its arguments.
+			_reportSchedule ??= JsonConvert.DeserializeObject<ReportSchedule>(Arguments.GetString(KeyReportSchedule, null));
+			userSetup ??= JsonConvert.DeserializeObject<User>(Arguments.GetString(KeyUserSetup, null));
+
 			_btnOK = rootView.FindViewById<Button>(Resource.Id.btnOK);
 			_ddSalesperson = rootView.FindViewById<DropDownField>(Resource.Id.dropDownSalesperson);
             _btnOK.Text = String.ButtonOk;
@@ -166,6 +176,8 @@ namespace VehicleAppraisal.Android
 
 			rootView.FindViewById<AndroidTextView>(Resource.Id.txtDropDownSalespersonTitle).Text = String.LabelSalesperson.ToUpper();
 			_lblFilters = rootView.FindViewById<AndroidTextView>(Resource.Id.txtFilterSummary);
+			_ddType = rootView.FindViewById<DropDownField>(Resource.Id.dropDownType);
+			_ddStatus = rootView.FindViewById<DropDownField>(Resource.Id.dropDownStatus);
 
 			rootView.FindViewById<AndroidTextView>(Resource.Id.txtDropDownSalespersonTitle).Text = String.LabelSalesperson.ToUpper();
             _ddSalesperson = rootView.FindViewById<DropDownField>(Resource.Id.dropDownSalesperson);
@@ -249,7 +261,7 @@ namespace VehicleAppraisal.Android
 
 			// On the first load the role dropdowns are filled from OnResponseSuccess when the user
 			// list arrives. On a later load they are rebuilt from the cached lists straight away,
-			// and no request is made.
+			// the stored choices are bound again, and no request is made.
 			if (!_haveCachedData)
 			{
 				await _shareBusiness.RequestAllUsers();
@@ -259,6 +271,8 @@ namespace VehicleAppraisal.Android
 				ResetDateButtonsColor();
 
 				InitRoleDropdowns();
+				BindData();
+				_completedInit = true;
 			} 
 
 			LoadReport();
@@ -579,9 +593,10 @@ namespace VehicleAppraisal.Android
                     break;
             }
 
-            // Set only after the first response has been handled. Until then the TextChanged and
-            // ItemClick handlers ignore events that come from filling the date fields and the
-            // dropdowns, so those events cannot overwrite the stored dates or selected indexes.
+            // Set only after the first response has been handled, or at once on a load from the
+            // cached users. Until then the TextChanged and ItemClick handlers ignore events that
+            // come from filling the date fields and the dropdowns, so those events cannot
+            // overwrite the stored dates or selected indexes.
             _completedInit = true;
         }
 

@@ -519,6 +519,12 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f080456
 			public const int dropDownSalesperson = 2131231830;
 			
+			// aapt resource value: 0x7f08064d
+			public const int dropDownStatus = 2131232333;
+			
+			// aapt resource value: 0x7f08064e
+			public const int dropDownType = 2131232334;
+			
 			// aapt resource value: 0x7f080457
 			public const int dropDownValuer = 2131231831;
 			
@@ -906,6 +912,12 @@ namespace VehicleAppraisal.Android
 			// aapt resource value: 0x7f0804dd
 			public const int lblInsightEOPrice = 2131231965;
 			
+			// aapt resource value: 0x7f08064f
+			public const int lblInsightText1 = 2131232335;
+			
+			// aapt resource value: 0x7f080650
+			public const int lblInsightText2 = 2131232336;
+			
 			// aapt resource value: 0x7f0804de
 			public const int lblInterior = 2131231966;
 			
@@ -965,6 +977,9 @@ namespace VehicleAppraisal.Android
 			
 			// aapt resource value: 0x7f0804f1
 			public const int lblVehicleEngine = 2131231985;
+			
+			// aapt resource value: 0x7f080651
+			public const int lblVS = 2131232337;
 			
 			// aapt resource value: 0x7f0804f2
 			public const int lblVehicleType = 2131231986;
