@@ -188,13 +188,12 @@ namespace VehicleAppraisal.Android
         {
             switch (e.Tag)
             {
-                // A failed schedule request fills the list with the generated rows instead of
-                // showing an error.
+                // A failed schedule request empties the list and is handled as other failures are.
                 case "ServiceReportSchedulesTag":
                     DismissProgressDialog();
                     _adapter.DataSource.Clear();
-                    _adapter.DataSource.AddRange(GetReportSchedulesTest());
                     _adapter.NotifyDataSetChanged();
+                    base.OnResponseFailed(sender, e);
                     break;
                 // Failures of the lookup-list requests are silently ignored and do not reach the
                 // base handler.

@@ -163,6 +163,23 @@ namespace VehicleAppraisal.Tests
             }
             phone.Run("tap btn_back");
             Assert.Contains("/ LandingFragment", phone.Run("tap btn_back"));
+
+            // A list the server fails to give shows no made-up rows.
+            var broken = new JsonObject { ["Id"] = 99, ["CompanyId"] = "none" };
+            lock (Store.Sync)
+                SharedData.List(Store, "ReportSchedules").Add(broken);
+            try
+            {
+                phone.Run("tap button_bars");
+                screen = phone.Run("tap Report Schedule");
+                Assert.Contains("A server error occurred.", screen);
+                Assert.DoesNotContain("lblScheduleType", screen);
+            }
+            finally
+            {
+                lock (Store.Sync)
+                    SharedData.List(Store, "ReportSchedules").Remove(broken);
+            }
         }
 
         [Fact]
