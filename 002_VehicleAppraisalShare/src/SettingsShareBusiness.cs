@@ -201,8 +201,9 @@ namespace VehicleAppraisal.Share
 
         /// <summary>
         /// Each argument that is non-null is written to local storage first and then posted on its
-        /// own. A null argument means that setting is left unchanged. The casts expect a boxed bool
-        /// or string of the right type and throw otherwise.
+        /// own; the cache duration, which has no storage key, is only posted. A null argument means
+        /// that setting is left unchanged. The casts expect a boxed bool or string of the right type
+        /// and throw otherwise.
         /// </summary>
         public async Task SaveGeneralPageSettings(SettingItem dmsIntegrationSetting, SettingItem cacheDurationSetting, SettingItem odometerUnitSetting,
             SettingItem currencySymbolSetting, SettingItem ppsrIntegrationSetting, SettingItem ppsrUsername, SettingItem ppsrPassword, SettingItem starValueEffectsTradeValue)
@@ -211,6 +212,11 @@ namespace VehicleAppraisal.Share
             {
                 Screen.AppStorage.SetValue("StorageKeySettingDMSIntegration", (bool)dmsIntegrationSetting.SettingValue);
                 await Screen.Client.ExecutePost<SaveSettingsResponseObject>("ServiceSaveDMSIntegrationTag", ServiceConstants.ServiceSettingsSaveDMSIntegrationUrl, dmsIntegrationSetting);
+            }
+
+            if (cacheDurationSetting != null)
+            {
+                await Screen.Client.ExecutePost<SaveSettingsResponseObject>("ServiceSaveCacheDurationTag", ServiceConstants.ServiceSettingsSaveCacheDurationUrl, cacheDurationSetting);
             }
 
             if (odometerUnitSetting != null)
