@@ -166,6 +166,10 @@ namespace VehicleAppraisal.Android
 
                         DisplayAppraisalUpdateResult(appraisalUpdateResponse.Appraisal.WarningMessage);
                     }
+                    else
+                    {
+                        DismissProgressDialog();
+                    }
                     break;
 
                 // The progress dialog is dismissed even when the response holds no appraisal.

@@ -181,6 +181,10 @@ namespace VehicleAppraisal.Android
                         AppraisalInstance.Instance.Init(response.Appraisal);
                         DisplayAppraisalUpdateResult(response.Appraisal.WarningMessage);
                     }
+                    else
+                    {
+                        DismissProgressDialog();
+                    }
                     response = null;
                 }
                 break;

@@ -167,10 +167,12 @@ namespace VehicleAppraisal.Android
                         await Task.WhenAll(task1, task2, task3);
 
                         AppraisalInstance.Instance.Init(appraisal);
-                        // The progress dialog is dismissed only when the reply carries an
-                        // appraisal; a reply without one leaves it showing.
                         DismissProgressDialog();
                         DisplayAppraisalUpdateResult(appraisal.WarningMessage);
+                    }
+                    else
+                    {
+                        DismissProgressDialog();
                     }
                     break;
                 case "ServiceGetUpdatedAppraisalsTag":

@@ -776,6 +776,8 @@ namespace VehicleAppraisal.Android
                     var response = e.ResponseObject as AppraisalUpdateResponseObject;
                     if (response?.Appraisal == null)
                     {
+                        DismissProgressDialog();
+                        _btnSubmit.Enabled = true;
                         break;
                     }
                     // The three updates are started from response.Appraisal before Init replaces

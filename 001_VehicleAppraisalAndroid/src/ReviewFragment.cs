@@ -115,8 +115,7 @@ namespace VehicleAppraisal.Android
                 case ServiceConstants.ServiceAppraisalUpdateTag:
                     AppraisalUpdateResponseObject updateAppraisalResponseObj = e.ResponseObject as AppraisalUpdateResponseObject;
 
-                    // A reply with no appraisal does nothing, and the progress dialog stays as it
-                    // was.
+                    // A reply with no appraisal only dismisses the progress dialog.
                     if (updateAppraisalResponseObj?.Appraisal != null)
                     {
                         ShowProgressDialog();
@@ -131,6 +130,10 @@ namespace VehicleAppraisal.Android
 
                         DismissProgressDialog();
                         this.DisplayAppraisalUpdateResult(updateAppraisalResponseObj.Appraisal.WarningMessage);
+                    }
+                    else
+                    {
+                        DismissProgressDialog();
                     }
                     break;
 

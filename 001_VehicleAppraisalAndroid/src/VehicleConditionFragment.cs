@@ -140,8 +140,7 @@ namespace VehicleAppraisal.Android
                     break;
                 case "ServiceAppraisalUpdateTag":
                     AppraisalUpdateResponseObject appraisalUpdateResponse = e.ResponseObject as AppraisalUpdateResponseObject;
-                    // A success response without an appraisal falls through silently, leaving the
-                    // progress dialog shown.
+                    // A success response without an appraisal only dismisses the progress dialog.
                     if (appraisalUpdateResponse?.Appraisal != null)
                     {
                         // The three local updates run concurrently, and the shared appraisal
@@ -155,6 +154,10 @@ namespace VehicleAppraisal.Android
 
                         DismissProgressDialog();
                         DisplayAppraisalUpdateResult(appraisalUpdateResponse.Appraisal.WarningMessage);
+                    }
+                    else
+                    {
+                        DismissProgressDialog();
                     }
                     break;
                 case "ServiceGetUpdatedAppraisalsTag":
