@@ -489,7 +489,7 @@ namespace VehicleAppraisal.Android
                     // keep the existing VIN when the selected vehicle conflicts with the current appraisal
                     var keepExistingVin =
                         (string.IsNullOrEmpty(_existingVin)
-                            && ((!AppraisalInstance.Instance.IsNewInApp && !string.IsNullOrEmpty(AppraisalInstance.Instance.ExistingAppraisal.Vehicle?.RegistrationNumber))
+                            && ((!AppraisalInstance.Instance.IsNewInApp && !string.IsNullOrEmpty(AppraisalInstance.Instance.ExistingAppraisal?.Vehicle?.RegistrationNumber))
                                 || (AppraisalInstance.Instance.IsNewInApp && AppraisalInstance.Instance.ExistingAppraisal == null
                                     && AppraisalInstance.Instance.Vehicle?.VehicleId > 0 && AppraisalInstance.Instance.Customer?.CustomerId > 0)
                                 || (AppraisalInstance.Instance.IsNewInApp && AppraisalInstance.Instance.ExistingAppraisal != null
@@ -592,12 +592,11 @@ private async Task ChangeVehicle(Vehicle vehicle)
             BindBodyStyle(vehicle.BodyStyle ?? 0);
             BindVehicleType(vehicle.VehicleType ?? 0);
 
-            // The third-party owner ID takes priority whenever it has a value, even zero, as long
-            // as either ID is positive. For example, with owner ID 5 and a third-party ID of 0,
-            // the request is made with 0.
+            // The third-party owner ID takes priority whenever it is positive. For example, with
+            // owner ID 5 and a third-party ID of 0, the request is made with 5.
             if (vehicle.OwnerCustomerId > 0 || vehicle.ThirdPartyOwnerCustomerId > 0)
             {
-                if (vehicle.ThirdPartyOwnerCustomerId.HasValue)
+                if (vehicle.ThirdPartyOwnerCustomerId > 0)
                     await this.VehicleSB.RequestCustomer((int)vehicle.ThirdPartyOwnerCustomerId);
                 else
                     await this.VehicleSB.RequestCustomer((int)vehicle.OwnerCustomerId);

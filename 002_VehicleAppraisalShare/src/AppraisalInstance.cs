@@ -670,8 +670,8 @@ namespace VehicleAppraisal.Share
         public bool HasData() => HasInputInCustomerPage || Organization != null || Customer != null || CustomerAddress != null ||
                                  CustomerPhone != null || Vehicle != null || IsEncumbered != null || !string.IsNullOrEmpty(Financier) ||
                                  OutstandingAmount != null || MonthlyRepaymentAmount != null || !string.IsNullOrEmpty(Salesperson) ||
-                                 !string.IsNullOrEmpty(AppraisedByUserName) || (ExteriorBodyStyleId != null || ExteriorConditionList?.Count > 0) ||
-                                 (InteriorNoOfSeatsId != null || InteriorConditionList?.Count > 0) || TyreConditionList?.Count > 0 || UpholsteryTypeId != null ||
+                                 !string.IsNullOrEmpty(AppraisedByUserName) || (ExteriorBodyStyleId != 1 || ExteriorConditionList?.Count > 0) ||
+                                 (InteriorNoOfSeatsId != 2 || InteriorConditionList?.Count > 0) || TyreConditionList?.Count > 0 || UpholsteryTypeId != null ||
                                  OverallConditionId != null || FloormatConditionId != null || ParcelShelfConditionId != null || InclusionList?.Count > 0 ||
                                  OptionList?.Count > 0 || SelectedOptionCategoryList?.Count > 0 || Images?.Count > 0 || Suppliers?.Count > 0 || AppraisalAppraisers?.Count > 0 ||
                                  AppraisalValuers?.Count > 0 || BaseValue > 0 || AppraisalValue > 0 || EstimatedConditioningCost > 0 || ActualConditioningCost > 0 ||

@@ -102,6 +102,9 @@ namespace VehicleAppraisal.Tests
         public void RegoSearchFillsTheVehiclePage()
         {
             var phone = StartNewAppraisal();
+            // Nothing typed yet: back leaves without asking to discard.
+            Assert.Contains("/ LandingFragment", phone.Run("back"));
+            phone.Run("tap New Appraisal");
             FillCustomerAndOpenVehicle(phone);
             // Only the dealer's own vehicles are listed (DEMO04 has PG012, PG112 and PG120).
             phone.Run("type vehicle_id_txt_registration_number 12");
@@ -116,6 +119,27 @@ namespace VehicleAppraisal.Tests
             // Another vehicle picked shows its own dates: AXQ10A has none.
             PickRego(phone, "AXQ10A");
             Assert.DoesNotContain("\"07/2019\"", WaitFor(phone, "\"2012 Toyota Corolla Ascent Sport Hatchback\""));
+
+            // A vehicle whose third-party owner id is 0 loads its owner by its own id.
+            var store = _fixture.Server.Services.GetRequiredService<Store>();
+            void SetThirdPartyOwner(int id)
+            {
+                lock (store.Sync)
+                    SharedData.List(store, "Vehicles").First(v => (string)v["RegoNumber"] == "ABC123")["ThirdPartyOwnerCustomerId"] = id;
+            }
+            SetThirdPartyOwner(0);
+            try
+            {
+                phone = StartNewAppraisal();
+                phone.Run("select tabs 1");
+                PickRego(phone, "ABC123");
+                WaitFor(phone, "\"JTNK4RBE303012345\"");
+                Assert.Contains("input_text_field  EditText  \"Liam\"", phone.Run("select tabs 0"));
+            }
+            finally
+            {
+                SetThirdPartyOwner(5001);
+            }
         }
 
         [Fact]
